@@ -1,0 +1,1094 @@
+using System;
+using java.lang;
+using java.util;
+using bririlin.unity;
+using bririlin.unity.ui;
+using bririlin.unity.util;
+using bririlin.unity.surface;
+using bririlin.unity.graph;
+using data;
+using game;
+
+namespace form
+{
+	using main;
+	using surface;
+
+	/// <summary>
+	/// サブフォーム.
+	/// </summary>
+	public partial class SubForm : MyFormBase
+	{
+		/// <summary>
+		/// 描画9.
+		/// </summary>
+		/// <param name="g">グラフィックス.</param>
+		private void _draw9(Graphics g)
+		{
+			bool debugInfo = apdat_.save_.ints[10] != 0;
+            if(type_ == TYPE_NEW_LUNCH)
+            {
+                string title = LT("新しい弁当");
+                int flag = MyFormBase.WNDFLAG_BOX;
+                int[] rect = DrawWindow(g, 224, 174, title, 4, 1, 6, flag);
+
+                // lunch
+                int eventId = eventIds_[0];
+                resEvents_[eventId].seb[10].DrawFrame(g, 120, rect[WNDRET_BOX_TOP] + 3, resEvents_[eventId].img, 1, -1);
+                g.SetColor(AppData.COLOR_EVENT_RECT);
+				g.DrawRect(rect[WNDRET_BOX_LEFT] + 17, rect[WNDRET_BOX_TOP] + 2, 181, 81);
+
+                // icon
+                int h = rect[WNDRET_BOX_TOP] + 11;
+                int w = 89;
+                apdat_.resCom_.seb[TYPE_CONTEST_LIST].DrawFrame(g, w, h, apdat_.resCom_.img, 0);
+                apdat_.resCom_.seb[95].DrawFrame(g, w + 20, h + TYPE_PULL_POWER_UP, apdat_.resCom_.img, loopCounter_ / 10 % 2, -1);
+                apdat_.resCom_.seb[TYPE_EVENT_LOG].DrawFrame(g, w + TYPE_CROP_LIST, h + TYPE_LUNCH_LIST - 3, apdat_.resCom_.img, lunch_.icon_, -1);
+
+                // anim
+                int time1 = 30;
+                h = rect[WNDRET_BOX_TOP] + TYPE_DESTOY_ROBOT;
+                if(frame_ < time1)
+                {
+                    apdat_.resCom_.seb[TYPE_CROP_RANK_UP].DrawFrame(g, 30, rect[WNDRET_BOX_TOP] + 3, apdat_.resCom_.img, 0);
+                }
+                else
+                {
+                    int n = apdat_.resCom_.seb[TYPE_CROP_RANK_UP].GetMaxFrame();
+                    apdat_.resCom_.seb[TYPE_CROP_RANK_UP].DrawFrame(g, 30, rect[WNDRET_BOX_TOP] + 3, apdat_.resCom_.img, (frame_ - time1) % n);
+                }
+
+                if(frame_ >= time1 && frame_ < time1 + 12)
+                {
+                    int anim = frame_- time1;
+                    apdat_.resCom_.seb[60].DrawFrame(g, rect[WNDRET_BOX_LEFT] + rect[WNDRET_BOX_WIDTH] / 2, rect[WNDRET_BOX_TOP] + 24, apdat_.resCom_.img, anim);
+                }
+                if(frame_ >= time1 + 8)
+                {
+                    apdat_.resCom_.seb[17].DrawFrame(g, rect[WNDRET_BOX_LEFT] + 92, rect[WNDRET_BOX_TOP] + 19 + (frame_ / 4 % 2), apdat_.resCom_.img);
+                }
+
+                // text
+                h = rect[WNDRET_BOX_TOP] + 93;
+                int clip = frame_;
+                if(clip > h + 240) clip = 240 - h;
+                g.SetClip(0, h, 240, clip);
+                string msg = StringUtil.Replace(LT("宿舎の近くの畑の作物から…\n<co=003CFF>『<0>』</co>\nのレシピを発見しました!!"), lunch_.name_);
+                TextLayout.Draw(g, msg, 30, h, 180, 44, AppData.COLOR_BLACK, 4, TYPE_CROP_LIST);
+                g.ClearClip();
+
+                // next
+                if(frame_ >= 60)
+                {
+                    apdat_.resCom_.seb[8].Draw(g, rect[WNDRET_RIGHT] - 4, rect[WNDRET_BOTTOM] - 5, apdat_.resCom_.img);
+                }
+                // タッチ
+                GameView.AddTouch(2, TouchOption.Create(2));
+
+			}
+            else if(type_ == TYPE_PULL_POWER_UP)
+            {
+                if(debugInfo)
+                {
+                    // 白抜き
+                    int value = 140;
+                    g.SetRenderMode(Graphics.ADD, value, 255 - value);
+                    g.SetColor(Graphics.GetColorOfRGB(255, 255, 255));
+                    int ox = g.GetOriginX();
+                    int oy = g.GetOriginY();
+                    g.SetOrigin(0, 0);
+                    g.FillRect(0, 25, GameForm.VIEW_W, GameForm.VIEW_H);
+                    g.SetOrigin(ox, oy);
+                    g.SetRenderMode(Graphics.ALPHA, 255, 0);
+                }
+
+                int cx = 120;
+                int cy = (240 - g.GetOriginY()) / 2;
+                int n = 4;
+
+                int time2 = 16;
+                int time3 = 8;
+
+                int time5 = TYPE_EQUIP_RESIDENT_LIST;
+
+                int w = 60, h = 12;
+                w = frame_ * (RACE_W / n);
+                if(w > 240) w = 240;
+                h = frame_ * ((time5 - 12) / n);
+                if(h > time5) h = time5;
+
+                int x = cx - w / 2, y = cy - h / 2;
+
+                if(frame_ >= time2)
+                {
+                    int x1 = 120;
+                    int y1 = 120;
+                    int bx = Graph.Easing(0, 120, time3, frame_ - time2, 80);
+                    int by = 20;
+                    int x2 = x1 - bx;
+                    int y2 = y1 - by;
+                    int bw = bx * 2;
+                    int bh = by * 2;
+                    g.SetColor(Graphics.GetColorOfRGB(22, 120, 255));
+                    int a = 153;
+                    g.SetRenderMode(Graphics.ADD, a, 255 - a);
+                    g.FillRect(x2, y2, bw, bh);
+                    g.SetRenderMode(Graphics.ALPHA, 255, 0);
+                    if(frame_ >= time2 + 10)
+                    {
+                        // ウィンドウ
+                        int x3 = x1 - TYPE_INVEST_LIST;
+                        int w3 = 126, h3 = 92;
+                        int y3 = y1 - TYPE_BLOCK_GROUP_LIST;
+                        AppData.FillRect2(g, x3, y3, w3, h3, Graphics.GetColorOfRGB(TYPE_CROP_RANK_UP, 98, 169), Graphics.GetColorOfRGB(187, 197, 252));
+                        AppData.DrawGradation(g, x3 + 2, y3 + 2, w3 - 4, h3 - 4, 3, 120, 255, 233, 254, 249);
+                        // バー
+                        apdat_.resCom_.seb[78].DrawFrame(g, 120, 83, apdat_.resCom_.img);
+                        // 値
+                        int eventId = eventIds_[page_];
+                        resEvents_[eventId].seb[1].DrawFrame(g, 94, 173, resEvents_[eventId].img, 0, 0);
+                        resEvents_[eventId].seb[1].DrawFrame(g, 146, 173, resEvents_[eventId].img, 0, 1);
+                        // キャラクター
+                        ChipModel chipModel = null;
+                        for(int i = 0; i < apdat_.chipModels_.Length; i++)
+                        {
+                            if(apdat_.chipModels_[i] == null) continue;
+                            if(apdat_.chipModels_[i].crop_ == -1) continue;
+                            chipModel = apdat_.chipModels_[i];
+                            break;
+                        }
+                        apdat_.resChip_.DrawSeb(g, 90, 129, chipModel.seb_, 3);
+
+                        int v1 = 148;
+                        g.ClipRect(0, 0, 240, v1 - 4, true);
+                        int anim = 22;
+                        if(frame_ >= time2 + 10)
+                        {
+                            if(frame_ < time2 + 20) anim = 8;
+                            else anim = 42;
+                        }
+                        apdat_.DrawCharacter(g, 120, v1, anim, 0, human_.GetCharacter().height_, human_.body_, human_.face_);
+                        g.PopClip();
+                        // 文字
+                        g.SetColor(AppData.COLOR_WHITE);
+                        g.DrawStringBold(LF("10,,+1"), LT("収穫"), 114, y3 + h3 - 14, AppData.COLOR_BLACK, Graphics.RIGHT);
+                        // 値
+                        int value3 = value3_;
+                        int value4 = value4_;
+
+                        int vy1 = y3 + h3 - 14 + 1 - Graph.Easing(0, 14, 20, frame_ - (time2 + 30), 80);
+                        int vy2 = y3 + h3 + 1 - Graph.Easing(0, 14, 20, frame_ - (time2 + 30), 80);
+                        g.ClipRect(x3 + 1, y3 + h3 - 14, w3 - 2, 12, true);
+                        apdat_.DrawNumImage(g, 21, string.Empty, value4, AppData.NUM_KO, 126, vy1, 0, 1);
+                        apdat_.DrawNumImage(g, 21, string.Empty, value3, AppData.NUM_KO, 126, vy2, 0, 1);
+                        g.PopClip();
+
+                        if(frame_ >= time2 + 20)
+                        {
+                            int frame = frame_ - (time2 + 20);
+                            if(frame < human_.GetCharacter().GetPullPower() * 3 + 6)
+                            {
+                                for(int k = 0; k < human_.GetCharacter().GetPullPower(); k++)
+                                {
+                                    if(k * 3 > frame) continue;
+                                    if(k + 1 < human_.GetCharacter().GetPullPower() && frame - (k + 1) * 3 >= 6) continue;
+                                    int c6 = frame - k * 3;
+                                    if(c6 > 6)
+                                        c6 = 6;
+
+                                    apdat_.resCom_.seb[TYPE_EVENT_LOG].DrawFrame(g, 107, 115 - c6 * 3, apdat_.resCom_.img, apdat_.cropData_[chipModel.crop_].icon_, -1);
+                                }
+                            }
+                        }
+
+                        if(frame_ >= time2 + 10)
+                        {
+                            w = 172;
+                            h = 24;
+                            x = Graph.Easing(-w, 18, time3, frame_ - time2, 80);
+                            y = 170;
+
+                            g.SetColor(Graphics.GetColorOfRGB(7, TYPE_CREATE_ITEM_LIST, 158));
+                            g.FillRect(x1 - w / 2, 170, w, h);
+                            apdat_.resCom_.seb[TYPE_NOTES].DrawFrame(g, x1 - w / 2 + 1, 171, apdat_.resCom_.img, 1, -1);
+                            g.SetColor(AppData.COLOR_BLACK);
+                            g.DrawString(LF("10,,+1"), LT("一度に収穫できる量がアップ"), 120, 176, Graphics.HCENTER);
+                            int a2 = frame_ - (time2 + 30);
+                            int[] list4 = new int[]{
+                                0,
+                                4,
+                                6,
+                                10,
+                                16,
+                            };
+                            int[][] list3 = new int[][]{
+                                    new int[]{176, 93},
+                                    new int[]{TYPE_TO_CONTEST, 109},
+                                    new int[]{150, 158},
+                                    new int[]{119, 84},
+                                    new int[]{99, 160},
+                            };
+                            for(int i = 0; i < list4.Length; i++)
+                            {
+                                int a3 = list4[i];
+                                if(a2 >= a3 && a2 < 12 + a3)
+                                {
+                                    int a4 = a2 - a3;
+                                    apdat_.resCom_.seb[60].DrawFrame(g, list3[i][0], list3[i][1], apdat_.resCom_.img, a4);
+                                }
+                            }
+                        }
+                    }
+                }
+
+
+                // タッチ
+                GameView.AddTouch(2, TouchOption.Create(2));
+
+            }
+            else if(type_ == TYPE_EVENT_LOG)
+            {
+                string title = LT("農園の歩み");
+                int flag = MyFormBase.WNDFLAG_BOX;
+                int[] rect = DrawWindow(g, 224, 174, title, 9, 21, 21, flag);
+
+                // スクロールバー
+                int x1 = rect[WNDRET_RIGHT] - 6;
+                int y1 = rect[WNDRET_BOX_TOP];
+                int w1 = 3;
+                int h1 = rect[WNDRET_BOX_BOTTOM] - rect[WNDRET_BOX_TOP];
+                int margin1 = 0;
+                int id2 = 131072;
+
+                int b = 6;
+                int c = ary1_.Size();
+                GameView.AddTouch(g, 12, x1, y1, w1, h1 + margin1, 0x40000, TouchOption.Create(c, b, id2));
+
+
+
+                // ヘッダー
+                int x = rect[WNDRET_LEFT] + TYPE_BLOCK_GROUP_LIST;
+                int y = rect[WNDRET_TOP] + 6;
+                g.SetColor(AppData.COLOR_BLUE);
+                g.DrawString(LT("名前"), x, y, Graphics.LEFT);
+                g.DrawString(LT("年月"), rect[WNDRET_BOX_RIGHT] - 10, y, Graphics.RIGHT);
+
+                // 背景
+
+                x = rect[WNDRET_BOX_LEFT] + 6;
+                y = rect[WNDRET_BOX_TOP] + 11;
+                int x2 = rect[WNDRET_BOX_LEFT] + 4;
+                int x3 = rect[WNDRET_BOX_LEFT] + 24;
+                int x4 = rect[WNDRET_BOX_RIGHT] - 10;
+
+                for(int i = 0; i < ary1_.Size() && i < 6; i++)
+                {
+                    EventLog el = (EventLog)ary1_.ElementAt(i + scrollValue_);
+                    string ym = "-";
+                    int year = (apdat_.eventYM_[el.event_] >> 16) + 1;
+                    int mon = (apdat_.eventYM_[el.event_] & 0xffff) + 1;
+                    if(apdat_.eventYM_[el.event_] != 0)
+                    {
+                        ym = StringUtil.Replace(LT("<0>年<1>月"), year + "\t" + mon);
+                    }
+
+
+
+                    if(el.type_ == 1)
+                    {
+                        apdat_.resCom_.seb[TYPE_EVENT_LOG].DrawFrame(g, x2, y - 2, apdat_.resCom_.img, el.icon_, -1);
+                    }
+                    else
+                    {
+                        apdat_.resCom_.seb[140].DrawFrame(g, x2, y - 2, apdat_.resCom_.img, el.icon_, -1);
+                    }
+                    g.SetColor(AppData.COLOR_BLACK);
+                    g.DrawString(LF("10,,+1"), el.name_, x3, y, Graphics.LEFT);
+                    g.DrawString(LF("10,,+1"), ym, x4, y, Graphics.RIGHT);
+                    if(select_ == i + scrollValue_)
+                    {
+                        apdat_.resCom_.seb[0].Draw(g, rect[WNDRET_RIGHT] - 10, y + 6, apdat_.resCom_.img);
+                    }
+
+                    GameView.AddTouch(g, 11, rect[WNDRET_BOX_LEFT], y - 2, rect[WNDRET_BOX_WIDTH] + 1, 16, 0x20000 | i + scrollValue_);
+
+                    y += 16;
+                }
+
+                // フッター
+                y = GetBoxFooterY(rect[WNDRET_BOX_BOTTOM]);
+                g.SetColor(AppData.COLOR_BLUE);
+                if(ary1_.Size() > 0)
+                {
+                    EventLog el = (EventLog)ary1_.ElementAt(select_);
+                    string point = LT("--pt");
+                    if(apdat_.eventYM_[el.event_] != 0)
+                    {
+                        point = StringUtil.Replace(LT("＋<0>pt"), JString.ValueOf(el.clearPoint_));
+                    }
+                    g.DrawString(point, rect[WNDRET_BOX_RIGHT] - 10, y, Graphics.RIGHT);
+                    g.DrawString(LT("ｸﾘｱﾎﾟｲﾝﾄ"), rect[WNDRET_BOX_LEFT] + 90 + (Jp() ? 0 : -20), y);
+                }
+
+            }
+            else if(type_ == TYPE_REQUEST_LIST)
+            {
+                string title = LT("依頼一覧");
+                int flag = MyFormBase.WNDFLAG_BOX;
+                int[] rect = DrawWindow(g, 224, 174, title, 9, 21, 21, flag);
+
+                // スクロールバー
+                int x1 = rect[WNDRET_RIGHT] - 7;
+                int y1 = rect[WNDRET_BOX_TOP] + 1;
+                int w1 = 3;
+
+                int a = 0;
+                int b = 6;
+                int c = ary1_.Size();
+                int d = rect[WNDRET_BOX_HEIGHT] - 3;
+
+                GameView.AddTouch(g, 12, x1, y1, w1, d + a, 0x40000, TouchOption.Create(c, b, 0x20000));
+
+                // ヘッダー
+                int y = GetBoxHeaderY(rect[WNDRET_BOX_TOP]);
+                g.SetColor(AppData.COLOR_BLACK);
+                int x = rect[WNDRET_BOX_LEFT] + 153;
+                g.DrawString(LT("作物"), x, y);
+
+                int x2 = rect[WNDRET_BOX_LEFT] + 4;
+                int x3 = rect[WNDRET_BOX_LEFT] + TYPE_PURCHASE_LICENSE_LIST;
+                int x4 = rect[WNDRET_LEFT] + 159;
+                int x5 = rect[WNDRET_BOX_LEFT] + 15;
+
+                y = rect[WNDRET_BOX_TOP] + 4;
+                int w2 = 199;
+                int h2 = 18;
+                for(int i = 0; i < 6; i++)
+                {
+                    int index = i + scrollValue_;
+                    if(index >= ary1_.Size()) break;
+
+                    RequestData data1 = (RequestData)ary1_.ElementAt(index);
+                    CompanyData data2 = apdat_.companyData_[data1.company_];
+
+                    // 選択状態
+                    if(select_ == index)
+                    {
+                        AppData.FillRect(g, x2, y - 2, w2, h2, AppData.COLOR_SELECT);
+                    }
+
+                    // 会社のキャラクター
+                    apdat_.characters_[data2.chara_].DrawBustup(g, x5 - (Jp() ? 0 : 2), y + 14);
+
+                    // 依頼の名前
+                    g.SetColor(AppData.COLOR_BLACK);
+                    g.DrawString(LF("10,,+1"), data1.name_, x3 - (Jp() ? 0 : 6), y);
+
+
+
+                    if(data1.enter_ == true)
+                    {
+                        int restMonth = data1.GetRestMonthCount(apdat_.save_.ints[0], apdat_.save_.ints[1]);
+                        if(page_ == 0)
+                        {
+                            bool hoge = true;
+                            if(Language.GetLanguageCode() == "en-US")
+                            {
+                                hoge = false;
+                            }
+                            if(loopCounter_ / 10 % 2 == 0)
+                            {
+                                apdat_.DrawRestMonthImage(g, restMonth, rect[WNDRET_LEFT] + (hoge ? 112 : 96), y);
+                            }
+                            int c4 = data1.GetTotalProgress();
+                            int x6 = rect[WNDRET_BOX_LEFT] + 160 + 8;
+                            int x7 = x6 + 18;
+                            apdat_.DrawGauge01(g, x6, y + 2, c4, POINT_DIV_QUANTITY, 0);
+                            apdat_.DrawNumImage(g, 8, c4, x7, y + 3, 0, 1);
+                        }
+                    }
+                    else
+                    {
+                        int[] needsCrop = data1.GetCrops();
+                        for(int j = 0; j < needsCrop.Length; j++)
+                        {
+                            apdat_.DrawCropIcon2(g, x4 + 18 * j, y - 2, needsCrop[j]);
+                        }
+                    }
+
+                    if(data1.new_ == true)
+                    {
+                        if(loopCounter_ / 10 % 2 == 0)
+                        {
+                            apdat_.resCom_.seb[TYPE_HIDDEN_PLACE_INFO].DrawFrame(g, x5 - 8, y, apdat_.resCom_.img);
+                        }
+                    }
+
+                    if(select_ == index)
+                    {
+                        apdat_.resCom_.seb[0].Draw(g, x2 + w2 + 4, y + 8, apdat_.resCom_.img);
+                    }
+
+                    GameView.AddTouch(g, 11, rect[WNDRET_BOX_LEFT], y - 2, rect[WNDRET_BOX_WIDTH] + 1, h2, 0x20000 | index);
+
+                    y += h2;
+                }
+
+                // フッター
+                y = GetBoxFooterY(rect[WNDRET_BOX_BOTTOM]);
+                g.DrawString(LT("タッチで詳細を見ます"), 120, y, Graphics.HCENTER);
+			}
+            else if(type_ == TYPE_REQUEST_INFO)
+            {
+                RequestData data1 = (RequestData)ary1_.ElementAt(select_);
+                CompanyData data2 = apdat_.companyData_[data1.company_];
+
+                string title = StringUtil.Replace(LT("<0>の依頼"), data1.name_);
+                if(ary1_.Size() > 1)
+                {
+                    title = StringUtil.Replace(LT("<0>の依頼 <1>/<2>"), data1.name_ + "\t" + (select_ + 1) + "\t" + ary1_.Size());
+                }
+
+                int flag = MyFormBase.WNDFLAG_BOX;
+                if(ary1_.Size() > 1)
+                {
+                    flag = flag | MyFormBase.WNDFLAG_LEFT_ARW | MyFormBase.WNDFLAG_RIGHT_ARW;
+                }
+                int[] rect = DrawWindow(g, 224, 189, title, 3, 3, 21, flag);
+
+                // ヘッダー
+                int h = 12;
+                int y = GetBoxHeaderY(rect[WNDRET_BOX_TOP]);
+
+                // 吹き出し
+
+                int c1 = 22;
+                int c2 = 3;
+                int c3 = 193;
+                int c4 = 42;
+
+                apdat_.DrawFukidashiEvent(g, rect[WNDRET_BOX_LEFT] + c1, rect[WNDRET_BOX_TOP] + c2, c3, c4);
+                apdat_.characters_[data2.chara_].Draw(g, rect[WNDRET_BOX_LEFT] + 12, rect[WNDRET_BOX_TOP] + TYPE_HIDDEN_PLACE_INFO, 21, 0);
+                TextLayout.Draw(g, data1.GetComment(), rect[WNDRET_BOX_LEFT] + c1, rect[WNDRET_BOX_TOP] + c2, c3, c4, AppData.COLOR_DARK_GRAY, 4, TYPE_CROP_LIST);
+
+                // クエストの説明
+
+                int x = rect[WNDRET_BOX_LEFT] + 24 + h / 2;
+                int x2 = rect[WNDRET_BOX_LEFT] + 44 + h / 2;
+                int x3 = rect[WNDRET_BOX_LEFT] + TYPE_CONTEST_PREPARE + h / 2;
+                int x4 = rect[WNDRET_BOX_LEFT] + 174;
+                int x5 = x3;
+                int x6 = rect[WNDRET_BOX_LEFT] + 174;
+                int x7 = rect[WNDRET_BOX_LEFT] + 23;
+                int w2 = 103;
+                int w3 = TYPE_TOUR_RESULT_DETAIL;
+                int h2 = 19;
+
+                y = rect[WNDRET_BOX_TOP] + TYPE_PULL_POWER_UP;
+
+                g.SetColor(AppData.COLOR_BLACK);
+                g.DrawString(StringUtil.Replace(LT("依頼Lv.<0>"), JString.ValueOf(data1.lv_)), x7, y);
+
+                // 依頼Lv
+
+                int lv1 = -1;
+
+                if(data1.lv_ >= 8)
+                {
+                    lv1 = 0;
+                }
+                else if(data1.lv_ >= 5)
+                {
+                    lv1 = 1;
+                }
+                else if(data1.lv_ >= 3)
+                {
+                    lv1 = 2;
+                }
+
+
+                if(lv1 != -1)
+                {
+                    apdat_.resCom_.seb[103].DrawFrame(g, x7 + TYPE_FACTORY_INFO - (Jp() ? 0 : 15), y - 1 + (Jp() ? 0 : 2), apdat_.resCom_.img, lv1);
+                }
+
+                if(data1.enter_ == true)
+                {
+                    int restMonth = data1.GetRestMonthCount(apdat_.save_.ints[0], apdat_.save_.ints[1]);
+                    bool hoge = true;
+                    if(Language.GetLanguageCode() == "en-US")
+                    {
+                        hoge = false;
+                    }
+                    apdat_.DrawRestMonthImage(g, restMonth, rect[WNDRET_BOX_LEFT] + (hoge ? 142 : 132), y + 1);
+                }
+                else
+                {
+                    g.SetColor(AppData.COLOR_BLUE);
+                    string restMonthStr = data1.GetRestMonthMsg(apdat_.save_.ints[0], apdat_.save_.ints[1]);
+                    g.DrawString(restMonthStr, x7 + w2 + w3, y, Graphics.RIGHT);
+                }
+
+                // リスト
+                y = rect[WNDRET_BOX_TOP] + TYPE_ITEM_MENU;
+
+                for(int i = 0; i < 4; i++)
+                {
+                    int x8 = y - 4 + h2 * i;
+
+                    if(i == 0)
+                    {
+                        g.SetColor(Graphics.GetColorOfRGB(247, 164, 160));
+                    }
+                    else
+                    {
+                        g.SetColor(Graphics.GetColorOfRGB(255, 220, 218));
+                    }
+
+                    g.FillRect(x7, x8 + 1, w2 - 1, h2 - 1);
+
+                    if(i == 0)
+                    {
+                        g.SetColor(Graphics.GetColorOfRGB(247, 181, 156));
+                    }
+                    else
+                    {
+                        g.SetColor(Graphics.GetColorOfRGB(255, 228, 217));
+                    }
+
+                    g.FillRect(x7 + w2, x8 + 1, w3, h2 - 1);
+                }
+                g.SetColor(AppData.COLOR_BLACK);
+                g.DrawString(LF("10,,+1"), LT("必要な材料"), x2 + (Jp() ? 0 : 5), y, Graphics.LEFT);
+                g.DrawString(LF("10,,+1"), LT("個数"), x4 - (Jp() ? 0 : 3), y, Graphics.RIGHT);
+
+                y += 19;
+
+                Vector v1 = new Vector();
+                Vector v2 = new Vector();
+
+                // 対象となるマップ上にある作物
+                for(int k = 0; k < apdat_.map_.blocks_.Size(); k++)
+                {
+                    Block block = (Block)apdat_.map_.blocks_.ElementAt(k);
+                    for(int j = 0; j < data2.pos_.Size(); j++)
+                    {
+                        int[] pos = (int[])data2.pos_.ElementAt(j);
+                        MapChip mapchip = block.mapchip_;
+
+                        bool isFind = false;
+                        for(int l = 0; l < data1.crops_.Length; l++)
+                        {
+                            if(data1.crops_[l] == block.crop_.id_)
+                            {
+                                isFind = true;
+                                break;
+                            }
+                        }
+                        if(isFind == false) continue;
+
+                        int dx = JMath.Abs(mapchip.xi_ - pos[0]);
+                        int dy = JMath.Abs(mapchip.yi_ - pos[1]);
+                        if(dx <= 3 && dy <= 3)
+                        {
+                            if(v1.IndexOf(block.crop_) == -1)
+                            {
+                                v1.AddElement(block.crop_);
+                            }
+                            v2.AddElement(block);
+                        }
+                    }
+                }
+
+                int[] needsCrop = data1.GetCrops();
+                int[] needsCount = data1.GetNormas();
+
+                for(int i = 0; i < 3; i++)
+                {
+                    if(i < needsCrop.Length)
+                    {
+                        CropData data3 = apdat_.cropData_[needsCrop[i]];
+                        apdat_.DrawCropIcon2(g, x, y - 3, data3);
+                        g.SetColor(AppData.COLOR_BLACK);
+                        bool isMatch = false;
+                        for(int k = 0; k < v1.Size(); k++)
+                        {
+                            CropData data4 = (CropData)v1.ElementAt(k);
+                            if(data4.id_ == needsCrop[i])
+                            {
+                                isMatch = true;
+                                break;
+                            }
+                        }
+
+                        if(isMatch == false)
+                        {
+                            g.SetColor(AppData.COLOR_RED);
+                        }
+                        g.DrawString(LF("10,,+1"), data3.GetName(), x2, y);
+                        string str = StringUtil.Replace(LT("<0>個"), JString.ValueOf(needsCount[i]));
+                        if(data1.enter_ == true)
+                        {
+                            int q = data1.GetRestNorma(data3);
+                            str = StringUtil.Replace(LT("<0>/<1>個"), (needsCount[i] - q) + "\t" + needsCount[i]);
+                        }
+                        g.DrawString(LF("10,,"), str, x6 + 10, y, Graphics.RIGHT);
+
+                        if(isMatch == false && loopCounter_ / 10 % 2 == 0)
+                        {
+                            apdat_.resCom_.seb[104].DrawFrame(g, x7 + w2 + w3 + 2, y - 2, apdat_.resCom_.img);
+                        }
+                    }
+                    else
+                    {
+                        g.SetColor(AppData.COLOR_BLACK);
+                        g.DrawString(LT("―"), x5, y, Graphics.HCENTER);
+                        g.DrawString(LT("―"), x6 - 6, y, Graphics.RIGHT);
+                    }
+                    y += h2;
+                }
+                // フッター
+                y = GetBoxFooterY(rect[WNDRET_BOX_BOTTOM]);
+                if(data1.enter_ == true)
+                {
+                    g.SetColor(AppData.COLOR_RED);
+					int[] ret = DrawCommand(g, LT("依頼を解除する"), 120, y, Graphics.HCENTER, true, 10, true);
+                    GameView.AddTouch(
+                        g,
+                        2,
+                        ret[CMND_RECT_X],
+                        ret[CMND_RECT_Y],
+                        ret[CMND_RECT_W],
+                        ret[CMND_RECT_H],
+                        0,
+                        TouchOption.Create(2).Margin(40, 40, 40, 40)
+                    );
+                }
+                else
+                {
+                    g.SetColor(AppData.COLOR_BLACK);
+					int[] ret = DrawCommand(g, LT("依頼を引き受ける"), 120, y, Graphics.HCENTER, true, 10, true);
+                    GameView.AddTouch(
+                        g,
+                        2,
+                        ret[CMND_RECT_X],
+                        ret[CMND_RECT_Y],
+                        ret[CMND_RECT_W],
+                        ret[CMND_RECT_H],
+                        0,
+                        TouchOption.Create(2).Margin(40, 40, 40, 40)
+                    );
+                }
+
+            }
+            else if(type_ == TYPE_REQUEST_ENTRY)
+            {
+                string title = LT("依頼ｽﾀｰﾄ");
+                int flag = MyFormBase.WNDFLAG_BOX;
+                int[] rect = DrawWindow(g, 224, 174, title, 4, 1, 6, flag);
+                // 以来開始
+                int eventId = eventIds_[0];
+                resEvents_[eventId].seb[10].DrawFrame(g, 120, rect[WNDRET_BOX_TOP] + 3, resEvents_[eventId].img, 1, -1);
+                g.SetColor(AppData.COLOR_EVENT_RECT);
+				g.DrawRect(rect[WNDRET_BOX_LEFT] + 17, rect[WNDRET_BOX_TOP] + 2, 181, 81);
+
+                // キャラクター
+                short[] charaRect = resEvents_[eventId].seb[10].GetBoundingRect(1);
+                int charaLeft = 120 - charaRect[2] / 2 - 1;
+                int charaTop = rect[WNDRET_TOP] + 1;
+                int charaWidth = charaRect[2] + 1;
+                int charaHeight = charaRect[3] + 1;
+                int h = rect[WNDRET_BOX_TOP] + 79;
+
+                CompanyData data1 = apdat_.companyData_[request_.company_];
+                apdat_.resCom_.seb[TYPE_USE_ELEMENT_CHIPMODEL_INFO].DrawFrame(g, rect[WNDRET_BOX_LEFT] + TYPE_PULL_POWER_UP, h, apdat_.resCom_.img, apdat_.characters_[data1.chara_].talk_);
+                apdat_.DrawFukidashi(g, rect[WNDRET_BOX_LEFT] + TYPE_PULL_POWER_UP, h - 30 + loopCounter_ / 10 % 2, 0);
+
+                g.SetClip(charaLeft, charaTop, charaWidth, charaHeight);
+                for(int i = 0; i < ary1_.Size(); i++)
+                {
+                    Human h2 = (Human)ary1_.ElementAt(i);
+
+                    apdat_.DrawCharacter(g, rect[WNDRET_BOX_LEFT] + 112 + i * 20, h, 2, 0, h2.GetCharacter().height_, h2.body_, h2.face_);
+                    if(frame_ >= 60 && i == 0)
+                        apdat_.DrawFukidashi(g, rect[WNDRET_BOX_LEFT] + 112 + i * 20, h - 30 + h2.GetCharacter().height_ + loopCounter_ / 10 % 2, 1);
+                }
+                g.ClearClip();
+
+                h = rect[WNDRET_BOX_TOP] + 93;
+                int clip = frame_;
+                if(clip > h + 240) clip = 240 - h;
+                g.SetClip(0, h, 240, clip);
+                string msg = LT("<co=003CFF>『<0>』</co>の\n依頼が始まります!!");
+                string msg2 = StringUtil.Replace(msg, data1.name_);
+                TextLayout.Draw(g, msg2, 30, h, 180, 44, AppData.COLOR_BLACK, 4, TYPE_CROP_LIST);
+                g.ClearClip();
+
+                // next
+                if(frame_ >= 60)
+                {
+                    apdat_.resCom_.seb[8].Draw(g, rect[WNDRET_RIGHT] - 4, rect[WNDRET_BOTTOM] - 5, apdat_.resCom_.img);
+                }
+                // タッチ
+                GameView.AddTouch(2, TouchOption.Create(2));
+
+            }
+            else if(type_ == TYPE_FACTORY_INFO)
+            {
+                string title = LT("所持している成分");
+                int flag = MyFormBase.WNDFLAG_BOX;
+                int[] rect = DrawWindow(g, 174, 186, title, 4, 4, 21, flag);
+
+                // リスト背景
+
+                int x = 120;
+                int y = rect[WNDRET_BOX_TOP] + 4;
+                int w = 150;
+                int h = 16;
+
+                for(int i = 0; i < 8; i++)
+                {
+                    if(i % 2 == 0)
+                    {
+                        g.SetColor(Graphics.GetColorOfRGB(208, 243, 255));
+                    }
+                    else
+                    {
+                        g.SetColor(Graphics.GetColorOfRGB(208, 220, 255));
+                    }
+                    g.FillRect(x - w / 2, y, w, h);
+
+                    if(i % 2 == 0)
+                    {
+                        g.SetColor(Graphics.GetColorOfRGB(141, 212, 232));
+                    }
+                    else
+                    {
+                        g.SetColor(Graphics.GetColorOfRGB(141, 168, 232));
+                    }
+
+                    g.FillRect(x - w / 2, y, 16, 16);
+                    y += h + 1;
+                }
+
+                x = 120 - w / 2;
+                y = rect[WNDRET_BOX_TOP] + 4;
+                for(int i = 0; i < 8; i++)
+                {
+                    int n = i;
+                    int x1 = x;
+                    int x2 = x1 + 16 + 2;
+                    int x3 = x + w - 2;
+                    apdat_.resCom_.seb[TYPE_OPEN_CHIPITEM].DrawFrame(g, x1, y, apdat_.resCom_.img, n, -1);
+                    g.SetColor(AppData.COLOR_BLACK);
+                    g.DrawString(Factory.ELEMENT_NAME[n], x2, y + 2);
+                    g.DrawString(Factory.ValueToString(apdat_.factory_.elements_[n]), x3, y + 2, Graphics.RIGHT);
+
+                    y += (h + 1);
+                }
+
+                // フッター
+                y = GetBoxFooterY(rect[WNDRET_BOX_BOTTOM]);
+                g.SetColor(AppData.COLOR_BLACK);
+				int[] ret = DrawCommand(g, LT("閉じる"), 120, y, Graphics.HCENTER, select_ == 0, 10, select_ == 0);
+                GameView.AddTouch(
+                    g,
+                    2,
+                    ret[CMND_RECT_X],
+                    ret[CMND_RECT_Y],
+                    ret[CMND_RECT_W],
+                    ret[CMND_RECT_H],
+                    0,
+                    TouchOption.Create(2).Margin(40, 40, 40, 40)
+                );
+			}
+            else if(type_ == TYPE_CREATE_ITEM_LIST)
+            {
+                string title = LT("ｱｲﾃﾑ作成");
+                int flag = MyFormBase.WNDFLAG_BOX;
+                int[] rect = DrawWindow(g, 224, 192, title, 9, 21, TYPE_INVEST_LIST, flag);
+
+
+                // リスト
+
+                int x = rect[WNDRET_LEFT] + 16;
+
+                int y = GetBoxHeaderY(rect[WNDRET_BOX_TOP]);
+                int a = 0;
+                int b = 5;
+                int c = ary1_.Size();
+                int d = rect[WNDRET_BOX_BOTTOM] - rect[WNDRET_BOX_TOP] + a;
+                GameView.AddTouch(g, 12, rect[WNDRET_RIGHT] - 7, rect[WNDRET_BOX_TOP], 3, d, 0x40000, TouchOption.Create(c, b, 0x20000));
+
+
+                int x1 = rect[WNDRET_BOX_LEFT] + 3;
+                int x2 = rect[WNDRET_BOX_LEFT] + 21;
+                int x3 = rect[WNDRET_BOX_LEFT] + 107;
+                int x4 = rect[WNDRET_BOX_RIGHT] - 9;
+
+                // ダミー背景
+                int w2 = TYPE_CROP_INFO;
+                AppData.FillRect(g, x4 - w2, rect[WNDRET_BOX_TOP] + 1, w2, rect[WNDRET_BOX_BOTTOM] - rect[WNDRET_BOX_TOP] - 2, Graphics.GetColorOfRGB(221, 224, 228));
+                AppData.FillRect(g, x4 - w2 * 2, rect[WNDRET_BOX_TOP] + 1, w2, rect[WNDRET_BOX_BOTTOM] - rect[WNDRET_BOX_TOP] - 2, Graphics.GetColorOfRGB(223, 255, 191));
+
+                y = rect[WNDRET_BOX_TOP] + 6;
+                for(int i = 0; i < 5; i++)
+                {
+                    int index = i + scrollValue_;
+                    if(index >= ary1_.Size()) break;
+
+                    ItemData data1 = (ItemData)ary1_.ElementAt(index);
+                    int[][] needsElement = data1.GetNeedsElement();
+
+                    if(select_ == index)
+                    {
+                        g.SetColor(AppData.COLOR_SELECT);
+                        g.FillRect(x1, y, rect[WNDRET_BOX_RIGHT] - 10 - x1 + 1, 16);
+                    }
+
+
+
+                    bool isEnableCreate = true;
+
+                    int x5 = x4;
+                    for(int j = 0; j < needsElement.Length; j++)
+                    {
+                        int type = needsElement[j][0];
+                        int value = needsElement[j][1];
+
+
+                        g.SetColor(AppData.COLOR_BLACK);
+                        if(apdat_.factory_.elements_[type] < value)
+                        {
+                            g.SetColor(AppData.COLOR_RED);
+                            isEnableCreate = false;
+                        }
+                        g.DrawString(value / 10, x5 - 2, y + 2, Graphics.RIGHT);
+
+                        apdat_.resCom_.seb[TYPE_OPEN_CHIPITEM].DrawFrame(g, x5 - w2 + 1, y, apdat_.resCom_.img, type, -1);
+                        x5 -= w2;
+                    }
+
+                    apdat_.resCom_.seb[TYPE_IMPROVEMENT_CONFIG].DrawFrame(g, x1, y, apdat_.resCom_.img, data1.icon_, -1);
+
+                    g.SetColor(AppData.COLOR_BLACK);
+                    if(isEnableCreate == false)
+                    {
+                        g.SetColor(AppData.COLOR_GRAY);
+                    }
+                    g.DrawString(LF("10,,+1"), data1.name_, x2, y + 2, Graphics.LEFT);
+
+                    int stockValue = apdat_.stock_[data1.id_];
+                    if(value1_ != -1 && index == select_) stockValue = value1_;
+                    g.DrawString(stockValue, x3, y + 2, Graphics.HCENTER);
+
+                    if(value1_ != -1 && index == select_)
+                    {
+                        apdat_.resCom_.seb[60].DrawFrame(g, x3, y + 2 + 6, apdat_.resCom_.img, frame2_);
+                    }
+
+
+                    if(value1_ == -1)
+                    {
+                        GameView.AddTouch(g, 11, rect[WNDRET_BOX_LEFT], y, rect[WNDRET_BOX_WIDTH] + 1, 16, 0x20000 | (index), TouchOption.Create(16));
+                    }
+
+                    y += 16;
+                }
+
+                g.SetColor(Graphics.GetColorOfRGB(223, 231, 239));
+                g.FillRect(x4 - w2 * 2 - 1, rect[WNDRET_BOX_TOP] + 1, 1, rect[WNDRET_BOX_HEIGHT] - 3);
+                g.FillRect(x4 - w2 * 2 - 26, rect[WNDRET_BOX_TOP] + 1, 1, rect[WNDRET_BOX_HEIGHT] - 3);
+
+                y = GetBoxHeaderY(rect[WNDRET_BOX_TOP]);
+                g.SetColor(AppData.COLOR_BLACK);
+                g.DrawString(LF("10,+15,+1"), LT("必要な成分"), rect[WNDRET_BOX_RIGHT] - 14, y, Graphics.RIGHT);
+                g.DrawString(LF("10,-2,+1"), LT("所持"), x3, y, Graphics.HCENTER);
+
+                ItemData data2 = (ItemData)ary1_.ElementAt(select_);
+
+                y = rect[WNDRET_BOX_TOP] + 9 + 16 * (select_ - scrollValue_);
+                if(value1_ == -1)
+                {
+                    apdat_.resCom_.seb[0].Draw(g, rect[WNDRET_BOX_RIGHT] - 4, y + 6, apdat_.resCom_.img);
+                }
+
+
+                // 商品の効果
+
+                x = rect[WNDRET_LEFT] + 9;
+                y = GetBoxFooterY(rect[WNDRET_BOX_BOTTOM]);
+                g.SetColor(AppData.COLOR_BLUE);
+                g.DrawString(LT("所持している成分"), 120, y, Graphics.HCENTER);
+
+                x = rect[WNDRET_LEFT] + 4;
+
+                for(int i = 0; i < 4; i++)
+                {
+                    y = GetBoxFooterY(rect[WNDRET_BOX_BOTTOM]) + 18;
+
+                    for(int j = 0; j < 2; j++)
+                    {
+                        int index = i * 2 + j;
+
+                        for(int k = 0; k < data2.elements_.Length; k++)
+                        {
+                            if(data2.elements_[k] > 0 && k == index)
+                            {
+                                g.SetColor(AppData.COLOR_SELECT);
+                                g.FillRect(x + 3, y - 2, 52, 18);
+                            }
+                        }
+
+                        int icon = index;
+                        apdat_.resCom_.seb[TYPE_OPEN_CHIPITEM].DrawFrame(g, x + 3, y - 2, apdat_.resCom_.img, icon, -1);
+                        g.SetColor(AppData.COLOR_BLACK);
+                        g.DrawString(apdat_.factory_.elements_[index] / 10, x + TYPE_REQUEST_LIST - 2, y, Graphics.RIGHT);
+
+                        y += 18;
+                    }
+                    x += TYPE_REQUEST_ENTRY;
+                }
+
+
+
+
+			}
+
+            else if(type_ == TYPE_USE_ELEMENT_CHIPMODEL_INFO)
+            {
+                int flag = MyFormBase.WNDFLAG_BOX;
+                string title = LT("特産品の開発");
+                if(ary1_ != null && ary1_.Size() > 1)
+                {
+                    flag = flag | MyFormBase.WNDFLAG_LEFT_ARW | MyFormBase.WNDFLAG_RIGHT_ARW;
+                    title += " " + (select_ + 1) + "/" + ary1_.Size();
+                }
+
+                int[] rect = DrawWindow(g, 224, 174, title, 9, 3, 21, flag);
+
+                int y = rect[WNDRET_BOX_TOP] + 3;
+
+                int b = 82;
+                int[] rect1 = DrawBuildBack(g, b, y, TYPE_NOTES, TYPE_REQUEST_INFO, false);
+                g.ClipRect(rect1[0] + 2, rect1[1] + 2, rect1[2] - 4, rect1[3] - 4, true);
+                int x = rect1[0] + (rect1[2] - 60) / 2;
+                int y1 = rect1[1] + rect1[3] - TYPE_COMBINATION_DETAIL - 3;
+                int frame = chipModel_.frame_;
+                if(frame < 0)
+                    frame = 0;
+                if(mapchip_ != null)
+                {
+                    frame = mapchip_.GetFrame();
+                }
+                apdat_.DrawChipModel(g, chipModel_, x, y1, false, frame);
+                g.PopClip();
+
+                if(chipModel_.chipItemIndex_ < chipModel_.chipItems_.Length)
+                {
+
+                    ChipItemData chipItemData = apdat_.chipItemData_[chipModel_.chipItems_[chipModel_.chipItemIndex_]];
+                    int[] needs = chipItemData.GetNeedsElement();
+
+                    y = rect[WNDRET_BOX_TOP] + TYPE_IMPROVEMENT_CROP_LIST;
+                    string msg = LT("<co=0,0,255><0></co>の開発をすると\n<co=0,0,255><1>がｱｯﾌﾟ!!</co>");
+                    string str1 = "";
+                    if(chipItemData.bonusPopular_ > 0)
+                    {
+                        str1 = LT("人気");
+                    }
+                    if(chipItemData.bonusAppeal_ > 0)
+                    {
+                        if(StringEx.Length(str1) > 0)
+                        {
+                            str1 = StringUtil.Replace(LT("<0>と魅力"), str1);
+                        }
+                        else
+                        {
+                            str1 = LT("魅力");
+                        }
+                    }
+                    if(chipItemData.bonusPrice_ > 0)
+                    {
+                        if(StringEx.Length(str1) > 0)
+                        {
+                            str1 = StringUtil.Replace(LT("<0>と価格"), str1);
+                        }
+                        else
+                        {
+                            str1 = LT("価格");
+                        }
+                    }
+                    msg = StringUtil.Replace(msg, chipItemData.name_ + "\t" + str1);
+                    TextLayout.Draw(g, msg, rect[WNDRET_BOX_LEFT] + 2, y, rect[WNDRET_BOX_WIDTH] - 4, 28, AppData.COLOR_BLACK, 4, TYPE_CROP_LIST);
+                    y += 40;
+
+                    g.SetColor(AppData.COLOR_BLACK);
+                    x = rect[WNDRET_BOX_LEFT] + 6;
+                    g.DrawString(LF("10,,+1"), LT("費用"), x, y);
+
+                    x = rect[WNDRET_BOX_LEFT] + TYPE_CROP_LIST;
+                    apdat_.resCom_.seb[TYPE_OPEN_CHIPITEM].DrawFrame(g, x - (Jp() ? 0 : 3), y - 2, apdat_.resCom_.img, needs[0]);
+                    g.DrawString(LF("10,-1,+1"), Factory.ELEMENT_NAME[needs[0]], x + 18, y);
+                    g.DrawString(LF("10,-3,+1"), needs[1] / 10, x + TYPE_NOTES, y);
+
+                    g.SetColor(AppData.COLOR_BLUE);
+                    if(apdat_.factory_.elements_[needs[0]] < needs[1])
+                    {
+                        g.SetColor(AppData.COLOR_RED);
+                    }
+                    g.DrawString(LF("10,,+1"), LT("所持"), rect[WNDRET_BOX_RIGHT] - 8 - 30, y, Graphics.RIGHT);
+                    g.DrawString(LF("10,,+1"), apdat_.factory_.elements_[needs[0]] / 10, rect[WNDRET_BOX_RIGHT] - 8, y, Graphics.RIGHT);
+
+                    y = GetBoxFooterY(rect[WNDRET_BOX_BOTTOM]);
+                    if(apdat_.factory_.elements_[needs[0]] < needs[1])
+                    {
+                        g.SetColor(AppData.COLOR_RED);
+                        g.DrawString(LT("成分が足りません…"), 120, y, Graphics.HCENTER);
+                    }
+                    else
+                    {
+                        g.SetColor(AppData.COLOR_BLACK);
+						int[] ret = DrawCommand(g, LT("特産品を開発する"), 120, y, Graphics.HCENTER, true, 10, true);
+                        GameView.AddTouch(
+                            g,
+                            2,
+                            ret[CMND_RECT_X],
+                            ret[CMND_RECT_Y],
+                            ret[CMND_RECT_W],
+                            ret[CMND_RECT_H],
+                            0,
+                            TouchOption.Create(2).Margin(40, 40, 40, 40)
+                        );
+                    }
+
+                }
+                else
+                {
+                    y = rect[WNDRET_BOX_TOP] + TYPE_IMPROVEMENT_CROP_LIST + 16;
+                    string msg = LT("開発できる特産品が\nありません");
+                    TextLayout.Draw(g, msg, rect[WNDRET_BOX_LEFT] + 2, y, rect[WNDRET_BOX_WIDTH] - 4, 28, AppData.COLOR_BLACK, 4, TYPE_CROP_LIST);
+                    y = GetBoxFooterY(rect[WNDRET_BOX_BOTTOM]);
+                    g.SetColor(AppData.COLOR_BLACK);
+					int[] ret = DrawCommand(g, LT("閉じる"), 120, y, Graphics.HCENTER, true, 10, true);
+                    GameView.AddTouch(
+                        g,
+                        2,
+                        ret[CMND_RECT_X],
+                        ret[CMND_RECT_Y],
+                        ret[CMND_RECT_W],
+                        ret[CMND_RECT_H],
+                        0,
+                        TouchOption.Create(2).Margin(40, 40, 40, 40)
+                    );
+                }
+            }
+            else
+            {
+
+				_draw10(g);
+            }
+
+        }
+	}
+}

@@ -1,0 +1,503 @@
+using data;
+using game;
+using java;
+using java.lang;
+using java.util;
+using bririlin;
+using bririlin.common.cfg;
+using bririlin.unity;
+using bririlin.unity.ui;
+using bririlin.unity.util;
+using main;
+
+namespace form
+{
+    public partial class SubForm : MyFormBase
+    {
+        public override bool Init()
+        {
+            base.Init();
+            if (Config.PRINT)
+            {
+                Log.Info("SubForm.init " + type_);
+            }
+            apdat_ = AppData.GetInstance();
+            canvas_ = Canvas.GetInstance();
+            formMan_ = FormManager.GetInstance();
+            canvas_.DecideKeyState();
+            jingle_ = -1;
+            frame_ = 0;
+            Vector lv;
+            int num = SubForm.configData_[type_][0];
+            int num2 = SubForm.configData_[type_][1];
+            base.SetSoftLabel(AppData.softLabels_[num], AppData.softLabels_[num2]);
+            if (type_ == 2)
+            {
+                menus_ = null;
+                base.AddMenu(10, 1);
+                base.AddMenu(24, 1);
+                base.AddMenu(11, 1);
+                if (BitUtil.Check(apdat_.save_.ints[6], 8))
+                {
+                    base.AddMenu(22, 1);
+                }
+                base.AddMenu(12, 1);
+                base.AddMenu(0, 1);
+            }
+            else if (type_ == TYPE_ITEM_MENU)
+            {
+                base.AddMenu(15, 1);
+                if (BitUtil.Check(apdat_.save_.ints[6], 16))
+                {
+                    base.AddMenu(20, 1);
+                }
+                base.AddMenu(16, 1);
+                if (BitUtil.Check(apdat_.save_.ints[6], 16))
+                {
+                    base.AddMenu(26, 1);
+                }
+            }
+            else if (type_ == 4)
+            {
+                base.AddMenu(1, 1);
+                base.AddMenu(2, 1);
+                base.AddMenu(3, 1);
+                base.AddMenu(4, 1);
+                base.AddMenu(5, 1);
+            }
+            else
+            {
+                if (type_ == 14)
+                {
+                    if (BitUtil.Check(this.apdat_.save_.ints[6], 2048))
+                    {
+                        base.AddMenu(19, 1);
+                    }
+                    this.AddMenu(25, 1);
+                    if (BitUtil.Check(this.apdat_.save_.ints[6], 4))
+                    {
+                        this.AddMenu(18, 1);
+                    }
+                }
+                else if (type_ == 3)
+                {
+                    base.AddMenu(13, 1);
+                    base.AddMenu(23, 1);
+                    base.AddMenu(14, 1);
+                    if (BitUtil.Check(apdat_.save_.ints[6], 4096))
+                    {
+                        base.AddMenu(21, 1);
+                    }
+                    base.AddMenu(17, 1);
+                }
+                else
+                {
+                    if (type_ == 7)
+                    {
+                        textLay_ = new bririlin.unity.ui.TextLayout();
+                        if (!MyFormBase.Jp())
+                        {
+                            textLay_.SetSize(186f, 124f);
+                            textLay_.SetLineSpace(8);
+                            textLay_.SetFontSize(10);
+                        }
+                        else
+                        {
+                            textLay_.SetSize(146f, 124f);
+                            textLay_.SetLineSpace(6);
+                        }
+                        textLay_.SetColor(bririlin.unity.ui.Graphics.GetColorOfRGB(30, 30, 30));
+                        textLay_.SetText(apdat_.manualTexts_[page_]);
+                        textLay_.Flush();
+                        ary1_ = new java.util.Vector();
+                        int i;
+                        for (i = 0; i < apdat_.characters_.Length; i++)
+                        {
+                            if (apdat_.characters_[i] != null)
+                            {
+                                if (apdat_.characters_[i].Check(2))
+                                {
+                                    Human human = new game.Human(0, i);
+                                    ary1_.AddElement(human);
+                                }
+                            }
+                        }
+                        i = 0;
+                        while (i < apdat_.characters_.Length)
+                        {
+                            if (apdat_.characters_[i] != null)
+                            {
+                                if (apdat_.characters_[i].animalType_ == 1)
+                                {
+                                    Human human2 = new game.Human(2, i);
+                                    ary1_.AddElement(human2);
+                                }
+                            }
+                            i++;
+                        }
+                        Human human3 = (game.Human)ary1_.ElementAt(0);
+                        Human human4 = (game.Human)ary1_.ElementAt(1);
+                        Human human5 = (game.Human)ary1_.ElementAt(2);
+                        human3.x_ = 180f;
+                        human3.y_ = 142f;
+                        human4.x_ = 260f;
+                        human4.y_ = 143f;
+                        human5.x_ = 220f;
+                        human5.y_ = 143f;
+                        resEvents_ = new bririlin.unity.ui.ResourceManager[16];
+                        eventIds_ = new int[] { 14 };
+                        SetEvent(0);
+                    }
+                    else if (type_ == 8)
+                    {
+                        InitDialog(MyFormBase.LT("ゲームセーブ中"), string.Empty);
+                    }
+                    else if (type_ == 11)
+                    {
+                        ary1_ = new java.util.Vector();
+                        int num3;
+                        for (num3 = 0; num3 < apdat_.eventLog_.Length; num3++)
+                        {
+                            if (apdat_.eventLog_[num3] != null)
+                            {
+                                EventLog eventLog = apdat_.eventLog_[num3];
+                                if (apdat_.eventYM_[eventLog.event_] != 0)
+                                {
+                                    long clearPoint_ = eventLog.clearPoint_;
+                                    ary1_.AddElement(new long[] { 2L, eventLog.id_, clearPoint_ });
+                                }
+                            }
+                        }
+                        ary1_.AddElement(new long[] { 0L, apdat_.save_.lngs[1], apdat_.save_.lngs[1] / 10000L });
+                        ary1_.AddElement(new long[] { 1L, apdat_.save_.lngs[4], apdat_.save_.lngs[4] / 100L });
+                        ary1_.AddElement(new long[] { 3L, apdat_.save_.lngs[0], apdat_.save_.lngs[0] / 1000L });
+                    }
+                    else if (type_ == 5)
+                    {
+                        resEvents_ = new bririlin.unity.ui.ResourceManager[16];
+                        SetEvent(0);
+                    }
+                    else if (type_ == 13)
+                    {
+                        AddMenu(6, 1);
+                        AddMenu(7, 1);
+                        AddMenu(8, 1);
+                    }
+                }
+            }
+            Vector[] array;
+            Vector[] array2;
+            if (type_ == 15)
+            {
+                array = new java.util.Vector[3];
+                array2 = new java.util.Vector[3];
+                int j;
+                for (j = 0; j < array.Length; j++)
+                {
+                    array[j] = new java.util.Vector();
+                    array2[j] = new java.util.Vector();
+                }
+                for (j = 0; j < apdat_.chipModels_.Length; j++)
+                {
+                    if (apdat_.chipModels_[j] != null)
+                    {
+                        if (apdat_.chipModels_[j].state_ == 1)
+                        {
+                            if (apdat_.chipModels_[j].Check(131072))
+                            {
+                                ChipModel chipModel = apdat_.chipModels_[j];
+                                if (chipModel.Check(64) && apdat_.haveChipModels_[chipModel.id_] == 0)
+                                {
+                                    chipModel.new_ = false;
+                                }
+                                int num4 = AppData.ClampMin(chipModel.category_, 0);
+                                array[num4].AddElement(new JInteger(j));
+                            }
+                        }
+                    }
+                }
+                for (j = 0; j < array.Length; j++)
+                {
+                    lv = array[j];
+                    for (int k = 0; k < lv.Size() - 1; k++)
+                    {
+                        for (int l = lv.Size() - 1; l > k; l--)
+                        {
+                            if (apdat_.chipModels_[((JInteger)lv.ElementAt(l - 1)).IntValue()].sort_ > apdat_.chipModels_[((JInteger)lv.ElementAt(l)).IntValue()].sort_)
+                            {
+                                object obj = lv.ElementAt(l);
+                                lv.SetElementAt(lv.ElementAt(l - 1), l);
+                                lv.SetElementAt(obj, l - 1);
+                            }
+                        }
+                    }
+                }
+                int n;
+                for (n = 0; n < array.Length; n++)
+                {
+                    lv = array[n];
+                    for (int m = 0; m < lv.Size(); m++)
+                    {
+                        if (apdat_.chipModels_[((JInteger)lv.ElementAt(m)).IntValue()].new_)
+                        {
+                            array2[n].AddElement(lv.ElementAt(m));
+                        }
+                    }
+                }
+                for (n = 0; n < array.Length; n++)
+                {
+                    lv = array[n];
+                    for (int m = 0; m < lv.Size(); m++)
+                    {
+                        if (n == 0 && m == 0)
+                        {
+                            array2[n].InsertElementAt(lv.ElementAt(m), 0);
+                        }
+                        else if (!apdat_.chipModels_[((JInteger)lv.ElementAt(m)).IntValue()].new_)
+                        {
+                            array2[n].AddElement(lv.ElementAt(m));
+                        }
+                    }
+                }
+                array = array2;
+                buildList_ = new int[3][][];
+                for (n = 0; n < array.Length; n++)
+                {
+                    int num5 = 0;
+                    if (n == 0)
+                    {
+                        num5 = 2;
+                    }
+                    buildList_[n] = new int[array[n].Size() + num5][];
+                    for (int m = 0; m < array[n].Size(); m++)
+                    {
+                        int num6 = ((JInteger)array[n].ElementAt(m)).IntValue();
+                        buildList_[n][m + num5] = new int[]
+                        {
+                            apdat_.haveChipModels_[num6],
+                            num6
+                        };
+                    }
+                }
+                buildList_[0][0] = new int[] { 0, 6 };
+                buildList_[0][1] = new int[] { -1 };
+                buildList_[0][2] = new int[] { -2 };
+                buildCategory_ = 0;
+            }
+            else if (type_ == 17)
+            {
+                int[] array3 = new int[apdat_.chipModels_.Length];
+                for (int m = 0; m < apdat_.chipModels_.Length; m++)
+                {
+                    if (apdat_.chipModels_[m] != null)
+                    {
+                        if (apdat_.map_.modelTable_[m] != 0)
+                        {
+                            if (apdat_.chipModels_[m].upkeep_ != 0)
+                            {
+                                if (apdat_.chipModels_[m].type_ == 19)
+                                {
+                                    array3[m] += apdat_.GetResearchBuildingList().Size();
+                                }
+                                else
+                                {
+                                    array3[m] += apdat_.map_.modelTable_[m];
+                                }
+                            }
+                        }
+                    }
+                }
+                ary1_ = new java.util.Vector();
+                int j;
+                for (j = 0; j < array3.Length; j++)
+                {
+                    if (array3[j] != 0)
+                    {
+                        value1_ += array3[j];
+                        value2_ += apdat_.chipModels_[j].upkeep_ * array3[j];
+                        ary1_.AddElement(new int[]
+                        {
+                            j,
+                            array3[j],
+                            apdat_.chipModels_[j].upkeep_ * array3[j]
+                        });
+                    }
+                }
+                for (j = 0; j < ary1_.Size() - 1; j++)
+                {
+                    for (int k = ary1_.Size() - 1; k > j; k--)
+                    {
+                        int[] array4 = (int[])ary1_.ElementAt(k - 1);
+                        int[] array5 = (int[])ary1_.ElementAt(k);
+                        if (apdat_.chipModels_[array4[0]].sort_ > apdat_.chipModels_[array5[0]].sort_)
+                        {
+                            ary1_.SetElementAt(array5, k - 1);
+                            ary1_.SetElementAt(array4, k);
+                        }
+                    }
+                }
+            }
+            else if (type_ == 19)
+            {
+                if (value1_ != 0)
+                {
+                    ary1_ = apdat_.GetBuildingList();
+                }
+                else
+                {
+                    ary1_ = apdat_.GetAllBuildingList();
+                }
+            }
+            else if (type_ == 20)
+            {
+                ary1_ = new java.util.Vector();
+                int j;
+                for (j = 0; j < apdat_.map_.buildings_.Size(); j++)
+                {
+                    Building building = (game.Building)apdat_.map_.buildings_.ElementAt(j);
+                    ChipModel model = building.GetModel();
+                    if (model != null)
+                    {
+                        MapChip mapChip = building.GetMapChip();
+                        if (mapChip != null)
+                        {
+                            if (mapChip.hidden_ == -1)
+                            {
+                                if (ReferenceEquals(model, chipModel_))
+                                {
+                                    ary1_.AddElement(building);
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+            else if (type_ == 18)
+            {
+                if (human_ != null)
+                {
+                    textAry_ = new string[3];
+                    textAry_[0] = MyFormBase.LT("体力");
+                    textAry_[1] = MyFormBase.LT("労働");
+                    textAry_[2] = MyFormBase.LT("知識");
+                    list3_ = new int[textAry_.Length];
+                    for (int j = 0; j < list3_.Length; j++)
+                    {
+                        list3_[j] = 25;
+                    }
+                    qlist1_ = java.util.JTool.MakeArray<int[][]>(new int[] { list1_.Length, 3 });
+                    UpdateItemListResidentKouka();
+                }
+                else if (crop_ != null)
+                {
+                    textAry_ = new string[6];
+                    textAry_[0] = MyFormBase.LT("実る数");
+                    textAry_[1] = MyFormBase.LT("価格");
+                    textAry_[2] = MyFormBase.LT("うまみ");
+                    textAry_[3] = MyFormBase.LT("食感");
+                    textAry_[4] = MyFormBase.LT("香り");
+                    textAry_[5] = MyFormBase.LT("みため");
+                    list3_ = new int[textAry_.Length];
+                    if (!MyFormBase.Jp())
+                    {
+                        list3_[0] = 25;
+                    }
+                    else
+                    {
+                        list3_[0] = 37;
+                    }
+                    list3_[1] = 25;
+                    list3_[2] = 21;
+                    list3_[3] = 21;
+                    list3_[4] = 21;
+                    list3_[5] = 21;
+                    qlist1_ = java.util.JTool.MakeArray<int[][]>(new int[] { list1_.Length, 6 });
+                    UpdateItemListCropKouka();
+                }
+                else if (value1_ == 1)
+                {
+                    textAry_ = new string[3];
+                    textAry_[0] = MyFormBase.LT("体力");
+                    textAry_[1] = MyFormBase.LT("労働");
+                    textAry_[2] = MyFormBase.LT("知識");
+                    qlist1_ = java.util.JTool.MakeArray<int[][]>(new int[] { list1_.Length, 3 });
+                    list3_ = new int[textAry_.Length];
+                    for (int j = 0; j < list3_.Length; j++)
+                    {
+                        list3_[j] = 25;
+                    }
+                    for (int num7 = 0; num7 < list1_.Length; num7++)
+                    {
+                        int num8 = list1_[num7];
+                        ItemData itemData = apdat_.itemData_[num8];
+                        qlist1_[num7][0] = itemData.bonusStamina_;
+                        qlist1_[num7][1] = itemData.bonusPower_;
+                        qlist1_[num7][2] = itemData.bonusBrain_;
+                    }
+                }
+                else
+                {
+                    textAry_ = new string[3];
+                    textAry_[0] = MyFormBase.LT("体力");
+                    textAry_[1] = MyFormBase.LT("労働");
+                    textAry_[2] = MyFormBase.LT("知識");
+                    qlist1_ = java.util.JTool.MakeArray<int[][]>(new int[] { list1_.Length, 3 });
+                    list3_ = new int[textAry_.Length];
+                    for (int j = 0; j < list3_.Length; j++)
+                    {
+                        list3_[j] = 25;
+                    }
+                    for (int num7 = 0; num7 < list1_.Length; num7++)
+                    {
+                        int num8 = list1_[num7];
+                        ItemData itemData2 = apdat_.itemData_[num8];
+                        qlist1_[num7][0] = itemData2.bonusStamina_;
+                        qlist1_[num7][1] = itemData2.bonusPower_;
+                        qlist1_[num7][2] = itemData2.bonusBrain_;
+                    }
+                }
+            }
+            else if (type_ == 21)
+            {
+                list2_ = new int[list1_.Length];
+                int num9 = 36;
+                for (int j = 0; j < list1_.Length; j++)
+                {
+                    if (list1_[j] > 0)
+                    {
+                        list2_[j] = num9;
+                        num9 += 10;
+                    }
+                }
+                value1_ = num9 + 10;
+                int num10 = human_.GetCharacter().GetPullPower();
+                int num11 = data.Character.CalcPullPower(human_.GetCharacter().GetPower() + list1_[1]);
+                if (num11 - num10 > 0)
+                {
+                    value2_ = num11 - num10;
+                    value3_ = num11;
+                    value4_ = num10;
+                }
+                resEvents_ = new bririlin.unity.ui.ResourceManager[16];
+                eventIds_ = new int[] { 15 };
+                SetEvent(0);
+                if (this.apdat_.save_.ints[0] > 0)
+                {
+                    this.apdat_.save_.ints[46] = 0;
+                }
+            }
+            else if (type_ == 22)
+            {
+                resEvents_ = new bririlin.unity.ui.ResourceManager[16];
+                eventIds_ = new int[] { 10 };
+                SetEvent(0);
+                jingle_ = 9;
+            }
+            else
+            {
+                return Init2();
+            }
+            return true;
+        }
+    }
+}
