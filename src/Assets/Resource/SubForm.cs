@@ -1,5 +1,4 @@
 using java.lang;
-using bririlin.unity.geom;
 using bririlin.unity.ui;
 using bririlin.unity.util;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using bririlin.unity.ui;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 using bririlin.unity.form;
 using System.Linq;

@@ -1,24 +1,20 @@
 using System;
 
 using bririlin.unity.ui;
-using bririlin.unity.gfx;
 using bririlin.unity.util;
 using main;
-using jp.co.excite;
 using form;
 using game;
 using java.io;
-using bririlin.common.util;
 using bririlin.common.cfg;
 using java.util;
 using bririlin.common;
 using bririlin.unity.io;
 using data;
 using java.lang;
-using bririlin.unity.api;
 
 namespace form {
-    public class SubForm : MyFormBase{private bool Update1() {
+    public partial class SubForm : MyFormBase{private bool Update1() {
 			FormManager formMan = FormManager.GetInstance();
 			loopCounter_ = (loopCounter_ + 1) % int.MaxValue;
 			if (jingle_ != -1) {

@@ -34,36 +34,36 @@ namespace form
             if (type_ == 2)
             {
                 menus_ = null;
-                base.AddMenu(10, 1);
-                base.AddMenu(24, 1);
-                base.AddMenu(11, 1);
+                AddMenu(10, 1);
+                AddMenu(24, 1);
+                AddMenu(11, 1);
                 if (BitUtil.Check(apdat_.save_.ints[6], 8))
                 {
-                    base.AddMenu(22, 1);
+                    AddMenu(22, 1);
                 }
-                base.AddMenu(12, 1);
-                base.AddMenu(0, 1);
+                AddMenu(12, 1);
+                AddMenu(0, 1);
             }
             else if (type_ == TYPE_ITEM_MENU)
             {
-                base.AddMenu(15, 1);
+                AddMenu(15, 1);
                 if (BitUtil.Check(apdat_.save_.ints[6], 16))
                 {
-                    base.AddMenu(20, 1);
+                    AddMenu(20, 1);
                 }
-                base.AddMenu(16, 1);
+                AddMenu(16, 1);
                 if (BitUtil.Check(apdat_.save_.ints[6], 16))
                 {
-                    base.AddMenu(26, 1);
+                    AddMenu(26, 1);
                 }
             }
             else if (type_ == 4)
             {
-                base.AddMenu(1, 1);
-                base.AddMenu(2, 1);
-                base.AddMenu(3, 1);
-                base.AddMenu(4, 1);
-                base.AddMenu(5, 1);
+                AddMenu(1, 1);
+                AddMenu(2, 1);
+                AddMenu(3, 1);
+                AddMenu(4, 1);
+                AddMenu(5, 1);
             }
             else
             {
@@ -71,7 +71,7 @@ namespace form
                 {
                     if (BitUtil.Check(this.apdat_.save_.ints[6], 2048))
                     {
-                        base.AddMenu(19, 1);
+                        AddMenu(19, 1);
                     }
                     this.AddMenu(25, 1);
                     if (BitUtil.Check(this.apdat_.save_.ints[6], 4))
@@ -81,14 +81,14 @@ namespace form
                 }
                 else if (type_ == 3)
                 {
-                    base.AddMenu(13, 1);
-                    base.AddMenu(23, 1);
-                    base.AddMenu(14, 1);
+                    AddMenu(13, 1);
+                    AddMenu(23, 1);
+                    AddMenu(14, 1);
                     if (BitUtil.Check(apdat_.save_.ints[6], 4096))
                     {
-                        base.AddMenu(21, 1);
+                        AddMenu(21, 1);
                     }
-                    base.AddMenu(17, 1);
+                    AddMenu(17, 1);
                 }
                 else
                 {

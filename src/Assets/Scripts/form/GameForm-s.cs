@@ -2,7 +2,6 @@ using bririlin.unity.ui;
 using data;
 using game;
 using main;
-using util;
 using bririlin.unity.graphics;
 using bririlin.unity.graph;
 using bririlin.unity.math;

@@ -1,11 +1,10 @@
 using System;
 using bririlin.unity.ui;
 using bririlin.unity.util;
-using Model;
 
 namespace form
 {
-	public class SubForm : MyFormBase
+	public partial class SubForm : MyFormBase
 	{
 		private void _draw8(bririlin.unity.ui.Graphics g)
 		{

@@ -116,7 +116,7 @@ namespace form
 								java.util.Vector eventLogList = this.apdat_.GetEventLogList();
 								if (eventLogList.Size() == 0)
 								{
-									this.dialog_ = this.MakeDialog(LT("農園の歩みがありません"));
+									this.dialog_ = MakeDialog(LT("農園の歩みがありません"));
 									return this.Push(this.dialog_);
 								}
 								this.dialog_ = new SubForm(51);
@@ -197,7 +197,7 @@ namespace form
 					data.ItemData itemData = this.apdat_.itemData_[this.list1_[this.select_]];
 					if (this.apdat_.stock_[itemData.id_] <= 0)
 					{
-						return this.Push(this.MakeDialog(LT("そのｱｲﾃﾑは持っていません")));
+						return this.Push(MakeDialog(LT("そのｱｲﾃﾑは持っていません")));
 					}
 					if (itemData.Check(67108864))
 					{
@@ -221,7 +221,7 @@ namespace form
 							}
 							if (pestCount == 0)
 							{
-								return this.Push(this.MakeDialog(LT("害虫がいないため利用できません")));
+								return this.Push(MakeDialog(LT("害虫がいないため利用できません")));
 							}
 						}
 						SubForm scriptForm = this.apdat_.ExecuteScript(itemData.itemScript_, true, null, null, 0);
@@ -252,7 +252,7 @@ namespace form
 						}
 						if (residents.Size() == 0)
 						{
-							return this.Push(this.MakeDialog(LT("ｱｲﾃﾑを使用できる人がいません")));
+							return this.Push(MakeDialog(LT("ｱｲﾃﾑを使用できる人がいません")));
 						}
 						subForm = new SubForm(37);
 						subForm.ary1_ = residents;

@@ -1,28 +1,20 @@
 namespace main
 {
 
-	using model;
     using data;
     using game;
 	using bririlin.common.cfg;
-	using bririlin.common.math;
-	using bririlin.mw.money;
-	using bririlin.unity.generic;
     using bririlin.unity.io;
 	using bririlin.unity.ui;
 	using bririlin.unity.util;
-    using bririlin.unity.util.type;
-    using ml.script;
     using java.util;
     using java.lang;
-    using Exception = java.lang.Exception;
     using JSystem = java.lang.JSystem;
     using JTool = java.util.JTool;
 	using java.io;
-    using MSystem = bririlin.unity.io.JBAIO;
 	using res.doa;
+    using MSystem = bririlin.unity.io.JBAIO;
 
-    using script;
 
     using DataInputStream = java.io.DataInputStream;
 
@@ -618,7 +610,7 @@ namespace main
 						if (mc.GetBuilding() != null)
 						{
 							mc.GetBuilding().RemoveCombinations(false);
-							mc.GetBuilding().UpdateCombinationsRectBlock(true);
+							mc.GetBuilding().UpdateCombinationsRectBlock(true, false);
 							mc.GetBuilding().UpdateCombinationsConnectionBlock(true);
 						}
 					}

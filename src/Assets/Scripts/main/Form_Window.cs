@@ -11,7 +11,6 @@ using main;
 using game;
 using data;
 using form;
-using bririlin.unity.recorder;
 
 namespace form {
         public partial class SubForm : MyFormBase {

@@ -1,30 +1,13 @@
 using bririlin.common;
 using bririlin.common.cfg;
-using bririlin.common.io;
-using bririlin.game;
 using bririlin.unity.ui;
-using brilelor.content;
 
 namespace form
 {
     // サブフォーム。
 
-    public class SubForm : MyFormBase
+    public partial class SubForm : MyFormBase
     {
-        public main.AppData apdat_;
-        public const int TYPE_EMPLOY = 32;
-        Canvas canvas_;
-        FormManager formMan_;
-        public int type_;
-        public bool untilActiveHide_;
-        public game.DelayEvent delayEvent_;
-        ResourceManager[] resEvents_;
-        public int arg1_;
-        public int wait_;
-
-        // 補足情報
-        public object notes_;
-
         // 終了。
         public override bool Finish()
         {

@@ -3,26 +3,19 @@
 /// </summary>
 
 using System;
-using bririlin.unity.anim;
 using UnityEngine;
 using bririlin.unity;
 using bririlin.unity.surface;
+using surface;
 using bririlin.unity.graph;
 using bririlin.unity.ui;
 using game;
 using data;
-using industry;
-using content;
 using bririlin.unity.util;
-using common;
 using main;
-using MyModel;
 using java.lang;
 using JSys = System;
 using bririlin.unity.form;
-using bririlin.unity.effect;
-using bririlin.unity.lf;
-using Cookie = MySerialize1.Cookie;
 using Graphics = bririlin.unity.ui.Graphics;
 
 

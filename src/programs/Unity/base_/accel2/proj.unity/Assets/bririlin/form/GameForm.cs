@@ -1,18 +1,15 @@
 namespace form {
 	using System;
 	using System.Runtime;
-	using app;
 	using data;
 	using game;
 	using main;
 	using bririlin.common.cfg;
 	using bririlin;
 	using bririlin.unity;
-	using bririlin.unity.font;
 	using bririlin.unity.form;
 	using bririlin.unity.graph;
 	using bririlin.unity.math;
-	using bririlin.unity.snd;
 	using bririlin.unity.util;
 	using UnityEngine;
 
@@ -21,7 +18,7 @@ namespace form {
     using   java.util;
     using Object = System.Object;
 
-	public class GameForm : MyFormBase {
+	public partial class GameForm : MyFormBase {
 
 		private  bool _update(int frameCount, bool skip) {
 			//------------------------------------------------------------
