@@ -58,6 +58,7 @@ namespace Program.Tests
 		public static void Boot(bool registered = true)
 		{
 			NewSaveFolder();
+			bririlin.common.cfg.Config.PRINT = System.Environment.GetEnvironmentVariable("PROGRAM_PRINT") != null;
 			bool first = app_ == null;
 			if(first) app_ = new main.Main();
 			if(registered) WriteRegisteredSystemSave();
@@ -83,6 +84,7 @@ namespace Program.Tests
 			Assert.IsType<form.SubForm>(Top);
 			Press(1 << 19);
 			Press(1 << 20);
+			Press(1 << 16);
 			Press(1 << 20);
 			Assert.True(FramesUntil(() => Top is form.GameForm), "new game did not reach GameForm: " + Top);
 		}
