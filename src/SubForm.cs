@@ -638,7 +638,7 @@ namespace form
                     // ツアーは入り口から到達できる施設をひとつ選択する
                     // ツアー開始前に入り口が作られそのあと建物を作った場合は
                     // その施設がツアー先に選ばれることがあるので注意
-                    else 
+                    else if (idata.type_ == InvestData.TYPE_TOUR)
                     {
                         // ツアーホール
                         TourData tdata = apdat_.tourData_[idata.tour_];

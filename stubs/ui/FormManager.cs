@@ -11,10 +11,13 @@ namespace bririlin.unity.ui
 
 		public bool ChangeCurrentForm(FormBase form, bool resume = false)
 		{
+			// a form already running under the others (GameForm under the menus) stays running: uncovered, not started again
+			bool running = forms_.Contains(form) && form.started_;
+			if(running) forms_.Remove(form);
 			RemoveAllForms();
 			Push(form);
-			form.started_ = resume;
-			form.resume_ = resume;
+			form.started_ = resume || running;
+			form.resume_ = resume || running;
 			return true;
 		}
 
@@ -32,6 +35,17 @@ namespace bririlin.unity.ui
 			forms_.RemoveAt(forms_.Count - 1);
 			Leave(top);
 			if(forms_.Count > 0) GetTopForm().resume_ = true;
+			return true;
+		}
+
+		// A form's own Pop closes that form, also when it has just pushed another one above it.
+		public bool Pop(FormBase form)
+		{
+			int i = forms_.LastIndexOf(form);
+			if(i < 0) return false;
+			if(i == forms_.Count - 1) return Pop();
+			forms_.RemoveAt(i);
+			Leave(form);
 			return true;
 		}
 

@@ -108,7 +108,9 @@ namespace bririlin.unity.ui
 
 		ResourceManager manager_;
 		int frame_;
-		int[][] sprites_ = { new int[] { 0, 0, 0, 0, SIZE, SIZE, 0, 0 } };
+		// blank layers, as many as the game reads for places: the second from last (GetLayersNum()-2) for icons, up to
+		// layer 9+n for the contest stand (ContestForm sprites[9 + i])
+		int[][] sprites_ = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Repeat(new int[] { 0, 0, 0, 0, SIZE, SIZE, 0, 0 }, 12));
 
 		internal Seb(ResourceManager manager)
 		{
@@ -130,9 +132,10 @@ namespace bririlin.unity.ui
 			return manager_;
 		}
 
+		// Blank art still animates: two frames (the game's code takes GetMaxFrame()-1 as a modulus, so real sebs have two or more).
 		public int GetMaxFrame()
 		{
-			return sprites_.Length;
+			return 2;
 		}
 
 		public int GetLayersNum()

@@ -38,6 +38,7 @@ namespace form
 		protected surface.GameView view_ = surface.GameView.GetInstance();
 		protected IApplication app_ = IApplication.GetCurrentApp();
 		protected int draw_;
+		private int[] softLabel_;
 
 		public MyFormBase(int id) : base(id)
 		{
@@ -69,7 +70,7 @@ namespace form
 
 		public bool Pop()
 		{
-			return formMan_.Pop();
+			return formMan_.Pop(this);
 		}
 
 		public bool Active()
@@ -79,7 +80,18 @@ namespace form
 
 		public void SetSoftLabel(int left, int right, string leftText = null, string rightText = null)
 		{
+			softLabel_ = new int[] { left, right };
 			canvas_.SetSoftLabel(left, right);
+		}
+
+		// 上のﾌｫｰﾑが閉じて戻ったとき、このﾌｫｰﾑのｿﾌﾄｷｰﾗﾍﾞﾙに戻す
+		public override bool Resume()
+		{
+			if (softLabel_ != null)
+			{
+				canvas_.SetSoftLabel(softLabel_[0], softLabel_[1]);
+			}
+			return base.Resume();
 		}
 
 		public int GetGameWidth()

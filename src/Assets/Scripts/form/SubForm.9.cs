@@ -897,6 +897,8 @@ namespace form
 			}
 			else if (type_ == TYPE_BUILD)
 			{
+				// the list's update waits a few drawn frames before taking keys
+				frame_ = (frame_ + 1) % int.MaxValue;
 				int[] list = null;
 				int[] w = DrawWindow(g, 224, 174, LT("建築") + " " + (buildCategory_ + 1) + "/" + buildList_.Length, 9, 21, 21, WNDFLAG_BOX | WNDFLAG_LEFT_ARW | WNDFLAG_RIGHT_ARW);
 				int cw = (w[WNDRET_BOX_WIDTH] - 12) / 2;

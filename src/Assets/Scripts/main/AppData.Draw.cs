@@ -454,14 +454,24 @@ namespace main
 				|| (cv.GetSoftLabel(1) == softLabels_[label] && cv.CheckKeyPulse(1 << 22));
 		}
 
-		// back to the form under the menus
+		// back to the form under the menus: the menus go, a form the menu has just pushed stays on top
 		public bool RemoveAllMenuForms()
 		{
 			FormManager fm = FormManager.GetInstance();
 			int n = fm.GetFormsNum();
+			System.Collections.Generic.List<bririlin.unity.form.FormBase> keep = new System.Collections.Generic.List<bririlin.unity.form.FormBase>();
 			while (fm.GetFormsNum() > 1)
 			{
+				form.SubForm sf = fm.GetTopForm() as form.SubForm;
+				if (sf == null || !sf.IsMenu())
+				{
+					keep.Insert(0, fm.GetTopForm());
+				}
 				fm.Pop();
+			}
+			foreach (bririlin.unity.form.FormBase f in keep)
+			{
+				fm.Push(f);
 			}
 			return fm.GetFormsNum() < n;
 		}

@@ -695,7 +695,7 @@ namespace form
 				
 				if( total > 0 )
 				{
-					apdat_.SubMoney( total , 1 );
+					apdat_.SubMoney( total - salary , 1 );
 					apdat_.SubMoney( salary , 2 );
 					
 					string keepText = LT(( "維持費が <0> ひかれました" ));
