@@ -15,7 +15,7 @@ namespace game
 		// Character flag: may be a customer.
 		public const int F_NATIVE = 8;
 		public const int F_PAY = FLAG_TOUR;
-		public const int F_GROUP_INVITE_NEW = 1 << 17;
+		public const int F_GROUP_INVITE_NEW = FLAG_TOUR_WAIT;
 		public const int FLAG_OUT = FLAG_EXIT;
 		public const int FLAG_IMPR_POWER_UP = 1 << 15;
 		public const int FLAG_IMPR_ADVERTISE = 1 << 16;

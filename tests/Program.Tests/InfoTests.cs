@@ -208,6 +208,18 @@ namespace Program.Tests
 		}
 
 		[Fact]
+		public void QuitToTitleFromTheSystemMenuComesBackToTheTitle()
+		{
+			Start();
+			Menu(0, 9);
+			Assert.Contains("タイトルへ戻りますか", Game.Screen().Replace("\n", ""));
+			Game.Press(LEFT, 2);
+			Game.Press(SELECT, 3);
+			Assert.IsType<form.TitleForm>(Game.Top);
+			Assert.Equal(1, Game.Forms.GetFormsNum());
+		}
+
+		[Fact]
 		public void EventRowsShowTalkNewsAndEventScreens()
 		{
 			Start();

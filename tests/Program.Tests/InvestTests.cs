@@ -60,13 +60,13 @@ namespace Program.Tests
 			Assert.NotNull(d.tourOperation_);
 			Assert.Equal(data.InvestData.STATE_RUNNING, d.investData_[1].state_);
 			Assert.True(d.tourOperation_.humans_.Size() > 0);
-			// the guests walk the farm; when the guide is home again Human ends the tour (ChangeState(STATE_CLOSE)), as here
+			// the guests walk the farm with their guide; when the guide is home again the tour closes and its result opens
 			Game.Press(SOFT2);
 			Assert.IsType<form.GameForm>(Game.Top);
-			Game.Frames(10);
-			d.tourOperation_.ChangeState(game.TourOperation.STATE_CLOSE);
 			int tours = d.save_.ints[26];
-			Assert.True(Game.FramesUntil(() => { if(TopSub != null && TopSub.type_ == form.SubForm.TYPE_TOUR_RESULT) return true; if(TopSub != null) Game.Press(SELECT); return false; }, 300));
+			Assert.True(Game.FramesUntil(() => { if(TopSub != null && TopSub.type_ == form.SubForm.TYPE_TOUR_RESULT) return true; if(TopSub != null) Game.Press(SELECT); return false; }, 3000));
+			Assert.Equal(game.TourOperation.STATE_CLOSE, d.tourOperation_.state_);
+			Assert.True(d.tourOperation_.score_.Size() > 0);
 			Assert.True(Game.FramesUntil(() => { if(d.tourOperation_ == null) return true; if(!(Game.Top is form.GameForm)) Game.Press(SELECT); return false; }, 2000));
 			Assert.Equal(tours + 1, d.save_.ints[26]);
 			Assert.Equal(data.InvestData.STATE_FINISH, d.investData_[1].state_);

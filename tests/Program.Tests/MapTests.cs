@@ -6,7 +6,7 @@ namespace Program.Tests
 {
 	public class MapTests
 	{
-		const int LEFT = 1 << 16, UP = 1 << 17, RIGHT = 1 << 18, DOWN = 1 << 19, SELECT = 1 << 20, SOFT2 = 1 << 22;
+		const int LEFT = 1 << 16, UP = 1 << 17, RIGHT = 1 << 18, DOWN = 1 << 19, SELECT = 1 << 20, SOFT1 = 1 << 21, SOFT2 = 1 << 22;
 
 		static form.GameForm Map { get { return Game.Data.frmGame_; } }
 
@@ -180,6 +180,29 @@ namespace Program.Tests
 			Assert.Equal(-1, Chip(26, 27).hidden_);
 			Assert.Equal(data.PlaceData.STATE_OPENED, place.state_);
 			Assert.Equal(money - place.cost_, Game.Data.save_.lngs[0]);
+		}
+
+		[Fact]
+		public void RemoveAMountainWithAnItem()
+		{
+			Game.NewGame();
+			Game.Frames(30);
+			Assert.True(Game.Data.chipModels_[Chip(19, 6).GetModelId()].Check(134217728));   // 山
+			int item = 3;   // ﾀﾞｲﾅﾏｲﾄ (ItemData.FLAG_DESTRUCT_MOUNTAIN)
+			Game.Press(SOFT1, 3);
+			form.SubForm list = (form.SubForm)Game.Top;
+			Assert.Equal(form.SubForm.TYPE_ITEM_LIST1, list.type_);
+			int index = Array.IndexOf(list.list1_, item);
+			Assert.True(index >= 0);
+			for (int i = 0; i < index; i++) Game.Press(DOWN, 3);
+			Game.Press(SELECT, 3);
+			BackToMap();
+			Assert.Equal(form.GameForm.STATE_DESTRUCT_MOUNTAIN, Map.state_);
+			MoveTo(19, 6);
+			Game.Press(SELECT, 3);
+			Assert.Equal(0, Chip(19, 6).GetModelId());   // 草地 again
+			Assert.Equal(0, Game.Data.stock_[item]);
+			Assert.Equal(form.GameForm.STATE_MAIN, Map.state_);
 		}
 
 		[Fact]

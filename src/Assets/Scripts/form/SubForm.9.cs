@@ -1,4 +1,4 @@
-// SubForm piece: update of the screens 38-52, 71, 76, the common window and menu drawing, notes and drawing helpers.
+// SubForm piece: update of the screens 38-52, 71, 76, the common window and menu drawing, the menu frame, notes and drawing helpers.
 using System;
 using java.util;
 using bririlin.unity.io;
@@ -1101,5 +1101,30 @@ namespace form
 			}
 			return apdat_.chipModels_[value].name_;
 		}
+	
+
+		// 上下で選択、決定で {ﾒﾆｭｰID, 位置} を返す。戻るで閉じる。
+		private int[] FrameMenu()
+		{
+			int num = menus_ == null ? 0 : menus_.Length;
+			if (num > 0 && canvas_.CheckKeyRepeat(Canvas.KEY_UP))
+			{
+				select_ = (select_ - 1 + num) % num;
+			}
+			else if (num > 0 && canvas_.CheckKeyRepeat(Canvas.KEY_DOWN))
+			{
+				select_ = (select_ + 1) % num;
+			}
+			else if (num > 0 && canvas_.CheckKeyPulse(Canvas.KEY_FIRE) && menus_[select_][1] != 0)
+			{
+				return new int[] { menus_[select_][0], select_ };
+			}
+			else if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3))
+			{
+				Pop();
+			}
+			return null;
+		}
+	
 	}
 }
