@@ -1,6 +1,7 @@
 // Stand-in for the Unity player: it does Unity's part for main.Main and no more.
 // It creates the application, runs OnCreate, then frames paced at Application.targetFrameRate,
-// takes a key or `wait N` from each line of standard input and prints the last frame's text.
+// takes a key (held one frame, then released one frame) or `wait N` from each line of standard input
+// and prints the last frame's text.
 using System;
 using System.Diagnostics;
 using System.Threading;
@@ -53,6 +54,7 @@ public static class Player
 					continue;
 				}
 				Canvas.GetInstance().PressKey(1 << key);
+				n = 2;
 			}
 			for(int i = 0; i < n && !app_.IsTerminated(); i++) Frame();
 			Console.WriteLine("---- " + line);

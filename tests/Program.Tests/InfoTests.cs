@@ -164,7 +164,7 @@ namespace Program.Tests
 		}
 
 		[Fact]
-		public void ConfigChangesAValueAndKeepsItInTheSystemSave()
+		public void ConfigChangesTheShownValueAndCloses()
 		{
 			Start();
 			Menu(0, 2);
@@ -184,6 +184,8 @@ namespace Program.Tests
 			Menu(0, 3);
 			Assert.Equal(form.SubForm.TYPE_MANUAL, Sub.type_);
 			Assert.Contains("遊び方 1/" + Game.Data.manualTexts_.Length, Game.Screen());
+			Game.Press(RIGHT, 3);
+			Assert.Contains("遊び方 2/" + Game.Data.manualTexts_.Length, Game.Screen());
 			Back();
 			Assert.IsType<form.GameForm>(Game.Top);
 		}

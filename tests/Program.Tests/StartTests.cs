@@ -49,7 +49,7 @@ namespace Program.Tests
 			main.AppData d = Game.Data;
 			foreach(Array table in new Array[] { d.eventData_, d.characters_, d.chipModels_, d.itemData_, d.cropData_, d.vehicleData_,
 				d.companyData_, d.tourData_, d.licenseData_, d.lunchData_, d.combinations_, d.rankingData_, d.contestData_, d.placeData_,
-				d.requestData_, d.rankingCropData_, d.investData_ })
+				d.chipItemData_, d.eventLog_, d.requestData_, d.bibleData_, d.rankingCropData_, d.investData_ })
 			{
 				ById(table);
 			}
