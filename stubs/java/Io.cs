@@ -20,18 +20,6 @@ namespace java.io
 			return n == 0 && len > 0 ? -1 : n;
 		}
 
-		public virtual int Available()
-		{
-			return 0;
-		}
-
-		public virtual void Skip(int n)
-		{
-			while(n-- > 0 && Read() >= 0)
-			{
-			}
-		}
-
 		public virtual void Close()
 		{
 		}
@@ -75,12 +63,12 @@ namespace java.io
 			return n;
 		}
 
-		public override int Available()
+		public int Available()
 		{
 			return buf_.Length - pos_;
 		}
 
-		public override void Skip(int n)
+		public void Skip(int n)
 		{
 			pos_ = Math.Min(buf_.Length, pos_ + Math.Max(0, n));
 		}
@@ -106,19 +94,8 @@ namespace java.io
 		}
 	}
 
-	public class DataInputStream : InputStream
+	// Named by a using alias of AppData; the game calls nothing on it.
+	public class DataInputStream
 	{
-		private InputStream in_;
-
-		public DataInputStream(InputStream input)
-		{
-			in_ = input;
-		}
-
-		public override int Read()
-		{
-			return in_.Read();
-		}
-
 	}
 }

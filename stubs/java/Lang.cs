@@ -166,11 +166,9 @@ namespace java.lang
 
 	public class NotPermitException : Exception
 	{
-		public NotPermitException(string displayMessage) : base(displayMessage)
+		public string DisplayMessage
 		{
-			DisplayMessage = displayMessage;
+			get { return Message; }
 		}
-
-		public string DisplayMessage { get; }
 	}
 }

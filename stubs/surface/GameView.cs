@@ -71,10 +71,10 @@ namespace surface
 			GetInstance().components_.Add(new TouchComponent(id, value, x + ox, y + oy, w, h, option));
 		}
 
-		public static void AddTouch(Graphics g, int id, int x, int y, Seb seb, int frame, int value, TouchOption option = null)
+		public static void AddTouch(Graphics g, int id, int x, int y, Seb seb, int frame, int value)
 		{
 			short[] r = seb.GetBoundingRect(frame);
-			AddTouch(g, id, x + r[0], y + r[1], r[2], r[3], value, option);
+			AddTouch(g, id, x + r[0], y + r[1], r[2], r[3], value);
 		}
 
 		public void ClearTouchComponent()

@@ -110,12 +110,5 @@ namespace bririlin.unity.util
 			texts_.TryGetValue(ja, out string[] row);
 			return Column(row) ?? (en.Length > 0 ? en : ja);
 		}
-
-		public static string GetSoftLabel(int id)
-		{
-			if(id < 0 || id >= softLabels_.Length) return "";
-			string[] row = softLabels_[id];
-			return Column(row) ?? row[0];
-		}
 	}
 }

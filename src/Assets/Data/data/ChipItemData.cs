@@ -4,7 +4,6 @@ namespace data
 	public class ChipItemData : BaseData
 	{
 		public const int STATE_UNDEVELOPED = 0;
-		public const int STATE_DEVELOPED = 1;
 
 		public int element_;
 		public int elementNum_;

@@ -4,14 +4,12 @@ namespace data
 	public class CombinationData : BaseData
 	{
 		public const int STATE_NONE = 0;
-		public const int STATE_FOUND = 1;
 		public const int STATE_UPDATE = 2;
 
 		public const int DATA_GET_EXIST = 64;
 		public const int DATA_GET_MITIGATION = 128;
 
 		// facilities_[i] = {FACILITY_*, value}
-		public const int FACILITY_MODEL = 0;
 		public const int FACILITY_GROUP = 1;
 		public const int FACILITY_COMBINATION = 2;
 

@@ -8,9 +8,7 @@ namespace data
 
 		public const int FLAG_INIT_FIND = 1;
 
-		public int icon_;
 		public int chara_;
-		public int lv_;
 
 		public java.util.Vector pos_ = new java.util.Vector();
 		public java.util.Vector throws_ = new java.util.Vector();
@@ -35,9 +33,7 @@ namespace data
 			string[] paral = bririlin.unity.util.StringUtil.Split(src, "\t");
 			id_ = java.lang.JInteger.ParseInt(paral[ptr++]);
 			name_ = paral[ptr++];
-			icon_ = java.lang.JInteger.ParseInt(paral[ptr++]);
 			chara_ = java.lang.JInteger.ParseInt(paral[ptr++]);
-			lv_ = java.lang.JInteger.ParseInt(paral[ptr++]);
 			flag_ = java.lang.JInteger.ParseInt(paral[ptr++]);
 		}
 
