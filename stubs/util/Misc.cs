@@ -1,6 +1,5 @@
 // Stand-in for the bririlin.unity.util framework's BitUtil, FastVector and Log; not the original.
 using System;
-using System.Collections.Generic;
 
 namespace bririlin.unity.util
 {
@@ -22,54 +21,9 @@ namespace bririlin.unity.util
 		}
 	}
 
-	public class FastVector
+	// FastVector is the framework's faster Vector: the same list here.
+	public class FastVector : java.util.Vector
 	{
-		private List<object> items_ = new List<object>();
-
-		public int Size()
-		{
-			return items_.Count;
-		}
-
-		public object ElementAt(int index)
-		{
-			return items_[index];
-		}
-
-		public object FirstElement()
-		{
-			return items_[0];
-		}
-
-		public void AddElement(object o)
-		{
-			items_.Add(o);
-		}
-
-		public void InsertElementAt(object o, int index)
-		{
-			items_.Insert(index, o);
-		}
-
-		public void RemoveElementAt(int index)
-		{
-			items_.RemoveAt(index);
-		}
-
-		public void RemoveElement(object o)
-		{
-			items_.Remove(o);
-		}
-
-		public void RemoveAllElements()
-		{
-			items_.Clear();
-		}
-
-		public bool Contains(object o)
-		{
-			return items_.Contains(o);
-		}
 	}
 
 	public static class Log
