@@ -128,6 +128,7 @@ namespace Program.Tests
 			Key(SELECT);
 			Assert.True(TopIs(31), "contest list: " + Game.Top);
 			Key(SELECT);
+			Game.ReadTalks();
 			var gf = Assert.IsType<form.GameForm>(Game.Top);
 			Assert.Equal(12, gf.state_);
 			var block = (game.Block)d.map_.blocks_.ElementAt(0);
@@ -137,7 +138,7 @@ namespace Program.Tests
 			Assert.True(TopIs(25), "block info: " + Game.Top);
 			Key(SELECT);
 			Assert.True(Game.FramesUntil(() => d.contestOperation_ != null || Game.Top is form.ContestForm, 600), "no contest started: " + Game.Top);
-			Assert.True(Game.FramesUntil(() => TopIs(72) || TopIs(74) || Game.Top is form.ContestForm, 20000), "contest did not come: " + Game.Top);
+			Assert.True(Game.PlayUntil(() => TopIs(72) || TopIs(74) || Game.Top is form.ContestForm, 20000), "contest did not come: " + Game.Top);
 			for(int i = 0; i < 100 && !(Game.Top is form.ContestForm); i++) Key(SELECT);
 			Assert.IsType<form.ContestForm>(Game.Top);
 			Assert.Null(d.contestOperation_);
@@ -146,7 +147,7 @@ namespace Program.Tests
 				Key(SELECT);
 				Game.Frames(20);
 			}
-			Assert.IsType<form.GameForm>(Game.Top);
+			Assert.True(Game.ToMap());
 			var contest = d.contestData_[0];
 			Assert.InRange(contest.lastJunni_, 1, 4);
 			Assert.True(contest.lastScore_ > 0);
@@ -179,14 +180,14 @@ namespace Program.Tests
 			d.save_.ints[2] = 3;
 			d.save_.ints[3] = 86000;
 			Assert.Equal(3, d.GetSeason());
-			Assert.True(Game.FramesUntil(() => d.save_.ints[1] == 2, 200));
+			Assert.True(Game.PlayUntil(() => d.save_.ints[1] == 2, 200));
 			Assert.Equal(0, d.save_.ints[2]);
 			Assert.Equal(0, d.GetSeason());
 
 			d.save_.ints[1] = 11;
 			d.save_.ints[2] = 3;
 			d.save_.ints[3] = 86000;
-			Assert.True(Game.FramesUntil(() => d.save_.ints[0] == 1, 200));
+			Assert.True(Game.PlayUntil(() => d.save_.ints[0] == 1, 400));
 			Assert.Equal(0, d.save_.ints[1]);
 		}
 

@@ -87,6 +87,25 @@ namespace Program.Tests
 			Press(1 << 16);
 			Press(1 << 20);
 			Assert.True(FramesUntil(() => Top is form.GameForm), "new game did not reach GameForm: " + Top);
+			// the opening events (a lunch, the hidden area shown at noon) are read through
+			Assert.True(PlayUntil(() => Data.CheckAlreadyEvent(57) && Top is form.GameForm && ((form.GameForm)Top).state_ == 0, 400));
+		}
+
+		// Plays on as a player who reads what events open (talks, news, found screens) through with SELECT.
+		public static bool PlayUntil(Func<bool> done, int max = 3000)
+		{
+			return FramesUntil(() => { if(done()) return true; if(!(Top is form.GameForm)) Press(1 << 20); return done(); }, max);
+		}
+
+		// Reads the talks on top through (what an event says).
+		public static void ReadTalks()
+		{
+			Assert.True(FramesUntil(() => { bool talk = Top is form.SubForm && ((form.SubForm)Top).type_ == form.SubForm.TYPE_TALK; if(talk) Press(1 << 20); return !talk; }, 300));
+		}
+
+		public static bool ToMap(int max = 300)
+		{
+			return PlayUntil(() => Top is form.GameForm, max);
 		}
 
 		public static string Screen()

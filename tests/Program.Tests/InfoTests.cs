@@ -78,7 +78,7 @@ namespace Program.Tests
 			Assert.Contains("はじめての建築", Game.Screen());
 			Back();
 			Back();
-			Assert.IsType<form.GameForm>(Game.Top);
+			Assert.True(Game.ToMap());
 		}
 
 		[Fact]
@@ -153,7 +153,7 @@ namespace Program.Tests
 			var gf = (form.GameForm)Game.Top;
 			d.save_.lngs[0] = 4242;
 			int month = d.save_.ints[1];
-			Assert.True(Game.FramesUntil(() => d.save_.ints[1] != month || !(Game.Top is form.GameForm), 6000));
+			Assert.True(Game.PlayUntil(() => d.save_.ints[1] != month, 6000));
 			Assert.NotEqual(month, d.save_.ints[1]);
 			long money = d.save_.lngs[0];
 			Game.Frames(2);
@@ -226,18 +226,18 @@ namespace Program.Tests
 		{
 			Start();
 			main.AppData d = Game.Data;
-			// event 2 talks (talk 0), event 3 runs the news (publish 24 under news 9), event 4 shows an event screen (evtmsgs 0)
-			d.ExecEvent(2, null, null);
+			// event 28 talks (short research points), event 2 runs the news (publish 24 under news 9), event 4 shows an event screen (evtmsgs 0)
+			d.ExecEvent(28, null, null);
 			Game.Frames(3);
 			Assert.Equal(form.SubForm.TYPE_TALK, Sub.type_);
-			Assert.True(d.eventNum_[2] > 0);
-			Assert.True(Game.FramesUntil(() => Game.Screen().Contains(main.AppData.talks_[0].Split('\t')[2]), 200), Game.Screen());
+			Assert.True(d.eventNum_[28] > 0);
+			Assert.True(Game.FramesUntil(() => Game.Screen().Contains("研究ﾎﾟｲﾝﾄが足りません"), 200), Game.Screen());
 			while(Game.Top is form.SubForm) Game.Press(SELECT, 3);
-			d.ExecEvent(3, null, null);
+			d.ExecEvent(2, null, null);
 			Game.Frames(3);
 			Assert.Equal(form.SubForm.TYPE_NEWS, Sub.type_);
 			Assert.Equal(24, ((form.SubForm)Game.Forms.GetForm(1)).type_);
-			Assert.Contains(d.newsTitles_[0], Game.Screen());
+			Assert.Contains(d.newsTitles_[1], Game.Screen());
 			Game.Press(SELECT, 3);
 			Assert.Equal(24, Sub.type_);
 			Game.Press(SELECT, 3);

@@ -60,6 +60,7 @@ namespace Program.Tests
 			Assert.NotNull(d.tourOperation_);
 			Assert.Equal(data.InvestData.STATE_RUNNING, d.investData_[1].state_);
 			Assert.True(d.tourOperation_.humans_.Size() > 0);
+			Game.ReadTalks();
 			// the guests walk the farm with their guide; when the guide is home again the tour closes and its result opens
 			Game.Press(SOFT2);
 			Assert.IsType<form.GameForm>(Game.Top);
@@ -80,10 +81,10 @@ namespace Program.Tests
 			d.save_.ints[1] = 11;
 			d.save_.ints[2] = 2;
 			d.save_.ints[3] = 86000;
-			Assert.True(Game.FramesUntil(() => TopSub != null && TopSub.type_ == form.SubForm.TYPE_RANKING, 5000));
+			Assert.True(Game.PlayUntil(() => TopSub != null && TopSub.type_ == form.SubForm.TYPE_RANKING, 5000));
 			long money = d.save_.lngs[0];
 			int prize = d.rankingData_[0].GetSankasyou(d.rankingData_[0].GetRanking());
-			Assert.True(Game.FramesUntil(() => { Game.Press(SELECT); return !(TopSub != null && TopSub.type_ == form.SubForm.TYPE_RANKING); }, 400));
+			Assert.True(Game.FramesUntil(() => { Game.Press(SELECT); return !(TopSub != null && (TopSub.type_ == form.SubForm.TYPE_RANKING || TopSub.type_ == form.SubForm.TYPE_TALK)); }, 400));
 			Assert.Equal(4, d.stock_[prize]);
 			Assert.True(d.save_.lngs[0] > money);
 
@@ -103,19 +104,15 @@ namespace Program.Tests
 		[Fact]
 		public void ExplorationShowsTheHiddenAreaAndOpensIt()
 		{
+			// a new game's first noon shows the hidden area (event 65: a delay, then script op 40) and leaves the cursor on it
 			Game.NewGame();
 			main.AppData d = Game.Data;
 			form.GameForm gf = (form.GameForm)Game.Top;
-			d.ExecuteScript(new int[][] { new int[] { 40 } });
-			Assert.Equal(form.GameForm.STATE_CATCH_EXPLORATION_EXPLAIN, gf.state_);
-			Assert.True(Game.FramesUntil(() => gf.state_ == 0, 100));
+			Assert.True((d.save_.ints[6] & 32) != 0);
 			long money = d.save_.lngs[0];
 			int rp = d.save_.ints[17];
-			// SELECT on a found hidden area pushes its info (GameForm state 0); the area lies outside the lot the cursor may reach
-			form.SubForm info = new form.SubForm(form.SubForm.TYPE_HIDDEN_PLACE_INFO);
-			info.place_ = d.placeData_[0];
-			Game.Forms.Push(info);
-			Game.Frames(2);
+			// SELECT on the found hidden area pushes its info
+			Game.Press(SELECT);
 			Assert.Equal(form.SubForm.TYPE_HIDDEN_PLACE_INFO, TopSub.type_);
 			Game.Press(SELECT);
 			Assert.Equal(form.GameForm.STATE_CATCH_ENLARGE, gf.state_);
@@ -124,6 +121,29 @@ namespace Program.Tests
 			Assert.Equal(money - 10000, d.save_.lngs[0]);
 			Assert.Equal(rp + 50, d.save_.ints[17]);
 			Assert.Null(d.map_.GetHiddenAreaCenterChip(0));
+		}
+
+		[Fact]
+		public void ANewGameLeftToRunReachesWhatOnlyEventsOpen()
+		{
+			// read through by a player who only presses SELECT: the shipped events bring the first customers, the weather
+			// forecast, a combination, the bible, a new crop, the news, a new lunch and the year's present
+			Game.NewGame();
+			main.AppData d = Game.Data;
+			var seen = new System.Collections.Generic.HashSet<int>();
+			bool customer = false;
+			Assert.True(Game.PlayUntil(() =>
+			{
+				if(TopSub != null) seen.Add(TopSub.type_);
+				for(int i = 0; i < d.humans_.Size(); i++) customer |= ((game.Human)d.humans_.ElementAt(i)).type_ == 1;
+				return d.save_.ints[0] == 1;
+			}, 40000));
+			Assert.True(customer);
+			int[] screens = { form.SubForm.TYPE_NEW_CUSTOMER, form.SubForm.TYPE_WEATHER, form.SubForm.TYPE_COMBINATION_DETAIL, form.SubForm.TYPE_BIBLE,
+				form.SubForm.TYPE_NEW_CROP, form.SubForm.TYPE_NEWS, form.SubForm.TYPE_PRESENT };
+			foreach(int type in screens) Assert.Contains(type, seen);
+			Assert.Equal(1, d.cropData_[2].state_);
+			Assert.Equal(1, d.lunchData_[0].state_);
 		}
 
 		// Presses SELECT until the top form is a SubForm of the type (talks and dialogs on the way are answered).
@@ -155,6 +175,7 @@ namespace Program.Tests
 			Assert.True(d.enterRequests_.Contains(req));
 			Game.Frames(60);
 			Game.Press(SELECT);
+			Game.ReadTalks();
 			Assert.Equal(form.SubForm.TYPE_REQUEST_LIST, TopSub.type_);
 
 			Game.Press(SELECT);

@@ -104,6 +104,7 @@ namespace Program.Tests
 			var hired = (game.Human)d.humans_.LastElement();
 			Assert.Same(hired, office.resident_);
 			Assert.Same(office, hired.home_);
+			Game.ReadTalks();
 			Game.Frames(200);
 			Assert.IsType<form.GameForm>(Game.Top);
 		}
@@ -115,6 +116,7 @@ namespace Program.Tests
 			Menu(3, 2);
 			Assert.Equal(36, TypeOfTop());
 			Game.Press(SELECT, 3);
+			Game.ReadTalks();
 			var gf = Assert.IsType<form.GameForm>(Game.Top);
 			Assert.True(Game.FramesUntil(() => gf.state_ == 0, 100));
 			Assert.Same(FirstStaff(), gf.focus_);
@@ -122,6 +124,7 @@ namespace Program.Tests
 			Assert.Equal(26, TypeOfTop());
 			for (int i = 0; i < 4; i++) Game.Press(DOWN, 3);
 			Game.Press(SELECT, 3);
+			Game.ReadTalks();
 			Assert.Same(gf, Game.Top);
 			Assert.Equal(5, gf.state_);
 		}
@@ -146,7 +149,7 @@ namespace Program.Tests
 			Game.Press(SELECT, 3);
 			Assert.False(d.humans_.Contains(robot));
 			Assert.Null(hut.resident_);
-			Assert.IsType<form.GameForm>(Game.Top);
+			Assert.True(Game.ToMap());
 		}
 
 		[Fact]
@@ -159,6 +162,7 @@ namespace Program.Tests
 			Game.Press(SELECT, 3);
 			Assert.Equal(35, TypeOfTop());
 			Game.Press(SELECT, 3);
+			Game.ReadTalks();
 			Assert.Equal(26, TypeOfTop());
 			Assert.Same(Game.Data.lunchData_[0], taro.lunch_);
 		}
@@ -222,6 +226,8 @@ namespace Program.Tests
 			SkipGuide(28);
 			Game.Press(SELECT, 3);
 			Assert.Equal(0, d.licenseStock_[0]);
+			Assert.True(Game.FramesUntil(() => Game.Screen().Contains("研究ﾎﾟｲﾝﾄが足りません"), 100), Game.Screen());
+			Game.ReadTalks();
 			d.save_.ints[17] = 50;
 			Game.Frames(3);
 			Game.Press(SELECT, 3);

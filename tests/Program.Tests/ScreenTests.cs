@@ -143,6 +143,7 @@ namespace Program.Tests
 			d.ExecuteScript(new int[][] { new int[] { 27, 0 } });
 			Menu(2, 1);
 			Game.Press(SELECT, 3);
+			Game.ReadTalks();
 			Assert.Equal(12, gf.state_);
 			Game.Press(SOFT1, 3);
 			Shows(form.SubForm.TYPE_BLOCK_GROUP_LIST, "出品する作物の選択", "キャベツ畑");
