@@ -82,6 +82,16 @@ namespace Program.Tests
 		}
 
 		[Fact]
+		public void UpkeepPageTotalsWhatTheMonthCharges()
+		{
+			Start();
+			Menu(12, 13);
+			Game.Press(SELECT, 3);
+			Assert.Equal(form.SubForm.TYPE_REPORT, Sub.type_);
+			Assert.Equal(Game.Data.GetTotalUpkeep(), Field<int>(Sub, "value2_"));
+		}
+
+		[Fact]
 		public void CompatibilityDictionaryShowsAFoundCombination()
 		{
 			Start();
@@ -301,6 +311,32 @@ namespace Program.Tests
 			for(int i = 0; i < 20 && Game.Forms.GetFormsNum() > 0 && !(Game.Top is form.GameForm); i++) Game.Press(SELECT, 3);
 			Game.Frames(3);
 			Assert.Equal(0, Game.Forms.GetFormsNum());
+		}
+
+		[Fact]
+		public void PestsComeInTheFourthYearAndPlayGoesOn()
+		{
+			Config.TRIAL_VERSION = false;
+			try
+			{
+				Start();
+				main.AppData d = Game.Data;
+				d.save_.ints[0] = 3;
+				d.save_.ints[1] = 7;
+				d.save_.ints[2] = 3;
+				d.save_.ints[3] = 86000;
+				Assert.True(Game.FramesUntil(() => d.save_.ints[1] == 8, 200));
+				Game.Frames(100);
+				bool pest = false;
+				for(int i = 0; i < d.humans_.Size(); i++) pest |= ((game.Human)d.humans_.ElementAt(i)).type_ == 3;
+				Assert.True(pest);
+				Assert.DoesNotContain("エラーが発生しました", Game.Screen());
+				Assert.True(Game.Forms.GetFormsNum() > 0);
+			}
+			finally
+			{
+				Config.TRIAL_VERSION = true;
+			}
 		}
 	}
 }

@@ -89,6 +89,22 @@ namespace Program.Tests
 		}
 
 		[Fact]
+		public void RotateAFacilityBeforeItIsBuilt()
+		{
+			Game.NewGame();
+			Game.Frames(30);
+			OpenBuildList(RIGHT, RIGHT, DOWN);   // 出荷場
+			Game.Press(SELECT, 3);
+			BackToMap();
+			Game.Press(SOFT1, 3);   // 回転
+			MoveTo(15, 5);
+			Game.Press(SELECT, 3);
+			BackToMap();
+			Assert.Equal(4, Chip(15, 5).GetBuilding().GetModelId());
+			Assert.Equal(1, Chip(15, 5).GetFrame());
+		}
+
+		[Fact]
 		public void LayARoad()
 		{
 			Game.NewGame();
@@ -223,6 +239,27 @@ namespace Program.Tests
 			Assert.Equal(form.SubForm.TYPE_BUILD_INFO, info.type_);
 			Assert.Equal(4, info.chipModel_.id_);
 			Assert.Contains("出荷場", Game.Screen());
+		}
+
+		[Fact]
+		public void SelectingTheRobotHutHiresARobotAndTheWorkshopShowsTheFactoryInfo()
+		{
+			Game.NewGame();
+			Game.Frames(30);
+			MoveTo(7, 10);   // ﾛﾎﾞｯﾄ小屋
+			Game.Press(SELECT, 3);
+			Assert.Equal(form.SubForm.TYPE_BUILD_INFO, ((form.SubForm)Game.Top).type_);
+			Game.Press(SELECT, 3);
+			Assert.Equal(form.SubForm.TYPE_EMPLOY, ((form.SubForm)Game.Top).type_);
+			Game.Press(SELECT, 3);
+			Assert.Equal(5, Chip(7, 10).GetBuilding().resident_.type_);
+			BackToMap();
+			MoveTo(23, 16);   // 工房
+			Game.Press(SELECT, 3);
+			Assert.Equal(form.SubForm.TYPE_BUILD_INFO, ((form.SubForm)Game.Top).type_);
+			Game.Press(SELECT, 3);
+			Assert.Equal(form.SubForm.TYPE_FACTORY_INFO, ((form.SubForm)Game.Top).type_);
+			Assert.Contains("所持している成分", Game.Screen());
 		}
 
 		[Fact]

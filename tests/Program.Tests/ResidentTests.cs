@@ -109,6 +109,23 @@ namespace Program.Tests
 		}
 
 		[Fact]
+		public void SecondOfficeHiresASecondStaffMember()
+		{
+			Start();
+			var d = Game.Data;
+			int humans = d.humans_.Size();
+			for (int i = 0; i < 2; i++)
+			{
+				PushBuildInfo(d.map_.Build(2, 20 + 2 * i, 10, true).GetBuilding());
+				Game.Press(SELECT, 3);
+				Assert.Equal(32, TypeOfTop());
+				Game.Press(SELECT, 3);
+				Assert.True(Game.FramesUntil(() => Game.Top is form.GameForm, 300));
+			}
+			Assert.Equal(humans + 2, d.humans_.Size());
+		}
+
+		[Fact]
 		public void StaffListTracksStaffThenInfoMovesTheirHome()
 		{
 			Start();

@@ -861,6 +861,10 @@ namespace form {
 							return Pop();
 						}
 						if (!(building != null && chipModel_.type_ == 19)) {
+							if (chipModel_.id_ == 161) {
+								Pop();
+								return Push(new SubForm(TYPE_FACTORY_INFO));
+							}
 							if (building != null && apdat_.ExistRequest(building) && scrollValue_ == 0) {
 								Pop();
 								SubForm requestForm = new SubForm(TYPE_REQUEST_INFO);
