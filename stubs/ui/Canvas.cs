@@ -16,7 +16,7 @@ namespace bririlin.unity.ui
 		int background_;
 		bool linearFilter_ = true;
 		IApplication display_;
-		int[] softLabels_ = new int[2];
+		int[] softLabels_ = new int[2], shownLabels_ = new int[2];
 
 		public static Canvas GetInstance()
 		{
@@ -46,6 +46,7 @@ namespace bririlin.unity.ui
 				int h = held_[i] - repeatInterval_;
 				if(held_[i] == 1 || (h >= 0 && h % Math.Max(1, doubleInterval_) == 0)) repeat_ |= state_ & 1 << i;
 			}
+			softLabels_.CopyTo(shownLabels_, 0);
 		}
 
 		public bool CheckKeyState(int key)
@@ -104,9 +105,10 @@ namespace bririlin.unity.ui
 			softLabels_[1] = right;
 		}
 
+		// the label shown when the keys were read: a soft key press counts for it, not for one set later in the frame
 		public int GetSoftLabel(int side)
 		{
-			return softLabels_[side];
+			return shownLabels_[side];
 		}
 	}
 }

@@ -53,6 +53,24 @@ namespace Program.Tests
 		}
 
 		[Fact]
+		public void StaffTendingGrowingFieldsEarnResearchPoints()
+		{
+			StartGame();
+			var d = Game.Data;
+			int rp = d.save_.ints[17];
+			// every field kept growing, so the staff's work is tending them
+			Assert.True(Game.FramesUntil(() =>
+			{
+				for(int i = 0; i < d.map_.blocks_.Size(); i++)
+				{
+					var b = (game.Block)d.map_.blocks_.ElementAt(i);
+					if(b.state_ != 5 && b.state_ != 6) b.ChangeState(5);
+				}
+				return d.save_.ints[17] > rp;
+			}, 6000), "field work gave no research points");
+		}
+
+		[Fact]
 		public void BreedingFromTheActionMenuStartsAnImprovementAndItsEndPowersTheCropUp()
 		{
 			StartGame();

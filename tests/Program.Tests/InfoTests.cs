@@ -102,6 +102,17 @@ namespace Program.Tests
 		}
 
 		[Fact]
+		public void CompatibilityDictionaryOpensAtTheStartOfANewGame()
+		{
+			Start();
+			Menu(12, 17);
+			Assert.Equal(form.SubForm.TYPE_COMBINATION_DETAIL, Sub.type_);
+			Assert.Contains(Game.Data.combinations_[1].name_, Game.Screen());   // the start map's square of cabbage fields
+			Back();
+			Assert.IsType<form.GameForm>(Game.Top);
+		}
+
+		[Fact]
 		public void BibleOpensFromInfoMenuOnceFound()
 		{
 			Start();

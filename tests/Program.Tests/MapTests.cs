@@ -89,6 +89,27 @@ namespace Program.Tests
 		}
 
 		[Fact]
+		public void BuildingIsRefusedOnARoadAndOnAMountain()
+		{
+			Game.NewGame();
+			Game.Frames(30);
+			long money = Game.Data.save_.lngs[0];
+			OpenBuildList(RIGHT, RIGHT, DOWN);   // 施設: 出荷場
+			Game.Press(SELECT, 3);
+			BackToMap();
+			foreach (int[] at in new[] { new[] { 11, 5 }, new[] { 19, 6 } })   // 道, 山
+			{
+				MoveTo(at[0], at[1]);
+				Game.Press(SELECT, 3);
+				Assert.Contains("そこには建てられません", Game.Screen());
+				BackToMap();
+				Assert.Null(Chip(at[0], at[1]).GetBuilding());
+			}
+			Assert.Equal(6, Chip(11, 5).GetModelId());
+			Assert.Equal(money, Game.Data.save_.lngs[0]);
+		}
+
+		[Fact]
 		public void LayARoad()
 		{
 			Game.NewGame();

@@ -158,6 +158,7 @@ namespace Program.Tests
 			Assert.Same(gf, Game.Top);
 			Game.Press(SOFT2, 3);
 			Assert.Equal(0, gf.state_);
+			Assert.Same(gf, Game.Top);   // the press cancelled, it did not also open the main menu
 		}
 
 		[Fact]
