@@ -1,13 +1,10 @@
 // Stand-in for the bririlin.unity.form framework's FormBase (what the form manager runs); not the original.
-using System.Collections.Generic;
 using bririlin.unity.ui;
 
 namespace bririlin.unity.form
 {
 	public class FormBase
 	{
-		static Dictionary<int, int> touchValues_ = new Dictionary<int, int>();
-
 		int id_;
 		internal bool started_, resume_;
 
@@ -53,13 +50,11 @@ namespace bririlin.unity.form
 
 		public virtual int GetTouchValue(int type, int index)
 		{
-			int v;
-			return touchValues_.TryGetValue(type | index, out v) ? v : 0;
+			return 0;
 		}
 
 		public virtual void SetTouchValue(int type, int value)
 		{
-			touchValues_[type] = value;
 		}
 	}
 }

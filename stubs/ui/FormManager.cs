@@ -8,6 +8,7 @@ namespace bririlin.unity.ui
 	public class FormManagerBase
 	{
 		protected List<FormBase> forms_ = new List<FormBase>();
+		FormBase updating_;
 
 		public bool ChangeCurrentForm(FormBase form, bool resume = false)
 		{
@@ -21,9 +22,11 @@ namespace bririlin.unity.ui
 			return true;
 		}
 
+		// Forms pushed while a form runs go right above it, so they show in the order it pushed them, its last one last.
 		public bool Push(FormBase form)
 		{
-			forms_.Add(form);
+			int i = forms_.IndexOf(updating_);
+			forms_.Insert(i < 0 ? forms_.Count : i + 1, form);
 			form.started_ = false;
 			return true;
 		}
@@ -85,6 +88,7 @@ namespace bririlin.unity.ui
 		{
 			FormBase top = GetTopForm();
 			if(top == null) return;
+			updating_ = top;
 			if(!top.started_)
 			{
 				top.started_ = true;
@@ -97,6 +101,7 @@ namespace bririlin.unity.ui
 				top.Resume();
 			}
 			if(top == GetTopForm()) top.Update();
+			updating_ = null;
 		}
 
 		public void DrawAllForms()

@@ -1,5 +1,5 @@
 // Stand-in for the bririlin.unity.ui framework's IApplication (Unity's MonoBehaviour side); not the original.
-// DoCreate/DoFrame/DoDestroy/IsTerminated are the hooks the Player and the tests drive it by.
+// DoCreate/DoFrame/DoDestroy/IsTerminated are the hooks the Player and the tests drive it by; a frame that leaves no form ends it.
 using System.Collections;
 using System.Collections.Generic;
 using bririlin.unity.graphics;
@@ -121,6 +121,7 @@ namespace bririlin.unity.ui
 			Canvas.GetInstance().DecideKeyState();
 			coroutines_.RemoveAll(co => !Step(co));
 			OnUpdate();
+			if(GetFormManager().GetFormsNum() == 0) Terminate();
 			Graphics.BeginFrame();
 			GameView.GetInstance().ClearTouchComponent();
 			Offscreen.RenderAll();

@@ -16,6 +16,7 @@ namespace Program.Tests
 		public static main.AppData Data { get { return main.AppData.GetInstance(); } }
 		public static FormManager Forms { get { return FormManager.GetInstance(); } }
 		public static FormBase Top { get { return Forms.GetTopForm(); } }
+		public static bool Ended { get { return app_.IsTerminated(); } }
 
 		static string NewSaveFolder()
 		{
@@ -62,16 +63,7 @@ namespace Program.Tests
 			bool first = app_ == null;
 			if(first) app_ = new main.Main();
 			if(registered) WriteRegisteredSystemSave();
-			if(first)
-			{
-				app_.DoCreate();
-			}
-			else
-			{
-				System.Collections.IEnumerator copy = Assets.Scripts.data.MonkeyForBanhao.GetInstance().FirstTimeCopyStorage();
-				while(copy.MoveNext()) { }
-				Forms.ChangeCurrentForm(Data.frmBoot_);
-			}
+			app_.DoCreate();
 			if(!registered) return;
 			Assert.True(FramesUntil(() => Top is form.TitleForm), "boot did not reach the title: " + Top);
 			Frames(3);

@@ -297,10 +297,18 @@ namespace Program.Tests
 			Game.Data.save_.ints[0] = 2;
 			Game.Frames(3);
 			Assert.Equal(form.SubForm.TYPE_TALK, Sub.type_);
-			Assert.True(Game.FramesUntil(() => Game.Screen().Contains("それではまた会いましょう"), 100), Game.Screen());
-			for(int i = 0; i < 20 && Game.Forms.GetFormsNum() > 0 && !(Game.Top is form.GameForm); i++) Game.Press(SELECT, 3);
-			Game.Frames(3);
+			// the four talks read in the order pushed, and the end follows the last
+			string seen = "";
+			for(int i = 0; i < 30 && Game.Forms.GetFormsNum() > 0; i++)
+			{
+				Game.Frames(3);
+				seen += Game.Screen();
+				Game.Press(SELECT, 3);
+			}
+			int[] at = { seen.IndexOf("おつかれさま"), seen.IndexOf("製品版"), seen.IndexOf("正式版"), seen.IndexOf("また会いましょう") };
+			Assert.True(at[0] >= 0 && at[0] < at[1] && at[1] < at[2] && at[2] < at[3], seen);
 			Assert.Equal(0, Game.Forms.GetFormsNum());
+			Assert.True(Game.Ended);
 		}
 	}
 }

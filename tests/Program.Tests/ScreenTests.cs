@@ -176,6 +176,40 @@ namespace Program.Tests
 		}
 
 		[Fact]
+		public void ConfigKeepsItsValuesInTheSaves()
+		{
+			Start();
+			main.AppData d = Game.Data;
+			d.sysSave_.ints[11] = 1;
+			d.sysSave_.ints[3] = 2;
+			Menu(4, 1);
+			Shows(form.SubForm.TYPE_CONFIG, "ｽﾋﾟｰﾄﾞ 普通", "BG 2");
+			Game.Press(DOWN, 3);
+			Game.Press(RIGHT, 3);
+			Game.Press(DOWN, 3);
+			Game.Press(RIGHT, 3);
+			Shows(form.SubForm.TYPE_CONFIG, "ｽﾋﾟｰﾄﾞ 高速", "BG 3");
+			Game.Press(SOFT2, 3);
+			Assert.Equal(1, d.save_.ints[11]);
+			d.LoadSystem();
+			Assert.Equal(3, d.sysSave_.ints[3]);
+		}
+
+		[Fact]
+		public void ErrorScreenClosesAndTheApplicationEnds()
+		{
+			Start();
+			Game.Data.map_ = null;
+			Game.Press(SHARP, 3);
+			Assert.IsType<form.SpForm>(Game.Top);
+			Assert.Contains("NullReferenceException", Game.Screen());
+			Assert.False(Game.Ended);
+			Game.Press(SELECT, 3);
+			Assert.Equal(0, Game.Forms.GetFormsNum());
+			Assert.True(Game.Ended);
+		}
+
+		[Fact]
 		public void SiteDialogOpensTheSiteOnYesOnly()
 		{
 			Start();

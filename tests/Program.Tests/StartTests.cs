@@ -7,7 +7,7 @@ namespace Program.Tests
 {
 	public class StartTests
 	{
-		const int SELECT = 1 << 20, DOWN = 1 << 19, LEFT = 1 << 16;
+		const int SELECT = 1 << 20, DOWN = 1 << 19, LEFT = 1 << 16, RIGHT = 1 << 18;
 
 		[Fact]
 		public void BootReachesTheTitleOnARegisteredSave()
@@ -30,6 +30,7 @@ namespace Program.Tests
 			}
 			Assert.Equal(0, Game.Forms.GetFormsNum());
 			Assert.True(Game.Data.sysSave_.ints[5] <= 0);
+			Assert.True(Game.Ended);
 		}
 
 		static void ById(Array table)
@@ -84,6 +85,42 @@ namespace Program.Tests
 			Assert.Equal(5, Game.Data.save_.ints[1]);
 			Game.Frames(2);
 			Assert.Contains("12,345", Game.Screen());
+		}
+
+		[Fact]
+		public void TitlePicksTheMonthsAutoSaveAndTheSecondSlot()
+		{
+			Game.NewGame();
+			main.AppData d = Game.Data;
+			d.save_.ints[2] = 3;
+			d.save_.ints[3] = 86399;
+			Assert.True(Game.FramesUntil(() => d.sysSave_.ints[(int)main.AppData.SYS.autoDate_] != -1, 200));
+			int month = d.save_.ints[1];
+			Assert.Equal(1, month);
+			d.save_.ints[1] = 5;
+			Game.Forms.ChangeCurrentForm(d.frmTitle_);
+			Game.Frames(2);
+			Game.Press(DOWN);
+			Assert.Contains("ｵｰﾄ 1年2月1週", Game.Screen());
+			Game.Press(SELECT);
+			Game.Press(SELECT);
+			Assert.True(Game.FramesUntil(() => Game.Top is form.GameForm));
+			Assert.Equal(month, d.save_.ints[1]);
+			// the second slot: a new game there is saved apart from the first
+			Game.Forms.ChangeCurrentForm(d.frmTitle_);
+			Game.Frames(2);
+			Game.Press(RIGHT);
+			Assert.Contains("ﾃﾞｰﾀ2 なし", Game.Screen());
+			Game.Press(SELECT);
+			Game.Press(DOWN);
+			Game.Press(SELECT);
+			Game.Press(LEFT);
+			Game.Press(SELECT);
+			Assert.True(Game.FramesUntil(() => Game.Top is form.GameForm));
+			Assert.Equal(1, d.currentSaveSlot_);
+			d.SaveGame();
+			Assert.NotEqual(-1, d.sysSave_.ints[(int)main.AppData.SYS.saveDate_ + 1]);
+			Assert.NotEqual(-1, d.sysSave_.ints[(int)main.AppData.SYS.autoDate_]);
 		}
 
 		[Fact]

@@ -94,6 +94,21 @@ namespace form
 			return base.Resume();
 		}
 
+		// 設定画面の値 (SubForm.CONFIG_VALUES の順: 画面, ｽﾋﾟｰﾄﾞ, BG, 効果音, 画面回転) はｾｰﾌﾞに持つ: ｽﾋﾟｰﾄﾞは save_.ints、他は sysSave_.ints
+		private static readonly int[] CONFIG_SAVE_INDEX = { 14, 11, 3, 4, 13 };
+
+		public override int GetTouchValue(int type, int index)
+		{
+			int i = System.Array.IndexOf(SubForm.CONFIG_VALUES, type | index);
+			return (i == SubForm.CONFIG_SPEED ? apdat_.save_ : apdat_.sysSave_).ints[CONFIG_SAVE_INDEX[i]];
+		}
+
+		public override void SetTouchValue(int type, int value)
+		{
+			int i = System.Array.IndexOf(SubForm.CONFIG_VALUES, type);
+			(i == SubForm.CONFIG_SPEED ? apdat_.save_ : apdat_.sysSave_).ints[CONFIG_SAVE_INDEX[i]] = value;
+		}
+
 		public int GetGameWidth()
 		{
 			return view_.GetGameWidth();

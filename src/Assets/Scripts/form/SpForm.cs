@@ -1,4 +1,4 @@
-// エラー表示画面: 起動中やゲーム中に起きた例外の内容を表示する
+// エラー表示画面: 起動中やゲーム中に起きた例外の内容を表示する。決定ｷｰで閉じる
 using bririlin.unity.ui;
 using main;
 
@@ -32,6 +32,10 @@ namespace form
 			if (canvas_.CheckKeyRepeat(524288))
 			{
 				scroll_ = AppData.ClampMax(scroll_ + 1, lines_.Size() - 1);
+			}
+			if (canvas_.CheckKeyPulse(1048576))
+			{
+				return Pop();
 			}
 			return true;
 		}

@@ -1,4 +1,4 @@
-// タイトル画面: セーブメニューから続き・新規・削除を選ぶ
+// タイトル画面: 左右でﾃﾞｰﾀ1/2、上下でそのｵｰﾄｾｰﾌﾞを選び、セーブメニューから続き・新規・削除を選ぶ
 using bririlin.unity.ui;
 using bririlin.unity.io;
 using java.lang;
@@ -11,6 +11,7 @@ namespace form
 		private SubForm menu_;
 		private int result_;
 		private int frame_;
+		private bool auto_;
 
 		public TitleForm() : base(1)
 		{
@@ -29,6 +30,7 @@ namespace form
 			menu_ = null;
 			result_ = -1;
 			frame_ = 0;
+			auto_ = false;
 			apdat_.PlayBgm(1);
 			return true;
 		}
@@ -49,20 +51,21 @@ namespace form
 			base.Update();
 			frame_ = (frame_ + 1) % int.MaxValue;
 			int slot = apdat_.sysSave_.ints[AppData.SYSTEM_CURRENT_SAVESLOT];
+			int date = (int)(auto_ ? AppData.SYS.autoDate_ : AppData.SYS.saveDate_) + slot;
 			int result = result_;
 			result_ = -1;
 			if (result == 0)
 			{
-				if (apdat_.sysSave_.ints[(int)AppData.SYS.saveDate_ + slot] == -1)
+				if (apdat_.sysSave_.ints[date] == -1)
 				{
 					return Push(SubForm.MakeDialog(LT("ｾｰﾌﾞﾃﾞｰﾀがありません")));
 				}
-				apdat_.LoadGame(slot);
+				apdat_.LoadGame(slot, auto_);
 				return formMan_.ChangeCurrentForm(apdat_.frmGame_);
 			}
 			if (result == 1)
 			{
-				string name = apdat_.sysSave_.strs[(int)AppData.SYS.saveName_ + slot];
+				string name = apdat_.sysSave_.strs[(int)(auto_ ? AppData.SYS.autoName_ : AppData.SYS.saveName_) + slot];
 				if (name == null || name.Length == 0)
 				{
 					name = LT("ﾌﾞﾘﾘﾝ農園");
@@ -72,12 +75,18 @@ namespace form
 			}
 			if (result == 2)
 			{
-				RecordStore.WriteRecord(0, 1 + slot, new byte[0]);
-				RecordStore.WriteRecord(0, 3 + slot, new byte[0]);
-				apdat_.sysSave_.ints[(int)AppData.SYS.saveDate_ + slot] = -1;
-				apdat_.sysSave_.ints[(int)AppData.SYS.autoDate_ + slot] = -1;
+				RecordStore.WriteRecord(0, (auto_ ? 3 : 1) + slot, new byte[0]);
+				apdat_.sysSave_.ints[date] = -1;
 				apdat_.SaveSystem();
 				return true;
+			}
+			if (canvas_.CheckKeyPulse(65536 | 262144))
+			{
+				apdat_.sysSave_.ints[AppData.SYSTEM_CURRENT_SAVESLOT] = 1 - slot;
+			}
+			if (canvas_.CheckKeyPulse(131072 | 524288))
+			{
+				auto_ = !auto_;
 			}
 			if (canvas_.CheckKeyPulse(1048576))
 			{
@@ -96,16 +105,16 @@ namespace form
 			g.SetColor(AppData.COLOR_WHITE);
 			g.DrawString(IApplication.GetCurrentApp().GetPackageName(), 20, 60);
 			int slot = apdat_.sysSave_.ints[AppData.SYSTEM_CURRENT_SAVESLOT];
-			int date = apdat_.sysSave_.ints[(int)AppData.SYS.saveDate_ + slot];
-			string text = LT("ﾃﾞｰﾀ") + (slot + 1) + " ";
+			int date = apdat_.sysSave_.ints[(int)(auto_ ? AppData.SYS.autoDate_ : AppData.SYS.saveDate_) + slot];
+			string text = LT("ﾃﾞｰﾀ") + (slot + 1) + (auto_ ? LT(" ｵｰﾄ ") : " ");
 			if (date == -1)
 			{
 				text += LT("なし");
 			}
 			else
 			{
-				text += (date / 10000 + 1) + LT("年") + (date / 100 % 100 + 1) + LT("月") + (date % 100 + 1) + LT("週") + " " + apdat_.sysSave_.strs[(int)AppData.SYS.saveName_ + slot];
-				g.DrawString(YEN(JLong.ParseLong(apdat_.sysSave_.strs[(int)AppData.SYS.saveMoney_ + slot])), 20, 140);
+				text += (date / 10000 + 1) + LT("年") + (date / 100 % 100 + 1) + LT("月") + (date % 100 + 1) + LT("週") + " " + apdat_.sysSave_.strs[(int)(auto_ ? AppData.SYS.autoName_ : AppData.SYS.saveName_) + slot];
+				g.DrawString(YEN(JLong.ParseLong(apdat_.sysSave_.strs[(int)(auto_ ? AppData.SYS.autoMoney_ : AppData.SYS.saveMoney_) + slot])), 20, 140);
 			}
 			g.DrawString(text, 20, 120);
 			if (frame_ / 10 % 2 == 0)
