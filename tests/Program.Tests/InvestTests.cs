@@ -14,7 +14,7 @@ namespace Program.Tests
 		{
 			Game.Frames(3);
 			Game.Press(SOFT2);
-			Assert.Equal(form.SubForm.TYPE_MAIN_MENU, TopSub.type_);
+			Assert.True(TopSub != null && TopSub.type_ == form.SubForm.TYPE_MAIN_MENU, "top " + Game.Top);
 			for(int i = 0; i < index; i++) Game.Press(DOWN);
 			Game.Press(SELECT);
 		}
@@ -84,7 +84,7 @@ namespace Program.Tests
 			Assert.True(Game.PlayUntil(() => TopSub != null && TopSub.type_ == form.SubForm.TYPE_RANKING, 5000));
 			long money = d.save_.lngs[0];
 			int prize = d.rankingData_[0].GetSankasyou(d.rankingData_[0].GetRanking());
-			Assert.True(Game.FramesUntil(() => { Game.Press(SELECT); return !(TopSub != null && (TopSub.type_ == form.SubForm.TYPE_RANKING || TopSub.type_ == form.SubForm.TYPE_TALK)); }, 400));
+			Assert.True(Game.FramesUntil(() => { bool on = TopSub != null && (TopSub.type_ == form.SubForm.TYPE_RANKING || TopSub.type_ == form.SubForm.TYPE_TALK); if(on) Game.Press(SELECT); return !on; }, 400));
 			Assert.Equal(4, d.stock_[prize]);
 			Assert.True(d.save_.lngs[0] > money);
 

@@ -138,6 +138,7 @@ namespace Program.Tests
 			Assert.True(Game.FramesUntil(() => gf.state_ == 0, 100));
 			Assert.Same(FirstStaff(), gf.focus_);
 			Game.Press(SELECT, 3);
+			Game.ReadTalks();
 			Assert.Equal(26, TypeOfTop());
 			for (int i = 0; i < 4; i++) Game.Press(DOWN, 3);
 			Game.Press(SELECT, 3);
