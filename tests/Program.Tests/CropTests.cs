@@ -59,7 +59,7 @@ namespace Program.Tests
 			var d = Game.Data;
 			int rp = d.save_.ints[17];
 			// every field kept growing, so the staff's work is tending them
-			Assert.True(Game.FramesUntil(() =>
+			Assert.True(Game.PlayUntil(() =>
 			{
 				for(int i = 0; i < d.map_.blocks_.Size(); i++)
 				{

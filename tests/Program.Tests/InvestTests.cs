@@ -144,6 +144,8 @@ namespace Program.Tests
 			foreach(int type in screens) Assert.Contains(type, seen);
 			Assert.Equal(1, d.cropData_[2].state_);
 			Assert.Equal(1, d.lunchData_[0].state_);
+			// enough research points for a crop power-up (150) in the Lite period's second year
+			Assert.True(d.save_.ints[17] >= 150);
 		}
 
 		// Presses SELECT until the top form is a SubForm of the type (talks and dialogs on the way are answered).
@@ -159,9 +161,6 @@ namespace Program.Tests
 			main.AppData d = Game.Data;
 			d.ExecuteScript(new int[][] { new int[] { 37, 0 } });
 			data.RequestData req = d.requestData_[0];
-			// a tomato field next to the greengrocer's shipping house (company 0)
-			d.map_.Build(5, 13, 11, true);
-			d.map_.CalcBlocks();
 			MainMenu(2);
 			Assert.Equal(form.SubForm.TYPE_ACTION_MENU, TopSub.type_);
 			Game.Press(SELECT);
@@ -169,6 +168,14 @@ namespace Program.Tests
 			Assert.Equal(2, Game.Forms.GetFormsNum());
 			Game.Press(SELECT);
 			Assert.Equal(form.SubForm.TYPE_REQUEST_INFO, TopSub.type_);
+			// no tomato field near the greengrocer: refused with a word (event 115)
+			Game.Press(SELECT);
+			Assert.True(Game.FramesUntil(() => Game.Screen().Replace("\n", "").Contains("会社の近くにありません"), 100), Game.Screen());
+			Game.ReadTalks();
+			Assert.False(req.enter_);
+			// a tomato field next to the greengrocer's shipping house (company 0)
+			d.map_.Build(5, 13, 11, true);
+			d.map_.CalcBlocks();
 			Game.Press(SELECT);
 			Assert.True(SelectUntil(form.SubForm.TYPE_REQUEST_ENTRY));
 			Assert.True(req.enter_);
