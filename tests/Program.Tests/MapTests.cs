@@ -284,6 +284,39 @@ namespace Program.Tests
 		}
 
 		[Fact]
+		public void FacilitiesOpenTheirInfoOnTheMapAndMove()
+		{
+			Game.NewGame();
+			Game.Frames(30);
+			MoveTo(9, 10);   // 研究所: left/right turn its extraction off and on
+			Game.Press(SELECT, 3);
+			Assert.Equal(form.SubForm.TYPE_BUILD_INFO, ((form.SubForm)Game.Top).type_);
+			game.Building lab = Chip(9, 10).GetBuilding();
+			int flag = lab.flag_ & 4;
+			Game.Press(LEFT, 3);
+			Assert.NotEqual(flag, lab.flag_ & 4);
+			Assert.Contains(flag == 0 ? "成分抽出OFF" : "成分抽出ON", Game.Screen());
+			Game.Press(SOFT2, 3);
+			BackToMap();
+			MoveTo(15, 10);   // 直売所: its second page lists its three products
+			Game.Press(SELECT, 3);
+			Game.Press(DOWN, 3);
+			Assert.Equal(3, Game.Screen().Split("？？？？？").Length - 1);
+			Game.Press(SOFT2, 3);
+			BackToMap();
+			OpenBuildList(DOWN);   // 移動
+			Game.Press(SELECT, 3);
+			BackToMap();
+			MoveTo(16, 10);   // 公園
+			Game.Press(SELECT, 3);
+			MoveTo(15, 9);
+			Game.Press(SELECT, 3);
+			BackToMap();
+			Assert.Equal(10, Chip(15, 9).GetBuilding().GetModelId());
+			Assert.Null(Chip(16, 10).GetBuilding());
+		}
+
+		[Fact]
 		public void BuildingInfoMovesTheOffice()
 		{
 			Game.NewGame();
