@@ -82,12 +82,25 @@ namespace Program.Tests
 		}
 
 		[Fact]
-		public void UpkeepPageTotalsWhatTheMonthCharges()
+		public void ReportRowsAddUpToTheTotalAndTheUpkeepPageTotalsWhatTheMonthCharges()
 		{
 			Start();
+			// customers pay their facility charges (class 1)
+			Assert.True(Game.PlayUntil(() => Game.Data.recordReports_[0][0][1] > 0 && Game.Top is form.GameForm, 20000));
 			Menu(12, 13);
 			Game.Press(SELECT, 3);
 			Assert.Equal(form.SubForm.TYPE_REPORT, Sub.type_);
+			// each row shows income and spending, or spending alone; the incomes shown add up to the 合計
+			long income = 0, total = -1;
+			foreach(string line in Game.Screen().Split('\n'))
+			{
+				string[] f = line.Split(' ');
+				if(f.Length != 3 || !f[1].EndsWith("円")) continue;
+				long value = long.Parse(f[1].TrimEnd('円').Replace(",", ""));
+				if(f[0] == "合計") total = value; else income += value;
+			}
+			Assert.Contains("施設 " + Game.Data.recordReports_[0][0][1].ToString("#,0") + "円", Game.Screen());
+			Assert.Equal(total, income);
 			Assert.Equal(Game.Data.GetTotalUpkeep(), Field<int>(Sub, "value2_"));
 		}
 
