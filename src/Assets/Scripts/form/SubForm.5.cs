@@ -618,7 +618,10 @@ namespace form
                     CombinationData combinationData = (CombinationData)(ary1_.ElementAt(select_));
                     Vector[] array = new Vector[combinationData.facilities_.Length];
                     array[0] = ary2_;
-                    array[1] = ary3_;
+                    if (array.Length > 1)
+                    {
+                        array[1] = ary3_;
+                    }
                     if (array.Length > 2)
                     {
                         array[2] = ary4_;

@@ -766,7 +766,8 @@ namespace form
 				int cmbX = x;
 				java.util.Vector[] fclArr = new java.util.Vector[cmb.facilities_.Length];
 				fclArr[0] = ary2_;
-				fclArr[1] = ary3_;
+				if (cmb.facilities_.Length > 1)
+					fclArr[1] = ary3_;
 				if (cmb.facilities_.Length > 2)
 					fclArr[2] = ary4_;
 				bool isOpen = true;
