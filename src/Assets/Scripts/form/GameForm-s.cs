@@ -342,7 +342,7 @@ namespace form
 												}
 												if (mapchip2.hidden_ != -1) {
 													alpha = 128;
-													if (apdat_.placeData_ [mapchip.hidden_].state_ == 0) {
+													if (apdat_.placeData_ [mapchip2.hidden_].state_ == 0) {
 														alpha -= 48;
 													}
 													addFlag2 |= 0x10;
