@@ -549,7 +549,7 @@ namespace form {
                     apdat_.resCom_.seb[TYPE_NEW_LUNCH].DrawFrame(g, 120 - xxaa, yy - 4 + ey, apdat_.resCom_.img,
                                                                apdat_.licenseData_[value2_].icon_, -1);
                     if (value3_ > 1) {
-                        apdat_.DrawNumImage(g, 21, string.Empty, value2_, AppData.NUM_KO, 120, yy + 20 + ey, 0, 2);
+                        apdat_.DrawNumImage(g, 21, string.Empty, value3_, AppData.NUM_KO, 120, yy + 20 + ey, 0, 2);
                     }
                 }
                 else {
