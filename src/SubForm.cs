@@ -607,43 +607,10 @@ namespace form
                         return Push(MakeDialog(LT("ツアーは1つしか\n実行できません")));
                     }
 
-                    idata.ChangeState(InvestData.STATE_RUNNING);
-
-                    // 支払い
-                    if (idata.type_ == InvestData.TYPE_TASTE)
+                    Building target = null;
+                    if (idata.type_ == InvestData.TYPE_TOUR)
                     {
-                        long payment = apdat_.GetBlockSpace() * POINT_DIV_SALES;
-                        apdat_.SubMoney(payment, AppData.CLASS_S_EVENT);
-                    }
-                    else
-                    {
-                        if (idata.costType_ == InvestData.COST_TYPE_MONEY)
-                        {
-                            apdat_.SubMoney(idata.GetCost(), AppData.CLASS_S_EVENT);
-                        }
-                        else
-                        {
-                            apdat_.SubResearchPoint(idata.GetCost());
-                        }
-                    }
-                    
-                    if (idata.type_ == InvestData.TYPE_TASTE)
-                    {
-                        apdat_.ExecEvent(132);
-                    }
-                    else if (idata.type_ == InvestData.TYPE_SALES)
-                    {
-                        apdat_.ExecEvent(TYPE_SALES_REPORT);
-                    }
-                    // ツアーは入り口から到達できる施設をひとつ選択する
-                    // ツアー開始前に入り口が作られそのあと建物を作った場合は
-                    // その施設がツアー先に選ばれることがあるので注意
-                    else if (idata.type_ == InvestData.TYPE_TOUR)
-                    {
-                        // ツアーホール
-                        TourData tdata = apdat_.tourData_[idata.tour_];
                         Vector buildings = apdat_.GetVisitBuildingList();
-                        Building target = null;
 
                         int tmp = AppData.Random(apdat_.map_.appearPoints_.Length);
                         for (int j = 0; j < apdat_.map_.appearPoints_.Length; j++)
@@ -679,6 +646,43 @@ namespace form
                         {
                             return Push(MakeDialog(LT("入口とつながっている施設がありません")));
                         }
+                    }
+
+                    idata.ChangeState(InvestData.STATE_RUNNING);
+
+                    // 支払い
+                    if (idata.type_ == InvestData.TYPE_TASTE)
+                    {
+                        long payment = apdat_.GetBlockSpace() * POINT_DIV_SALES;
+                        apdat_.SubMoney(payment, AppData.CLASS_S_EVENT);
+                    }
+                    else
+                    {
+                        if (idata.costType_ == InvestData.COST_TYPE_MONEY)
+                        {
+                            apdat_.SubMoney(idata.GetCost(), AppData.CLASS_S_EVENT);
+                        }
+                        else
+                        {
+                            apdat_.SubResearchPoint(idata.GetCost());
+                        }
+                    }
+                    
+                    if (idata.type_ == InvestData.TYPE_TASTE)
+                    {
+                        apdat_.ExecEvent(132);
+                    }
+                    else if (idata.type_ == InvestData.TYPE_SALES)
+                    {
+                        apdat_.ExecEvent(TYPE_SALES_REPORT);
+                    }
+                    // ツアーは入り口から到達できる施設をひとつ選択する
+                    // ツアー開始前に入り口が作られそのあと建物を作った場合は
+                    // その施設がツアー先に選ばれることがあるので注意
+                    else if (idata.type_ == InvestData.TYPE_TOUR)
+                    {
+                        // ツアーホール
+                        TourData tdata = apdat_.tourData_[idata.tour_];
 
                         apdat_.tourOperation_ = new TourOperation(tdata);
                         if (tdata.Check(TourData.STATE_COMMENTARY))
