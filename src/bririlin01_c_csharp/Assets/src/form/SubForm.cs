@@ -56,8 +56,8 @@ namespace form {
 					int stt_year = apdat_.save_.ints[0];
 					int stt_month = apdat_.save_.ints[1]; // 0 origin
 					stt_month += i;
-					if( stt_month >= 12 ){
-						stt_month = 0;
+					while( stt_month >= 12 ){
+						stt_month -= 12;
 						stt_year ++;
 					}
 					if( i != 0 ){
