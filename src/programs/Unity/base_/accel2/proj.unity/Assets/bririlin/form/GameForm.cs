@@ -727,7 +727,7 @@ namespace form {
 									}
 									if (cm.Check(32)) {
 										SubForm form;
-										if (building.resident_ != null && building.resident_.type_ == 0) {
+										if (building != null && building.resident_ != null && building.resident_.type_ == 0) {
 											//黒服
 											form = new SubForm(26);
 											form.human_ = building.resident_;
@@ -1252,7 +1252,7 @@ namespace form {
 										BuildBefore();
 										int rot = buildRotate_;
 										if (fromModel.Check(2097152)) {
-											if (tmpBlock.state_ == 0 || tmpBlock.state_ == 1) {
+											if (tmpBlock != null && (tmpBlock.state_ == 0 || tmpBlock.state_ == 1)) {
 												//負荷中、全体更新フラグOFF
 												apdat_.map_.update_ = false;
 											}
@@ -1260,7 +1260,7 @@ namespace form {
 										//Buildすると建物とブロックとの関連は-1になってしまう
 										map.Build(buildNo_, loc[0], loc[1], false, rot);
 										if (fromModel.Check(2097152)) {
-											if (tmpBlock.state_ == 0 || tmpBlock.state_ == 1) {
+											if (tmpBlock != null && (tmpBlock.state_ == 0 || tmpBlock.state_ == 1)) {
 												//全体更新復活	
 												apdat_.map_.update_ = true;
 											}
@@ -1333,7 +1333,9 @@ namespace form {
 												building3.UpdateCombinations(true, false, false, true);
 											}
 										} else if (fromModel.Check(2097152)) {
-											building3.UpdateCombinations(true, true, true, true);
+											if (building3 != null) {
+												building3.UpdateCombinations(true, true, true, true);
+											}
 										}
 
 										if (aroundBuildings != null) {
