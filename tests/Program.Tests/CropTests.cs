@@ -38,6 +38,14 @@ namespace Program.Tests
 		{
 			StartGame();
 			var d = Game.Data;
+			// a field's harvest bonus counts the fields of its crop joined to it, each once: the start map's キャベツ square is 4, its トマト row 3
+			for(int i = 0; i < d.map_.blocks_.Size(); i++)
+			{
+				var block = (game.Block)d.map_.blocks_.ElementAt(i);
+				int joined = 0;
+				for(int j = 0; j < d.map_.blocks_.Size(); j++) if(((game.Block)d.map_.blocks_.ElementAt(j)).crop_ == block.crop_) joined++;
+				Assert.Equal(joined, block.connectNum_);
+			}
 			long money = d.save_.lngs[0];
 			Assert.True(Game.FramesUntil(() => d.save_.lngs[1] > 0, 1500), "no crop was sold");
 			bool harvested = false;
