@@ -18,12 +18,12 @@ namespace form {
                 int flag = WNDFLAG_BOX;
                 int[] wnd_ret = DrawWindow(g, 224, 174, LT("特産品の開発"), 9, 21, 5, flag);
                 TextLayout.Draw(g, chipModel_.name_, 120, wnd_ret[WNDRET_TOP] + 5, AppData.COLOR_BLACK, 2);
-                apdat_.resCom_.seb[TYPE_CONTEST_LIST].DrawFrame(g, 88, (wnd_ret[WNDRET_BOX_TOP] + 4), apdat_.resCom_.img, 0,
+                apdat_.resCom_.seb[31].DrawFrame(g, 88, (wnd_ret[WNDRET_BOX_TOP] + 4), apdat_.resCom_.img, 0,
                                                                 -1);
                 int x = 90;
                 int y = wnd_ret[WNDRET_BOX_TOP] + 5;
                 int cx = x;
-                int cy = wnd_ret[WNDRET_BOX_TOP] + TYPE_RESIDENT_LIST;
+                int cy = wnd_ret[WNDRET_BOX_TOP] + 36;
                 g.SetClip(x, y, 60, 60);
                 apdat_.DrawChipModel(g, chipModel_, cx, cy, false, 0, 0);
                 g.ClearClip();
@@ -36,7 +36,7 @@ namespace form {
                         yy = ((wnd_ret[WNDRET_BOX_TOP] - 11) + (frame_ - (k * 2)) * 3);
                         if (yy >= (wnd_ret[WNDRET_BOX_TOP] + 4 + 30))
                             continue;
-                        apdat_.resCom_.seb[TYPE_OPEN_CHIPITEM].DrawFrame(g, 112, yy, apdat_.resCom_.img, element[0], -1);
+                        apdat_.resCom_.seb[58].DrawFrame(g, 112, yy, apdat_.resCom_.img, element[0], -1);
                     }
                     if ((frame_ <= (value1_ * 3 + 9)) && (frame_ >= (value1_ * 3)) && (frame_ < (value1_ * 3 + 12))) {
                         int k = frame_ - value1_ * 3;
@@ -55,7 +55,7 @@ namespace form {
                             h = 240 - ty;
                         g.SetClip(0, ty, 240, h);
                         TextLayout.Draw(g, s, wnd_ret[WNDRET_BOX_LEFT], wnd_ret[WNDRET_BOX_TOP] + 78, wnd_ret[WNDRET_BOX_WIDTH], 44,
-                                        AppData.COLOR_BLACK, 4, TYPE_CROP_LIST);
+                                        AppData.COLOR_BLACK, 4, 34);
                         g.ClearClip();
                     }
                     if (frame_ > ((value1_ * 3 + 9) + 20)) {
@@ -66,7 +66,7 @@ namespace form {
                 }
                 else if (page_ == 1) {
                     xx = wnd_ret[WNDRET_BOX_LEFT] + 41;
-                    yy = wnd_ret[WNDRET_BOX_TOP] + TYPE_CONTEST_PREPARE;
+                    yy = wnd_ret[WNDRET_BOX_TOP] + 74;
                     int w = 150;
                     int h = 17;
                     int x1 = wnd_ret[WNDRET_BOX_LEFT] + (wnd_ret[WNDRET_BOX_WIDTH] - w) / 2;
@@ -75,7 +75,7 @@ namespace form {
                     int rx = x1 + 103;
                     int cx1 = x1 + 44;
                     AppData.FillRect2(g, x1, yy, w, h, Graphics.GetColorOfRGB(163, 163, 163), Graphics.GetColorOfRGB(246, 246, 246));
-                    AppData.FillRect(g, cx1, yy + 1, TYPE_CREATE_ITEM_LIST, h - 2, Graphics.GetColorOfRGB(217, 217, 217));
+                    AppData.FillRect(g, cx1, yy + 1, 56, h - 2, Graphics.GetColorOfRGB(217, 217, 217));
                     apdat_.resCom_.seb[94].DrawFrame(g, lw, yy + 3, apdat_.resCom_.img, 5, -1);
                     int n = chipModel_.GetPopular();
                     int ch = list1_[0];
@@ -93,7 +93,7 @@ namespace form {
                     }
                     yy += h - 1;
                     AppData.FillRect2(g, x1, yy, w, h, Graphics.GetColorOfRGB(163, 163, 163), Graphics.GetColorOfRGB(246, 246, 246));
-                    AppData.FillRect(g, cx1, yy + 1, TYPE_CREATE_ITEM_LIST, h - 2, Graphics.GetColorOfRGB(217, 217, 217));
+                    AppData.FillRect(g, cx1, yy + 1, 56, h - 2, Graphics.GetColorOfRGB(217, 217, 217));
                     apdat_.resCom_.seb[94].DrawFrame(g, lw, yy + 3, apdat_.resCom_.img, 4, -1);
                     n = chipModel_.GetAppeal();
                     ch = list1_[1];
@@ -111,7 +111,7 @@ namespace form {
                     }
                     yy += h - 1;
                     AppData.FillRect2(g, x1, yy, w, h, Graphics.GetColorOfRGB(163, 163, 163), Graphics.GetColorOfRGB(246, 246, 246));
-                    AppData.FillRect(g, cx1, yy + 1, TYPE_CREATE_ITEM_LIST, h - 2, Graphics.GetColorOfRGB(217, 217, 217));
+                    AppData.FillRect(g, cx1, yy + 1, 56, h - 2, Graphics.GetColorOfRGB(217, 217, 217));
                     apdat_.resCom_.seb[94].DrawFrame(g, lw, yy + 3, apdat_.resCom_.img, 3, -1);
                     n = chipModel_.GetEarnings();
                     ch = list1_[2];
@@ -145,14 +145,14 @@ namespace form {
                 if(sakuyoMode) {
                     g.SetRenderMode(1, 255 - py, py);
                 }
-                xx = TYPE_LUNCH_LIST;
+                xx = 35;
                 yy = wnd_ret[WNDRET_BOX_TOP] + 4;
                 if (crop_.animalType_ != -1) {
                     Character c = crop_.GetCharacter();
                     if (c != null) {
-                        c.Draw(g, xx + 20, yy + TYPE_PULL_POWER_UP, TYPE_REQUEST_INFO, 0);
+                        c.Draw(g, xx + 20, yy + 50, 53, 0);
                     }
-                    apdat_.DrawCropIcon(g, xx + 40, yy + TYPE_LUNCH_LIST, crop_);
+                    apdat_.DrawCropIcon(g, xx + 40, yy + 35, crop_);
                 }
                 else {
                     apdat_.resCrop_.seb[0].DrawFrame(g, xx + 2, yy + 2, apdat_.resCrop_.img, crop_.bigIcon_, -1);
@@ -198,7 +198,7 @@ namespace form {
                     int uu = wnd_ret[WNDRET_BOX_LEFT] + 118;
                     int uu2 = wnd_ret[WNDRET_BOX_LEFT] + 130;
                     apdat_.DrawParamIconCrop(g, xx, s_y + 10, 5);
-                    apdat_.resCom_.seb[93].DrawFrame(g, wnd_ret[WNDRET_BOX_LEFT] + (Jp() ? TYPE_LUNCH_LIST : TYPE_EQUIPMENT_LIST), s_y + 10, apdat_.resCom_.img, 2, -1);
+                    apdat_.resCom_.seb[93].DrawFrame(g, wnd_ret[WNDRET_BOX_LEFT] + (Jp() ? 35 : 38), s_y + 10, apdat_.resCom_.img, 2, -1);
                     v = crop_.GetQuantity();
                     ch = qlist1_[0][0];
                     if (frame_ >= qlist1_[1][0]) {
@@ -216,7 +216,7 @@ namespace form {
                     }
 
                     apdat_.DrawParamIconCrop(g, xx, s_y + 10 * 3, 0);
-                    apdat_.resCom_.seb[93].DrawFrame(g, wnd_ret[WNDRET_BOX_LEFT] + TYPE_EQUIPMENT_LIST, s_y + 10 * 3, apdat_.resCom_.img, 3,
+                    apdat_.resCom_.seb[93].DrawFrame(g, wnd_ret[WNDRET_BOX_LEFT] + 38, s_y + 10 * 3, apdat_.resCom_.img, 3,
                                                      -1);
                     v = crop_.GetPrice();
                     ch = qlist1_[0][1];
@@ -244,20 +244,20 @@ namespace form {
                         for (int i2 = 0; i2 < 2; i2++) {
                             int i1_1 = i2 + j1 * 2;
                             int n = crop_.GetTaste(i1_1);
-                            apdat_.resCom_.seb[TYPE_WEATHER].DrawFrame(g, xx, by, apdat_.resCom_.img, 8 + i1_1, -1);
+                            apdat_.resCom_.seb[64].DrawFrame(g, xx, by, apdat_.resCom_.img, 8 + i1_1, -1);
                             apdat_.resCom_.seb[86].DrawFrame(g, xx + 18, by + 3, apdat_.resCom_.img, i1_1, -1);
                             v = qlist2_[0][i1_1];
                             if (frame2_ >= qlist2_[1][i1_1]) {
-                                apdat_.DrawNumAnimation(g, 6, string.Empty, n, n + v, string.Empty, xx + TYPE_TO_CONTEST, by + 3, 0, 4,
+                                apdat_.DrawNumAnimation(g, 6, string.Empty, n, n + v, string.Empty, xx + 72, by + 3, 0, 4,
                                                         frame2_ - qlist2_[1][i1_1], 10);
                             }
                             else {
-                                apdat_.DrawNumImage(g, 6, n, xx + TYPE_TO_CONTEST, by + 3, 0, 4);
+                                apdat_.DrawNumImage(g, 6, n, xx + 72, by + 3, 0, 4);
                             }
                             ch = ((frame2_ >= (qlist2_[1][i1_1] + 4)) && (frame2_ < (qlist2_[1][i1_1] + 10)) ? -1 : 0);
                             if (frame2_ >= qlist2_[1][i1_1]) {
                                 if (v != 0)
-                                    apdat_.DrawNumImage(g, 20, AppData.NUM_PLUS, qlist2_[0][i1_1], string.Empty, xx + TYPE_CONTEST_PREPARE,
+                                    apdat_.DrawNumImage(g, 20, AppData.NUM_PLUS, qlist2_[0][i1_1], string.Empty, xx + 74,
                                                         by + 4 + ch, 0, 1);
                             }
                             xx += xam;
@@ -277,10 +277,10 @@ namespace form {
                 surface.GameView.AddTouch(2, TouchOption.Create(2));
             }
             else if (type_ == 60) {
-                int bid = apdat_.save_.ints[TYPE_PURCHASE_LICENSE_LIST] + 1; //番号は１からとしている
+                int bid = apdat_.save_.ints[28] + 1; //番号は１からとしている
                 BibleData bd = apdat_.bibleData_[bid];
                 int flag = 0;
-                int[] wnd_ret = DrawWindow(g, 224, 197, StringUtil.Replace(MyFormBase.LT("<0>へのバイブル"), bd.name_), 9, 21, TYPE_TOKUSANHIN_LIST, flag);
+                int[] wnd_ret = DrawWindow(g, 224, 197, StringUtil.Replace(MyFormBase.LT("<0>へのバイブル"), bd.name_), 9, 21, 73, flag);
                 yy = wnd_ret[WNDRET_TOP] + 5;
                 xx = wnd_ret[WNDRET_BOX_LEFT] + 140;
                 apdat_.resCom_.seb[125].DrawFrame(g, xx, yy - 4, apdat_.resCom_.img, 9, -1);
@@ -298,7 +298,7 @@ namespace form {
                         apdat_.resCom_.seb[125].DrawFrame(g, xx, yy - 4, apdat_.resCom_.img, bd.rank_ - 1, i1);
                     }
                 }
-                bd = apdat_.bibleData_[apdat_.save_.ints[TYPE_PURCHASE_LICENSE_LIST]];
+                bd = apdat_.bibleData_[apdat_.save_.ints[28]];
                 int x = wnd_ret[WNDRET_LEFT] + 6;
                 int y = wnd_ret[WNDRET_TOP] + 21;
                 int w = 212;
@@ -317,51 +317,51 @@ namespace form {
                 yy = y + 18;
                 for (int i1 = 0; i1 < bd.termsScript_.Length; i1++) {
                     bool f = false;
-                    if (bd.termsScript_[i1][1] == TYPE_REQUEST_LIST)
+                    if (bd.termsScript_[i1][1] == 52)
                         f = true;
-                    if (bd.termsScript_[i1][1] == TYPE_REQUEST_INFO)
+                    if (bd.termsScript_[i1][1] == 53)
                         f = true;
-                    if (bd.termsScript_[i1][1] == TYPE_TOUR_RESULT)
+                    if (bd.termsScript_[i1][1] == 33)
                         f = true;
-                    if (bd.termsScript_[i1][1] == TYPE_EMPLOY)
+                    if (bd.termsScript_[i1][1] == 32)
                         f = true;
-                    if (bd.termsScript_[i1][1] == TYPE_USE_TEMPORARY_ITEM_RESIDENT)
+                    if (bd.termsScript_[i1][1] == 61)
                         f = true;
                     if (f) {
-                        g.SetColor(Graphics.GetColorOfRGB(TYPE_NEW_CROP, 134, 18));
+                        g.SetColor(Graphics.GetColorOfRGB(48, 134, 18));
                         g.FillRect(x + 5, yy + 4, 52, 19);
                     }
                     long user_score = 0;
                     long max_score = 0;
-                    if (bd.termsScript_[i1][1] == TYPE_REQUEST_LIST) {
+                    if (bd.termsScript_[i1][1] == 52) {
                         apdat_.resCom_.seb[41].DrawFrame(g, x + (Jp() ? 7 : 12), yy + 6, apdat_.resCom_.img, 0, -1);
                         apdat_.DrawNumConnmaImage(g, 21, string.Empty, bd.termsScript_[i1][2], AppData.NUM_YEN, x + 104,
                                                   yy + 11, 0, 2);
                         max_score = bd.termsScript_[i1][2];
                         user_score = apdat_.recordReports_[1][0][0];
                     }
-                    if (bd.termsScript_[i1][1] == TYPE_REQUEST_INFO) {
+                    if (bd.termsScript_[i1][1] == 53) {
                         apdat_.resCom_.seb[41].DrawFrame(g, x + 13, yy + 6, apdat_.resCom_.img, 1, -1);
                         apdat_.DrawNumConnmaImage(g, 21, string.Empty, bd.termsScript_[i1][2], AppData.NUM_KO, x + 104, yy + 11, 0,
                                                   2);
                         max_score = bd.termsScript_[i1][2];
                         user_score = apdat_.recordReports_[1][0][6];
                     }
-                    if (bd.termsScript_[i1][1] == TYPE_TOUR_RESULT) {
+                    if (bd.termsScript_[i1][1] == 33) {
                         apdat_.resCom_.seb[94].DrawFrame(g, x + 19, yy + 8, apdat_.resCom_.img, 2, -1);
                         apdat_.DrawNumConnmaImage(g, 21, string.Empty, bd.termsScript_[i1][2], string.Empty, x + 104, yy + 11, 0,
                                                   2);
                         max_score = bd.termsScript_[i1][2];
                         user_score = apdat_.GetPopular();
                     }
-                    if (bd.termsScript_[i1][1] == TYPE_EMPLOY) {
+                    if (bd.termsScript_[i1][1] == 32) {
                         apdat_.resCom_.seb[94].DrawFrame(g, x + (Jp() ? 19 : 16), yy + 8, apdat_.resCom_.img, 1, -1);
                         apdat_.DrawNumConnmaImage(g, 21, string.Empty, bd.termsScript_[i1][2], string.Empty, x + 104, yy + 11, 0,
                                                   2);
                         max_score = bd.termsScript_[i1][2];
                         user_score = apdat_.GetAppeal();
                     }
-                    if (bd.termsScript_[i1][1] == TYPE_USE_TEMPORARY_ITEM_RESIDENT) {
+                    if (bd.termsScript_[i1][1] == 61) {
                         apdat_.resCom_.seb[93].DrawFrame(g, x + 18, yy + 8, apdat_.resCom_.img, 7, -1);
                         apdat_.DrawNumConnmaImage(g, 21, string.Empty, bd.termsScript_[i1][2], string.Empty, x + 104, yy + 11, 0,
                                                   4);
@@ -369,7 +369,7 @@ namespace form {
                         max_score = bd.termsScript_[i1][2];
                         user_score = apdat_.GetZentaiSpace();
                     }
-                    if (bd.termsScript_[i1][1] == TYPE_INVEST_LIST) {
+                    if (bd.termsScript_[i1][1] == 63) {
                         g.SetColor(AppData.COLOR_WHITE);
                         g.DrawString(MyFormBase.LT("発見ｽﾎﾟｯﾄ数"), x + 6, yy + 8);
                         apdat_.DrawNumConnmaImage(g, 21, string.Empty, bd.termsScript_[i1][2], string.Empty, x + 104, yy + 11, 0,
@@ -405,7 +405,7 @@ namespace form {
                 yy = y + h + 21;
                 apdat_.resCom_.seb[106].DrawFrame(g, x + RACE_W, yy, apdat_.resCom_.img, 0, -1);
                 Character ch = apdat_.characters_[bd.chara_];
-                ch.Draw(g, x + RACE_W + 24, yy, TYPE_REQUEST_ENTRY, 0);
+                ch.Draw(g, x + RACE_W + 24, yy, 54, 0);
                 Vector a = apdat_.GetResidentList(false);
                 xx = x + 17;
                 for (int j1 = 0; ((j1 < 3) && (j1 < a.Size())); j1++) {
@@ -420,13 +420,13 @@ namespace form {
                 int[] wnd_ret = DrawWindow(g, 224, 174, LT("アイテムを使う"), 9, 21, 5, flag);
                 TextLayout.Draw(g, item_.name_, 120, wnd_ret[WNDRET_TOP] + 5, AppData.COLOR_BLACK, 2);
                 Character ch = human_.GetCharacter();
-                apdat_.resCom_.seb[TYPE_CONTEST_LIST].DrawFrame(g, 88, (wnd_ret[WNDRET_BOX_TOP] + 4), apdat_.resCom_.img, 0,
+                apdat_.resCom_.seb[31].DrawFrame(g, 88, (wnd_ret[WNDRET_BOX_TOP] + 4), apdat_.resCom_.img, 0,
                                                                 -1);
-                yy = wnd_ret[WNDRET_BOX_TOP] + TYPE_INVEST_LIST;
+                yy = wnd_ret[WNDRET_BOX_TOP] + 63;
                 xx = 120;
                 int t = 21;
                 if (ch.type_ == 2) {
-                    t = TYPE_REQUEST_INFO;
+                    t = 53;
                 }
                 bool j = false;
                 bool k = false;
@@ -439,7 +439,7 @@ namespace form {
                         k = true;
                     }
                 }
-                if (frame_ >= TYPE_RESIDENT_LIST) {
+                if (frame_ >= 36) {
                     if (item_.Check(2097152)) {
                         j = true;
                     }
@@ -457,12 +457,12 @@ namespace form {
                     apdat_.resCom_.seb[12].DrawFrame(g, xx, yy, apdat_.resCom_.img, frame_ / 10 % 2, -1);
                 }
                 apdat_.DrawCharacter(g, xx, yy, t, 0, ch.height_, human_.body_, human_.face_, -1, -1);
-                if (frame_ >= TYPE_RESIDENT_LIST) {
+                if (frame_ >= 36) {
                     apdat_.DrawFukidashi(g, xx, yy - 30 + (loopCounter_ / 8 % 2), 1);
                 }
-                if (frame_ >= TYPE_RESIDENT_LIST) {
-                    yy = wnd_ret[WNDRET_BOX_TOP] + TYPE_DESTOY_ROBOT;
-                    int e = frame_ - TYPE_RESIDENT_LIST;
+                if (frame_ >= 36) {
+                    yy = wnd_ret[WNDRET_BOX_TOP] + 75;
+                    int e = frame_ - 36;
                     if (e > (yy + 240)) {
                         e = 240 - yy;
                     }
@@ -476,21 +476,21 @@ namespace form {
                         str = LT("<0>さん\nしばらく歩く速度がUP!!");
                         str = StringUtil.Replace(str, ch.name_);
                     }
-                    TextLayout.Draw(g, str, 30, yy, 180, 44, AppData.COLOR_BLACK, 4, TYPE_CROP_LIST);
+                    TextLayout.Draw(g, str, 30, yy, 180, 44, AppData.COLOR_BLACK, 4, 34);
                     g.ClearClip();
                 }
                 xx = wnd_ret[WNDRET_BOX_LEFT] + 103;
                 int ya = wnd_ret[WNDRET_BOX_TOP] + 11;
-                if (frame_ < TYPE_RESIDENT_LIST) {
-                    ya -= (TYPE_RESIDENT_LIST - frame_) / 2;
+                if (frame_ < 36) {
+                    ya -= (36 - frame_) / 2;
                 } else if (frame_ / 4 % 2 == 0) {
                     ya = -1;
                 }
-                if (ya > 0 && frame_ < TYPE_RESIDENT_LIST) {
-                    apdat_.resCom_.seb[TYPE_IMPROVEMENT_CONFIG].DrawFrame(g, xx - 8, ya, apdat_.resCom_.img, item_.icon_, -1);
+                if (ya > 0 && frame_ < 36) {
+                    apdat_.resCom_.seb[43].DrawFrame(g, xx - 8, ya, apdat_.resCom_.img, item_.icon_, -1);
                 }
-                if ((frame_ >= TYPE_RESIDENT_LIST) && (frame_ < TYPE_NEW_CROP)) {
-                    int wy = (frame_ - TYPE_RESIDENT_LIST);
+                if ((frame_ >= 36) && (frame_ < 48)) {
+                    int wy = (frame_ - 36);
                     apdat_.resCom_.seb[60].DrawFrame(g, xx, wnd_ret[WNDRET_BOX_TOP] + 11, apdat_.resCom_.img, wy,
                                                      -1);
                 }
@@ -510,24 +510,24 @@ namespace form {
                 g.DrawRect(wnd_ret[WNDRET_BOX_LEFT] + 17, wnd_ret[WNDRET_BOX_TOP] + 2, 181, 81);
                 if (chara_.talk_ != -1) {
                     if (chara_.id_ != 0) {
-                        chara_.Draw(g, wnd_ret[WNDRET_BOX_LEFT] + TYPE_PULL_POWER_UP, wnd_ret[WNDRET_BOX_TOP] + 78, 21, 0);
+                        chara_.Draw(g, wnd_ret[WNDRET_BOX_LEFT] + 50, wnd_ret[WNDRET_BOX_TOP] + 78, 21, 0);
                     }
                 }
                 else {
                     int pos = 21;
-                    chara_.Draw(g, wnd_ret[WNDRET_BOX_LEFT] + TYPE_PULL_POWER_UP, wnd_ret[WNDRET_BOX_TOP] + 78, pos, 0);
+                    chara_.Draw(g, wnd_ret[WNDRET_BOX_LEFT] + 50, wnd_ret[WNDRET_BOX_TOP] + 78, pos, 0);
                 }
-                apdat_.resCom_.seb[96].DrawFrame(g, wnd_ret[WNDRET_BOX_RIGHT] - TYPE_PULL_POWER_UP, wnd_ret[WNDRET_BOX_TOP] + 78,
+                apdat_.resCom_.seb[96].DrawFrame(g, wnd_ret[WNDRET_BOX_RIGHT] - 50, wnd_ret[WNDRET_BOX_TOP] + 78,
                                                  apdat_.resCom_.img, 0, -1);
                 int ey = 0;
                 if (frame_ < 20) {
                     ey = -60 + Graph.Easing(0, 60, 20, frame_, POINT_DIV_QUANTITY);
                 }
                 g.SetClip(wnd_ret[WNDRET_BOX_LEFT] + 18, wnd_ret[WNDRET_BOX_TOP] + 3, 180, 80);
-                apdat_.resCom_.seb[TYPE_CONTEST_LIST]
+                apdat_.resCom_.seb[31]
 .DrawFrame
 (g, 88, wnd_ret[WNDRET_BOX_TOP] + 4 + ey, apdat_.resCom_.img, 0, -1);
-                yy = wnd_ret[WNDRET_BOX_TOP] + TYPE_TOUR_RESULT;
+                yy = wnd_ret[WNDRET_BOX_TOP] + 33;
                 if (value1_ == 0) {
                     apdat_.DrawIcon00(g, 97, yy - 4 + ey, 0);
                     apdat_.DrawNumImage(g, 20, value2_, 120, yy + ey);
@@ -546,7 +546,7 @@ namespace form {
                     if (value3_ > 1) {
                         xxaa = 18;
                     }
-                    apdat_.resCom_.seb[TYPE_NEW_LUNCH].DrawFrame(g, 120 - xxaa, yy - 4 + ey, apdat_.resCom_.img,
+                    apdat_.resCom_.seb[49].DrawFrame(g, 120 - xxaa, yy - 4 + ey, apdat_.resCom_.img,
                                                                apdat_.licenseData_[value2_].icon_, -1);
                     if (value3_ > 1) {
                         apdat_.DrawNumImage(g, 21, string.Empty, value3_, AppData.NUM_KO, 120, yy + 20 + ey, 0, 2);
@@ -554,7 +554,7 @@ namespace form {
                 }
                 else {
                     int zi = value1_ - 4;
-                    apdat_.resCom_.seb[TYPE_OPEN_CHIPITEM]
+                    apdat_.resCom_.seb[58]
 .DrawFrame
 (g, 120 - 18, yy - 4 + ey, apdat_.resCom_.img, zi, -1);
                     apdat_.DrawNumImage(g, 20, value2_ / 10, 120, yy + ey);
@@ -625,11 +625,11 @@ namespace form {
                         m = StringUtil.Replace(m, chara_.name_ + "\t" + StringUtil.Replace(LT("成分:<0>を<1>個"),
                                                                                        Factory.ELEMENT_NAME[zi] + "\t" + (value2_ / 10)));
                     }
-                    TextLayout.Draw(g, m, 12, yy, 216, 44, AppData.COLOR_BLACK, 4, TYPE_CROP_LIST);
+                    TextLayout.Draw(g, m, 12, yy, 216, 44, AppData.COLOR_BLACK, 4, 34);
                     g.ClearClip();
                 }
                 g.ClearClip();
-                if (frame_ >= TYPE_PULL_POWER_UP) {
+                if (frame_ >= 50) {
                     apdat_.resCom_.seb[8].Draw(g, wnd_ret[WNDRET_BOX_RIGHT] - 4, wnd_ret[WNDRET_BOX_BOTTOM] - 5, apdat_.resCom_.img, -1);
                 }
                 surface.GameView.AddTouch(2, TouchOption.Create(2));
@@ -646,7 +646,7 @@ namespace form {
                     title += " " + InvestData.CATEGORY_NAME[page_ - 1];
                 }
                 title += " " + (page_ + 1) + "/" + pageMax;
-                int[] wnd_ret = DrawWindow(g, 224, 195, title, 9, 21, TYPE_IMPROVEMENT_CONFIG, flag);
+                int[] wnd_ret = DrawWindow(g, 224, 195, title, 9, 21, 43, flag);
                 int py = 0;
                 int pageRen = 6;
                 int ccmax2 = ary1_.Size();
@@ -679,7 +679,7 @@ namespace form {
                     g.DrawString(LF("10,,+2"), id.name_, xx, yy);
                     if (id.state_ == 2) {
                         apdat_.DrawGauge02s(g, type_x - 8, yy + 1, id.restWeek_, id.week_, 1);
-                        apdat_.resCom_.seb[TYPE_REQUEST_ENTRY]
+                        apdat_.resCom_.seb[54]
         .DrawFrame
         (g, xx + (Jp() ? 122: 111), yy, apdat_.resCom_.img, 6, -1);
                     } else if (id.type_ == 2) {
@@ -706,7 +706,7 @@ namespace form {
                         apdat_.DrawIcon00(g, type_x - 24 - 20, yy - 3, 0);
                     }
                     if ((id.new_) && ((loopCounter_ / 10) % 2 == 0)) {
-                        apdat_.resCom_.seb[TYPE_HIDDEN_PLACE_INFO].DrawFrame(g, x, yy, apdat_.resCom_.img, 0, -1);
+                        apdat_.resCom_.seb[45].DrawFrame(g, x, yy, apdat_.resCom_.img, 0, -1);
                     }
                     if (select_ == v) {
                         apdat_.resCom_.seb[0].Draw(g, cx + w + 4, yy + 8, apdat_.resCom_.img, -1);
@@ -730,7 +730,7 @@ namespace form {
                     for (int i = id.charas_.Length - 1; i >= 0; i--) {
                         Character ch = apdat_.characters_[id.charas_[i]];
                         if (ch.talk_ != -1) {
-                            apdat_.resCom_.seb[TYPE_PULL_POWER_UP]
+                            apdat_.resCom_.seb[50]
             .DrawFrame
             (g, xx, yy + 30, apdat_.resCom_.img, 0, -1);
                         }
@@ -745,11 +745,11 @@ namespace form {
                         int count1 = apdat_.haveChipModels_[model.id_];
                         int count2 = apdat_.map_.modelTable_[model.id_];
                         g.DrawString(LF("10,,"), LT("所持数"), wnd_ret[WNDRET_BOX_LEFT] + 20 + (Jp() ? 0 : 7), yy + (Jp() ? 0 : 10));
-                        apdat_.DrawNumImage(g, 4, ":" + count1, wnd_ret[WNDRET_BOX_LEFT] + TYPE_INVEST_LIST - (Jp() ? 0 : 7), yy + 1 + (Jp() ? 0 : 9), 0, 1);
+                        apdat_.DrawNumImage(g, 4, ":" + count1, wnd_ret[WNDRET_BOX_LEFT] + 63 - (Jp() ? 0 : 7), yy + 1 + (Jp() ? 0 : 9), 0, 1);
                         g.DrawString(LF("10,,"), LT("設置数"), wnd_ret[WNDRET_BOX_LEFT] + 105 + (Jp() ? 0 : 7), yy + (Jp() ? 0 : 10));
                         apdat_.DrawNumImage(g, 20, string.Empty, count2, AppData.NUM_KO, wnd_ret[WNDRET_BOX_LEFT] + 147 - (Jp() ? 0 : 7), yy + 1 + (Jp() ? 0 : 9), 0, 1);
                     }
-                    else if (id.Check(TYPE_EMPLOY) && id.GetItemId() != -1) {
+                    else if (id.Check(32) && id.GetItemId() != -1) {
                         g.DrawString(LF("10,,"), LT("所持数"), wnd_ret[WNDRET_BOX_LEFT] + 60 + (Jp() ? 0 : 7), yy + (Jp() ? 0 : 10), 1);
                         apdat_.DrawNumImage(g, 4, ":" + apdat_.stock_[id.GetItemId()], wnd_ret[WNDRET_BOX_LEFT] + 102 - (Jp() ? 0 : 7), yy + 1 + (Jp() ? 0 : 9), 0, 1);
                     }

@@ -40,7 +40,7 @@ namespace form {
 
 				//天気予報の説明-----------------
 				g.ClipRect( 0, 0, 240, ret[WNDRET_BOX_TOP]-2, true );
-				apdat_.DrawCommonCharacter( g, Jp() ? TYPE_NOTES : 60, ret[WNDRET_BOX_TOP]-2+10, TYPE_USE_ELEMENT_CHIPMODEL_INFO, apdat_.characters_[10].talk_ );
+				apdat_.DrawCommonCharacter( g, Jp() ? 76 : 60, ret[WNDRET_BOX_TOP]-2+10, 57, apdat_.characters_[10].talk_ );
 				g.PopClip();
 
 				//月ごとの天気定義------------------
@@ -50,7 +50,7 @@ namespace form {
 				int row = 22;
 				int wx2 = 120 - ( wh + ww ) / 2;
 				for( int i = 0 ; i < ary1_.Size() ; i++ ){
-					AppData.FillRect3( g, wx2, wy, wh, row, AppData.COLOR_BLACK, Graphics.GetColorOfRGB( TYPE_CREATE_ITEM_LIST, TYPE_CREATE_ITEM_LIST, 255 ), Graphics.GetColorOfRGB( 196, 196, 255 ) );
+					AppData.FillRect3( g, wx2, wy, wh, row, AppData.COLOR_BLACK, Graphics.GetColorOfRGB( 56, 56, 255 ), Graphics.GetColorOfRGB( 196, 196, 255 ) );
 					AppData.FillRect3( g, wx2+wh-1, wy, ww, row, AppData.COLOR_BLACK, AppData.COLOR_GRAY, AppData.COLOR_WHITE );
 					string str = LT( "今月" );
 					int stt_year = apdat_.save_.ints[0];
@@ -72,12 +72,12 @@ namespace form {
 					int weather_id_2 = ( (JInteger)ary2[1] ).IntValue();
 					//1つだけの場合
 					if( weather_id_2 == -1 ){
-						apdat_.resCom_.seb[TYPE_USE_ITEM_RESIDENT_LIST].DrawFrame(g, wx2+TYPE_REQUEST_LIST, wy - 3, apdat_.resCom_.img, weather_id_1, 1);
+						apdat_.resCom_.seb[37].DrawFrame(g, wx2+52, wy - 3, apdat_.resCom_.img, weather_id_1, 1);
 					}
 					//晴れ晴れ、晴れ雨＝順番をおいて表示する
 					else{
-						apdat_.resCom_.seb[TYPE_USE_ITEM_RESIDENT_LIST].DrawFrame(g, wx2+TYPE_BLOCK_LIST, wy - 4, apdat_.resCom_.img, weather_id_1, 1);
-						apdat_.resCom_.seb[TYPE_USE_ITEM_RESIDENT_LIST].DrawFrame(g, wx2+TYPE_BLOCK_LIST+10, wy - 1, apdat_.resCom_.img, weather_id_2, 1);
+						apdat_.resCom_.seb[37].DrawFrame(g, wx2+47, wy - 4, apdat_.resCom_.img, weather_id_1, 1);
+						apdat_.resCom_.seb[37].DrawFrame(g, wx2+47+10, wy - 1, apdat_.resCom_.img, weather_id_2, 1);
 					}
 
 					//天気名称を表示
@@ -136,7 +136,7 @@ namespace form {
 				const int ANIM_MAIN_OPEN = 16;
 				const int ANIM_MAIN_OPEN_SPEED = 4;
 				const int ANIM_MAIN_OPEN_WAIT = 8;
-				const int ANIM_FINAL = TYPE_EQUIP_RESIDENT_LIST;
+				const int ANIM_FINAL = 66;
 
 				int show_w = 60;
 				int show_h = 12;
@@ -169,11 +169,11 @@ namespace form {
 
 					//内容----------------
 					if( frame_ >= ANIM_MAIN_OPEN + 10 ){
-						int x2 = cx - TYPE_INVEST_LIST;
+						int x2 = cx - 63;
 						int wx3 = 126;
-						int y3 = cy - TYPE_BLOCK_GROUP_LIST;
+						int y3 = cy - 46;
 						int wy3 = 92;
-						AppData.FillRect2( g, x2, y3, wx3, wy3, Graphics.GetColorOfRGB(TYPE_CROP_RANK_UP,98,169), Graphics.GetColorOfRGB(187,197,252) );
+						AppData.FillRect2( g, x2, y3, wx3, wy3, Graphics.GetColorOfRGB(65,98,169), Graphics.GetColorOfRGB(187,197,252) );
 						AppData.DrawGradation( g, x2+2, y3+2, wx3-4, wy3-4, 3, 120, 255, 233,254, 249 );
 						apdat_.resCom_.seb[78].DrawFrame( g, 120, 83, apdat_.resCom_.img, 1, -1 );
 						//harvest
@@ -182,9 +182,9 @@ namespace form {
 							//動物の場合は両方表示
 							data.Character chara = crop_.GetCharacter();
 							if( chara != null ){
-								chara.Draw( g, 110, y+TYPE_PULL_POWER_UP, TYPE_REQUEST_INFO, 0 );
+								chara.Draw( g, 110, y+50, 53, 0 );
 							}
-							apdat_.DrawCropIcon( g, 130, y+TYPE_LUNCH_LIST, crop_ );
+							apdat_.DrawCropIcon( g, 130, y+35, crop_ );
 						}
 						else {
 							apdat_.resCrop_.seb[0].DrawFrame( g, 90, y + 2, apdat_.resCrop_.img, crop_.bigIcon_, -1 );
@@ -212,8 +212,8 @@ namespace form {
 						yyy -= Graph.Easing( 0, 14, 20, frame_ - (ANIM_MAIN_OPEN+30), 80 );
 						yyy2 -= Graph.Easing( 0, 14, 20, frame_ - (ANIM_MAIN_OPEN+30), 80 );
 						g.ClipRect( x2+1, y3+wy3-14, wx3-2, 12, true );
-						apdat_.resCom_.seb[TYPE_EMPLOY].DrawFrame( g, 116, yyy, apdat_.resCom_.img, rank1, -1 );
-						apdat_.resCom_.seb[TYPE_EMPLOY].DrawFrame( g, 116, yyy2, apdat_.resCom_.img, rank0, -1 );
+						apdat_.resCom_.seb[32].DrawFrame( g, 116, yyy, apdat_.resCom_.img, rank1, -1 );
+						apdat_.resCom_.seb[32].DrawFrame( g, 116, yyy2, apdat_.resCom_.img, rank0, -1 );
 						g.PopClip();
 
 						//メンバー表示--------------
@@ -225,7 +225,7 @@ namespace form {
 							int alpha2 = -1;
 
 							if( frame_ >= ANIM_MAIN_OPEN + 30 ){
-								sel_body = i % 2 == 0 ? ANIM_FINAL : TYPE_CROP_RANK_UP;
+								sel_body = i % 2 == 0 ? ANIM_FINAL : 65;
 								pattern = ( frame_ - (ANIM_MAIN_OPEN + 30) ) % apdat_.resBody_.seb[ sel_body ].GetMaxFrame();
 								alpha2 = 2;
 							}
@@ -238,10 +238,10 @@ namespace form {
 							show_h = 24;
 							wx = Graph.Easing( -show_w, 118 - 100, ANIM_MAIN_OPEN_WAIT, frame_ - ANIM_MAIN_OPEN, 80 );
 							wy = 170;
-							g.SetColor( Graphics.GetColorOfRGB( 7, TYPE_CREATE_ITEM_LIST, 158 ) );
+							g.SetColor( Graphics.GetColorOfRGB( 7, 56, 158 ) );
 							g.FillRect( 120 - show_w / 2, 170, show_w, show_h );
 
-							apdat_.resCom_.seb[TYPE_NOTES].DrawFrame( g, 120 - show_w / 2 + 1, 171, apdat_.resCom_.img, 1, -1 );
+							apdat_.resCom_.seb[76].DrawFrame( g, 120 - show_w / 2 + 1, 171, apdat_.resCom_.img, 1, -1 );
 							g.SetColor( AppData.COLOR_BLACK );
 							g.DrawString( LT( "農園人気" ), ( Jp() ? 120 : 143 ), 176, Graphics.RIGHT );
 
@@ -252,7 +252,7 @@ namespace form {
 							//数字が出たらスタンプ的に画像でつぶす
 							int progress = frame_ - ( ANIM_MAIN_OPEN + 30 );
 							int[] ary = { 0, 4, 6, 10, 16 };
-							int[][] ary2 = { new int[]{176, 93}, new int[]{TYPE_TO_CONTEST, 109}, new int[]{150, 158}, new int[]{119, 84}, new int[]{99, 160} };
+							int[][] ary2 = { new int[]{176, 93}, new int[]{72, 109}, new int[]{150, 158}, new int[]{119, 84}, new int[]{99, 160} };
 							for( int i = 0 ; i < ary.Length ; i++ ){
 								int spoil = ary[i];
 								if( progress >= spoil && progress < spoil + 12 ){
@@ -274,13 +274,13 @@ namespace form {
 				int event_id = eventIds_[0];
 				int x2 = ret[WNDRET_BOX_LEFT] + 13;
 				int y2 = ret[WNDRET_BOX_TOP] + 6;
-				g.ClipRect( x2, 0, 180, y2+TYPE_REQUEST_LIST, true );
+				g.ClipRect( x2, 0, 180, y2+52, true );
 				int x3 = x2 - (int)skyX_;
 				for( int i = 0 ; i < 2 ; i++ ){
 					resEvents_[event_id].seb[20].DrawFrame( g, x3+i*RACE_W, y2, resEvents_[event_id].img, 0, -1 );
 				}
 				int x4 = x2 + 112;
-				int y4 = y2 + TYPE_BLOCK_GROUP_LIST;
+				int y4 = y2 + 46;
 				int pattern = 0;
 				if( frame_ >= 60 ){
 					int max = apdat_.resCom_.seb[124].GetMaxFrame();
@@ -288,31 +288,31 @@ namespace form {
 					x4 -= Graph.Easing( 0, 20, 40, frame_ - 60, 40 ) * ( frame_ - 60 );
 				}
 				apdat_.resCom_.seb[124].DrawFrame( g, x4, y4, apdat_.resCom_.img, pattern, -1 );
-				apdat_.resCom_.seb[96].DrawFrame( g, x2 + 168, y2 + TYPE_EVENT_LOG, apdat_.resCom_.img, 0, -1 );
+				apdat_.resCom_.seb[96].DrawFrame( g, x2 + 168, y2 + 51, apdat_.resCom_.img, 0, -1 );
 
 				int xx = 0;
 				int yy = 0;
 				int sel_body = 1;
-				if( frame_ < TYPE_PULL_POWER_UP ){
+				if( frame_ < 50 ){
 					xx = frame_ * 3;
 					yy = frame_ % apdat_.resBody_.seb[sel_body].GetMaxFrame();
-					apdat_.DrawCharacter( g, xx, y2 + TYPE_EVENT_LOG, sel_body, yy, 0, human_.body_, human_.face_ );
+					apdat_.DrawCharacter( g, xx, y2 + 51, sel_body, yy, 0, human_.body_, human_.face_ );
 				}
 				else if( frame_ < 60 ){
 					xx = 150;
 					yy = 0;
 					sel_body = 3;
-					apdat_.DrawCharacter( g, xx, y2 + TYPE_EVENT_LOG, sel_body, yy, 0, human_.body_, human_.face_ );
+					apdat_.DrawCharacter( g, xx, y2 + 51, sel_body, yy, 0, human_.body_, human_.face_ );
 				}
 				g.PopClip();
 				g.SetColor( AppData.COLOR_EVENT_RECT );
 				g.DrawRect( x2-1, y2-1, 181, 53 );
 
-				if( frame_ >= TYPE_IMPROVEMENT_CROP_LIST ){
-					apdat_.DrawFukidashi( g, x2 + 168, y2 + TYPE_EVENT_LOG - 30 + ( draw_ / 10 ) % 2, 78 );
+				if( frame_ >= 68 ){
+					apdat_.DrawFukidashi( g, x2 + 168, y2 + 51 - 30 + ( draw_ / 10 ) % 2, 78 );
 				}
 
-				int i0 = ret[WNDRET_BOX_TOP] + TYPE_INVEST_LIST;
+				int i0 = ret[WNDRET_BOX_TOP] + 63;
 				int i1 = frame_;
 				if( i1 > i0 + 240 ){
 					i1 = 240 - i0;
@@ -320,7 +320,7 @@ namespace form {
 				g.SetClip( 0, i0, 240, i1 );
 				string str = StringUtil.Replace( LT( "<0>さんが\n<co=0,0,255><1></co>会場へ\n出発しました" ), human_.GetName() + "\t" + contest_.name_ );
 				TextLayout.Draw( g, str,
-					30, i0, 180, 44, AppData.COLOR_BLACK, Graphics.RIGHT, TYPE_CROP_LIST );
+					30, i0, 180, 44, AppData.COLOR_BLACK, Graphics.RIGHT, 34 );
 				if( frame_ >= 80 ){
 					apdat_.resCom_.seb[8].Draw( g, ret[WNDRET_BOX_RIGHT]-6, ret[WNDRET_BOX_BOTTOM]-4, apdat_.resCom_.img, -1 );
 				}
@@ -404,7 +404,7 @@ namespace form {
 					y += h;
 				}
 
-				AppData.FillRect3( g, ret[WNDRET_LEFT] + TYPE_CROP_INFO, ret[WNDRET_BOTTOM] + 2, 153, 18, Graphics.GetColorOfRGB( 235, 113, TYPE_TOKUSANHIN_LIST ), Graphics.GetColorOfRGB( 255, 178, 134 ), Graphics.GetColorOfRGB( 255, 226, 206 ) );
+				AppData.FillRect3( g, ret[WNDRET_LEFT] + 39, ret[WNDRET_BOTTOM] + 2, 153, 18, Graphics.GetColorOfRGB( 235, 113, 73 ), Graphics.GetColorOfRGB( 255, 178, 134 ), Graphics.GetColorOfRGB( 255, 226, 206 ) );
 
 				y = GetBoxFooterY( ret[WNDRET_BOX_BOTTOM] );
 				g.SetColor( AppData.COLOR_BLACK );
@@ -414,10 +414,10 @@ namespace form {
 					g.SetColor( AppData.COLOR_BLACK );
 					x0 = ret[WNDRET_BOX_LEFT]+6;
 					g.DrawString( LF("10,-5,+1"), LT("費用"), x0, y );
-					x0 = ret[WNDRET_BOX_LEFT]+TYPE_CROP_LIST;
-					apdat_.resCom_.seb[ TYPE_OPEN_CHIPITEM ].DrawFrame( g, x0-( Jp() ? 0 : 10 ), y-2, apdat_.resCom_.img, needs_element[0], -1 );
+					x0 = ret[WNDRET_BOX_LEFT]+34;
+					apdat_.resCom_.seb[ 58 ].DrawFrame( g, x0-( Jp() ? 0 : 10 ), y-2, apdat_.resCom_.img, needs_element[0], -1 );
 					g.DrawString( LF("10,-10,+1"), Factory.ELEMENT_NAME[needs_element[0]], x0+18, y );
-					g.DrawString( LF("10,-15,+1"), ( long )( needs_element[1] / 10 ), x0+TYPE_NOTES, y);
+					g.DrawString( LF("10,-15,+1"), ( long )( needs_element[1] / 10 ), x0+76, y);
 
 					g.SetColor( AppData.COLOR_BLUE );
 					if( apdat_.factory_.elements_[needs_element[0]] < needs_element[1] ){
@@ -460,10 +460,10 @@ namespace form {
 				if( BitUtil.Check( block.flag_, 16 ) ){
 					area_str = LT( "畑2x2" );
 				}
-				else if( BitUtil.Check( block.flag_, TYPE_EMPLOY ) ){
+				else if( BitUtil.Check( block.flag_, 32 ) ){
 					area_str = LT( "畑3x3" );
 				}
-				else if( BitUtil.Check( block.flag_, TYPE_WEATHER ) ){
+				else if( BitUtil.Check( block.flag_, 64 ) ){
 					area_str = LT( "畑4x4" );
 				}
 				else if( BitUtil.Check( block.flag_, 128 ) ){
@@ -487,7 +487,7 @@ namespace form {
 				int total = block.GetTaste0() + block.GetTaste1() + block.GetTaste2() + block.GetTaste3();
 
 				//品質ランク表示
-				apdat_.resCom_.seb[TYPE_EMPLOY].DrawFrame( g, x3, y, apdat_.resCom_.img, apdat_.GetCropRank(cropdata, total), -1 );
+				apdat_.resCom_.seb[32].DrawFrame( g, x3, y, apdat_.resCom_.img, apdat_.GetCropRank(cropdata, total), -1 );
 
 				x = ret[WNDRET_BOX_LEFT]+6;
 				y = ret[WNDRET_BOX_TOP]+19;
@@ -498,9 +498,9 @@ namespace form {
 					//表示にピクセルずれがあるのは微調整
 					data.Character chara = cropdata.GetCharacter();
 					if( chara != null ){
-						chara.Draw( g, x+20, y+TYPE_PULL_POWER_UP, TYPE_REQUEST_INFO, 0 );
+						chara.Draw( g, x+20, y+50, 53, 0 );
 					}
-					apdat_.DrawCropIcon( g, x+40, y+TYPE_LUNCH_LIST, cropdata );
+					apdat_.DrawCropIcon( g, x+40, y+35, cropdata );
 				}
 				else {
 					apdat_.resCrop_.seb[0].DrawFrame( g, x+2, y+2, apdat_.resCrop_.img, cropdata.bigIcon_, -1 );
@@ -510,13 +510,13 @@ namespace form {
 
 				//今回の出品情報の表示
 				//------------
-				int x4 = ret[WNDRET_BOX_LEFT]+TYPE_CONTEST_PREPARE+TYPE_CONTEST_PREPARE;
-				x = ret[WNDRET_BOX_LEFT]+TYPE_CONTEST_PREPARE;
+				int x4 = ret[WNDRET_BOX_LEFT]+74+74;
+				x = ret[WNDRET_BOX_LEFT]+74;
 				y = ret[WNDRET_BOX_TOP]+4;
 				g.SetColor( AppData.COLOR_BLUE );
 				g.DrawString( LF("10,,+1"), LT("今回"), x4, y, Graphics.HCENTER );
 				g.SetColor( AppData.COLOR_BLACK );
-				g.DrawString( LF("10,,+1"), LT("前回"), x4+TYPE_RESIDENT_LIST, y, Graphics.HCENTER );
+				g.DrawString( LF("10,,+1"), LT("前回"), x4+36, y, Graphics.HCENTER );
 				y = ret[WNDRET_BOX_TOP]+2+17;
 				for( int i = 0 ; i < 4 ; i++ ){
 					int i2 = i;
@@ -545,11 +545,11 @@ namespace form {
 					}
 
 					if( contest_.lastCropId_ == -1 ){
-						apdat_.resNum_.seb[20].DrawFrame( g, x4+TYPE_RESIDENT_LIST-4, y+3, apdat_.resNum_.img, 13, -1 );	
+						apdat_.resNum_.seb[20].DrawFrame( g, x4+36-4, y+3, apdat_.resNum_.img, 13, -1 );	
 					}
 					//前回表示
 					else {
-						apdat_.DrawNumImage( g, 20, string.Empty, last, string.Empty, x4+TYPE_RESIDENT_LIST, y+3, 0, Graphics.HCENTER );
+						apdat_.DrawNumImage( g, 20, string.Empty, last, string.Empty, x4+36, y+3, 0, Graphics.HCENTER );
 					}
 					y += 17;
 				}
@@ -585,13 +585,13 @@ namespace form {
 				int event_id = eventIds_[0];
 				int x2 = ret[WNDRET_BOX_LEFT] + 13;
 				int y2 = ret[WNDRET_BOX_TOP] + 6;
-				g.ClipRect( x2, 0, 180, y2+TYPE_REQUEST_LIST, true );
+				g.ClipRect( x2, 0, 180, y2+52, true );
 				int x3 = x2 - (int)skyX_;
 				for( int i = 0 ; i < 2 ; i++ ){
 					resEvents_[event_id].seb[20].DrawFrame( g, x3+i*RACE_W, y2, resEvents_[event_id].img, 0, -1 );
 				}
 				int x4 = x2 + 112;
-				int y4 = y2 + TYPE_BLOCK_GROUP_LIST;
+				int y4 = y2 + 46;
 				int pattern = 0;
 				if( frame_ >= 60 ){
 					int max = apdat_.resCom_.seb[124].GetMaxFrame();
@@ -600,9 +600,9 @@ namespace form {
 				}
 				
 				g.PopClip();
-				if( frame_ < TYPE_CROP_LIST ){
+				if( frame_ < 34 ){
 					//ｻｲﾚﾝ前に時間をもたせる
-					apdat_.DrawCharacter( g, 120, y2 + TYPE_EVENT_LOG, 25+136, 0, 0, human_.body_, human_.face_ );
+					apdat_.DrawCharacter( g, 120, y2 + 51, 25+136, 0, 0, human_.body_, human_.face_ );
 				}
 
 				g.SetColor( AppData.COLOR_EVENT_RECT );
@@ -612,11 +612,11 @@ namespace form {
 					int fi = frame_ - 30;
 					int ie_max = apdat_.resCom_.seb[154].GetMaxFrame();
 					if( fi < ie_max ){
-						apdat_.resCom_.seb[154].DrawFrame( g, 120, y2+TYPE_EVENT_LOG, apdat_.resCom_.img, fi, -1 );
+						apdat_.resCom_.seb[154].DrawFrame( g, 120, y2+51, apdat_.resCom_.img, fi, -1 );
 					}
 				}
 
-				int i0 = ret[WNDRET_BOX_TOP] + TYPE_INVEST_LIST;
+				int i0 = ret[WNDRET_BOX_TOP] + 63;
 				int i1 = frame_;
 				if( i1 > i0 + 240 ){
 					i1 = 240 - i0;
@@ -624,8 +624,8 @@ namespace form {
 				g.SetClip( 0, i0, 240, i1 );
 				string str = StringUtil.Replace( LT( "<0>が\n<co=0,0,255>爆発しました…</co>" ), human_.GetName() );
 				TextLayout.Draw( g, str,
-					30, i0, 180, 44, AppData.COLOR_BLACK, Graphics.RIGHT, TYPE_CROP_LIST );
-				if( frame_ >= TYPE_PULL_POWER_UP ){
+					30, i0, 180, 44, AppData.COLOR_BLACK, Graphics.RIGHT, 34 );
+				if( frame_ >= 50 ){
 					apdat_.resCom_.seb[8].Draw( g, ret[WNDRET_BOX_RIGHT]-6, ret[WNDRET_BOX_BOTTOM]-4, apdat_.resCom_.img, -1 );
 				}
 

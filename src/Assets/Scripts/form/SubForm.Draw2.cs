@@ -67,7 +67,7 @@ namespace form
 						}
 						
 						g.SetColor(AppData.COLOR_AQUA);
-						g.DrawString(text2, left + TYPE_IMPROVEMENT_CONFIG, rowY, 4);
+						g.DrawString(text2, left + 43, rowY, 4);
 						
 						if (BitUtil.Check(AppData.REPORTFLAGS[i], 1))
 						{
@@ -176,13 +176,13 @@ namespace form
 				if (page_ == 0)
 				{
 					g.SetColor(AppData.COLOR_BLACK);
-					g.DrawString(LF("10,,+1"), apdat_.bibleData_[apdat_.save_.ints[TYPE_PURCHASE_LICENSE_LIST]].name_, box[WNDRET_BOX_LEFT], y, 1);
+					g.DrawString(LF("10,,+1"), apdat_.bibleData_[apdat_.save_.ints[28]].name_, box[WNDRET_BOX_LEFT], y, 1);
 					apdat_.resCom_.seb[125].DrawFrame(g, box[WNDRET_BOX_LEFT]+85, y-4, apdat_.resCom_.img, 9);
 					
-					if (apdat_.save_.ints[TYPE_PURCHASE_LICENSE_LIST] > 0)
+					if (apdat_.save_.ints[28] > 0)
 					{
 						apdat_.resCom_.seb[125].DrawFrame(g, box[WNDRET_BOX_LEFT]+85, y-4, apdat_.resCom_.img,
-						                                  apdat_.save_.ints[TYPE_PURCHASE_LICENSE_LIST]-1);
+						                                  apdat_.save_.ints[28]-1);
 					}
 					
 					g.DrawString(LF("10,,+1"),
@@ -229,7 +229,7 @@ namespace form
 					{
 						s1 = LT("利益/月");
 					}
-					g.DrawString(LF("10,,+1"), s1, box[WNDRET_BOX_LEFT]+TYPE_CROP_LIST+(Jp() ? 0 : -15), y);
+					g.DrawString(LF("10,,+1"), s1, box[WNDRET_BOX_LEFT]+34+(Jp() ? 0 : -15), y);
 					
 					// 利益/年
 					long ans = inc-spe;
@@ -271,12 +271,12 @@ namespace form
 					int x4 = y;
 					int gx6 = box[WNDRET_BOX_LEFT]+12;
 					int gx7 = 182;	// 幅
-					int gx8 = TYPE_EQUIP_RESIDENT_LIST;
+					int gx8 = 66;
 					
 					// グラフ
 					int gx1 = gx6+21;
 					
-					int gy1 = x4+TYPE_REQUEST_ENTRY;
+					int gy1 = x4+54;
 					int gp2 = 13;
 					int gp3 = 9;
 					
@@ -401,10 +401,10 @@ namespace form
 							}
 
 							g.SetColor(c6);
-							g.DrawRect(x-1, y-TYPE_PURCHASE_LICENSE_LIST-24, gp2, 61);
+							g.DrawRect(x-1, y-28-24, gp2, 61);
 							
 							g.SetColor(c7);
-							g.DrawRect(x, y-TYPE_BUILD_INFO-24, gp2-2, 59);
+							g.DrawRect(x, y-27-24, gp2-2, 59);
 						}
 
 						x += gp2;
@@ -421,12 +421,12 @@ namespace form
 						apdat_.resNum_.seb[11].DrawFrame(g, x, y+1, apdat_.resNum_.img, 12);
 					}
 					
-					y = box[WNDRET_BOX_TOP]+TYPE_TOKUSANHIN_LIST;
+					y = box[WNDRET_BOX_TOP]+73;
 					g.SetColor(AppData.COLOR_BLACK);
 					
-					int fx0 = TYPE_NEW_CROP;
+					int fx0 = 48;
 					int fx1 = 91;
-					int fx2 = TYPE_CREATE_ITEM_LIST;
+					int fx2 = 56;
 					int fp1 = 13;
 					
 					int fx3 = box[WNDRET_BOX_LEFT]+4;
@@ -767,7 +767,7 @@ namespace form
 					ItemData item = apdat_.itemData_[ii];
 					
 					// 作物アイコン
-					apdat_.resCom_.seb[TYPE_IMPROVEMENT_CONFIG].DrawFrame(g, gx3, y, apdat_.resCom_.img, item.icon_);
+					apdat_.resCom_.seb[43].DrawFrame(g, gx3, y, apdat_.resCom_.img, item.icon_);
 					
 					if (select_ == i)
 					{
@@ -952,8 +952,8 @@ namespace form
 				                               AppData.COLOR_BLACK, 2);
 
 				AppData.FillRect3(g,
-				                  box[WNDRET_LEFT]+TYPE_CROP_INFO, box[WNDRET_BOTTOM]+2, 153, 18,
-				                  Graphics.GetColorOfRGB(235, 113, TYPE_TOKUSANHIN_LIST),
+				                  box[WNDRET_LEFT]+39, box[WNDRET_BOTTOM]+2, 153, 18,
+				                  Graphics.GetColorOfRGB(235, 113, 73),
 				                  Graphics.GetColorOfRGB(255, 178, 134),
 				                  Graphics.GetColorOfRGB(255, 226, 206));
 				
@@ -1041,7 +1041,7 @@ namespace form
 					
 					GameView.AddTouch(g, 11,
 					                  box[WNDRET_BOX_LEFT], y-2, box[WNDRET_BOX_WIDTH]+1, 18, 0x020000 | i+scrollValue_,
-					                  TouchOption.Create().Margin(TYPE_PULL_POWER_UP, 0, 0, 0));
+					                  TouchOption.Create().Margin(50, 0, 0, 0));
 					
 					y += 18;
 				}
@@ -1076,7 +1076,7 @@ namespace form
 				
 				// ヘッダー
 				
-				x = box[WNDRET_LEFT]+TYPE_BLOCK_GROUP_LIST;
+				x = box[WNDRET_LEFT]+46;
 				
 				y = box[WNDRET_TOP]+6;
 				
@@ -1166,7 +1166,7 @@ namespace form
 					
 					GameView.AddTouch(g, 11,
 					                  box[WNDRET_BOX_LEFT], y-2, box[WNDRET_BOX_WIDTH]+1, 18, 0x020000 | i+scrollValue_,
-					                  TouchOption.Create().Margin(TYPE_PULL_POWER_UP, 0, 0, 0));
+					                  TouchOption.Create().Margin(50, 0, 0, 0));
 					
 					y += 18;
 				}
@@ -1210,24 +1210,24 @@ namespace form
 				int gx3 = rect[2]+1;
 				int gx4 = rect[3]+1;
 
-				g.SetColor(Graphics.GetColorOfRGB(TYPE_USE_TEMPORARY_ITEM_RESIDENT, 0xae, 0xf6));
+				g.SetColor(Graphics.GetColorOfRGB(61, 0xae, 0xf6));
 				g.DrawRect(gx1, gx2, gx3, gx4);
 				
-				apdat_.resCom_.seb[TYPE_CONTEST_LIST].DrawFrame(g, 88, box[WNDRET_BOX_TOP]+5, apdat_.resCom_.img, 0);
+				apdat_.resCom_.seb[31].DrawFrame(g, 88, box[WNDRET_BOX_TOP]+5, apdat_.resCom_.img, 0);
 				
 				if (page_ == 0)
 				{
 					// 能力の横幅
 					int tx1 = box[WNDRET_BOX_LEFT]+41;
-					int tx2 = box[WNDRET_BOX_TOP]+TYPE_DESTOY_ROBOT;
+					int tx2 = box[WNDRET_BOX_TOP]+75;
 					int tx3 = 18;
 					
-					int tx4 = box[WNDRET_BOX_LEFT]+TYPE_REQUEST_ENTRY;
+					int tx4 = box[WNDRET_BOX_LEFT]+54;
 					int tx5 = box[WNDRET_BOX_LEFT]+133;
 					int tx6 = box[WNDRET_BOX_LEFT]+146;
 					
 					// ｲﾝﾃﾞｯｸｽ
-					int tx = box[WNDRET_BOX_LEFT]+TYPE_RESIDENT_LIST;
+					int tx = box[WNDRET_BOX_LEFT]+36;
 					
 					if (!Jp())
 					{
@@ -1321,7 +1321,7 @@ namespace form
 					}
 				}
 				
-				y = box[WNDRET_BOX_TOP]+TYPE_INVEST_LIST;
+				y = box[WNDRET_BOX_TOP]+63;
 				x = 120;
 				
 				if (frame_ < value1_)
@@ -1330,7 +1330,7 @@ namespace form
 					
 					if (chara.type_ == 2)
 					{
-						ct = TYPE_REQUEST_INFO;
+						ct = 53;
 					}
 					
 					apdat_.DrawCharacter(g, x, y, ct, 0, chara.height_,
@@ -1339,12 +1339,12 @@ namespace form
 				}
 				else if (totalPlus > 0)
 				{
-					int num = (frame_-value1_) % apdat_.resBody_.seb[TYPE_IMPROVEMENT_CROP_LIST].GetMaxFrame();
+					int num = (frame_-value1_) % apdat_.resBody_.seb[68].GetMaxFrame();
 
-					int tt = TYPE_IMPROVEMENT_CROP_LIST;
+					int tt = 68;
 					if (chara.type_ == 2)
 					{
-						tt = TYPE_REQUEST_INFO;
+						tt = 53;
 						num = 0;
 					}
 
@@ -1360,7 +1360,7 @@ namespace form
 					
 					if (chara.type_ == 2)
 					{
-						ct = TYPE_REQUEST_INFO;
+						ct = 53;
 					}
 					
 					apdat_.DrawCharacter(g, x, y, ct, 0, chara.height_,
@@ -1373,10 +1373,10 @@ namespace form
 				// アイテム使用演出
 				y = box[WNDRET_BOX_TOP]+11+12;
 				
-				if (frame_ < TYPE_RESIDENT_LIST)
+				if (frame_ < 36)
 				{
 					// 上に
-					y -= (TYPE_RESIDENT_LIST-frame_) / 2;
+					y -= (36-frame_) / 2;
 				}
 				else if (frame_ / 4 % 2 == 0)
 				{
@@ -1385,12 +1385,12 @@ namespace form
 
 				if (y > 0 && frame_ < value1_)
 				{
-					apdat_.resCom_.seb[TYPE_IMPROVEMENT_CONFIG].DrawFrame(g, x-8, y, apdat_.resCom_.img, item_.icon_);
+					apdat_.resCom_.seb[43].DrawFrame(g, x-8, y, apdat_.resCom_.img, item_.icon_);
 				}
 				
-				if (frame_ >= TYPE_RESIDENT_LIST && frame_ < TYPE_NEW_CROP)
+				if (frame_ >= 36 && frame_ < 48)
 				{
-					int xx = frame_-TYPE_RESIDENT_LIST;
+					int xx = frame_-36;
 					apdat_.resCom_.seb[60].DrawFrame(g, x, box[WNDRET_BOX_TOP]+11+12, apdat_.resCom_.img, xx);
 				}
 				
@@ -1402,19 +1402,19 @@ namespace form
 				if (frame_ < value1_)
 				{
 					// キラ
-					apdat_.resCom_.seb[TYPE_CROP_RANK_UP].DrawFrame(g, 30, box[WNDRET_BOX_TOP]-9, apdat_.resCom_.img, 0);
+					apdat_.resCom_.seb[65].DrawFrame(g, 30, box[WNDRET_BOX_TOP]-9, apdat_.resCom_.img, 0);
 				}
 				else if (totalPlus > 0)
 				{
 					// 上昇
-					int lcf = apdat_.resCom_.seb[TYPE_CROP_RANK_UP].GetMaxFrame();
-					apdat_.resCom_.seb[TYPE_CROP_RANK_UP].DrawFrame(g, 30, box[WNDRET_BOX_TOP]-9, apdat_.resCom_.img, (frame_-value1_)%lcf);
+					int lcf = apdat_.resCom_.seb[65].GetMaxFrame();
+					apdat_.resCom_.seb[65].DrawFrame(g, 30, box[WNDRET_BOX_TOP]-9, apdat_.resCom_.img, (frame_-value1_)%lcf);
 				}
 				else
 				{
 					// 変化なし
-					int mf = apdat_.resCom_.seb[TYPE_EQUIP_RESIDENT_LIST].GetMaxFrame();
-					apdat_.resCom_.seb[TYPE_EQUIP_RESIDENT_LIST].DrawFrame(g, 30, box[WNDRET_BOX_TOP]-9, apdat_.resCom_.img, (frame_-value1_)%mf);
+					int mf = apdat_.resCom_.seb[66].GetMaxFrame();
+					apdat_.resCom_.seb[66].DrawFrame(g, 30, box[WNDRET_BOX_TOP]-9, apdat_.resCom_.img, (frame_-value1_)%mf);
 				}
 
 				if (frame_ >= value1_)
@@ -1443,7 +1443,7 @@ namespace form
 				g.DrawRect(box[WNDRET_BOX_LEFT]+17, box[WNDRET_BOX_TOP]+2, 181, 81);
 				
 				// 新機種
-				apdat_.resCom_.seb[TYPE_CONTEST_LIST].DrawFrame(g, 120, box[WNDRET_BOX_TOP]+11, apdat_.resCom_.img, 1);
+				apdat_.resCom_.seb[31].DrawFrame(g, 120, box[WNDRET_BOX_TOP]+11, apdat_.resCom_.img, 1);
 				
 				g.SetClip(box[WNDRET_BOX_LEFT]+78, box[WNDRET_BOX_TOP]+13, 60, 60);
 				
@@ -1453,17 +1453,17 @@ namespace form
 
 				int num = 30;
 				
-				y = box[WNDRET_BOX_TOP]+TYPE_DESTOY_ROBOT;
+				y = box[WNDRET_BOX_TOP]+75;
 				
 				if (frame_ < num)
 				{
 					// キラ
-					apdat_.resCom_.seb[TYPE_CROP_RANK_UP].DrawFrame(g, 30, box[WNDRET_BOX_TOP]+3, apdat_.resCom_.img, 0);
+					apdat_.resCom_.seb[65].DrawFrame(g, 30, box[WNDRET_BOX_TOP]+3, apdat_.resCom_.img, 0);
 				}
 				else
 				{
-					int mf = apdat_.resCom_.seb[TYPE_CROP_RANK_UP].GetMaxFrame();
-					apdat_.resCom_.seb[TYPE_CROP_RANK_UP].DrawFrame(g, 30, box[WNDRET_BOX_TOP]+3, apdat_.resCom_.img, (frame_-num)%mf);
+					int mf = apdat_.resCom_.seb[65].GetMaxFrame();
+					apdat_.resCom_.seb[65].DrawFrame(g, 30, box[WNDRET_BOX_TOP]+3, apdat_.resCom_.img, (frame_-num)%mf);
 				}
 
 				if (frame_ >= num && frame_ < num+12)
@@ -1491,7 +1491,7 @@ namespace form
 				
 				string text;
 				
-				if (value1_ == 1 && chipModel_.Check(TYPE_WEATHER))
+				if (value1_ == 1 && chipModel_.Check(64))
 				{
 					text = StringUtil.Replace(LT("<co=003CFF>『<0>』</co>の\n設置できる数が\n増えました!!"),
 					                           chipModel_.name_);
@@ -1506,7 +1506,7 @@ namespace form
 				
 				bririlin.unity.ui.TextLayout.Draw(g, text,
 				                               30, y,180, 44,
-				                               AppData.COLOR_BLACK, 4, TYPE_CROP_LIST);
+				                               AppData.COLOR_BLACK, 4, 34);
 				
 				g.ClearClip();
 
@@ -1537,17 +1537,17 @@ namespace form
 				
 				int num = 30;
 				
-				y = box[WNDRET_BOX_TOP]+TYPE_DESTOY_ROBOT;
+				y = box[WNDRET_BOX_TOP]+75;
 				
 				if (frame_ < num)
 				{
 					// キラ
-					apdat_.resCom_.seb[TYPE_CROP_RANK_UP].DrawFrame(g, 30, box[WNDRET_BOX_TOP]+0, apdat_.resCom_.img, 0);
+					apdat_.resCom_.seb[65].DrawFrame(g, 30, box[WNDRET_BOX_TOP]+0, apdat_.resCom_.img, 0);
 				}
 				else
 				{
-					int mf = apdat_.resCom_.seb[TYPE_CROP_RANK_UP].GetMaxFrame();
-					apdat_.resCom_.seb[TYPE_CROP_RANK_UP].DrawFrame(g, 30, box[WNDRET_BOX_TOP]+0, apdat_.resCom_.img, (frame_-num)%mf);
+					int mf = apdat_.resCom_.seb[65].GetMaxFrame();
+					apdat_.resCom_.seb[65].DrawFrame(g, 30, box[WNDRET_BOX_TOP]+0, apdat_.resCom_.img, (frame_-num)%mf);
 				}
 				
 				int ddx = 1;
@@ -1600,7 +1600,7 @@ namespace form
 				
 				bririlin.unity.ui.TextLayout.Draw(g, text,
 				                               30, y,180, 44,
-				                               AppData.COLOR_BLACK, 4, TYPE_CROP_LIST);
+				                               AppData.COLOR_BLACK, 4, 34);
 				
 				g.ClearClip();
 
@@ -1631,17 +1631,17 @@ namespace form
 				
 				int num = 44;
 				
-				y = box[WNDRET_BOX_TOP]+TYPE_DESTOY_ROBOT;
+				y = box[WNDRET_BOX_TOP]+75;
 				
 				if (frame_ < num)
 				{
 					// キラ
-					apdat_.resCom_.seb[TYPE_CROP_RANK_UP].DrawFrame(g, 30, box[WNDRET_BOX_TOP]+0, apdat_.resCom_.img, 0);
+					apdat_.resCom_.seb[65].DrawFrame(g, 30, box[WNDRET_BOX_TOP]+0, apdat_.resCom_.img, 0);
 				}
 				else
 				{
-					int mf = apdat_.resCom_.seb[TYPE_CROP_RANK_UP].GetMaxFrame();
-					apdat_.resCom_.seb[TYPE_CROP_RANK_UP].DrawFrame(g, 30, box[WNDRET_BOX_TOP]+0, apdat_.resCom_.img, (frame_-num)%mf);
+					int mf = apdat_.resCom_.seb[65].GetMaxFrame();
+					apdat_.resCom_.seb[65].DrawFrame(g, 30, box[WNDRET_BOX_TOP]+0, apdat_.resCom_.img, (frame_-num)%mf);
 				}
 				
 				int ddx = 1;
@@ -1677,7 +1677,7 @@ namespace form
 				
 				bririlin.unity.ui.TextLayout.Draw(g, text,
 				                               30, y,180, 44,
-				                               AppData.COLOR_BLACK, 4, TYPE_CROP_LIST);
+				                               AppData.COLOR_BLACK, 4, 34);
 				
 				g.ClearClip();
 				

@@ -35,7 +35,7 @@ namespace form
 						apdat_.resCom_.seb[95].DrawFrame(
 							g,
 							ret[WNDRET_BOX_LEFT] + 18, 
-							ret[WNDRET_BOX_TOP] + TYPE_PRESENT,
+							ret[WNDRET_BOX_TOP] + 62,
 							apdat_.resCom_.img, draw_ % apdat_.resCom_.seb[95].GetMaxFrame(), -1
 						);
 
@@ -417,10 +417,10 @@ namespace form
 								}
 								else if (page_ == 1)
 								{
-									int leftx0 = left_d + TYPE_USE_ITEM_RESIDENT_LIST;
-									int leftx1 = left_param + TYPE_USE_ITEM_RESIDENT_LIST;
-									int leftx2 = left4 + TYPE_USE_ITEM_RESIDENT_LIST;
-									int leftx3 = left5 + TYPE_USE_ITEM_RESIDENT_LIST;
+									int leftx0 = left_d + 37;
+									int leftx1 = left_param + 37;
+									int leftx2 = left4 + 37;
+									int leftx3 = left5 + 37;
 
 									int v0 = crop.GetTaste0();
 									int v1 = crop.GetTaste1();
@@ -565,7 +565,7 @@ namespace form
 								// チップ描画領域
 								g.SetColor(Graphics.GetColorOfRGB(216, 231, 138));
 								g.FillRect(ret[WNDRET_BOX_LEFT] + 3, ret[WNDRET_BOX_TOP] + 4, 64, 58);
-								AppData.DrawGradation(g, ret[WNDRET_BOX_LEFT] + 4, ret[WNDRET_BOX_TOP] + 5, TYPE_PRESENT, 56,
+								AppData.DrawGradation(g, ret[WNDRET_BOX_LEFT] + 4, ret[WNDRET_BOX_TOP] + 5, 62, 56,
 									252, 255, 220,
 									247, 255, 170
 								);
@@ -698,7 +698,7 @@ namespace form
 								left1 = ret[WNDRET_BOX_LEFT] + 5;
 								left2 = ret[WNDRET_BOX_LEFT] + 64;
 								left3 = ret[WNDRET_BOX_LEFT] + 141;
-								int top1 = ret[WNDRET_BOX_TOP] + TYPE_INVEST_LIST;
+								int top1 = ret[WNDRET_BOX_TOP] + 63;
 								int top2 = ret[WNDRET_BOX_TOP] + 80;
 								int top3 = ret[WNDRET_BOX_TOP] + 93;
 								int w0 = 62;

@@ -32,14 +32,14 @@ namespace form
 				{
 					if (page_ == 0)
 					{
-						apdat_.DrawBox2(g, dim[WNDRET_BOX_LEFT] + TYPE_BLOCK_GROUP_LIST, dim[WNDRET_BOX_TOP] + 4, dim[WNDRET_BOX_LEFT] + 202, dim[WNDRET_BOX_TOP] + TYPE_IMPROVEMENT_CROP_LIST);
-						int titleX = dim[WNDRET_BOX_LEFT] + TYPE_PULL_POWER_UP;
+						apdat_.DrawBox2(g, dim[WNDRET_BOX_LEFT] + 46, dim[WNDRET_BOX_TOP] + 4, dim[WNDRET_BOX_LEFT] + 202, dim[WNDRET_BOX_TOP] + 68);
+						int titleX = dim[WNDRET_BOX_LEFT] + 50;
 						int valueX = titleX + 18;
-						int valueX2 = titleX + TYPE_NEW_RESIDENT;
+						int valueX2 = titleX + 70;
 
-						int titleX2 = dim[WNDRET_BOX_LEFT] + TYPE_DESTOY_ROBOT;
+						int titleX2 = dim[WNDRET_BOX_LEFT] + 75;
 						int valueX3 = titleX2 + 18;
-						int valueX4 = titleX2 + TYPE_NEW_RESIDENT;
+						int valueX4 = titleX2 + 70;
 						y = dim[WNDRET_BOX_TOP] + 11;
 						// 体力
 						apdat_.DrawParamIconChara(g, titleX, y - 2, 0);
@@ -80,12 +80,12 @@ namespace form
 						int leftX = dim[WNDRET_BOX_LEFT] + 18 + 8;
 						int iconX = dim[WNDRET_BOX_LEFT] + 77 + 8;
 						int dataX = dim[WNDRET_BOX_LEFT] + 97 + 8;
-						y = dim[WNDRET_BOX_TOP] + TYPE_TO_CONTEST;
+						y = dim[WNDRET_BOX_TOP] + 72;
 						g.SetColor(AppData.COLOR_BLACK);
 						g.DrawString(LF(",-15,"), LT("ｱｲﾃﾑ"), leftX - (Jp() ? 0 : 3), y);
 						g.SetColor(AppData.COLOR_BLUE);
 						btnDim = DrawCommand(g, "使用する", dataX - (Jp() ? 0 : 15), y, 80 + (Jp() ? 0 : 20), 2, select2_ == 0, 0, select2_ == 0);
-						GameView.AddTouch(g, 3, btnDim[0], btnDim[1], btnDim[2], btnDim[3], 786432, TouchOption.Create(256).Arg(new int[] { btnDim[0], btnDim[1], btnDim[2], btnDim[3] - 1 }).Margin(TYPE_PULL_POWER_UP, 20, 10, 10));
+						GameView.AddTouch(g, 3, btnDim[0], btnDim[1], btnDim[2], btnDim[3], 786432, TouchOption.Create(256).Arg(new int[] { btnDim[0], btnDim[1], btnDim[2], btnDim[3] - 1 }).Margin(50, 20, 10, 10));
 						y += 14;
 						g.SetColor(AppData.COLOR_BLACK);
 						g.DrawString(LF(",-15,"), LT("お弁当"), leftX - (Jp() ? 0 : 3), y);
@@ -94,9 +94,9 @@ namespace form
 						if (human_.lunch_ != null)
 							lunchName = human_.lunch_.name_;
 						btnDim = DrawCommand(g, lunchName, dataX - (Jp() ? 0 : 15), y, 80 + (Jp() ? 0 : 20), 2, select2_ == 1, 0, select2_ == 1);
-						GameView.AddTouch(g, 3, btnDim[0], btnDim[1], btnDim[2], btnDim[3], 786433, TouchOption.Create(256).Arg(new int[] { btnDim[0], btnDim[1], btnDim[2], btnDim[3] - 1 }).Margin(TYPE_PULL_POWER_UP, 20, 10, 10));
+						GameView.AddTouch(g, 3, btnDim[0], btnDim[1], btnDim[2], btnDim[3], 786433, TouchOption.Create(256).Arg(new int[] { btnDim[0], btnDim[1], btnDim[2], btnDim[3] - 1 }).Margin(50, 20, 10, 10));
 						if (human_.lunch_ != null)
-							apdat_.resCom_.seb[TYPE_EVENT_LOG].DrawFrame(g, iconX - (Jp() ? 0 : 14), y - 3, apdat_.resCom_.img, human_.lunch_.icon_);
+							apdat_.resCom_.seb[51].DrawFrame(g, iconX - (Jp() ? 0 : 14), y - 3, apdat_.resCom_.img, human_.lunch_.icon_);
 						y += 14;
 						g.SetColor(AppData.COLOR_BLACK);
 						g.DrawString(LF(",-15,"), LT("移動道具 "), leftX - (Jp() ? 0 : 3), y);
@@ -105,11 +105,11 @@ namespace form
 						if (human_.equipment_[0] != -1)
 							moveName = apdat_.licenseData_[human_.equipment_[0]].name_;
 						btnDim = DrawCommand(g, moveName, dataX - (Jp() ? 0 : 15), y, 80 + (Jp() ? 0 : 19), 2, select2_ == 2, 0, select2_ == 2);
-						GameView.AddTouch(g, 3, btnDim[0], btnDim[1], btnDim[2], btnDim[3], 786434, TouchOption.Create(256).Arg(new int[] { btnDim[0], btnDim[1], btnDim[2], btnDim[3] - 1 }).Margin(TYPE_PULL_POWER_UP, 20, 10, 10));
+						GameView.AddTouch(g, 3, btnDim[0], btnDim[1], btnDim[2], btnDim[3], 786434, TouchOption.Create(256).Arg(new int[] { btnDim[0], btnDim[1], btnDim[2], btnDim[3] - 1 }).Margin(50, 20, 10, 10));
 						if (human_.equipment_[0] != -1)
 						{
 							LicenseData licenseData = apdat_.licenseData_[human_.equipment_[0]];
-							apdat_.resCom_.seb[TYPE_NEW_LUNCH].DrawFrame(g, iconX - (Jp() ? 0 : 13), y - 3, apdat_.resCom_.img, licenseData.icon_);
+							apdat_.resCom_.seb[49].DrawFrame(g, iconX - (Jp() ? 0 : 13), y - 3, apdat_.resCom_.img, licenseData.icon_);
 						}
 						y += 14;
 						g.SetColor(AppData.COLOR_BLACK);
@@ -119,11 +119,11 @@ namespace form
 						if (human_.equipment_[1] != -1)
 							workName = apdat_.licenseData_[human_.equipment_[1]].name_;
 						btnDim = DrawCommand(g, workName, dataX - (Jp() ? 0 : 15), y, 80 + (Jp() ? 0 : 20), 2, select2_ == 3, 0, select2_ == 3);
-						GameView.AddTouch(g, 3, btnDim[0], btnDim[1], btnDim[2], btnDim[3], 786435, TouchOption.Create(256).Arg(new int[] { btnDim[0], btnDim[1], btnDim[2], btnDim[3] - 1 }).Margin(TYPE_PULL_POWER_UP, 20, 10, 10));
+						GameView.AddTouch(g, 3, btnDim[0], btnDim[1], btnDim[2], btnDim[3], 786435, TouchOption.Create(256).Arg(new int[] { btnDim[0], btnDim[1], btnDim[2], btnDim[3] - 1 }).Margin(50, 20, 10, 10));
 						if (human_.equipment_[1] != -1)
 						{
 							LicenseData licenseData2 = apdat_.licenseData_[human_.equipment_[1]];
-							apdat_.resCom_.seb[TYPE_NEW_LUNCH].DrawFrame(g, iconX - (Jp() ? 0 : 13), y - 1, apdat_.resCom_.img, licenseData2.icon_);
+							apdat_.resCom_.seb[49].DrawFrame(g, iconX - (Jp() ? 0 : 13), y - 1, apdat_.resCom_.img, licenseData2.icon_);
 						}
 						y += 14;
 						// 宿舎の移動
@@ -133,7 +133,7 @@ namespace form
 						if (c.type_ == 5)
 							moveHomeName = LT("ﾛﾎﾞｯﾄﾊｳｽを移動する");
 						btnDim = DrawCommand(g, moveHomeName, 120, y, 2, select2_ == 4, 10, select2_ == 4);
-						GameView.AddTouch(g, 3, btnDim[0], btnDim[1], btnDim[2], btnDim[3], 786436, TouchOption.Create(256).Arg(new int[] { btnDim[0], btnDim[1], btnDim[2], btnDim[3] - 1 }).Margin(TYPE_PULL_POWER_UP, 0, 20, 20));
+						GameView.AddTouch(g, 3, btnDim[0], btnDim[1], btnDim[2], btnDim[3], 786436, TouchOption.Create(256).Arg(new int[] { btnDim[0], btnDim[1], btnDim[2], btnDim[3] - 1 }).Margin(50, 0, 20, 20));
 					}
 				}
 
@@ -143,7 +143,7 @@ namespace form
 					x = dim[WNDRET_BOX_LEFT] + 4;
 					apdat_.resCom_.seb[23].DrawFrame(g, x, y, apdat_.resCom_.img);
 					// シルエット
-					y = dim[WNDRET_BOX_TOP] + TYPE_CREATE_ITEM_LIST;
+					y = dim[WNDRET_BOX_TOP] + 56;
 					x = dim[WNDRET_BOX_LEFT] + 24;
 					bool forBlueCrop = false;
 					bool forRedCrop = false;
@@ -162,7 +162,7 @@ namespace form
 					else if (forRedCrop)
 						apdat_.resCom_.seb[12].DrawFrame(g, x, y, apdat_.resCom_.img, frame_ / 10 % 2);
 					apdat_.DrawCharacter(g, x, y, 21, 0, c.height_, human_.body_, human_.face_);
-					y = dim[WNDRET_BOX_TOP] + TYPE_CREATE_ITEM_LIST;
+					y = dim[WNDRET_BOX_TOP] + 56;
 					apdat_.DrawStamina(g, dim[WNDRET_BOX_LEFT] + 16, y, human_.stamina_, human_.GetStaminaLimit());
 				}
 				else
@@ -174,7 +174,7 @@ namespace form
 					if (human_.type_ == 5)
 					{
 						int frameMax = apdat_.resBody_.seb[162].GetMaxFrame();
-						y = dim[WNDRET_BOX_TOP] + TYPE_CREATE_ITEM_LIST;
+						y = dim[WNDRET_BOX_TOP] + 56;
 						apdat_.DrawCharacter(g, 120, y, 162, frame_ % frameMax, human_.GetCharacter().height_, human_.body_, human_.face_);
 						g.SetColor(AppData.COLOR_BLUE);
 						g.DrawString(LF("10,,+1"), LT("残りｴﾈﾙｷﾞｰ"), 180, y + 1 - 14, 2);
@@ -182,31 +182,31 @@ namespace form
 					}
 					else
 					{
-						int frameMax = apdat_.resBody_.seb[TYPE_REQUEST_ENTRY].GetMaxFrame();
-						y = dim[WNDRET_BOX_TOP] + TYPE_CREATE_ITEM_LIST;
-						apdat_.DrawCharacter(g, 120, y, TYPE_REQUEST_ENTRY, frame_ % frameMax, human_.GetCharacter().height_, human_.body_, human_.face_);
+						int frameMax = apdat_.resBody_.seb[54].GetMaxFrame();
+						y = dim[WNDRET_BOX_TOP] + 56;
+						apdat_.DrawCharacter(g, 120, y, 54, frame_ % frameMax, human_.GetCharacter().height_, human_.body_, human_.face_);
 					}
 					// テキスト
 					g.SetColor(AppData.COLOR_GRAY);
 					x = dim[WNDRET_BOX_LEFT] + 6;
-					y = dim[WNDRET_BOX_TOP] + TYPE_CONTEST_PREPARE;
+					y = dim[WNDRET_BOX_TOP] + 74;
 					g.DrawRect(x, y, 193, 51);
 					if (human_.type_ == 3)
-						TextLayout.Draw(LF("10,,+1"), g, LT("笑顔がチャーミングです\n<co=255,0,0>ｱｲﾃﾑを使用して\n退治しましょう</co>"), x, y, 194, 52, AppData.COLOR_BLACK, 4, TYPE_CROP_LIST);
+						TextLayout.Draw(LF("10,,+1"), g, LT("笑顔がチャーミングです\n<co=255,0,0>ｱｲﾃﾑを使用して\n退治しましょう</co>"), x, y, 194, 52, AppData.COLOR_BLACK, 4, 34);
 					if (human_.type_ == 2)
-						TextLayout.Draw(LF("10,,+1"), g, LT("すくすく育っています"), x, y, 194, 52, AppData.COLOR_BLACK, 4, TYPE_CROP_LIST);
+						TextLayout.Draw(LF("10,,+1"), g, LT("すくすく育っています"), x, y, 194, 52, AppData.COLOR_BLACK, 4, 34);
 					if (human_.type_ == 5)
 					{
 						string rmsg = "";
-						if (c.Check(TYPE_EMPLOY))
+						if (c.Check(32))
 							rmsg = Character.EXPLAINT_ROBOT_TANEMAKI;
 						else if (c.Check(128))
 							rmsg = Character.EXPLAINT_ROBOT_MIZUYARI;
-						else if (c.Check(TYPE_WEATHER))
+						else if (c.Check(64))
 							rmsg = Character.EXPLAINT_ROBOT_KUSATORI;
 						else if (c.Check(16))
 							rmsg = Character.EXPLAINT_ROBOT_SYUUKAKU;
-						TextLayout.Draw(g, rmsg, x, y, 194, 52, AppData.COLOR_BLACK, 4, TYPE_CROP_LIST);
+						TextLayout.Draw(g, rmsg, x, y, 194, 52, AppData.COLOR_BLACK, 4, 34);
 					}
 
 					// コマンド
@@ -234,10 +234,10 @@ namespace form
 					int[] dim = DrawWindow(g, 224, 174, title, 9, 21, 21, WNDFLAG_BOX);
 					y = dim[WNDRET_BOX_TOP] + 3;
 					int w = 82;
-					int[] grpDim = DrawBuildBack(g, w, y, TYPE_NOTES, TYPE_REQUEST_INFO, false);
+					int[] grpDim = DrawBuildBack(g, w, y, 76, 53, false);
 					g.ClipRect(grpDim[0] + 2, grpDim[1] + 2, grpDim[2] - 4, grpDim[3] - 4, true);
 					x = grpDim[0] + (grpDim[2] - 60) / 2;
-					int y2 = grpDim[1] + grpDim[3] - TYPE_COMBINATION_DETAIL - 3;
+					int y2 = grpDim[1] + grpDim[3] - 29 - 3;
 					int frame = AppData.ClampMin(chipModel_.frame_, 0);
 					if (mapchip_ != null)
 						frame = mapchip_.GetFrame();
@@ -269,9 +269,9 @@ namespace form
 							}
 							g.SetColor(AppData.COLOR_GRAY);
 							x = dim[WNDRET_BOX_LEFT] + 6;
-							y = dim[WNDRET_BOX_TOP] + TYPE_CROP_POWER_UP;
+							y = dim[WNDRET_BOX_TOP] + 59;
 							g.DrawRect(x, y, 193, 51);
-							TextLayout.Draw(g, text, x, y, 194, 52, txtColor, 4, TYPE_CROP_LIST);
+							TextLayout.Draw(g, text, x, y, 194, 52, txtColor, 4, 34);
 							y = GetBoxFooterY(dim[WNDRET_BOX_BOTTOM]);
 							g.SetColor(AppData.COLOR_BLACK);
 							grpDim = DrawCommand(g, title, 120, y, 2, true, 10, true);
@@ -284,16 +284,16 @@ namespace form
 							g.DrawString(StringUtil.Replace(LT("<0>のﾛﾎﾞｯﾄﾊｳｽ"), pare.GetName()), 120, y, 2);
 							Character pchar = pare.GetCharacter();
 							if (pare.type_ == 0)
-								apdat_.DrawCharacter(g, x + 4, y2 + TYPE_PURCHASE_LICENSE_LIST, 21, 0, pchar.height_, pchar.body_, pchar.face_);
+								apdat_.DrawCharacter(g, x + 4, y2 + 28, 21, 0, pchar.height_, pchar.body_, pchar.face_);
 							if (pare.type_ == 5)
-								apdat_.DrawCharacter(g, x + 4, y2 + TYPE_PURCHASE_LICENSE_LIST, 161, 0, pchar.height_, pchar.body_, pchar.face_);
+								apdat_.DrawCharacter(g, x + 4, y2 + 28, 161, 0, pchar.height_, pchar.body_, pchar.face_);
 							g.SetColor(AppData.COLOR_GRAY);
 							x = dim[WNDRET_BOX_LEFT] + 6;
-							y = dim[WNDRET_BOX_TOP] + TYPE_CROP_POWER_UP;
+							y = dim[WNDRET_BOX_TOP] + 59;
 							g.DrawRect(x, y, 193, 51);
-							TextLayout.Draw(g, StringUtil.Replace(LT("このﾛﾎﾞｯﾄﾊｳｽを中心に\n<co=255,0,0><0>マス</co>移動できます。"), java.lang.JString.ValueOf(pare.GetWalkRange())), x, y, 194, 52, AppData.COLOR_BLACK, 4, TYPE_CROP_LIST);
+							TextLayout.Draw(g, StringUtil.Replace(LT("このﾛﾎﾞｯﾄﾊｳｽを中心に\n<co=255,0,0><0>マス</co>移動できます。"), java.lang.JString.ValueOf(pare.GetWalkRange())), x, y, 194, 52, AppData.COLOR_BLACK, 4, 34);
 							y = GetBoxFooterY(dim[WNDRET_BOX_BOTTOM]);
-							grpDim = DrawCommand(g, LT("タッチで追跡"), TYPE_CROP_RANK_UP, y, 2, select_ == 0, 10, select_ == 0);
+							grpDim = DrawCommand(g, LT("タッチで追跡"), 65, y, 2, select_ == 0, 10, select_ == 0);
 							GameView.AddTouch(g, 3, grpDim[0], grpDim[1], grpDim[2], grpDim[3], 131072, TouchOption.Create(2).Margin(10, 10, 20, 20));
 							grpDim = DrawCommand(g, LT("ﾛﾎﾞｯﾄﾊｳｽの移動"), 170, y, 2, select_ == 1, 10, select_ == 1);
 							GameView.AddTouch(g, 3, grpDim[0], grpDim[1], grpDim[2], grpDim[3], 131073, TouchOption.Create(2).Margin(10, 10, 20, 20));
@@ -310,7 +310,7 @@ namespace form
 							int cnt = apdat_.GetEmployCharacterList().Size();
 							if (!build.IsConstructing())
 							{
-								apdat_.resCom_.seb[TYPE_COMBINATION_DETAIL].DrawFrame(g, x + 30, y2 + 6 - 10 + draw_ / 10 % 2, apdat_.resCom_.img);
+								apdat_.resCom_.seb[29].DrawFrame(g, x + 30, y2 + 6 - 10 + draw_ / 10 % 2, apdat_.resCom_.img);
 								apdat_.DrawNumImage(g, 21, "", cnt, "", x + 30 + 26, y2 - 20 + draw_ / 10 % 2, 0, 4);
 							}
 							string text;
@@ -336,9 +336,9 @@ namespace form
 							}
 							g.SetColor(AppData.COLOR_GRAY);
 							x = dim[WNDRET_BOX_LEFT] + 6;
-							y = dim[WNDRET_BOX_TOP] + TYPE_CROP_POWER_UP;
+							y = dim[WNDRET_BOX_TOP] + 59;
 							g.DrawRect(x, y, 193, 51);
-							TextLayout.Draw(g, text, x, y, 194, 52, txtColor, 4, TYPE_CROP_LIST);
+							TextLayout.Draw(g, text, x, y, 194, 52, txtColor, 4, 34);
 							y = GetBoxFooterY(dim[WNDRET_BOX_BOTTOM]);
 							g.SetColor(AppData.COLOR_BLACK);
 							grpDim = DrawCommand(g, title2, 120, y, 2, true, 10, true);
@@ -351,16 +351,16 @@ namespace form
 							g.DrawString(StringUtil.Replace(LT("<0>さんの宿舎"), resident.GetName()), 120, y, 2);
 							Character ccharacter = resident.GetCharacter();
 							if (resident.type_ == 0)
-								apdat_.DrawCharacter(g, x + 4, y2 + TYPE_PURCHASE_LICENSE_LIST, 21, 0, ccharacter.height_, ccharacter.body_, ccharacter.face_);
+								apdat_.DrawCharacter(g, x + 4, y2 + 28, 21, 0, ccharacter.height_, ccharacter.body_, ccharacter.face_);
 							if (resident.type_ == 5)
-								apdat_.DrawCharacter(g, x + 4, y2 + TYPE_PURCHASE_LICENSE_LIST, 161, 0, ccharacter.height_, ccharacter.body_, ccharacter.face_);
+								apdat_.DrawCharacter(g, x + 4, y2 + 28, 161, 0, ccharacter.height_, ccharacter.body_, ccharacter.face_);
 							g.SetColor(AppData.COLOR_GRAY);
 							x = dim[WNDRET_BOX_LEFT] + 6;
-							y = dim[WNDRET_BOX_TOP] + TYPE_CROP_POWER_UP;
+							y = dim[WNDRET_BOX_TOP] + 59;
 							g.DrawRect(x, y, 193, 51);
-							TextLayout.Draw(g, StringUtil.Replace(LT("この宿舎を中心に\n<co=255,0,0><0>マス</co>移動できます。"), java.lang.JString.ValueOf(resident.GetWalkRange())), x, y, 194, 52, AppData.COLOR_BLACK, 4, TYPE_CROP_LIST);
+							TextLayout.Draw(g, StringUtil.Replace(LT("この宿舎を中心に\n<co=255,0,0><0>マス</co>移動できます。"), java.lang.JString.ValueOf(resident.GetWalkRange())), x, y, 194, 52, AppData.COLOR_BLACK, 4, 34);
 							y = GetBoxFooterY(dim[WNDRET_BOX_BOTTOM]);
-							grpDim = DrawCommand(g, LT("タッチで追跡"), TYPE_CROP_RANK_UP, y, 2, select_ == 0, 10, select_ == 0);
+							grpDim = DrawCommand(g, LT("タッチで追跡"), 65, y, 2, select_ == 0, 10, select_ == 0);
 							GameView.AddTouch(g, 3, grpDim[0], grpDim[1], grpDim[2], grpDim[3], 131072, TouchOption.Create(2).Margin(10, 10, 20, 20));
 							grpDim = DrawCommand(g, LT("宿舎の移動"), 170, y, 2, select_ == 1, 10, select_ == 1);
 							GameView.AddTouch(g, 3, grpDim[0], grpDim[1], grpDim[2], grpDim[3], 131073, TouchOption.Create(2).Margin(10, 10, 20, 20));
@@ -395,10 +395,10 @@ namespace form
 						// 外観
 						y = win[WNDRET_BOX_TOP] + 3;
 						int w3 = 82;
-						int[] grpDim = DrawBuildBack(g, w3, y, TYPE_NOTES, TYPE_REQUEST_INFO, false);
+						int[] grpDim = DrawBuildBack(g, w3, y, 76, 53, false);
 						g.ClipRect(grpDim[0] + 2, grpDim[1] + 2, grpDim[2] - 4, grpDim[3] - 4, true);
 						x = grpDim[0] + (grpDim[2] - 60) / 2;
-						int y2 = grpDim[1] + grpDim[3] - TYPE_COMBINATION_DETAIL - 3;
+						int y2 = grpDim[1] + grpDim[3] - 29 - 3;
 						int frame = AppData.ClampMin(chipModel_.frame_, 0);
 						if (mapchip_ != null)
 							frame = mapchip_.GetFrame();
@@ -406,8 +406,8 @@ namespace form
 						g.PopClip();
 						if (chipModel_.research_ > 0)
 						{
-							apdat_.DrawIcon00(g, w3 + TYPE_EQUIPMENT_LIST - 18, y - 1 + loopCounter_ / 10 % 2, 0);
-							apdat_.DrawNumImage(g, 4, ":" + chipModel_.research_, w3 + TYPE_EQUIPMENT_LIST, y + 4 + loopCounter_ / 10 % 2, 0, 1);
+							apdat_.DrawIcon00(g, w3 + 38 - 18, y - 1 + loopCounter_ / 10 % 2, 0);
+							apdat_.DrawNumImage(g, 4, ":" + chipModel_.research_, w3 + 38, y + 4 + loopCounter_ / 10 % 2, 0, 1);
 						}
 					}
 					if (scrollValue_ == 0)
@@ -419,19 +419,19 @@ namespace form
 							int y4 = win[WNDRET_BOX_TOP] + 128;
 							int hei = y4 - y3;
 							apdat_.DrawBox2(g, win[WNDRET_BOX_LEFT] + 5, y3, win[WNDRET_BOX_LEFT] + 201, y4);
-							TextLayout.Draw(g, LT("建築中です"), win[WNDRET_BOX_LEFT] + 5, y3, 196, hei, AppData.COLOR_BLACK, 4, TYPE_CROP_LIST);
+							TextLayout.Draw(g, LT("建築中です"), win[WNDRET_BOX_LEFT] + 5, y3, 196, hei, AppData.COLOR_BLACK, 4, 34);
 						}
 						else if (chipModel_.Check(32768))
 						{
 							// 施設情報ウィンドウ
-							apdat_.DrawBox2(g, win[WNDRET_BOX_LEFT] + 5, win[WNDRET_BOX_TOP] + 60, win[WNDRET_BOX_LEFT] + 5 + 196, win[WNDRET_BOX_TOP] + 60 + TYPE_REQUEST_LIST);
+							apdat_.DrawBox2(g, win[WNDRET_BOX_LEFT] + 5, win[WNDRET_BOX_TOP] + 60, win[WNDRET_BOX_LEFT] + 5 + 196, win[WNDRET_BOX_TOP] + 60 + 52);
 							int titleX = win[WNDRET_BOX_LEFT] + 18;
-							int valueX = win[WNDRET_BOX_LEFT] + TYPE_ITEM_MENU;
+							int valueX = win[WNDRET_BOX_LEFT] + 69;
 							int valueX2 = win[WNDRET_BOX_LEFT] + 92;
 							int valueX3 = win[WNDRET_BOX_LEFT] + 192;
 							g.SetColor(Graphics.GetColorOfRGB(252, 223, 237));
-							g.FillRect(win[WNDRET_BOX_LEFT] + 11, win[WNDRET_BOX_TOP] + TYPE_TOUR_RESULT_DETAIL, 76, 38);
-							y = win[WNDRET_BOX_TOP] + TYPE_NEW_RESIDENT;
+							g.FillRect(win[WNDRET_BOX_LEFT] + 11, win[WNDRET_BOX_TOP] + 67, 76, 38);
+							y = win[WNDRET_BOX_TOP] + 70;
 							g.SetColor(AppData.COLOR_BLACK);
 							apdat_.resCom_.seb[94].DrawFrame(g, titleX, y, apdat_.resCom_.img, 2);
 							int num = chipModel_.GetPopular();
@@ -482,25 +482,25 @@ namespace form
 							int col = AppData.COLOR_BLACK;
 							if (build != null && chipModel_.type_ == 19 && BitUtil.Check(build.flag_, 4))
 								col = AppData.COLOR_GRAY;
-							TextLayout.Draw(g, chipModel_.explain_, win[WNDRET_BOX_LEFT] + 5, y3, 196, hei, col, 4, TYPE_CROP_LIST);
+							TextLayout.Draw(g, chipModel_.explain_, win[WNDRET_BOX_LEFT] + 5, y3, 196, hei, col, 4, 34);
 						}
 					}
 					else if (focusMax == 3 && scrollValue_ == 1)
 					{
-						apdat_.DrawBox2(g, win[WNDRET_BOX_LEFT] + 3, win[WNDRET_BOX_TOP] + TYPE_OPEN_CHIPITEM, win[WNDRET_BOX_LEFT] + 3 + 199, win[WNDRET_BOX_TOP] + TYPE_OPEN_CHIPITEM + TYPE_SALES_REPORT);
+						apdat_.DrawBox2(g, win[WNDRET_BOX_LEFT] + 3, win[WNDRET_BOX_TOP] + 58, win[WNDRET_BOX_LEFT] + 3 + 199, win[WNDRET_BOX_TOP] + 58 + 71);
 						g.SetColor(AppData.COLOR_BLACK);
-						g.DrawString(LF("10,,"), LT("特産品"), win[WNDRET_BOX_LEFT] + TYPE_PURCHASE_LICENSE_LIST - (Jp() ? 0 : 3), win[WNDRET_BOX_TOP] + TYPE_INVEST_LIST);
+						g.DrawString(LF("10,,"), LT("特産品"), win[WNDRET_BOX_LEFT] + 28 - (Jp() ? 0 : 3), win[WNDRET_BOX_TOP] + 63);
 						apdat_.resCom_.seb[140].DrawFrame(g, win[WNDRET_BOX_LEFT] + 10 - (Jp() ? 0 : 3), win[WNDRET_BOX_TOP] + 60, apdat_.resCom_.img, 9);
 						int titleX = win[WNDRET_BOX_LEFT] + 7;
 						int valueX = win[WNDRET_BOX_LEFT] + 80;
 						int valueX2 = win[WNDRET_BOX_LEFT] + 113;
 						int valueX3 = win[WNDRET_BOX_LEFT] + 146;
-						int wid1 = TYPE_SALES_REPORT;
-						int wid2 = TYPE_CONTEST_LIST;
-						int wid3 = TYPE_CONTEST_LIST;
-						int wid4 = TYPE_EVENT_LOG;
-						y = win[WNDRET_BOX_TOP] + TYPE_INVEST_LIST;
-						int y2 = win[WNDRET_BOX_TOP] + TYPE_NOTES;
+						int wid1 = 71;
+						int wid2 = 31;
+						int wid3 = 31;
+						int wid4 = 51;
+						y = win[WNDRET_BOX_TOP] + 63;
+						int y2 = win[WNDRET_BOX_TOP] + 76;
 						int hei1 = 14;
 						int hei2 = 16;
 						g.SetColor(Graphics.GetColorOfRGB(119, 231, 224));
@@ -598,7 +598,7 @@ namespace form
 							}
 						}
 						else
-							TextLayout.Draw(g, title, win[WNDRET_BOX_LEFT], y, win[WNDRET_BOX_WIDTH], 100, AppData.COLOR_GRAY, 0, TYPE_CROP_LIST);
+							TextLayout.Draw(g, title, win[WNDRET_BOX_LEFT], y, win[WNDRET_BOX_WIDTH], 100, AppData.COLOR_GRAY, 0, 34);
 					}
 					y = GetBoxFooterY(win[WNDRET_BOX_BOTTOM]);
 					string title3 = LT("閉じる");
@@ -611,7 +611,7 @@ namespace form
 					else if (build != null && chipModel_.type_ == 19)
 					{
 						g.SetColor(AppData.COLOR_SELECT);
-						g.FillRect(77 - (Jp() ? 0 : TYPE_LUNCH_LIST), y - 1, 86 + (Jp() ? 0 : TYPE_NEW_RESIDENT), 14);
+						g.FillRect(77 - (Jp() ? 0 : 35), y - 1, 86 + (Jp() ? 0 : 70), 14);
 						g.SetColor(AppData.COLOR_BLACK);
 						string text2 = LT("成分抽出ON");
 						if (BitUtil.Check(build.flag_, 4))
@@ -620,8 +620,8 @@ namespace form
 							g.SetColor(AppData.COLOR_RED);
 						}
 						g.DrawString(text2, 120, y, 2);
-						GameView.AddTouch(g, 1, (Jp() ? 120 : 80) - TYPE_EQUIPMENT_LIST - 15 - frame_ % 20 / 5, 6 + y, apdat_.resCom_.seb[9], 3, 16);
-						GameView.AddTouch(g, 1, (Jp() ? 120 : 156) + TYPE_EQUIPMENT_LIST + 15 + frame_ % 20 / 5, 6 + y, apdat_.resCom_.seb[9], 1, 18);
+						GameView.AddTouch(g, 1, (Jp() ? 120 : 80) - 38 - 15 - frame_ % 20 / 5, 6 + y, apdat_.resCom_.seb[9], 3, 16);
+						GameView.AddTouch(g, 1, (Jp() ? 120 : 156) + 38 + 15 + frame_ % 20 / 5, 6 + y, apdat_.resCom_.seb[9], 1, 18);
 					}
 					else if (build != null && apdat_.ExistRequest(build) && scrollValue_ == 0)
 					{
@@ -650,7 +650,7 @@ namespace form
 					}
 					if (focusMax > 1 && BitUtil.Check(apdat_.save_.ints[6], 16))
 					{
-						AppData.FillRect3(g, win[WNDRET_LEFT] + TYPE_CROP_INFO, win[WNDRET_BOTTOM] + 2, 153, 18, Graphics.GetColorOfRGB(235, 113, TYPE_TOKUSANHIN_LIST), Graphics.GetColorOfRGB(255, 178, 134), Graphics.GetColorOfRGB(255, 226, 206));
+						AppData.FillRect3(g, win[WNDRET_LEFT] + 39, win[WNDRET_BOTTOM] + 2, 153, 18, Graphics.GetColorOfRGB(235, 113, 73), Graphics.GetColorOfRGB(255, 178, 134), Graphics.GetColorOfRGB(255, 226, 206));
 						g.SetColor(AppData.COLOR_BLACK);
 						if (page_ != 2)
 							g.DrawString(LF("10,,-1"), LT("2ﾍﾟｰｼﾞ目に特産品情報!"), 120, win[WNDRET_BOTTOM] + 6, 2, AppData.COLOR_BLACK);
@@ -675,7 +675,7 @@ namespace form
 				GameView.AddTouch(g, 12, win[WNDRET_RIGHT] - 7, win[WNDRET_BOX_TOP] + 1, 3, arrowHei + focusX, 262144, TouchOption.Create(new int[] { focusMax, focusY, 131072 }));
 				y = GetBoxHeaderY(win[WNDRET_BOX_TOP]);
 				int leftX = win[WNDRET_BOX_LEFT] + 6;
-				int dataX = win[WNDRET_BOX_LEFT] + TYPE_PURCHASE_LICENSE_LIST;
+				int dataX = win[WNDRET_BOX_LEFT] + 28;
 				int numX = win[WNDRET_BOX_LEFT] + 140;
 				int priceX = win[WNDRET_BOX_LEFT] + 196;
 				int iconX = leftX + 16;
@@ -692,12 +692,12 @@ namespace form
 				x = win[WNDRET_BOX_LEFT] + 179;
 				apdat_.DrawIcon00(g, x, y - 3, 0);
 				g.SetColor(Graphics.GetColorOfRGB(255, 204, 133));
-				g.FillRect(numX - 16, win[WNDRET_BOX_TOP] + 1, 1, win[WNDRET_BOX_HEIGHT] - TYPE_USE_ITEM_RESIDENT_LIST);
-				g.FillRect(numX + 16, win[WNDRET_BOX_TOP] + 1, 1, win[WNDRET_BOX_HEIGHT] - TYPE_USE_ITEM_RESIDENT_LIST);
+				g.FillRect(numX - 16, win[WNDRET_BOX_TOP] + 1, 1, win[WNDRET_BOX_HEIGHT] - 37);
+				g.FillRect(numX + 16, win[WNDRET_BOX_TOP] + 1, 1, win[WNDRET_BOX_HEIGHT] - 37);
 				g.SetColor(Graphics.GetColorOfRGB(251, 225, 203));
-				g.FillRect(numX - 16 + 1, win[WNDRET_BOX_TOP] + 1, 31, win[WNDRET_BOX_BOTTOM] - TYPE_RESIDENT_LIST - win[WNDRET_BOX_TOP]);
+				g.FillRect(numX - 16 + 1, win[WNDRET_BOX_TOP] + 1, 31, win[WNDRET_BOX_BOTTOM] - 36 - win[WNDRET_BOX_TOP]);
 				g.SetColor(Graphics.GetColorOfRGB(252, 217, 192));
-				g.FillRect(numX - 16 + 2, win[WNDRET_BOX_TOP] + 1, 29, win[WNDRET_BOX_BOTTOM] - TYPE_RESIDENT_LIST - win[WNDRET_BOX_TOP]);
+				g.FillRect(numX - 16 + 2, win[WNDRET_BOX_TOP] + 1, 29, win[WNDRET_BOX_BOTTOM] - 36 - win[WNDRET_BOX_TOP]);
 				y = win[WNDRET_BOX_TOP] + 6;
 				int itemH = 17;
 				for (int i = 0; i < 5; i++)
@@ -708,7 +708,7 @@ namespace form
 					LicenseData licenseData = (LicenseData)arrayList.ElementAt(index);
 					if (select_ == index)
 						AppData.FillRect(g, iconX, y - 2, 182, itemH - 1, AppData.COLOR_SELECT);
-					apdat_.resCom_.seb[TYPE_NEW_LUNCH].DrawFrame(g, leftX, y - 2, apdat_.resCom_.img, licenseData.icon_);
+					apdat_.resCom_.seb[49].DrawFrame(g, leftX, y - 2, apdat_.resCom_.img, licenseData.icon_);
 					g.SetColor(AppData.COLOR_BLACK);
 					g.DrawString(LF("10,,+1"), licenseData.name_, dataX, y);
 					apdat_.DrawNumImage(g, 20, "", apdat_.licenseStock_[licenseData.id_], "", numX, y + 1, 0, 2);
@@ -724,10 +724,10 @@ namespace form
 				}
 				LicenseData licenseData2 = (LicenseData)arrayList.ElementAt(select_);
 				g.SetColor(Graphics.GetColorOfRGB(160, 160, 164));
-				y = win[WNDRET_BOX_BOTTOM] - TYPE_RESIDENT_LIST;
+				y = win[WNDRET_BOX_BOTTOM] - 36;
 				g.FillRect(win[WNDRET_BOX_LEFT], y, win[WNDRET_BOX_WIDTH] - 2, 1);
 				x = win[WNDRET_BOX_LEFT] + 6;
-				y = win[WNDRET_BOX_BOTTOM] - TYPE_EMPLOY + 8;
+				y = win[WNDRET_BOX_BOTTOM] - 32 + 8;
 				TextLayout.Draw(LF("10,,+1"), g, licenseData2.explain_, 130, y, AppData.COLOR_BLACK, 2);
 				apdat_.resCom_.seb[95].DrawFrame(g, win[WNDRET_BOX_LEFT] + 12, y + 20, apdat_.resCom_.img);
 				if (value1_ != -1)
@@ -754,10 +754,10 @@ namespace form
 					int frm = 0;
 					if (loopCounter_ % 20 / 10 == 0)
 						frm = 1;
-					apdat_.resCom_.seb[TYPE_HIDDEN_PLACE_INFO].DrawFrame(g, dim[WNDRET_BOX_LEFT] + 40, dim[WNDRET_TOP] + 5 + 3, apdat_.resCom_.img, frm);
+					apdat_.resCom_.seb[45].DrawFrame(g, dim[WNDRET_BOX_LEFT] + 40, dim[WNDRET_TOP] + 5 + 3, apdat_.resCom_.img, frm);
 				}
 				g.DrawString(LF("10,,+1"), cmb.name_, 120, dim[WNDRET_TOP] + 5, 2, AppData.COLOR_BLACK);
-				y = dim[WNDRET_BOX_TOP] + TYPE_LUNCH_LIST;
+				y = dim[WNDRET_BOX_TOP] + 35;
 				x = dim[WNDRET_BOX_LEFT] + 22;
 				if (cmb.facilities_.Length == 1)
 					x = 90;
@@ -773,22 +773,22 @@ namespace form
 				bool isOpen = true;
 				for (int i = 0; i < cmb.facilities_.Length; i++)
 				{
-					int wid = TYPE_DESTOY_ROBOT;
-					int hei = TYPE_OPEN_CHIPITEM;
+					int wid = 75;
+					int hei = 58;
 					int gap = 90;
 					if (cmb.facilities_.Length > 2)
 					{
-						wid = TYPE_TOUR_RESULT_DETAIL;
-						gap = TYPE_NEW_RESIDENT;
+						wid = 67;
+						gap = 70;
 					}
 					int fcX = cmbX + i * gap;
 					int fcY = dim[WNDRET_BOX_TOP] + 17;
 					int[] grpDim = DrawBuildBack3(g, fcX, fcY, wid, hei);
-					int frame = frame_ / TYPE_PULL_POWER_UP % fclArr[i].Size();
+					int frame = frame_ / 50 % fclArr[i].Size();
 					ChipModel chipModel = (ChipModel)fclArr[i].ElementAt(frame);
 					g.SetClip(grpDim[0] + 2, grpDim[1] + 2, grpDim[2] - 4, grpDim[3] - 4);
 					int w = grpDim[0] + (grpDim[2] - 60) / 2;
-					int y2 = grpDim[1] + grpDim[3] - TYPE_COMBINATION_DETAIL - 3;
+					int y2 = grpDim[1] + grpDim[3] - 29 - 3;
 					int frame2 = AppData.ClampMin(chipModel.frame_, 0);
 					if (mapchip_ != null)
 						frame2 = mapchip_.GetFrame();
@@ -797,7 +797,7 @@ namespace form
 					else if (i == 0)
 					{
 						g.SetColor(AppData.COLOR_RED);
-						if (frame_ % TYPE_PULL_POWER_UP < 30)
+						if (frame_ % 50 < 30)
 							apdat_.DrawChipModel(g, chipModel, w, y2, false, frame2);
 						else
 							g.DrawString(LT("または"), fcX + wid / 2, y - 14, 2);
@@ -805,7 +805,7 @@ namespace form
 					else
 					{
 						g.SetColor(AppData.COLOR_RED);
-						if (frame_ % TYPE_PULL_POWER_UP < 30)
+						if (frame_ % 50 < 30)
 							apdat_.DrawChipModel(g, chipModel, w, y2, false, frame2);
 						else
 							g.DrawString(LT("または"), fcX + wid / 2, y - 14, 2);
@@ -851,7 +851,7 @@ namespace form
 							varStr = AppData.NUM_MINUS;
 						apdat_.DrawNumImage(g, col, varStr, cmb.bonusPopular_, "", x + 40 - (Jp() ? 0 : 7), y + 1, 0, 2);
 					}
-					x += TYPE_IMPROVEMENT_CROP_LIST;
+					x += 68;
 					apdat_.resCom_.seb[94].DrawFrame(g, x - (Jp() ? 0 : 5), y, apdat_.resCom_.img, 1);
 					if (cmb.bonusAppeal_ != 0)
 					{
@@ -859,7 +859,7 @@ namespace form
 						string varStr = cmb.bonusAppeal_ > 0 ? AppData.NUM_PLUS : "";
 						apdat_.DrawNumImage(g, col, varStr, cmb.bonusAppeal_, "", x + 40 - (Jp() ? 0 : 10), y + 1, 0, 1);
 					}
-					x += TYPE_DESTOY_ROBOT;
+					x += 75;
 					apdat_.resCom_.seb[94].DrawFrame(g, x - (Jp() ? 0 : 10), y, apdat_.resCom_.img, 0);
 					if (cmb.bonusEarnings_ != 0)
 					{
@@ -869,7 +869,7 @@ namespace form
 					}
 				}
 				if (cmb.explain_ != null)
-					TextLayout.Draw(g, cmb.explain_, dim[WNDRET_LEFT] + 4, dim[WNDRET_BOX_BOTTOM] - TYPE_EMPLOY, dim[WNDRET_BOX_WIDTH] - 8, 28, AppData.COLOR_BLACK, 4, 2);
+					TextLayout.Draw(g, cmb.explain_, dim[WNDRET_LEFT] + 4, dim[WNDRET_BOX_BOTTOM] - 32, dim[WNDRET_BOX_WIDTH] - 8, 28, AppData.COLOR_BLACK, 4, 2);
 				if (list1_[cmb.id_] == 0)
 				{
 					g.SetColor(AppData.COLOR_RED);

@@ -35,7 +35,7 @@ namespace form
 					if(page_ == 0)
 					{
 						int racew = 110;
-						int raceh = TYPE_TO_CONTEST;
+						int raceh = 72;
 						int racey = wdat[WNDRET_TOP] + 8;
 						
 						int[]clr0 = {
@@ -397,7 +397,7 @@ namespace form
 								
 								if(frame_ < list1_[no])
 								{
-									g.SetRenderMode(1, 180, TYPE_DESTOY_ROBOT);
+									g.SetRenderMode(1, 180, 75);
 									g.SetColor(AppData.COLOR_BLACK);
 									g.FillRect(bx,by,racew,raceh);
 									g.SetRenderMode(0,255 ,0);
@@ -422,7 +422,7 @@ namespace form
 					else if(page_ == 1)
 					{
 						int racew = 222;
-						int raceh = TYPE_EQUIPMENT_LIST;
+						int raceh = 38;
 						int racex = wdat[WNDRET_LEFT]+1;
 						int racey = wdat[WNDRET_TOP] + 5;
 						
@@ -646,7 +646,7 @@ namespace form
 					else if(page_ == 2)
 					{
 						int racew = 222;
-						int raceh = TYPE_EQUIPMENT_LIST;
+						int raceh = 38;
 						int racex = wdat[WNDRET_LEFT]+1;
 						int racey = wdat[WNDRET_TOP] + 5;
 						

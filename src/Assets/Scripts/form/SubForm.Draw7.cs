@@ -41,13 +41,13 @@ namespace form
                 int num3 = array[MyFormBase.WNDRET_BOX_LEFT];
                 int num4 = array[MyFormBase.WNDRET_BOX_LEFT] + 16 + 4;
                 int x = array[MyFormBase.WNDRET_BOX_LEFT] + 130;
-                int num5 = array[MyFormBase.WNDRET_BOX_RIGHT] - TYPE_PULL_POWER_UP;
+                int num5 = array[MyFormBase.WNDRET_BOX_RIGHT] - 50;
                 this.apdat_.DrawCropIcon2(g, num3, num2 - 3, this.crop_);
                 g.SetColor(AppData.COLOR_BLACK);
                 g.DrawString(MyFormBase.LF("10,,+1"), this.crop_.GetName(), (float)num4, (float)num2);
                 g.DrawString(MyFormBase.LF("10,+5,+1"), MyFormBase.LT("品質"), (float)(x - 2), (float)num2, 4);
                 int quality = this.crop_.GetTaste0() + this.crop_.GetTaste1() + this.crop_.GetTaste2() + this.crop_.GetTaste3();
-                this.apdat_.resCom_.seb[TYPE_EMPLOY].DrawFrame(g, x + (MyFormBase.Jp() ? 0 : 5), num2, this.apdat_.resCom_.img, this.apdat_.GetCropRank(this.crop_, quality), -1);
+                this.apdat_.resCom_.seb[32].DrawFrame(g, x + (MyFormBase.Jp() ? 0 : 5), num2, this.apdat_.resCom_.img, this.apdat_.GetCropRank(this.crop_, quality), -1);
                 this.apdat_.DrawSeasons(g, num5, num2, this.crop_.GetSeasonFlag());
 
                 // ビッグアイコン
@@ -61,9 +61,9 @@ namespace form
                         Character character = this.crop_.GetCharacter();
                         if (character != null)
                         {
-                            character.Draw(g, num3 + 20, num2 + TYPE_PULL_POWER_UP, TYPE_REQUEST_INFO, 0);
+                            character.Draw(g, num3 + 20, num2 + 50, 53, 0);
                         }
-                        this.apdat_.DrawCropIcon(g, num3 + 40, num2 + TYPE_LUNCH_LIST, this.crop_);
+                        this.apdat_.DrawCropIcon(g, num3 + 40, num2 + 35, this.crop_);
                     }
                     else
                     {
@@ -74,7 +74,7 @@ namespace form
                 // ステータス情報
                 if (this.scrollValue_ == 0)
                 {
-                    int num6 = array[MyFormBase.WNDRET_BOX_LEFT] + TYPE_CONTEST_PREPARE - 4;
+                    int num6 = array[MyFormBase.WNDRET_BOX_LEFT] + 74 - 4;
                     int num7 = num6 + 16 + 2;
                     int num8 = array[MyFormBase.WNDRET_BOX_LEFT] + 122 + 12 - 4;
                     int num9 = array[MyFormBase.WNDRET_BOX_LEFT] + 162 + 12;
@@ -82,7 +82,7 @@ namespace form
                     this.apdat_.DrawParamIconCrop(g, num6, num2 - 2, 5);
                     g.SetColor(AppData.COLOR_BLACK);
                     this.apdat_.resCom_.seb[93].DrawFrame(g, num7, num2 - 1, this.apdat_.resCom_.img, 2, -1);
-                    this.DrawCropParaBar(g, num9, num2 - 1, TYPE_PURCHASE_LICENSE_LIST, 12, this.crop_.GetQuantity(), this.crop_.maxQuantity_, true);
+                    this.DrawCropParaBar(g, num9, num2 - 1, 28, 12, this.crop_.GetQuantity(), this.crop_.maxQuantity_, true);
                     g.SetColor(AppData.COLOR_BLUE);
                     string str = MyFormBase.LT("<0>個");
                     str = StringUtil.Replace(str, JString.ValueOf(this.crop_.GetQuantity()));
@@ -132,8 +132,8 @@ namespace form
                     for (int j = 0; j < 2; j++)
                     {
                         num3 = array[MyFormBase.WNDRET_BOX_LEFT] + 6 + j * 104;
-                        int num13 = num3 + TYPE_PULL_POWER_UP;
-                        num2 = array[MyFormBase.WNDRET_BOX_TOP] + TYPE_TO_CONTEST;
+                        int num13 = num3 + 50;
+                        num2 = array[MyFormBase.WNDRET_BOX_TOP] + 72;
                         for (int k = 0; k < 2; k++)
                         {
                             int num14 = k + j * 2;
@@ -193,7 +193,7 @@ namespace form
                             int left = num3;
                             int num18 = left + 16 + 2;
                             int num19 = num3 + num15 - 2;
-                            this.apdat_.resCom_.seb[TYPE_OPEN_CHIPITEM].DrawFrame(g, left, num2, this.apdat_.resCom_.img, num17, -1);
+                            this.apdat_.resCom_.seb[58].DrawFrame(g, left, num2, this.apdat_.resCom_.img, num17, -1);
                             g.SetColor(AppData.COLOR_BLACK);
                             g.DrawString(Factory.ELEMENT_NAME[num17], (float)num18, (float)(num2 + 2));
                             g.DrawString(Factory.ValueToString(this.crop_.elements_[num17]), (float)num19, (float)(num2 + 2), 4);
@@ -222,7 +222,7 @@ namespace form
                     if (vector.Size() == 0)
                     {
                         g.SetColor(AppData.COLOR_BLACK);
-                        num2 = array[MyFormBase.WNDRET_BOX_TOP] + TYPE_NEW_CROP;
+                        num2 = array[MyFormBase.WNDRET_BOX_TOP] + 48;
                         g.DrawString(MyFormBase.LT("優勝したｺﾝﾃｽﾄはありません"), 120f, (float)num2, 2);
                     }
                     else
@@ -271,9 +271,9 @@ namespace form
                 }));
                 num2 = base.GetBoxHeaderY(array3[MyFormBase.WNDRET_BOX_TOP]);
                 int num25 = array3[MyFormBase.WNDRET_BOX_LEFT] + 4;
-                int num26 = array3[MyFormBase.WNDRET_BOX_LEFT] + TYPE_PURCHASE_LICENSE_LIST;
+                int num26 = array3[MyFormBase.WNDRET_BOX_LEFT] + 28;
                 int num27 = array3[MyFormBase.WNDRET_BOX_LEFT] + 16;
-                int x2 = array3[MyFormBase.WNDRET_BOX_RIGHT] - TYPE_REQUEST_ENTRY;
+                int x2 = array3[MyFormBase.WNDRET_BOX_RIGHT] - 54;
                 g.SetColor(AppData.COLOR_BLACK);
                 g.DrawString(MyFormBase.LT("満足Lv"), (float)x2, (float)num2);
                 num2 = array3[MyFormBase.WNDRET_BOX_TOP] + 6;
@@ -300,7 +300,7 @@ namespace form
                     {
                         this.apdat_.resCom_.seb[0].Draw(g, (float)(num25 + num28 + 4), (float)(num2 + 8), this.apdat_.resCom_.img, -1);
                     }
-                    GameView.AddTouch(g, 11, array3[MyFormBase.WNDRET_BOX_LEFT], num2 - 2, array3[MyFormBase.WNDRET_BOX_WIDTH] + 1, num29, 131072 | num30, TouchOption.Create().Margin(TYPE_PULL_POWER_UP, 0, 0, 0));
+                    GameView.AddTouch(g, 11, array3[MyFormBase.WNDRET_BOX_LEFT], num2 - 2, array3[MyFormBase.WNDRET_BOX_WIDTH] + 1, num29, 131072 | num30, TouchOption.Create().Margin(50, 0, 0, 0));
                     num2 += num29;
                 }
                 num2 = base.GetBoxFooterY(array3[MyFormBase.WNDRET_BOX_BOTTOM]);
@@ -340,7 +340,7 @@ namespace form
                 if (!flag2)
                 {
                     num2 = array4[MyFormBase.WNDRET_BOX_TOP] + 2;
-                    num2 += TYPE_TO_CONTEST;
+                    num2 += 72;
                     g.SetColor(AppData.COLOR_BLACK);
                     g.DrawString(MyFormBase.LT("好きな作物"), (float)(120 - (MyFormBase.Jp() ? 0 : 10)), (float)num2, 4);
                     if (this.chara_.crop_ != -1)
@@ -366,21 +366,21 @@ namespace form
                     g.SetColor(AppData.COLOR_BLACK);
                     this.apdat_.resCom_.seb[23].DrawFrame(g, array4[MyFormBase.WNDRET_BOX_LEFT] + array4[MyFormBase.WNDRET_BOX_WIDTH] / 2 - 20, array4[MyFormBase.WNDRET_BOX_TOP] + 4, this.apdat_.resCom_.img, 0, -1);
                     int face = this.chara_.face_;
-                    this.apdat_.DrawCharacter(g, array4[MyFormBase.WNDRET_BOX_LEFT] + array4[MyFormBase.WNDRET_BOX_WIDTH] / 2, array4[MyFormBase.WNDRET_BOX_TOP] + TYPE_PRESENT, 21, 0, this.chara_.height_, this.chara_.body_, face);
+                    this.apdat_.DrawCharacter(g, array4[MyFormBase.WNDRET_BOX_LEFT] + array4[MyFormBase.WNDRET_BOX_WIDTH] / 2, array4[MyFormBase.WNDRET_BOX_TOP] + 62, 21, 0, this.chara_.height_, this.chara_.body_, face);
                 }
                 else
                 {
-                    g.SetColor(Graphics.GetColorOfRGB(81, 41, TYPE_CROP_LIST));
+                    g.SetColor(Graphics.GetColorOfRGB(81, 41, 34));
                     num2 = array4[MyFormBase.WNDRET_BOX_TOP] + 20;
                     g.DrawString(MyFormBase.LF("11,,"), this.chara_.name_, (float)(array4[MyFormBase.WNDRET_BOX_LEFT] + 162), (float)num2, 2);
                     num2 += 22;
                     g.SetColor(AppData.COLOR_BLACK);
                     g.DrawString(Character.GENERATION_TEXT[this.chara_.generation_], (float)(array4[MyFormBase.WNDRET_BOX_LEFT] + 162), (float)num2, 4);
-                    this.apdat_.resCom_.seb[TYPE_BUILD_INFO].DrawFrame(g, array4[MyFormBase.WNDRET_BOX_LEFT] + 168, num2 - 1, this.apdat_.resCom_.img, this.chara_.gender_, -1);
+                    this.apdat_.resCom_.seb[27].DrawFrame(g, array4[MyFormBase.WNDRET_BOX_LEFT] + 168, num2 - 1, this.apdat_.resCom_.img, this.chara_.gender_, -1);
                     this.apdat_.resCom_.seb[23].DrawFrame(g, array4[MyFormBase.WNDRET_BOX_LEFT] + array4[MyFormBase.WNDRET_BOX_WIDTH] / 2 - 20, array4[MyFormBase.WNDRET_BOX_TOP] + 4, this.apdat_.resCom_.img, 0, -1);
                     int face = this.chara_.face_;
-                    this.apdat_.DrawCharacter(g, array4[MyFormBase.WNDRET_BOX_LEFT] + array4[MyFormBase.WNDRET_BOX_WIDTH] / 2, array4[MyFormBase.WNDRET_BOX_TOP] + TYPE_PRESENT, 21, 0, this.chara_.height_, this.chara_.body_, face);
-                    this.apdat_.DrawBox(g, array4[MyFormBase.WNDRET_BOX_LEFT] + 6, array4[MyFormBase.WNDRET_BOX_TOP] + TYPE_TOKUSANHIN_LIST, array4[MyFormBase.WNDRET_BOX_LEFT] + 200, array4[MyFormBase.WNDRET_BOX_TOP] + 128);
+                    this.apdat_.DrawCharacter(g, array4[MyFormBase.WNDRET_BOX_LEFT] + array4[MyFormBase.WNDRET_BOX_WIDTH] / 2, array4[MyFormBase.WNDRET_BOX_TOP] + 62, 21, 0, this.chara_.height_, this.chara_.body_, face);
+                    this.apdat_.DrawBox(g, array4[MyFormBase.WNDRET_BOX_LEFT] + 6, array4[MyFormBase.WNDRET_BOX_TOP] + 73, array4[MyFormBase.WNDRET_BOX_LEFT] + 200, array4[MyFormBase.WNDRET_BOX_TOP] + 128);
                     string[] array5 = new string[]
                     {
                         MyFormBase.LT("今日の出来事を\n実家の両親への\n土産話にしたいです"),
@@ -395,7 +395,7 @@ namespace form
                         MyFormBase.LT("写真をたくさん撮って\nホームページに\n載せたいです"),
                     };
                     string str3 = array5[this.human_.id_ % array5.Length];
-                    TextLayout.Draw(g, str3, (float)array4[MyFormBase.WNDRET_BOX_LEFT], (float)(array4[MyFormBase.WNDRET_BOX_TOP] + 79), (float)array4[MyFormBase.WNDRET_BOX_WIDTH], 44f, AppData.COLOR_BLACK, 4, TYPE_CROP_LIST);
+                    TextLayout.Draw(g, str3, (float)array4[MyFormBase.WNDRET_BOX_LEFT], (float)(array4[MyFormBase.WNDRET_BOX_TOP] + 79), (float)array4[MyFormBase.WNDRET_BOX_WIDTH], 44f, AppData.COLOR_BLACK, 4, 34);
                 }
                 g.SetColor(AppData.COLOR_BLACK);
                 num2 = base.GetBoxFooterY(array4[MyFormBase.WNDRET_BOX_BOTTOM]);
@@ -409,7 +409,7 @@ namespace form
                 int top = 120 - num33 / 2;
                 int left = 120 - num32 / 2;
                 AppData.FillRect2(g, left, top, num32, num33, Graphics.GetColorOfRGB(80, 82, 77), Graphics.GetColorOfRGB(250, 251, 249));
-                g.SetColor(Graphics.GetColorOfRGB(TYPE_EMPLOY, 139, 128));
+                g.SetColor(Graphics.GetColorOfRGB(32, 139, 128));
                 string text4 = MyFormBase.LT("当月");
                 if (this.page_ == 1)
                 {
@@ -422,10 +422,10 @@ namespace form
                 int num34 = 18;
                 int num35 = 215;
                 int num36 = 130;
-                num2 = top + TYPE_PURCHASE_LICENSE_LIST;
+                num2 = top + 28;
                 int num37 = 120 - num35 / 2 - 5;
-                AppData.FillRect4(g, num37, num2, num35, num36, Graphics.GetColorOfRGB(60, 165, 154), Graphics.GetColorOfRGB(250, 251, 249), Graphics.GetColorOfRGB(60, 165, 154), Graphics.GetColorOfRGB(TYPE_TOUR_RESULT, 142, 129));
-                this.apdat_.resCom_.seb[POINT_DIV_QUANTITY].DrawFrame(g, num37 + num35 - TYPE_NEW_CROP, top + 10, this.apdat_.resCom_.img, 0, -1);
+                AppData.FillRect4(g, num37, num2, num35, num36, Graphics.GetColorOfRGB(60, 165, 154), Graphics.GetColorOfRGB(250, 251, 249), Graphics.GetColorOfRGB(60, 165, 154), Graphics.GetColorOfRGB(33, 142, 129));
+                this.apdat_.resCom_.seb[POINT_DIV_QUANTITY].DrawFrame(g, num37 + num35 - 48, top + 10, this.apdat_.resCom_.img, 0, -1);
                 int val = 0;
                 int num38 = 6;
                 int num39 = this.ary1_.Size();
@@ -460,7 +460,7 @@ namespace form
                     AppData.FillRect(g, num37 + 3, num2 + 19, height, num34, color);
                     num2 += num34;
                 }
-                num2 = top + TYPE_PURCHASE_LICENSE_LIST + 19;
+                num2 = top + 28 + 19;
                 for (i = 0; i < 6; i++)
                 {
                     int num44 = i + this.scrollValue_;
@@ -489,7 +489,7 @@ namespace form
                     GameView.AddTouch(g, 11, num37, num2, num35, num34, 131072 | num44);
                     num2 += num34;
                 }
-                num2 = top + TYPE_PURCHASE_LICENSE_LIST + 5;
+                num2 = top + 28 + 5;
                 g.SetColor(Graphics.GetColorOfRGB(224, 244, 238));
                 g.DrawString(MyFormBase.LF("10,,+1"), MyFormBase.LT("商品名"), (float)(num37 + 24), (float)num2);
                 g.DrawString(MyFormBase.LF("10,,+1"), MyFormBase.LT("数量"), (float)(num37 + 109), (float)num2);
@@ -498,7 +498,7 @@ namespace form
                 g.FillRect((float)(num37 + 99), (float)(num2 - 2), 1f, (float)(num36 - 5));
                 g.FillRect((float)(num37 + 142), (float)(num2 - 2), 1f, (float)(num36 - 5));
                 g.FillRect((float)(num37 + 3), (float)(num2 + 13), 209f, 1f);
-                g.SetColor(Graphics.GetColorOfRGB(TYPE_EMPLOY, 139, 128));
+                g.SetColor(Graphics.GetColorOfRGB(32, 139, 128));
                 g.FillRect((float)num37, (float)(top + 170), 89f, 1f);
             }
             else if (this.type_ == 42)
@@ -511,7 +511,7 @@ namespace form
                 int left = 120 - num47 / 2;
                 int num51 = left + num47;
                 int num52 = top2 + num48;
-                int colorOfRGB = Graphics.GetColorOfRGB(235, 113, TYPE_TOKUSANHIN_LIST);
+                int colorOfRGB = Graphics.GetColorOfRGB(235, 113, 73);
                 int colorOfRGB2 = Graphics.GetColorOfRGB(255, 178, 134);
                 int colorOfRGB3 = Graphics.GetColorOfRGB(255, 226, 206);
                 AppData.FillRect3(g, left, top2, num47, num48, colorOfRGB, colorOfRGB2, colorOfRGB3);
@@ -553,12 +553,12 @@ namespace form
                     {
                         g.SetColor(AppData.COLOR_GRAY);
                     }
-                    g.DrawString(MyFormBase.LF("10,,+1"), array8[i], (float)(left + (MyFormBase.Jp() ? TYPE_CROP_LIST : 20)), (float)(num2 + 4));
+                    g.DrawString(MyFormBase.LF("10,,+1"), array8[i], (float)(left + (MyFormBase.Jp() ? 34 : 20)), (float)(num2 + 4));
                     if (num54 > 0)
                     {
                         if (i == 1 || i == 2)
                         {
-                            this.apdat_.DrawIcon00(g, left + (MyFormBase.Jp() ? 105 : 110) + TYPE_REQUEST_LIST - 40, num2 + 2, 0);
+                            this.apdat_.DrawIcon00(g, left + (MyFormBase.Jp() ? 105 : 110) + 52 - 40, num2 + 2, 0);
                             int list = 21;
                             if (this.apdat_.save_.ints[17] < num54)
                             {
@@ -607,9 +607,9 @@ namespace form
                 int[] array9 = base.DrawWindow(g, 224, 174, text2, 9, 4, 21, num23);
                 int num55 = array9[MyFormBase.WNDRET_BOX_LEFT] + 7;
                 int num56 = array9[MyFormBase.WNDRET_BOX_TOP] + 4;
-                this.apdat_.resCom_.seb[TYPE_CONTEST_LIST].DrawFrame(g, num55, num56, this.apdat_.resCom_.img, 0, -1);
+                this.apdat_.resCom_.seb[31].DrawFrame(g, num55, num56, this.apdat_.resCom_.img, 0, -1);
                 int num57 = array9[MyFormBase.WNDRET_BOX_LEFT] + 40;
-                int num58 = array9[MyFormBase.WNDRET_BOX_TOP] + TYPE_FACTORY_INFO;
+                int num58 = array9[MyFormBase.WNDRET_BOX_TOP] + 55;
                 Human human = (Human)this.ary1_.ElementAt(this.select2_);
                 Character character4 = human.GetCharacter();
                 character4.Draw(g, num57, num58, 21, 0);
@@ -631,7 +631,7 @@ namespace form
                 {
                     index = 95;
                 }
-                else if (num60 < TYPE_PULL_POWER_UP)
+                else if (num60 < 50)
                 {
                     index = 96;
                 }
@@ -643,7 +643,7 @@ namespace form
                 {
                     index = 98;
                 }
-                if (human.id_ == this.apdat_.save_.ints[TYPE_EMPLOY])
+                if (human.id_ == this.apdat_.save_.ints[32])
                 {
                     index = POINT_DIV_QUANTITY;
                 }
@@ -654,7 +654,7 @@ namespace form
                 this.apdat_.DrawParamIconChara(g, array9[MyFormBase.WNDRET_BOX_LEFT] + 106 - 18, num2 + 20 - 2, 2);
                 g.DrawString(MyFormBase.LF("10,,+1"), MyFormBase.LT("知識"), (float)(array9[MyFormBase.WNDRET_BOX_LEFT] + 106), (float)(num2 + 20));
                 this.apdat_.DrawNumImage(g, 6, string.Empty, human.GetBrain(), string.Empty, array9[MyFormBase.WNDRET_BOX_LEFT] + 152 + (MyFormBase.Jp() ? 0 : 20), num2 + 20, 0, 2);
-                if (num60 < TYPE_PULL_POWER_UP)
+                if (num60 < 50)
                 {
                     g.SetColor(AppData.COLOR_RED);
                 }
@@ -667,14 +667,14 @@ namespace form
                 g.DrawString(text3, (float)(array9[MyFormBase.WNDRET_BOX_LEFT] + 136), (float)(num2 + 40), 2);
                 num2 = array9[MyFormBase.WNDRET_BOX_TOP] + 6;
                 num55 = array9[MyFormBase.WNDRET_BOX_LEFT] + 7;
-                num2 = array9[MyFormBase.WNDRET_BOX_TOP] + TYPE_ITEM_MENU;
+                num2 = array9[MyFormBase.WNDRET_BOX_TOP] + 69;
                 int num61 = 190;
                 int num62 = 18;
                 for (int l = 0; l < 3; l++)
                 {
                     AppData.FillRect2(g, num55, num2, num61, num62, Graphics.GetColorOfRGB(POINT_DIV_QUANTITY, 130, 255), Graphics.GetColorOfRGB(109, 156, 255));
-                    AppData.FillRect(g, num55 + 16, num2 + 1, 129, num62 - 2, Graphics.GetColorOfRGB(TYPE_USE_ELEMENT_CHIPMODEL_INFO, TYPE_CONTEST_PREPARE, 164));
-                    AppData.FillRect(g, num55 + 16 + 96 + TYPE_TOUR_RESULT + 1, num2 + 1, TYPE_IMPROVEMENT_CONFIG, num62 - 2, Graphics.GetColorOfRGB(TYPE_CROP_INFO, TYPE_PULL_POWER_UP, 113));
+                    AppData.FillRect(g, num55 + 16, num2 + 1, 129, num62 - 2, Graphics.GetColorOfRGB(57, 74, 164));
+                    AppData.FillRect(g, num55 + 16 + 96 + 33 + 1, num2 + 1, 43, num62 - 2, Graphics.GetColorOfRGB(39, 50, 113));
                     if (l == this.select_)
                     {
                         AppData.FillRect(g, num55 + 16, num2 + 1, num61 - 17, num62 - 2, AppData.COLOR_SELECT);

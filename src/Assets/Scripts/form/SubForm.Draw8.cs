@@ -53,9 +53,9 @@ namespace form
 					data.Character character = crop_.GetCharacter();
 					if (character != null)
 					{
-						character.Draw(g, x + 20, y + TYPE_PULL_POWER_UP, TYPE_REQUEST_INFO, 0);
+						character.Draw(g, x + 20, y + 50, 53, 0);
 					}
-					apdat_.DrawCropIcon(g, x + 40, y + TYPE_LUNCH_LIST, crop_);
+					apdat_.DrawCropIcon(g, x + 40, y + 35, crop_);
 				}
 				else
 				{
@@ -64,7 +64,7 @@ namespace form
 				if (page_ == 0)
 				{
 					x = rect[MyFormBase.WNDRET_BOX_LEFT] + 41;
-					y = rect[MyFormBase.WNDRET_BOX_TOP] + TYPE_CONTEST_PREPARE + 12;
+					y = rect[MyFormBase.WNDRET_BOX_TOP] + 74 + 12;
 					int w = 150;
 					int h = 17;
 					int sx = rect[MyFormBase.WNDRET_BOX_LEFT] + (rect[MyFormBase.WNDRET_BOX_WIDTH] - w) / 2;
@@ -74,7 +74,7 @@ namespace form
 					int ex = sx + 44;
 					main.AppData.FillRect2(g, sx, y, w, h, bririlin.unity.ui.Graphics.GetColorOfRGB(
 						163, 163, 163), bririlin.unity.ui.Graphics.GetColorOfRGB(246, 246, 246));
-					main.AppData.FillRect(g, ex, y + 1, TYPE_CREATE_ITEM_LIST, h - 2, bririlin.unity.ui.Graphics.GetColorOfRGB(
+					main.AppData.FillRect(g, ex, y + 1, 56, h - 2, bririlin.unity.ui.Graphics.GetColorOfRGB(
 						217, 217, 217));
 					apdat_.resCom_.seb[93].DrawFrame(g, ix, y + 3 - 2, apdat_.resCom_.img, 2, -1);
 					int number = crop_.GetQuantity();
@@ -101,7 +101,7 @@ namespace form
 					y = y + 17 - 1;
 					main.AppData.FillRect2(g, sx, y, w, h, bririlin.unity.ui.Graphics.GetColorOfRGB(
 						163, 163, 163), bririlin.unity.ui.Graphics.GetColorOfRGB(246, 246, 246));
-					main.AppData.FillRect(g, ex, y + 1, TYPE_CREATE_ITEM_LIST, h - 2, bririlin.unity.ui.Graphics.GetColorOfRGB(
+					main.AppData.FillRect(g, ex, y + 1, 56, h - 2, bririlin.unity.ui.Graphics.GetColorOfRGB(
 						217, 217, 217));
 					apdat_.resCom_.seb[93].DrawFrame(g, ix, y + 3 - 2, apdat_.resCom_.img, 3, -1);
 					number = crop_.GetPrice();
@@ -135,7 +135,7 @@ namespace form
 				else if (page_ == 1)
 				{
 					x = rect[MyFormBase.WNDRET_BOX_LEFT] + 41;
-					y = rect[MyFormBase.WNDRET_BOX_TOP] + TYPE_CONTEST_PREPARE + 12;
+					y = rect[MyFormBase.WNDRET_BOX_TOP] + 74 + 12;
 					int w = 98;
 					int h = 17;
 					int sx = rect[MyFormBase.WNDRET_BOX_LEFT] + 5;
@@ -148,18 +148,18 @@ namespace form
 							int number = crop_.GetTaste(i);
 							main.AppData.FillRect2(g, x, y, w, h, bririlin.unity.ui.Graphics.GetColorOfRGB(
 								163, 163, 163), bririlin.unity.ui.Graphics.GetColorOfRGB(246, 246, 246));
-							main.AppData.FillRect(g, x + 44, y + 1, TYPE_REQUEST_INFO, h - 2, bririlin.unity.ui.Graphics.GetColorOfRGB(
+							main.AppData.FillRect(g, x + 44, y + 1, 53, h - 2, bririlin.unity.ui.Graphics.GetColorOfRGB(
 								217, 217, 217));
 							apdat_.resCom_.seb[86].DrawFrame(g, x + 24, y + 3, apdat_.resCom_.img, 4 + i, -1);
 							int addValue = qlist2_[0][i];
 							if (frame2_ >= qlist2_[1][i])
 							{
 								apdat_.DrawNumAnimation(g, 6, string.Empty, number, number + addValue
-									, string.Empty, x + TYPE_IMPROVEMENT_CROP_LIST, y + 3, 0, 4, frame2_ - qlist2_[1][i], 10);
+									, string.Empty, x + 68, y + 3, 0, 4, frame2_ - qlist2_[1][i], 10);
 							}
 							else
 							{
-								apdat_.DrawNumImage(g, 6, number, x + TYPE_IMPROVEMENT_CROP_LIST, y + 3, 0, 4);
+								apdat_.DrawNumImage(g, 6, number, x + 68, y + 3, 0, 4);
 							}
 							int cursorY = 0;
 							if (frame2_ >= qlist2_[1][i] + 4 && frame2_ < qlist2_[1][i] + 10)
@@ -169,7 +169,7 @@ namespace form
 							if (frame2_ >= qlist2_[1][i] && addValue != 0)
 							{
 								apdat_.DrawNumImage(g, 20, main.AppData.NUM_PLUS, qlist2_[0][i], string.Empty
-									, x + TYPE_SALES_REPORT, y + 4 + cursorY, 0, 1);
+									, x + 71, y + 4 + cursorY, 0, 1);
 							}
 							x = x + w - 1;
 						}
@@ -190,14 +190,14 @@ namespace form
 					x = rect[MyFormBase.WNDRET_BOX_LEFT] + 4;
 					for (int gy = 0; gy < 2; gy++)
 					{
-						y = rect[MyFormBase.WNDRET_BOX_TOP] + TYPE_EQUIP_RESIDENT_LIST;
+						y = rect[MyFormBase.WNDRET_BOX_TOP] + 66;
 						for (int ix = 0; ix < 4; ix++)
 						{
 							int i = gy * 4 + ix;
 							int bx = x + 2;
 							int by2 = bx + 16 + 2;
 							int bx2 = x + barw - 2;
-							apdat_.resCom_.seb[TYPE_OPEN_CHIPITEM].DrawFrame(g, bx, y, apdat_.resCom_.img,
+							apdat_.resCom_.seb[58].DrawFrame(g, bx, y, apdat_.resCom_.img,
 								i, -1);
 							g.SetColor(main.AppData.COLOR_BLACK);
 							string text = game.Factory.ValueToString(crop_.elements_[i]);
@@ -233,9 +233,9 @@ namespace form
 				}
 				x = rect[MyFormBase.WNDRET_BOX_LEFT] + 103;
 				int chipY = rect[MyFormBase.WNDRET_BOX_TOP] + 11;
-				if (frame_ < TYPE_RESIDENT_LIST)
+				if (frame_ < 36)
 				{
-					chipY -= (TYPE_RESIDENT_LIST - frame_) / 2;
+					chipY -= (36 - frame_) / 2;
 				}
 				else if (((frame_ / 4) % 2) == 0)
 				{
@@ -243,12 +243,12 @@ namespace form
 				}
 				if (chipY > 0 && frame_ < value1_)
 				{
-					apdat_.resCom_.seb[TYPE_IMPROVEMENT_CONFIG].DrawFrame(g, x - 8, chipY, apdat_.resCom_.img,
+					apdat_.resCom_.seb[43].DrawFrame(g, x - 8, chipY, apdat_.resCom_.img,
 						item_.icon_, -1);
 				}
-				if (frame_ >= TYPE_RESIDENT_LIST && frame_ < TYPE_NEW_CROP)
+				if (frame_ >= 36 && frame_ < 48)
 				{
-					int cFrame = frame_ - TYPE_RESIDENT_LIST;
+					int cFrame = frame_ - 36;
 					apdat_.resCom_.seb[60].DrawFrame(g, x, rect[MyFormBase.WNDRET_BOX_TOP] + 11,
 						apdat_.resCom_.img, cFrame, -1);
 				}
@@ -261,18 +261,18 @@ namespace form
 				int effecttY = rect[MyFormBase.WNDRET_BOX_TOP] - 13;
 				if (page_ == 0 && frame_ < value1_ || page_ == 1 && frame2_ < value1_)
 				{
-					apdat_.resCom_.seb[TYPE_CROP_RANK_UP].DrawFrame(g, effecttX, effecttY, apdat_.resCom_.img, 0, -1);
+					apdat_.resCom_.seb[65].DrawFrame(g, effecttX, effecttY, apdat_.resCom_.img, 0, -1);
 				}
 				else if (loopEnd > 0)
 				{
-					int maxFrame = apdat_.resCom_.seb[TYPE_CROP_RANK_UP].GetMaxFrame();
-					apdat_.resCom_.seb[TYPE_CROP_RANK_UP].DrawFrame(g, effecttX, effecttY, apdat_.resCom_.img, (frame_ 
+					int maxFrame = apdat_.resCom_.seb[65].GetMaxFrame();
+					apdat_.resCom_.seb[65].DrawFrame(g, effecttX, effecttY, apdat_.resCom_.img, (frame_ 
 					                                                                               - value1_) % maxFrame, -1);
 				}
 				else
 				{
-					int maxFrame = apdat_.resCom_.seb[TYPE_EQUIP_RESIDENT_LIST].GetMaxFrame();
-					apdat_.resCom_.seb[TYPE_EQUIP_RESIDENT_LIST].DrawFrame(g, effecttX, effecttY, apdat_.resCom_.img, (frame_ 
+					int maxFrame = apdat_.resCom_.seb[66].GetMaxFrame();
+					apdat_.resCom_.seb[66].DrawFrame(g, effecttX, effecttY, apdat_.resCom_.img, (frame_ 
 					                                                                               - value1_) % maxFrame, -1);
 				}
 				if (frame_ >= value1_ && loopEnd > 0)
@@ -289,16 +289,16 @@ namespace form
 				int[] rect = DrawWindow(g, 210, 143, LT("土地の購入"), 9, 8, 21, boxFlag);
 				apdat_.DrawBox(g, rect[MyFormBase.WNDRET_BOX_LEFT] + 6, rect[MyFormBase.WNDRET_BOX_TOP]
 					+ 4, rect[MyFormBase.WNDRET_BOX_RIGHT] - 6, rect[MyFormBase.WNDRET_BOX_TOP] + 
-					4 + TYPE_OPEN_CHIPITEM);
+					4 + 58);
 				apdat_.resCom_.seb[7].Draw(g, rect[MyFormBase.WNDRET_BOX_LEFT] + 142, rect[MyFormBase.WNDRET_BOX_TOP] + 
-					4 + TYPE_CREATE_ITEM_LIST, apdat_.resCom_.img, -1);
+					4 + 56, apdat_.resCom_.img, -1);
 				string explainString = place_.explain_;
-				if (!BitUtil.Check(apdat_.save_.ints[6], TYPE_EMPLOY) || place_.state_ == 0)
+				if (!BitUtil.Check(apdat_.save_.ints[6], 32) || place_.state_ == 0)
 				{
 					explainString = LT("<co=255,0,0>購入ができません。</co>");
 					bririlin.unity.ui.TextLayout.Draw(LF("11,,"), g, explainString, rect[MyFormBase.WNDRET_BOX_LEFT] 
 					                                                            + 8 + (Jp() ? 0 : 3), rect[MyFormBase.WNDRET_BOX_TOP] + 6, 190, 54, main.AppData.COLOR_BLACK
-						, 4, TYPE_CROP_LIST);
+						, 4, 34);
 				}
 				else
 				{
@@ -314,20 +314,20 @@ namespace form
 					g.DrawString(LF("11,,"), StringUtil.Replace(LT("費用 <0>"), YEN((long
 						)place_.cost_)), 110, y, 2);
 				}
-				if (!BitUtil.Check(apdat_.save_.ints[6], TYPE_EMPLOY) || place_.state_ == 0)
+				if (!BitUtil.Check(apdat_.save_.ints[6], 32) || place_.state_ == 0)
 				{
 					apdat_.resCom_.seb[96].DrawFrame(g, rect[MyFormBase.WNDRET_BOX_LEFT] + 162, rect[
 						MyFormBase.WNDRET_BOX_TOP] + 90, apdat_.resCom_.img, 0, -1);
 				}
 				else
 				{
-					apdat_.resCom_.seb[TYPE_PULL_POWER_UP].DrawFrame(g, rect[MyFormBase.WNDRET_BOX_LEFT] + 162, rect[
+					apdat_.resCom_.seb[50].DrawFrame(g, rect[MyFormBase.WNDRET_BOX_LEFT] + 162, rect[
 						MyFormBase.WNDRET_BOX_TOP] + 90, apdat_.resCom_.img, apdat_.characters_[8].talk_
 						, -1);
 				}
 				int[] point = null;
 				y = GetBoxFooterY(rect[MyFormBase.WNDRET_BOX_BOTTOM]);
-				if (!BitUtil.Check(apdat_.save_.ints[6], TYPE_EMPLOY))
+				if (!BitUtil.Check(apdat_.save_.ints[6], 32))
 				{
 					g.SetColor(main.AppData.COLOR_BLACK);
 					point = DrawCommand(g, LT("閉じる"), 120, y, 2, true, 10, true);
@@ -372,7 +372,7 @@ namespace form
 				int textX = rect[MyFormBase.WNDRET_BOX_LEFT] + 24;
 				int rankX = rect[MyFormBase.WNDRET_LEFT] + RACE_W;
 				int i0X = rect[MyFormBase.WNDRET_BOX_LEFT] + 26;
-				int i1X = rect[MyFormBase.WNDRET_BOX_LEFT] + TYPE_NEW_RESIDENT;
+				int i1X = rect[MyFormBase.WNDRET_BOX_LEFT] + 70;
 				int i2X = rect[MyFormBase.WNDRET_BOX_LEFT] + 114;
 				int i3X = rect[MyFormBase.WNDRET_BOX_LEFT] + 158;
 				y = GetBoxHeaderY(rect[MyFormBase.WNDRET_BOX_TOP]);
@@ -384,7 +384,7 @@ namespace form
 				}
 				else if (page_ == 1)
 				{
-					g.DrawString(LT("品質"), rect[MyFormBase.WNDRET_BOX_LEFT] + TYPE_BLOCK_GROUP_LIST, y, 2);
+					g.DrawString(LT("品質"), rect[MyFormBase.WNDRET_BOX_LEFT] + 46, y, 2);
 					g.DrawString(LT("実る数"), rect[MyFormBase.WNDRET_BOX_LEFT] + 92, y, 2);
 					g.DrawString(LT("最高価格"), rect[MyFormBase.WNDRET_BOX_RIGHT], y, 4);
 				}
@@ -451,7 +451,7 @@ namespace form
 					{
 						int tasteValue = crop.GetTaste0() + crop.GetTaste1() + crop.GetTaste2() + crop
 							.GetTaste3();
-						apdat_.resCom_.seb[TYPE_EMPLOY].DrawFrame(g, rect[MyFormBase.WNDRET_BOX_LEFT] + 41, y, 
+						apdat_.resCom_.seb[32].DrawFrame(g, rect[MyFormBase.WNDRET_BOX_LEFT] + 41, y, 
 							apdat_.resCom_.img, apdat_.GetCropRank(crop, tasteValue), -1);
 						apdat_.DrawNumImage(g, 7, crop.GetQuantity(), rect[MyFormBase.WNDRET_BOX_LEFT] + 
 							92, y, 0, 2);
@@ -460,10 +460,10 @@ namespace form
 					}
 					else if (page_ == 2)
 					{
-						int paramX1 = i0X + TYPE_USE_ITEM_RESIDENT_LIST;
-						int paramX2 = i1X + TYPE_USE_ITEM_RESIDENT_LIST;
-						int paramX3 = i2X + TYPE_USE_ITEM_RESIDENT_LIST;
-						int paramX4 = i3X + TYPE_USE_ITEM_RESIDENT_LIST;
+						int paramX1 = i0X + 37;
+						int paramX2 = i1X + 37;
+						int paramX3 = i2X + 37;
+						int paramX4 = i3X + 37;
 						apdat_.DrawNumImage(g, 20, string.Empty, apdat_.GetMaxTasteBlock(crop, 0), string.Empty
 							, paramX1, y + 1, 0, 4);
 						apdat_.DrawNumImage(g, 20, string.Empty, apdat_.GetMaxTasteBlock(crop, 1), string.Empty
@@ -480,7 +480,7 @@ namespace form
 					}
 					surface.GameView.AddTouch(g, 11, rect[MyFormBase.WNDRET_BOX_LEFT], y - 3, rect[
 						MyFormBase.WNDRET_BOX_WIDTH] + 1, barH, 131072 | n, bririlin.unity.surface.TouchOption.Create
-						().Margin(TYPE_PULL_POWER_UP, 0, 0, 0));
+						().Margin(50, 0, 0, 0));
 					y += barH;
 				}
 				y = GetBoxFooterY(rect[MyFormBase.WNDRET_BOX_BOTTOM]);
@@ -502,7 +502,7 @@ namespace form
 				surface.GameView.AddTouch(g, 12, rect[MyFormBase.WNDRET_RIGHT] - 6, rect[MyFormBase.WNDRET_BOX_TOP]
 					, 3, listH + listY, 262144, bririlin.unity.surface.TouchOption.Create(new int[] {listLineS, listLs, 
 					131072}));
-				x = rect[MyFormBase.WNDRET_LEFT] + TYPE_BLOCK_GROUP_LIST;
+				x = rect[MyFormBase.WNDRET_LEFT] + 46;
 				y = rect[MyFormBase.WNDRET_TOP] + 6;
 				int barW = 199;
 				int barH = 18;
@@ -510,7 +510,7 @@ namespace form
 				int iconX = rect[MyFormBase.WNDRET_BOX_LEFT] + 4;
 				int textX = rect[MyFormBase.WNDRET_BOX_LEFT] + 24;
 				int i0X = rect[MyFormBase.WNDRET_BOX_LEFT] + 26;
-				int i1X = rect[MyFormBase.WNDRET_BOX_LEFT] + TYPE_NEW_RESIDENT;
+				int i1X = rect[MyFormBase.WNDRET_BOX_LEFT] + 70;
 				int i2X = rect[MyFormBase.WNDRET_BOX_LEFT] + 114;
 				int i3X = rect[MyFormBase.WNDRET_BOX_LEFT] + 158;
 				y = GetBoxHeaderY(rect[MyFormBase.WNDRET_BOX_TOP]);
@@ -551,14 +551,14 @@ namespace form
 				{
 					i2X = rect[MyFormBase.WNDRET_BOX_LEFT] + 136;
 					i3X = rect[MyFormBase.WNDRET_BOX_LEFT] + 169;
-					int csX1 = rect[MyFormBase.WNDRET_BOX_LEFT] + 96 + TYPE_NEW_LUNCH;
-					int csX2 = csX1 + TYPE_PURCHASE_LICENSE_LIST + 3;
+					int csX1 = rect[MyFormBase.WNDRET_BOX_LEFT] + 96 + 49;
+					int csX2 = csX1 + 28 + 3;
 					apdat_.DrawParamIconCrop(g, csX1, y - 2, 6);
 					apdat_.DrawParamIconCrop(g, csX2, y - 2, 7);
-					main.AppData.FillRect(g, i2X, rect[MyFormBase.WNDRET_BOX_TOP] + 2, TYPE_TOUR_RESULT, rect[MyFormBase
+					main.AppData.FillRect(g, i2X, rect[MyFormBase.WNDRET_BOX_TOP] + 2, 33, rect[MyFormBase
 						.WNDRET_BOX_HEIGHT] - 5, bririlin.unity.ui.Graphics.GetColorOfRGB(255, 255, 196
 							));
-					main.AppData.FillRect(g, i3X, rect[MyFormBase.WNDRET_BOX_TOP] + 2, TYPE_TOUR_RESULT, rect[MyFormBase
+					main.AppData.FillRect(g, i3X, rect[MyFormBase.WNDRET_BOX_TOP] + 2, 33, rect[MyFormBase
 						.WNDRET_BOX_HEIGHT] - 5, bririlin.unity.ui.Graphics.GetColorOfRGB(196, 255, 196
 							));
 				}
@@ -588,7 +588,7 @@ namespace form
 					if (page_ == 0)
 					{
 						int taste = bk.GetTaste();
-						apdat_.resCom_.seb[TYPE_EMPLOY].DrawFrame(g, rect[MyFormBase.WNDRET_BOX_RIGHT] - TYPE_PRESENT, y, 
+						apdat_.resCom_.seb[32].DrawFrame(g, rect[MyFormBase.WNDRET_BOX_RIGHT] - 62, y, 
 							apdat_.resCom_.img, apdat_.GetCropRank(crop, taste), -1);
 						apdat_.DrawNumImage(g, 7, bk.GetQuantity(), rect[MyFormBase.WNDRET_BOX_RIGHT] - 
 							20, y, 0, 2);
@@ -600,10 +600,10 @@ namespace form
 					}
 					else if (page_ == 2)
 					{
-						int paramX1 = i0X + TYPE_USE_ITEM_RESIDENT_LIST;
-						int paramX2 = i1X + TYPE_USE_ITEM_RESIDENT_LIST;
-						int paramX3 = i2X + TYPE_USE_ITEM_RESIDENT_LIST;
-						int paramX4 = i3X + TYPE_USE_ITEM_RESIDENT_LIST;
+						int paramX1 = i0X + 37;
+						int paramX2 = i1X + 37;
+						int paramX3 = i2X + 37;
+						int paramX4 = i3X + 37;
 						apdat_.DrawNumImage(g, 20, string.Empty, bk.GetTaste0(), string.Empty, paramX1
 							, y + 1, 0, 4);
 						apdat_.DrawNumImage(g, 20, string.Empty, bk.GetTaste1(), string.Empty, paramX2
@@ -652,7 +652,7 @@ namespace form
 					}
 					surface.GameView.AddTouch(g, 11, rect[MyFormBase.WNDRET_BOX_LEFT], y - 3, rect[
 						MyFormBase.WNDRET_BOX_WIDTH] + 1, barH, 131072 | n, bririlin.unity.surface.TouchOption.Create
-						().Margin(TYPE_PULL_POWER_UP, 0, 0, 0));
+						().Margin(50, 0, 0, 0));
 					y += barH;
 				}
 				y = GetBoxFooterY(rect[MyFormBase.WNDRET_BOX_BOTTOM]);
@@ -689,9 +689,9 @@ namespace form
 				else if (page_ == 1)
 				{
 					g.DrawString(LF("10,+1,+1"), LT("体力"), rect[MyFormBase.WNDRET_BOX_RIGHT] - 10 - 
-						TYPE_OPEN_CHIPITEM, y, 4);
+						58, y, 4);
 					g.DrawString(LF("10,,+1"), LT("労働"), rect[MyFormBase.WNDRET_BOX_RIGHT] - 10 - 
-						TYPE_COMBINATION_DETAIL, y, 4);
+						29, y, 4);
 					g.DrawString(LF("10,+4,+1"), LT("知識"), rect[MyFormBase.WNDRET_BOX_RIGHT] - 10
 						, y, 4);
 				}
@@ -709,7 +709,7 @@ namespace form
 						main.AppData.FillRect(g, barX, y - 3, barW, barH, main.AppData.COLOR_SELECT
 							);
 					}
-					apdat_.resCom_.seb[TYPE_EVENT_LOG].DrawFrame(g, iconX, y - 3, apdat_.resCom_.img, ld.icon_
+					apdat_.resCom_.seb[51].DrawFrame(g, iconX, y - 3, apdat_.resCom_.img, ld.icon_
 						, -1);
 					string name = ld.name_;
 					g.SetColor(main.AppData.COLOR_BLACK);
@@ -724,12 +724,12 @@ namespace form
 						if (ld.staminaValue_ > 0)
 						{
 							apdat_.resNum_.seb[21].DrawFrame(g, rect[MyFormBase.WNDRET_BOX_RIGHT] - 10 - 
-								TYPE_OPEN_CHIPITEM - 15, y + 1, apdat_.resNum_.img, 12, -1);
+								58 - 15, y + 1, apdat_.resNum_.img, 12, -1);
 						}
 						if (ld.powerValue_ > 0)
 						{
 							apdat_.resNum_.seb[21].DrawFrame(g, rect[MyFormBase.WNDRET_BOX_RIGHT] - 10 - 
-								TYPE_COMBINATION_DETAIL - 15, y + 1, apdat_.resNum_.img, 12, -1);
+								29 - 15, y + 1, apdat_.resNum_.img, 12, -1);
 						}
 						if (ld.brainValue_ > 0)
 						{
@@ -776,15 +776,15 @@ namespace form
 				g.DrawRect(edgeX, edgeY, edgeW, edgeH);
 				y = rect[MyFormBase.WNDRET_BOX_TOP] + 11;
 				x = 89;
-				apdat_.resCom_.seb[TYPE_CONTEST_LIST].DrawFrame(g, x, y, apdat_.resCom_.img, 0, -1);
+				apdat_.resCom_.seb[31].DrawFrame(g, x, y, apdat_.resCom_.img, 0, -1);
 				if (crop_.Check(256))
 				{
 					data.Character character = crop_.GetCharacter();
 					if (character != null)
 					{
-						character.Draw(g, x + 20, y + TYPE_PULL_POWER_UP, TYPE_REQUEST_INFO, 0);
+						character.Draw(g, x + 20, y + 50, 53, 0);
 					}
-					apdat_.DrawCropIcon(g, x + 40, y + TYPE_LUNCH_LIST, crop_);
+					apdat_.DrawCropIcon(g, x + 40, y + 35, crop_);
 				}
 				else
 				{
@@ -867,7 +867,7 @@ namespace form
 					strText = StringUtil.Replace(LT("<co=003CFF>『<0>畑』</co>が\n設置可能になりました!!"), crop_.name_);
 				}
 				bririlin.unity.ui.TextLayout.Draw(g, strText, 30, y, 180, 44, main.AppData.COLOR_BLACK, 4
-					, TYPE_CROP_LIST);
+					, 34);
 				g.ClearClip();
 				if (frame_ >= 60)
 				{

@@ -41,21 +41,21 @@ namespace form
                 // icon
                 int h = rect[WNDRET_BOX_TOP] + 11;
                 int w = 89;
-                apdat_.resCom_.seb[TYPE_CONTEST_LIST].DrawFrame(g, w, h, apdat_.resCom_.img, 0);
-                apdat_.resCom_.seb[95].DrawFrame(g, w + 20, h + TYPE_PULL_POWER_UP, apdat_.resCom_.img, loopCounter_ / 10 % 2, -1);
-                apdat_.resCom_.seb[TYPE_EVENT_LOG].DrawFrame(g, w + TYPE_CROP_LIST, h + TYPE_LUNCH_LIST - 3, apdat_.resCom_.img, lunch_.icon_, -1);
+                apdat_.resCom_.seb[31].DrawFrame(g, w, h, apdat_.resCom_.img, 0);
+                apdat_.resCom_.seb[95].DrawFrame(g, w + 20, h + 50, apdat_.resCom_.img, loopCounter_ / 10 % 2, -1);
+                apdat_.resCom_.seb[51].DrawFrame(g, w + 34, h + 35 - 3, apdat_.resCom_.img, lunch_.icon_, -1);
 
                 // anim
                 int time1 = 30;
-                h = rect[WNDRET_BOX_TOP] + TYPE_DESTOY_ROBOT;
+                h = rect[WNDRET_BOX_TOP] + 75;
                 if(frame_ < time1)
                 {
-                    apdat_.resCom_.seb[TYPE_CROP_RANK_UP].DrawFrame(g, 30, rect[WNDRET_BOX_TOP] + 3, apdat_.resCom_.img, 0);
+                    apdat_.resCom_.seb[65].DrawFrame(g, 30, rect[WNDRET_BOX_TOP] + 3, apdat_.resCom_.img, 0);
                 }
                 else
                 {
-                    int n = apdat_.resCom_.seb[TYPE_CROP_RANK_UP].GetMaxFrame();
-                    apdat_.resCom_.seb[TYPE_CROP_RANK_UP].DrawFrame(g, 30, rect[WNDRET_BOX_TOP] + 3, apdat_.resCom_.img, (frame_ - time1) % n);
+                    int n = apdat_.resCom_.seb[65].GetMaxFrame();
+                    apdat_.resCom_.seb[65].DrawFrame(g, 30, rect[WNDRET_BOX_TOP] + 3, apdat_.resCom_.img, (frame_ - time1) % n);
                 }
 
                 if(frame_ >= time1 && frame_ < time1 + 12)
@@ -74,7 +74,7 @@ namespace form
                 if(clip > h + 240) clip = 240 - h;
                 g.SetClip(0, h, 240, clip);
                 string msg = StringUtil.Replace(LT("宿舎の近くの畑の作物から…\n<co=003CFF>『<0>』</co>\nのレシピを発見しました!!"), lunch_.name_);
-                TextLayout.Draw(g, msg, 30, h, 180, 44, AppData.COLOR_BLACK, 4, TYPE_CROP_LIST);
+                TextLayout.Draw(g, msg, 30, h, 180, 44, AppData.COLOR_BLACK, 4, 34);
                 g.ClearClip();
 
                 // next
@@ -109,7 +109,7 @@ namespace form
                 int time2 = 16;
                 int time3 = 8;
 
-                int time5 = TYPE_EQUIP_RESIDENT_LIST;
+                int time5 = 66;
 
                 int w = 60, h = 12;
                 w = frame_ * (RACE_W / n);
@@ -137,10 +137,10 @@ namespace form
                     if(frame_ >= time2 + 10)
                     {
                         // ウィンドウ
-                        int x3 = x1 - TYPE_INVEST_LIST;
+                        int x3 = x1 - 63;
                         int w3 = 126, h3 = 92;
-                        int y3 = y1 - TYPE_BLOCK_GROUP_LIST;
-                        AppData.FillRect2(g, x3, y3, w3, h3, Graphics.GetColorOfRGB(TYPE_CROP_RANK_UP, 98, 169), Graphics.GetColorOfRGB(187, 197, 252));
+                        int y3 = y1 - 46;
+                        AppData.FillRect2(g, x3, y3, w3, h3, Graphics.GetColorOfRGB(65, 98, 169), Graphics.GetColorOfRGB(187, 197, 252));
                         AppData.DrawGradation(g, x3 + 2, y3 + 2, w3 - 4, h3 - 4, 3, 120, 255, 233, 254, 249);
                         // バー
                         apdat_.resCom_.seb[78].DrawFrame(g, 120, 83, apdat_.resCom_.img);
@@ -196,7 +196,7 @@ namespace form
                                     if(c6 > 6)
                                         c6 = 6;
 
-                                    apdat_.resCom_.seb[TYPE_EVENT_LOG].DrawFrame(g, 107, 115 - c6 * 3, apdat_.resCom_.img, apdat_.cropData_[chipModel.crop_].icon_, -1);
+                                    apdat_.resCom_.seb[51].DrawFrame(g, 107, 115 - c6 * 3, apdat_.resCom_.img, apdat_.cropData_[chipModel.crop_].icon_, -1);
                                 }
                             }
                         }
@@ -208,9 +208,9 @@ namespace form
                             x = Graph.Easing(-w, 18, time3, frame_ - time2, 80);
                             y = 170;
 
-                            g.SetColor(Graphics.GetColorOfRGB(7, TYPE_CREATE_ITEM_LIST, 158));
+                            g.SetColor(Graphics.GetColorOfRGB(7, 56, 158));
                             g.FillRect(x1 - w / 2, 170, w, h);
-                            apdat_.resCom_.seb[TYPE_NOTES].DrawFrame(g, x1 - w / 2 + 1, 171, apdat_.resCom_.img, 1, -1);
+                            apdat_.resCom_.seb[76].DrawFrame(g, x1 - w / 2 + 1, 171, apdat_.resCom_.img, 1, -1);
                             g.SetColor(AppData.COLOR_BLACK);
                             g.DrawString(LF("10,,+1"), LT("一度に収穫できる量がアップ"), 120, 176, Graphics.HCENTER);
                             int a2 = frame_ - (time2 + 30);
@@ -223,7 +223,7 @@ namespace form
                             };
                             int[][] list3 = new int[][]{
                                     new int[]{176, 93},
-                                    new int[]{TYPE_TO_CONTEST, 109},
+                                    new int[]{72, 109},
                                     new int[]{150, 158},
                                     new int[]{119, 84},
                                     new int[]{99, 160},
@@ -267,7 +267,7 @@ namespace form
 
 
                 // ヘッダー
-                int x = rect[WNDRET_LEFT] + TYPE_BLOCK_GROUP_LIST;
+                int x = rect[WNDRET_LEFT] + 46;
                 int y = rect[WNDRET_TOP] + 6;
                 g.SetColor(AppData.COLOR_BLUE);
                 g.DrawString(LT("名前"), x, y, Graphics.LEFT);
@@ -296,7 +296,7 @@ namespace form
 
                     if(el.type_ == 1)
                     {
-                        apdat_.resCom_.seb[TYPE_EVENT_LOG].DrawFrame(g, x2, y - 2, apdat_.resCom_.img, el.icon_, -1);
+                        apdat_.resCom_.seb[51].DrawFrame(g, x2, y - 2, apdat_.resCom_.img, el.icon_, -1);
                     }
                     else
                     {
@@ -356,7 +356,7 @@ namespace form
                 g.DrawString(LT("作物"), x, y);
 
                 int x2 = rect[WNDRET_BOX_LEFT] + 4;
-                int x3 = rect[WNDRET_BOX_LEFT] + TYPE_PURCHASE_LICENSE_LIST;
+                int x3 = rect[WNDRET_BOX_LEFT] + 28;
                 int x4 = rect[WNDRET_LEFT] + 159;
                 int x5 = rect[WNDRET_BOX_LEFT] + 15;
 
@@ -420,7 +420,7 @@ namespace form
                     {
                         if(loopCounter_ / 10 % 2 == 0)
                         {
-                            apdat_.resCom_.seb[TYPE_HIDDEN_PLACE_INFO].DrawFrame(g, x5 - 8, y, apdat_.resCom_.img);
+                            apdat_.resCom_.seb[45].DrawFrame(g, x5 - 8, y, apdat_.resCom_.img);
                         }
                     }
 
@@ -468,23 +468,23 @@ namespace form
                 int c4 = 42;
 
                 apdat_.DrawFukidashiEvent(g, rect[WNDRET_BOX_LEFT] + c1, rect[WNDRET_BOX_TOP] + c2, c3, c4);
-                apdat_.characters_[data2.chara_].Draw(g, rect[WNDRET_BOX_LEFT] + 12, rect[WNDRET_BOX_TOP] + TYPE_HIDDEN_PLACE_INFO, 21, 0);
-                TextLayout.Draw(g, data1.GetComment(), rect[WNDRET_BOX_LEFT] + c1, rect[WNDRET_BOX_TOP] + c2, c3, c4, AppData.COLOR_DARK_GRAY, 4, TYPE_CROP_LIST);
+                apdat_.characters_[data2.chara_].Draw(g, rect[WNDRET_BOX_LEFT] + 12, rect[WNDRET_BOX_TOP] + 45, 21, 0);
+                TextLayout.Draw(g, data1.GetComment(), rect[WNDRET_BOX_LEFT] + c1, rect[WNDRET_BOX_TOP] + c2, c3, c4, AppData.COLOR_DARK_GRAY, 4, 34);
 
                 // クエストの説明
 
                 int x = rect[WNDRET_BOX_LEFT] + 24 + h / 2;
                 int x2 = rect[WNDRET_BOX_LEFT] + 44 + h / 2;
-                int x3 = rect[WNDRET_BOX_LEFT] + TYPE_CONTEST_PREPARE + h / 2;
+                int x3 = rect[WNDRET_BOX_LEFT] + 74 + h / 2;
                 int x4 = rect[WNDRET_BOX_LEFT] + 174;
                 int x5 = x3;
                 int x6 = rect[WNDRET_BOX_LEFT] + 174;
                 int x7 = rect[WNDRET_BOX_LEFT] + 23;
                 int w2 = 103;
-                int w3 = TYPE_TOUR_RESULT_DETAIL;
+                int w3 = 67;
                 int h2 = 19;
 
-                y = rect[WNDRET_BOX_TOP] + TYPE_PULL_POWER_UP;
+                y = rect[WNDRET_BOX_TOP] + 50;
 
                 g.SetColor(AppData.COLOR_BLACK);
                 g.DrawString(StringUtil.Replace(LT("依頼Lv.<0>"), JString.ValueOf(data1.lv_)), x7, y);
@@ -509,7 +509,7 @@ namespace form
 
                 if(lv1 != -1)
                 {
-                    apdat_.resCom_.seb[103].DrawFrame(g, x7 + TYPE_FACTORY_INFO - (Jp() ? 0 : 15), y - 1 + (Jp() ? 0 : 2), apdat_.resCom_.img, lv1);
+                    apdat_.resCom_.seb[103].DrawFrame(g, x7 + 55 - (Jp() ? 0 : 15), y - 1 + (Jp() ? 0 : 2), apdat_.resCom_.img, lv1);
                 }
 
                 if(data1.enter_ == true)
@@ -530,7 +530,7 @@ namespace form
                 }
 
                 // リスト
-                y = rect[WNDRET_BOX_TOP] + TYPE_ITEM_MENU;
+                y = rect[WNDRET_BOX_TOP] + 69;
 
                 for(int i = 0; i < 4; i++)
                 {
@@ -701,8 +701,8 @@ namespace form
                 int h = rect[WNDRET_BOX_TOP] + 79;
 
                 CompanyData data1 = apdat_.companyData_[request_.company_];
-                apdat_.resCom_.seb[TYPE_USE_ELEMENT_CHIPMODEL_INFO].DrawFrame(g, rect[WNDRET_BOX_LEFT] + TYPE_PULL_POWER_UP, h, apdat_.resCom_.img, apdat_.characters_[data1.chara_].talk_);
-                apdat_.DrawFukidashi(g, rect[WNDRET_BOX_LEFT] + TYPE_PULL_POWER_UP, h - 30 + loopCounter_ / 10 % 2, 0);
+                apdat_.resCom_.seb[57].DrawFrame(g, rect[WNDRET_BOX_LEFT] + 50, h, apdat_.resCom_.img, apdat_.characters_[data1.chara_].talk_);
+                apdat_.DrawFukidashi(g, rect[WNDRET_BOX_LEFT] + 50, h - 30 + loopCounter_ / 10 % 2, 0);
 
                 g.SetClip(charaLeft, charaTop, charaWidth, charaHeight);
                 for(int i = 0; i < ary1_.Size(); i++)
@@ -721,7 +721,7 @@ namespace form
                 g.SetClip(0, h, 240, clip);
                 string msg = LT("<co=003CFF>『<0>』</co>の\n依頼が始まります!!");
                 string msg2 = StringUtil.Replace(msg, data1.name_);
-                TextLayout.Draw(g, msg2, 30, h, 180, 44, AppData.COLOR_BLACK, 4, TYPE_CROP_LIST);
+                TextLayout.Draw(g, msg2, 30, h, 180, 44, AppData.COLOR_BLACK, 4, 34);
                 g.ClearClip();
 
                 // next
@@ -779,7 +779,7 @@ namespace form
                     int x1 = x;
                     int x2 = x1 + 16 + 2;
                     int x3 = x + w - 2;
-                    apdat_.resCom_.seb[TYPE_OPEN_CHIPITEM].DrawFrame(g, x1, y, apdat_.resCom_.img, n, -1);
+                    apdat_.resCom_.seb[58].DrawFrame(g, x1, y, apdat_.resCom_.img, n, -1);
                     g.SetColor(AppData.COLOR_BLACK);
                     g.DrawString(Factory.ELEMENT_NAME[n], x2, y + 2);
                     g.DrawString(Factory.ValueToString(apdat_.factory_.elements_[n]), x3, y + 2, Graphics.RIGHT);
@@ -806,7 +806,7 @@ namespace form
             {
                 string title = LT("ｱｲﾃﾑ作成");
                 int flag = MyFormBase.WNDFLAG_BOX;
-                int[] rect = DrawWindow(g, 224, 192, title, 9, 21, TYPE_INVEST_LIST, flag);
+                int[] rect = DrawWindow(g, 224, 192, title, 9, 21, 63, flag);
 
 
                 // リスト
@@ -827,7 +827,7 @@ namespace form
                 int x4 = rect[WNDRET_BOX_RIGHT] - 9;
 
                 // ダミー背景
-                int w2 = TYPE_CROP_INFO;
+                int w2 = 39;
                 AppData.FillRect(g, x4 - w2, rect[WNDRET_BOX_TOP] + 1, w2, rect[WNDRET_BOX_BOTTOM] - rect[WNDRET_BOX_TOP] - 2, Graphics.GetColorOfRGB(221, 224, 228));
                 AppData.FillRect(g, x4 - w2 * 2, rect[WNDRET_BOX_TOP] + 1, w2, rect[WNDRET_BOX_BOTTOM] - rect[WNDRET_BOX_TOP] - 2, Graphics.GetColorOfRGB(223, 255, 191));
 
@@ -865,11 +865,11 @@ namespace form
                         }
                         g.DrawString(value / 10, x5 - 2, y + 2, Graphics.RIGHT);
 
-                        apdat_.resCom_.seb[TYPE_OPEN_CHIPITEM].DrawFrame(g, x5 - w2 + 1, y, apdat_.resCom_.img, type, -1);
+                        apdat_.resCom_.seb[58].DrawFrame(g, x5 - w2 + 1, y, apdat_.resCom_.img, type, -1);
                         x5 -= w2;
                     }
 
-                    apdat_.resCom_.seb[TYPE_IMPROVEMENT_CONFIG].DrawFrame(g, x1, y, apdat_.resCom_.img, data1.icon_, -1);
+                    apdat_.resCom_.seb[43].DrawFrame(g, x1, y, apdat_.resCom_.img, data1.icon_, -1);
 
                     g.SetColor(AppData.COLOR_BLACK);
                     if(isEnableCreate == false)
@@ -941,13 +941,13 @@ namespace form
                         }
 
                         int icon = index;
-                        apdat_.resCom_.seb[TYPE_OPEN_CHIPITEM].DrawFrame(g, x + 3, y - 2, apdat_.resCom_.img, icon, -1);
+                        apdat_.resCom_.seb[58].DrawFrame(g, x + 3, y - 2, apdat_.resCom_.img, icon, -1);
                         g.SetColor(AppData.COLOR_BLACK);
-                        g.DrawString(apdat_.factory_.elements_[index] / 10, x + TYPE_REQUEST_LIST - 2, y, Graphics.RIGHT);
+                        g.DrawString(apdat_.factory_.elements_[index] / 10, x + 52 - 2, y, Graphics.RIGHT);
 
                         y += 18;
                     }
-                    x += TYPE_REQUEST_ENTRY;
+                    x += 54;
                 }
 
 
@@ -970,10 +970,10 @@ namespace form
                 int y = rect[WNDRET_BOX_TOP] + 3;
 
                 int b = 82;
-                int[] rect1 = DrawBuildBack(g, b, y, TYPE_NOTES, TYPE_REQUEST_INFO, false);
+                int[] rect1 = DrawBuildBack(g, b, y, 76, 53, false);
                 g.ClipRect(rect1[0] + 2, rect1[1] + 2, rect1[2] - 4, rect1[3] - 4, true);
                 int x = rect1[0] + (rect1[2] - 60) / 2;
-                int y1 = rect1[1] + rect1[3] - TYPE_COMBINATION_DETAIL - 3;
+                int y1 = rect1[1] + rect1[3] - 29 - 3;
                 int frame = chipModel_.frame_;
                 if(frame < 0)
                     frame = 0;
@@ -990,7 +990,7 @@ namespace form
                     ChipItemData chipItemData = apdat_.chipItemData_[chipModel_.chipItems_[chipModel_.chipItemIndex_]];
                     int[] needs = chipItemData.GetNeedsElement();
 
-                    y = rect[WNDRET_BOX_TOP] + TYPE_IMPROVEMENT_CROP_LIST;
+                    y = rect[WNDRET_BOX_TOP] + 68;
                     string msg = LT("<co=0,0,255><0></co>の開発をすると\n<co=0,0,255><1>がｱｯﾌﾟ!!</co>");
                     string str1 = "";
                     if(chipItemData.bonusPopular_ > 0)
@@ -1020,17 +1020,17 @@ namespace form
                         }
                     }
                     msg = StringUtil.Replace(msg, chipItemData.name_ + "\t" + str1);
-                    TextLayout.Draw(g, msg, rect[WNDRET_BOX_LEFT] + 2, y, rect[WNDRET_BOX_WIDTH] - 4, 28, AppData.COLOR_BLACK, 4, TYPE_CROP_LIST);
+                    TextLayout.Draw(g, msg, rect[WNDRET_BOX_LEFT] + 2, y, rect[WNDRET_BOX_WIDTH] - 4, 28, AppData.COLOR_BLACK, 4, 34);
                     y += 40;
 
                     g.SetColor(AppData.COLOR_BLACK);
                     x = rect[WNDRET_BOX_LEFT] + 6;
                     g.DrawString(LF("10,,+1"), LT("費用"), x, y);
 
-                    x = rect[WNDRET_BOX_LEFT] + TYPE_CROP_LIST;
-                    apdat_.resCom_.seb[TYPE_OPEN_CHIPITEM].DrawFrame(g, x - (Jp() ? 0 : 3), y - 2, apdat_.resCom_.img, needs[0]);
+                    x = rect[WNDRET_BOX_LEFT] + 34;
+                    apdat_.resCom_.seb[58].DrawFrame(g, x - (Jp() ? 0 : 3), y - 2, apdat_.resCom_.img, needs[0]);
                     g.DrawString(LF("10,-1,+1"), Factory.ELEMENT_NAME[needs[0]], x + 18, y);
-                    g.DrawString(LF("10,-3,+1"), needs[1] / 10, x + TYPE_NOTES, y);
+                    g.DrawString(LF("10,-3,+1"), needs[1] / 10, x + 76, y);
 
                     g.SetColor(AppData.COLOR_BLUE);
                     if(apdat_.factory_.elements_[needs[0]] < needs[1])
@@ -1065,9 +1065,9 @@ namespace form
                 }
                 else
                 {
-                    y = rect[WNDRET_BOX_TOP] + TYPE_IMPROVEMENT_CROP_LIST + 16;
+                    y = rect[WNDRET_BOX_TOP] + 68 + 16;
                     string msg = LT("開発できる特産品が\nありません");
-                    TextLayout.Draw(g, msg, rect[WNDRET_BOX_LEFT] + 2, y, rect[WNDRET_BOX_WIDTH] - 4, 28, AppData.COLOR_BLACK, 4, TYPE_CROP_LIST);
+                    TextLayout.Draw(g, msg, rect[WNDRET_BOX_LEFT] + 2, y, rect[WNDRET_BOX_WIDTH] - 4, 28, AppData.COLOR_BLACK, 4, 34);
                     y = GetBoxFooterY(rect[WNDRET_BOX_BOTTOM]);
                     g.SetColor(AppData.COLOR_BLACK);
 					int[] ret = DrawCommand(g, LT("閉じる"), 120, y, Graphics.HCENTER, true, 10, true);

@@ -80,12 +80,12 @@ namespace form
             if (Config.DEBUG_FAST && canvas_.CheckKeyState(16))
             {
                 skip = 20;
-                if (canvas_.CheckKeyState(TYPE_EMPLOY)) skip = skip*20;
+                if (canvas_.CheckKeyState(32)) skip = skip*20;
             }
-            if (Config.DEBUG_FAST && canvas_.CheckKeyState(TYPE_EMPLOY))
+            if (Config.DEBUG_FAST && canvas_.CheckKeyState(32))
             {
                 skip = 4;
-                if (canvas_.CheckKeyState(TYPE_EMPLOY)) skip = skip*2;
+                if (canvas_.CheckKeyState(32)) skip = skip*2;
             }
             for (int fcount = 0; fcount < skip; fcount++)
             {

@@ -32,7 +32,7 @@ namespace form {
 					select_ = (select_ + 1) % selectButtons_.Length;
 				} else if (canvas_.CheckKeyRepeat(65536)) {
 					select_ = (select_ - 1 + selectButtons_.Length) % selectButtons_.Length;
-				} else if (canvas_.CheckKeyPulse(1048576) || (Config.DEBUG_CMD && canvas_.CheckKeyState(TYPE_WEATHER))) {
+				} else if (canvas_.CheckKeyPulse(1048576) || (Config.DEBUG_CMD && canvas_.CheckKeyState(64))) {
 					result_ = select_;
 					formMan.Pop();
 					if (type_ == 12 && result_ == 0) {
@@ -49,7 +49,7 @@ namespace form {
 						return apdat_.RemoveAllMenuForms();
 					}
 				}
-				int dx = TYPE_WEATHER;
+				int dx = 64;
 				int[] menu = FrameMenu();
 				if (menu != null) {
 					int menuId = menu[0];
@@ -104,7 +104,7 @@ namespace form {
 					if (menuId == 15) {
 						Vector itemListMenu = apdat_.GetItemListMenu();
 						if (itemListMenu.Size() == 0) {
-							apdat_.ExecEvent(TYPE_COMBINATION_DETAIL, null, null);
+							apdat_.ExecEvent(29, null, null);
 							return true;
 						}
 						SubForm itemForm = new SubForm(18);
@@ -175,7 +175,7 @@ namespace form {
 						Push(new SubForm(TYPE_RESIDENT_LIST));
 					} else if (menuId == 21) {
 						int bibleOffset = 1;
-						if (apdat_.save_.ints[TYPE_PURCHASE_LICENSE_LIST] >= apdat_.bibleData_.Length - bibleOffset) {
+						if (apdat_.save_.ints[28] >= apdat_.bibleData_.Length - bibleOffset) {
 							return Push(MakeDialog(LT("バイブルがありません")));
 						}
 						Push(new SubForm(60));
@@ -270,7 +270,7 @@ namespace form {
 			}else if (type_ == 0) {
 				textLay_.Frame();
 				apdat_.resCom_.seb[8].Frame();
-				if (canvas_.CheckKeyPulse(1048576) || (Config.DEBUG_CMD && canvas_.CheckKeyState(TYPE_WEATHER))) {
+				if (canvas_.CheckKeyPulse(1048576) || (Config.DEBUG_CMD && canvas_.CheckKeyState(64))) {
 					if (textLay_.IsEnd()) {
 						textIdx_++;
 						if (textIdx_ < textAry_.Length) {
@@ -303,12 +303,12 @@ namespace form {
 					}
 				}
 			}else if (type_ == 5) {
-				if (Config.DEBUG_CMD && canvas_.CheckKeyState(TYPE_WEATHER)) {
+				if (Config.DEBUG_CMD && canvas_.CheckKeyState(64)) {
 					frame_ = 17;
 				}
 				if (frame_ >= 17) {
 					apdat_.resCom_.seb[8].Frame();
-					if (canvas_.CheckKeyPulse(1048576) || (Config.DEBUG_CMD && canvas_.CheckKeyState(TYPE_WEATHER))) {
+					if (canvas_.CheckKeyPulse(1048576) || (Config.DEBUG_CMD && canvas_.CheckKeyState(64))) {
 						page_++;
 						if (page_ < eventIds_.Length) {
 							try {
@@ -441,7 +441,7 @@ namespace form {
 				if (canvas_.CheckKeyRepeat(262144)) {
 					page_ = (page_ + 1 + pagesNum_) % pagesNum_;
 				}
-				if (canvas_.CheckKeyPulse(1048576) || (Config.DEBUG_CMD && canvas_.CheckKeyState(TYPE_WEATHER))) {
+				if (canvas_.CheckKeyPulse(1048576) || (Config.DEBUG_CMD && canvas_.CheckKeyState(64))) {
 					page_ += 1;
 					if (page_ >= pagesNum_) {
 						return Pop();
@@ -493,7 +493,7 @@ namespace form {
 							byteArrayOutputStream = new ByteArrayOutputStream();
 							for (int l = 0; l < apdat_.chipModels_.Length; l++) {
 								if (apdat_.chipModels_[l] != null) {
-									if (apdat_.chipModels_[l].Check(TYPE_WEATHER)) {
+									if (apdat_.chipModels_[l].Check(64)) {
 										if ((apdat_.chipModels_[l].company_ == -1 || apdat_.chipModels_[l].type_ == 19) && apdat_.chipModels_[l].type_ != 16 && apdat_.chipModels_[l].crop_ == -1) {
 											int modelCount = apdat_.haveChipModels_[l] + apdat_.map_.GetEnableBuildingList(apdat_.chipModels_[l]).Size();
 											StreamUtil.WriteShort(byteArrayOutputStream, (short)apdat_.chipModels_[l].id_);
@@ -671,7 +671,7 @@ namespace form {
 							select_++;
 						}
 					}
-					if (select_< buildList_[buildCategory_].Length && buildList_[buildCategory_][select_][0] >= 0 && apdat_.chipModels_[buildList_[buildCategory_][select_][1]].Check(TYPE_EMPLOY)) {
+					if (select_< buildList_[buildCategory_].Length && buildList_[buildCategory_][select_][0] >= 0 && apdat_.chipModels_[buildList_[buildCategory_][select_][1]].Check(32)) {
 						SetSoftLabel(AppData.softLabels_[12], AppData.softLabels_[configData_[type_][1]], null, null);
 					} else {
 						SetSoftLabel(AppData.softLabels_[configData_[type_][0]], AppData.softLabels_[configData_[type_][1]], null, null);
@@ -699,7 +699,7 @@ namespace form {
 							}
 							ChipModel chipModel = apdat_.chipModels_[entry[1]];
 							int price_ = chipModel.price_;
-							if (chipModel.Check(TYPE_WEATHER) && apdat_.haveChipModels_[chipModel.id_] <= 0) {
+							if (chipModel.Check(64) && apdat_.haveChipModels_[chipModel.id_] <= 0) {
 								if (chipModel.Check(2097152)) {
 									apdat_.ExecEvent(98, null, null);
 									return true;
@@ -735,7 +735,7 @@ namespace form {
 						if (buildCategory_ != 1) {
 							if (select_ < buildList_[buildCategory_].Length) {
 								if (buildList_[buildCategory_][select_][0] >= 0) {
-									if (apdat_.chipModels_[buildList_[buildCategory_][select_][1]].Check(TYPE_EMPLOY)) {
+									if (apdat_.chipModels_[buildList_[buildCategory_][select_][1]].Check(32)) {
 										SubForm infoForm = new SubForm(TYPE_BUILD_INFO);
 										infoForm.chipModel_ = apdat_.chipModels_[buildList_[buildCategory_][select_][1]];
 										return Push(infoForm);

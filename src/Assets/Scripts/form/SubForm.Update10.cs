@@ -291,7 +291,7 @@ namespace form
                         data.buyNum_ ++;
                         data.AddHaveNum(1);
                         data.makeCount_ = AppData.Clamp(data.makeCount_ + 1, 0, 100);
-                        apdat_.PlaySe(TYPE_COMBINATION_DETAIL);
+                        apdat_.PlaySe(29);
                     }
                     else if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3))
                     {
@@ -345,7 +345,7 @@ namespace form
                 frame_ = (frame_ + 1) % int.MaxValue;
                 if (frame_ == 4)
                 {
-                    apdat_.PlaySe(TYPE_COMBINATION_DETAIL);
+                    apdat_.PlaySe(29);
                 }
                 if (page_ == 0)
                 {
@@ -476,7 +476,7 @@ namespace form
                 frame_ = (frame_ + 1) % int.MaxValue;
                 if (frame_ == 1)
                 {
-                    apdat_.PlaySe(TYPE_COMBINATION_DETAIL);
+                    apdat_.PlaySe(29);
                 } 
                 if (frame_ >= 80)
                 {
@@ -590,7 +590,7 @@ namespace form
                         {
                             if (apdat_.save_.ints[17] < idata.GetCost())
                             {
-                                apdat_.ExecEvent(TYPE_PURCHASE_LICENSE_LIST);
+                                apdat_.ExecEvent(28);
                                 return true;
                             }
                         }
@@ -674,7 +674,7 @@ namespace form
                     }
                     else if (idata.type_ == InvestData.TYPE_SALES)
                     {
-                        apdat_.ExecEvent(TYPE_SALES_REPORT);
+                        apdat_.ExecEvent(71);
                     }
                     // ツアーは入り口から到達できる施設をひとつ選択する
                     // ツアー開始前に入り口が作られそのあと建物を作った場合は

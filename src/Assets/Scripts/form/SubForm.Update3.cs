@@ -69,10 +69,10 @@ namespace form
             {
                 if (frame_ == 0)
                 {
-                    apdat_.PlaySe(TYPE_CROP_LIST);
+                    apdat_.PlaySe(34);
                 }
                 frame_ = (frame_ + 1) % int.MaxValue;
-                if ((apdat_.IsPushSoftLabel(3, 1048576)) || (Config.DEBUG_CMD && canvas_.CheckKeyState(TYPE_WEATHER)))
+                if ((apdat_.IsPushSoftLabel(3, 1048576)) || (Config.DEBUG_CMD && canvas_.CheckKeyState(64)))
                 {
                     return Pop();
                 }
@@ -406,7 +406,7 @@ namespace form
                             Vector vector = apdat_.GetCharacterItemList();
                             if (vector.Size() == 0)
                             {
-                                apdat_.ExecEvent(TYPE_COMBINATION_DETAIL, null, null);
+                                apdat_.ExecEvent(29, null, null);
                                 return true;
                             }
                             int[] array = apdat_.IntegerVectorToIntAry(vector);
@@ -574,7 +574,7 @@ namespace form
                         LicenseData licenseData = (LicenseData)(vector.ElementAt(select_));
                         if (licenseData.GetCost() > apdat_.save_.ints[17])
                         {
-                            apdat_.ExecEvent(TYPE_PURCHASE_LICENSE_LIST, null, null);
+                            apdat_.ExecEvent(28, null, null);
                             return true;
                         }
                         if (apdat_.licenseStock_[licenseData.id_] >= 99)
@@ -585,7 +585,7 @@ namespace form
                         apdat_.licenseStock_[licenseData.id_]++;
                         value1_ = 0;
                         formMan_.DrawAllForms();
-                        apdat_.PlaySe(TYPE_COMBINATION_DETAIL);
+                        apdat_.PlaySe(29);
                     }
                     else if (apdat_.IsPushSoftLabel(3))
                     {
@@ -801,7 +801,7 @@ namespace form
                                 }
                                 else
                                 {
-                                    apdat_.ExecEvent(TYPE_CROP_POWER_UP, null, null);
+                                    apdat_.ExecEvent(59, null, null);
                                 }
                             }
                             else
@@ -958,7 +958,7 @@ namespace form
                             }
                             if (num == 3)
                             {
-                                apdat_.ExecEvent(TYPE_IMPROVEMENT_CONFIG, null, new int[]
+                                apdat_.ExecEvent(43, null, new int[]
                                 {
                                     human.id_
                                 });

@@ -53,7 +53,7 @@ namespace form
 						apdat_.licenseStock_[license.id_]--;
 						human_.equipment_[page_] = license.id_;
 					}
-					apdat_.PlaySe(TYPE_COMBINATION_DETAIL);
+					apdat_.PlaySe(29);
 					result_ = license.id_;
 					return Pop();
 				}
@@ -196,7 +196,7 @@ namespace form
 						Vector items = apdat_.GetCropItemList();
 						if (items.Size() == 0)
 						{
-							apdat_.ExecEvent(TYPE_COMBINATION_DETAIL, null, null);
+							apdat_.ExecEvent(29, null, null);
 							return true;
 						}
 						dialog_ = new SubForm(TYPE_ITEM_LIST1);
@@ -216,7 +216,7 @@ namespace form
 					}
 					if (apdat_.save_.ints[17] < cost)
 					{
-						apdat_.ExecEvent(TYPE_PURCHASE_LICENSE_LIST, null, null);
+						apdat_.ExecEvent(28, null, null);
 						return true;
 					}
 					if (apdat_.GetResidentList(false).Size() == 0)
@@ -263,7 +263,7 @@ namespace form
 					int cost = AppData.IMPR_SENTAKUSHI_COST[select_];
 					if (apdat_.save_.ints[17] < cost)
 					{
-						apdat_.ExecEvent(TYPE_PURCHASE_LICENSE_LIST, null, null);
+						apdat_.ExecEvent(28, null, null);
 						return true;
 					}
 					Human human = (Human)ary1_.ElementAt(select2_);
@@ -297,7 +297,7 @@ namespace form
 				frame_ = (frame_ + 1) % int.MaxValue;
 				if (frame_ == 1)
 				{
-					apdat_.PlaySe(TYPE_COMBINATION_DETAIL);
+					apdat_.PlaySe(29);
 				}
 				if (page_ == 0)
 				{
@@ -373,7 +373,7 @@ namespace form
 			{
 				if (canvas_.CheckKeyPulse(Canvas.KEY_FIRE))
 				{
-					if (!BitUtil.Check(apdat_.save_.ints[6], TYPE_EMPLOY) || place_.state_ == 0 || apdat_.save_.lngs[0] < place_.cost_)
+					if (!BitUtil.Check(apdat_.save_.ints[6], 32) || place_.state_ == 0 || apdat_.save_.lngs[0] < place_.cost_)
 					{
 						return Pop();
 					}
@@ -693,7 +693,7 @@ namespace form
 
 		public void DrawCropBigIconBack(Graphics g, int x, int y)
 		{
-			apdat_.resCom_.seb[TYPE_CONTEST_LIST].DrawFrame(g, x, y, apdat_.resCom_.img, 0, -1);
+			apdat_.resCom_.seb[31].DrawFrame(g, x, y, apdat_.resCom_.img, 0, -1);
 		}
 
 		public void DrawCropParaBar(Graphics g, int x, int y, int w, int h, int value, int max, bool frame)
@@ -726,7 +726,7 @@ namespace form
 				int h = 100;
 				AppData.FillRect3(g, 16, top, 208, h, Graphics.GetColorOfRGB(235, 113, 73), Graphics.GetColorOfRGB(255, 178, 134), Graphics.GetColorOfRGB(255, 226, 206));
 				apdat_.DrawBox(g, 24, top + 8, 216, top + h - 30);
-				TextLayout.Draw(g, text_, 30, top + 12, 180, 52, AppData.COLOR_BLACK, 4, TYPE_CROP_LIST);
+				TextLayout.Draw(g, text_, 30, top + 12, 180, 52, AppData.COLOR_BLACK, 4, 34);
 				if (type_ == TYPE_SAVE)
 				{
 					if (saveState_ == 2)
@@ -862,7 +862,7 @@ namespace form
 				int id = eventIds_[page_];
 				resEvents_[id].seb[RESEVENT_SEB_BG].DrawFrame(g, 120, w[WNDRET_BOX_TOP] + 3, resEvents_[id].img, 0, -1);
 				resEvents_[id].seb[RESEVENT_SEB_CHARA].DrawFrame(g, 120, w[WNDRET_BOX_TOP] + 60, resEvents_[id].img, frame_ / 4 % 2, -1);
-				TextLayout.Draw(g, eventTexts_[page_], 30, w[WNDRET_BOX_TOP] + 92, 180, 44, AppData.COLOR_BLACK, 4, TYPE_CROP_LIST);
+				TextLayout.Draw(g, eventTexts_[page_], 30, w[WNDRET_BOX_TOP] + 92, 180, 44, AppData.COLOR_BLACK, 4, 34);
 				if (frame_ >= 17)
 				{
 					apdat_.resCom_.seb[8].Draw(g, w[WNDRET_BOX_RIGHT] - 4, w[WNDRET_BOX_BOTTOM] - 5, apdat_.resCom_.img, -1);
@@ -932,7 +932,7 @@ namespace form
 							g.DrawString(model.name_, cell[0] + cell[2] / 2, cell[1] + 2, 2);
 							g.SetColor(AppData.COLOR_BLUE);
 							g.DrawString(YEN(model.price_), cell[0] + cell[2] - 4, cell[1] + 22, 4);
-							if (model.Check(TYPE_WEATHER))
+							if (model.Check(64))
 							{
 								g.DrawString("x" + apdat_.haveChipModels_[model.id_], cell[0] + 4, cell[1] + 22);
 							}
@@ -1055,7 +1055,7 @@ namespace form
 						AppData.FillRect(g, w[WNDRET_BOX_LEFT] + 4, y - 3, 199, 20, AppData.COLOR_SELECT);
 						apdat_.resCom_.seb[0].Draw(g, w[WNDRET_BOX_LEFT] + 207, y + 6, apdat_.resCom_.img, -1);
 					}
-					apdat_.resCom_.seb[TYPE_NEW_LUNCH].DrawFrame(g, w[WNDRET_BOX_LEFT] + 6, y - 3, apdat_.resCom_.img, license.icon_, -1);
+					apdat_.resCom_.seb[49].DrawFrame(g, w[WNDRET_BOX_LEFT] + 6, y - 3, apdat_.resCom_.img, license.icon_, -1);
 					g.SetColor(apdat_.licenseStock_[license.id_] > 0 || human_.equipment_[page_] == license.id_ ? AppData.COLOR_BLACK : AppData.COLOR_GRAY);
 					g.DrawString(license.name_, w[WNDRET_BOX_LEFT] + 26, y);
 					g.SetColor(AppData.COLOR_BLUE);
