@@ -32,7 +32,7 @@ namespace form
 					apdat_.save_.ints[ 2 ] = 0;
 					apdat_.save_.ints[ 1 ]++;
 					
-					if( apdat_.save_.ints[ 1 ] >= STATE_CONTEST_SELECT )
+					if( apdat_.save_.ints[ 1 ] >= 12 )
 					{
 						apdat_.save_.ints[ 1 ] = 0;
 						apdat_.save_.ints[ 0 ]++;
@@ -48,8 +48,8 @@ namespace form
 			int clockTimeHour = clockTime / 3600;
 
 			// 分を求める(10分ごと = 00 ～ 50)
-			int oldMin = (oldClockTime / 60 % 60) / STATE_CATCH_ENLARGE * STATE_CATCH_ENLARGE;
-			int min = (clockTime / 60 % 60) / STATE_CATCH_ENLARGE * STATE_CATCH_ENLARGE;
+			int oldMin = (oldClockTime / 60 % 60) / 10 * 10;
+			int min = (clockTime / 60 % 60) / 10 * 10;
 			
 			errLine_ = DLGID_TESTLIMIT;
 			
@@ -87,7 +87,7 @@ namespace form
 				errLine_ = 210;
 				
 				//正午なら
-				if( clockTimeHour == STATE_CONTEST_SELECT )
+				if( clockTimeHour == 12 )
 				{
 					//お昼フラグを調べ
 					for( int i = 0; i < apdat_.humans_.Size(); i++ )
@@ -572,7 +572,7 @@ namespace form
 					//オーバーフローしたなら
 					newWeek = 0;
 					newMonth++;
-					if( newMonth >= STATE_CONTEST_SELECT )
+					if( newMonth >= 12 )
 					{
 						newMonth = 0;
 					}
@@ -600,7 +600,7 @@ namespace form
 				
 				//年の最終週なら
 				if( apdat_.save_.ints[ 2 ] == 3
-				&&  apdat_.save_.ints[ 1 ] == STATE_CATCH_EXPLORATION_EXPLAIN )
+				&&  apdat_.save_.ints[ 1 ] == 11 )
 				{
 					if( apdat_.CheckAlreadyEvent( 119 ) == false )
 					{
@@ -762,7 +762,7 @@ namespace form
 			//月が変わった時
 			if( oldMonth != apdat_.save_.ints[ 1 ] )
 			{
-				apdat_.CalcWeather( ( apdat_.save_.ints[ 1 ] + 4 + STATE_CONTEST_SELECT ) % STATE_CONTEST_SELECT );
+				apdat_.CalcWeather( ( apdat_.save_.ints[ 1 ] + 4 + 12 ) % 12 );
 				
 				//配送ロック中なら
 				if( apdat_.save_.ints[ 38 ] > 0 )
@@ -856,7 +856,7 @@ namespace form
 						{
 							max = 2;
 						}
-						else if( apdat_.save_.ints[ 0 ] <= STATE_CONTEST_SELECT )
+						else if( apdat_.save_.ints[ 0 ] <= 12 )
 						{
 							max = 3;
 						}
@@ -1084,7 +1084,7 @@ namespace form
 					
 					bool bUpgrade = false;
 					
-					if( character.employMonthCount_ >= STATE_CONTEST_SELECT && human.home_.GetFrame() == 0 )
+					if( character.employMonthCount_ >= 12 && human.home_.GetFrame() == 0 )
 					{
 						human.home_.SetFrame( 1 );
 						bUpgrade = true;

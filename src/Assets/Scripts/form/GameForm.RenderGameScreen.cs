@@ -24,7 +24,7 @@ namespace form
 			errFunc_ = 2;
 			errLine_ = 0;
 
-			bool oekakiMode = apdat_.save_.ints [STATE_CATCH_ENLARGE] == 1;
+			bool oekakiMode = apdat_.save_.ints [10] == 1;
 
 			int weather = apdat_.GetWeather ();
 			if (oekakiMode) {
@@ -144,7 +144,7 @@ namespace form
 
 					int season = apdat_.GetSeason (); //季節
 					errLine_ = 110;
-					bool haveBlink = apdat_.save_.ints [STATE_CATCH_ENLARGE] != 0 && draw_ % 40 < 20;
+					bool haveBlink = apdat_.save_.ints [10] != 0 && draw_ % 40 < 20;
 					for (int y = iys; y <= iye; y++) {
 						for (int x = ixs; x <= ixe; x++) {
 							MapChip mapchip = mapchips_ [y] [x];
@@ -217,14 +217,14 @@ namespace form
 												bfy2 = 0;
 											}
 											int bx1 = drawX;
-											int by1 = drawY + Graph.Easing (bfy1, bfy2, STATE_CATCH_ENLARGE, buildFrame < 30 ? buildFrame - 20 : buildFrame - 30, 30);
+											int by1 = drawY + Graph.Easing (bfy1, bfy2, 10, buildFrame < 30 ? buildFrame - 20 : buildFrame - 30, 30);
 											ResourceManager resCnis = apdat_.resChip_;
 											if (chipModel.type_ == 1) {
 												resCnis = apdat_.resSeasonChip_;
 											}
 											int[] tmpRect = apdat_.GetBRectSeb (resCnis.seb [chipModel.seb_], bx1, by1, mapchip.GetFrame ());
 											if (BririlinMath.CheckHitRect (0, VIEW_Y, VIEW_W, VIEW_H, tmpRect [0], tmpRect [1], tmpRect [2], tmpRect [3])) {
-												apdat_.InsertGameObject (0, STATE_CATCH_ENLARGE, chipModel.id_ * 10000 + yi * DLGID_TESTLIMIT + xi, mtx1 + 1, chipModel.seb_, mapchip.GetFrame (), bx1, by1, 0);
+												apdat_.InsertGameObject (0, 10, chipModel.id_ * 10000 + yi * DLGID_TESTLIMIT + xi, mtx1 + 1, chipModel.seb_, mapchip.GetFrame (), bx1, by1, 0);
 											}
 										}
 									}
@@ -234,9 +234,9 @@ namespace form
 								//牧柵を書く
 								if (chipModel != null && chipModel.type_ == 16 && !chipModel.Check (0x10000000) && mapchip.GetFrame () > 0) {
 									if (BitUtil.Check (building.flag_, 8)) {
-										int[] tmpRect = apdat_.GetBRectSeb (apdat_.resChip_.seb [chipModel.seb_], drawX + 30, drawY + apdat_.drawCounter_ / STATE_CATCH_ENLARGE % 2, mapchip.GetFrame ());
+										int[] tmpRect = apdat_.GetBRectSeb (apdat_.resChip_.seb [chipModel.seb_], drawX + 30, drawY + apdat_.drawCounter_ / 10 % 2, mapchip.GetFrame ());
 										if (BririlinMath.CheckHitRect (0, VIEW_Y, VIEW_W, VIEW_H, tmpRect [0], tmpRect [1], tmpRect [2], tmpRect [3])) {
-											apdat_.InsertGameObject (0, 0 + 4, 0, mtx1 + 101, 119, 0, drawX + 30, drawY + apdat_.drawCounter_ / STATE_CATCH_ENLARGE % 2, addFlag2, 0, alpha);
+											apdat_.InsertGameObject (0, 0 + 4, 0, mtx1 + 101, 119, 0, drawX + 30, drawY + apdat_.drawCounter_ / 10 % 2, addFlag2, 0, alpha);
 										}
 									}
 								}
@@ -245,7 +245,7 @@ namespace form
 
 								int[] tRect2 = apdat_.GetBRectSeb (apdat_.resChip_.seb [chipModel.seb_], drawX, drawY, buildFrame);
 								if (BririlinMath.CheckHitRect (0, VIEW_Y, VIEW_W, VIEW_H, tRect2 [0], tRect2 [1], tRect2 [2], tRect2 [3])) {
-									apdat_.InsertGameObject (0, STATE_CATCH_ENLARGE, chipModel.id_ * 10000 + yi * DLGID_TESTLIMIT + xi, mtx1, chipModel.seb_, buildFrame, drawX, drawY, 0);
+									apdat_.InsertGameObject (0, 10, chipModel.id_ * 10000 + yi * DLGID_TESTLIMIT + xi, mtx1, chipModel.seb_, buildFrame, drawX, drawY, 0);
 								}
 							} else {
 								//注文中のブロック
@@ -260,8 +260,8 @@ namespace form
 										
 										int[] tmpRect = apdat_.GetBRectSeb (apdat_.resChip_.seb [chipModel.seb_], drawX, drawY, modelFrame);
 										if (BririlinMath.CheckHitRect (0, VIEW_Y, VIEW_W, VIEW_H, tmpRect [0], tmpRect [1], tmpRect [2], tmpRect [3])) {
-											apdat_.InsertGameObject (0, STATE_CATCH_ENLARGE, chipModel.id_ * 10000 + yi * DLGID_TESTLIMIT + xi, mtx1, chipModel.seb_, modelFrame, drawX, drawY, 0);
-											apdat_.InsertGameObject (0, STATE_CATCH_ENLARGE, chipModel.id_ * 10000 + yi * DLGID_TESTLIMIT + xi, mtx1 + 15 - 2, chipModel.seb_, 1, drawX, drawY, 0);
+											apdat_.InsertGameObject (0, 10, chipModel.id_ * 10000 + yi * DLGID_TESTLIMIT + xi, mtx1, chipModel.seb_, modelFrame, drawX, drawY, 0);
+											apdat_.InsertGameObject (0, 10, chipModel.id_ * 10000 + yi * DLGID_TESTLIMIT + xi, mtx1 + 15 - 2, chipModel.seb_, 1, drawX, drawY, 0);
 										}
 										continue;
 									}
@@ -271,7 +271,7 @@ namespace form
 									Seb resCnis = null;
 									int[] sbrect_cnis = null;
 									int frame_cnis = mapchip.GetFrame ();
-									if (chipModel.type_ == 6 || chipModel.type_ == 9 || chipModel.type_ == STATE_CATCH_ENLARGE) { //畑の種や木の実
+									if (chipModel.type_ == 6 || chipModel.type_ == 9 || chipModel.type_ == 10) { //畑の種や木の実
 										if (building != null && building.humans_.Size () > 0) {
 											Human human = (Human)building.humans_.FirstElement ();
 											if (human.state_ == 2) {
@@ -280,7 +280,7 @@ namespace form
 										}
 									} else if (chipModel.type_ == 7) { //花瓶
 										frame_cnis = apdat_.drawCounter_ % 20;
-									} else if (chipModel.type_ == STATE_CONTEST_SELECT) {
+									} else if (chipModel.type_ == 12) {
 										if (building != null && building.humans_.Size () > 0) {
 											Human human = (Human)building.humans_.FirstElement ();
 											frame_cnis = human.frame_ % apdat_.resChip_.seb [76].GetMaxFrame ();
@@ -365,7 +365,7 @@ namespace form
 												if (model2.type_ == 9) {	//どんぐりのき
 													apdat_.InsertGameObject (0, 0 + 2, model2.id_ * 10000 + yi * DLGID_TESTLIMIT + xi, mtx2, seb, frame_cnis, drawXNoBuilding, drawYNoBuilding, addFlag2, -1, alpha);
 													apdat_.InsertGameObject (0, 0 + 16, model2.id_ * 10000 + yi * DLGID_TESTLIMIT + xi, mtx2 + 2, 67, frame_cnis, drawXNoBuilding, drawYNoBuilding, addFlag2, -1, alpha);
-												} else if (model2.type_ == STATE_CATCH_ENLARGE) { //はちみつ工場
+												} else if (model2.type_ == 10) { //はちみつ工場
 													apdat_.InsertGameObject (0, 0 + 2, model2.id_ * 10000 + yi * DLGID_TESTLIMIT + xi, mtx2, seb, frame_cnis, drawXNoBuilding, drawYNoBuilding, addFlag2, -1, alpha);
 													int modelType = 83;
 													if (apdat_.GetSeason () == 3) {
@@ -374,11 +374,11 @@ namespace form
 													apdat_.InsertGameObject (0, 0 + 16, model2.id_ * 10000 + yi * DLGID_TESTLIMIT + xi, mtx2 + 1, modelType, frame_cnis, drawXNoBuilding, drawYNoBuilding, addFlag2, -1, alpha);
 												} else if (model2.type_ == 6) { //畑
 													apdat_.InsertGameObject (0, 0 + 2, model2.id_ * 10000 + yi * DLGID_TESTLIMIT + xi, mtx2, seb, frame_cnis, drawXNoBuilding, drawYNoBuilding, addFlag2, -1, alpha);
-												} else if (model2.type_ == STATE_CONTEST_SELECT) {
+												} else if (model2.type_ == 12) {
 													if (building != null && building.humans_.Size () > 0) {
 														apdat_.InsertGameObject (0, 0 + 16, model2.id_ * 10000 + yi * DLGID_TESTLIMIT + xi, mtx2 + 1, 76, frame_cnis, drawXNoBuilding, drawYNoBuilding, addFlag2, -1, alpha);
 													}
-												} else if (model2.type_ == STATE_CATCH_EXPLORATION_EXPLAIN) {
+												} else if (model2.type_ == 11) {
 													apdat_.InsertGameObject (0, 0 + 16, model2.id_ * 10000 + yi * DLGID_TESTLIMIT + xi, mtx2 + 1, 86, apdat_.drawCounter_ % 60, drawXNoBuilding, drawYNoBuilding, addFlag2, -1, alpha);
 												} else if (chipModel.type_ == 15) {
 													apdat_.InsertGameObject (0, 0 + 2, model2.id_ * 10000 + yi * DLGID_TESTLIMIT + xi, mtx2, seb, frame_cnis, drawXNoBuilding, drawYNoBuilding, addFlag2, -1, alpha);
@@ -446,7 +446,7 @@ namespace form
 																} else {
 																	itemEffectFrame = 3;
 																}
-																apdat_.InsertGameObject (0, 4, 0, mtx2 + DLGID_TESTLIMIT, 0x65, itemEffectFrame, drawXNoBuilding + 8, drawYNoBuilding + apdat_.drawCounter_ / STATE_CATCH_ENLARGE % 2, addFlag2, 0, alpha);
+																apdat_.InsertGameObject (0, 4, 0, mtx2 + DLGID_TESTLIMIT, 0x65, itemEffectFrame, drawXNoBuilding + 8, drawYNoBuilding + apdat_.drawCounter_ / 10 % 2, addFlag2, 0, alpha);
 															}
 														}
 													}
@@ -522,7 +522,7 @@ namespace form
 														if (building != null && BitUtil.Check (building.flag_, 2)) {
 															xm = drawXNoBuilding + 15;
 														}
-														ym = drawYNoBuilding + 15 + 7 - 2 - 26 + draw_ / STATE_CATCH_ENLARGE % 2;
+														ym = drawYNoBuilding + 15 + 7 - 2 - 26 + draw_ / 10 % 2;
 														resCnis = apdat_.resCom_.seb [40];
 														sbrect_cnis = apdat_.GetBRectSeb (resCnis, xm, ym, 0);
 														if (0 <= sbrect_cnis [0] + sbrect_cnis [2] && VIEW_Y <= sbrect_cnis [1] + sbrect_cnis [3] && 0 + VIEW_W >= sbrect_cnis [0] && VIEW_Y + VIEW_H >= sbrect_cnis [1]) {
@@ -634,14 +634,14 @@ namespace form
 									apdat_.InsertGameObject (0, 0 + 3, 0, abs + 60, 27, minusFrame, xi, yi, 0, 0);
 								} else if (buildEffectType == 2 && dy != -1) {
 									apdat_.InsertGameObject (0, 0 + 3, 0, abs + 60, 37, buildEffectFrame, xi, yi, 0);
-								} else if (buildEffectType == STATE_CONTEST_SELECT && dy != -1) {
-									apdat_.InsertGameObject (0, 0 + 4, 0, abs + 60, 53, 0, xi + 30, yi - 7 + draw_ / STATE_CATCH_ENLARGE % 2, 0);
+								} else if (buildEffectType == 12 && dy != -1) {
+									apdat_.InsertGameObject (0, 0 + 4, 0, abs + 60, 53, 0, xi + 30, yi - 7 + draw_ / 10 % 2, 0);
 								} else if (buildEffectType == 3 && dy != -1) {
-									if (buildEffectFrame < STATE_CATCH_ENLARGE) {
-										apdat_.InsertGameObject (0, 0 + 4, 0, abs + 60, 118, 2, xi + 30 - 7, yi + STATE_CATCH_ENLARGE - buildEffectFrame * 2, 0);
+									if (buildEffectFrame < 10) {
+										apdat_.InsertGameObject (0, 0 + 4, 0, abs + 60, 118, 2, xi + 30 - 7, yi + 10 - buildEffectFrame * 2, 0);
 									} else if (buildEffectFrame < BOTTOM_INFO_BAR) {
-										int bf3 = buildEffectFrame - STATE_CATCH_ENLARGE;
-										apdat_.InsertGameObject (0, 0 + 4, 0, abs + 60, 60, bf3, xi + 30, yi - STATE_CATCH_ENLARGE, 0);
+										int bf3 = buildEffectFrame - 10;
+										apdat_.InsertGameObject (0, 0 + 4, 0, abs + 60, 60, bf3, xi + 30, yi - 10, 0);
 									} else {
 										apdat_.InsertGameObject (0, 0 + 0, 0, abs + 60, 79, 87, xi + 30, yi + 29 + h, 0);
 									}
@@ -678,7 +678,7 @@ namespace form
 									apdat_.InsertGameObject (0, 0 + 4, 0, abs + 60, 72, mpType, xi + 30, y3, 0);
 								} else if (buildEffectType == 6) {
 									//体力表示
-									int mpType = STATE_DESTRUCT_MOUNTAIN;
+									int mpType = 14;
 									if (dy < 0) {
 										mpType = 4;
 									}
@@ -704,7 +704,7 @@ namespace form
 									}
 
 									apdat_.InsertGameObject (0, 0 + 21, 0, abs + 60, dy, 0, xi + 30, y3, 0);
-								} else if (buildEffectType == STATE_CATCH_EXPLORATION_OK) {
+								} else if (buildEffectType == 13) {
 									//フードポイント表示
 									int y3 = 0;
 									if (dy > 0) {
@@ -716,7 +716,7 @@ namespace form
 									}
 
 									apdat_.InsertGameObject (0, 0 + 19, 0, abs + 60, dy, 0, xi + 30, y3, 0);
-								} else if (buildEffectType == STATE_DESTRUCT_MOUNTAIN) {
+								} else if (buildEffectType == 14) {
 									//エネルギー表示
 									int y3 = 0;
 									if (dy > 0) {
@@ -776,7 +776,7 @@ namespace form
 									}
 									
 									apdat_.InsertGameObject (0, BOTTOM_INFO_BAR, 0, abs + 60, dy, 0, xi + 30, y3, 0);
-								} else if (buildEffectType == STATE_CATCH_EXPLORATION_EXPLAIN) {
+								} else if (buildEffectType == 11) {
 									apdat_.InsertGameObject (0, 0 + 3, 0, abs + 60, 39, buildEffectFrame, xi + 30, yi - 20, 0);
 								} else if (buildEffectType == BOTTOM_INFO_BAR) {
 									int y3 = 0;
@@ -845,21 +845,21 @@ namespace form
 						
 						//アドパラエフェクト
 						if (human.fukidashiNo_ == -1 && human.addParameterWait_ <= 0 && human.addParameterFrame_ > 0) {
-							tmpRect = apdat_.GetBRectSeb (apdat_.resCom_.seb [116], drawX + chipOffsetX, drawY + chipOffsetY - STATE_CATCH_ENLARGE, 0);
-							if (BririlinMath.CheckHitRect (0, VIEW_Y, VIEW_W, VIEW_H, tmpRect [0] - STATE_CATCH_ENLARGE, tmpRect [1], tmpRect [2] + 20, tmpRect [3])) {
+							tmpRect = apdat_.GetBRectSeb (apdat_.resCom_.seb [116], drawX + chipOffsetX, drawY + chipOffsetY - 10, 0);
+							if (BririlinMath.CheckHitRect (0, VIEW_Y, VIEW_W, VIEW_H, tmpRect [0] - 10, tmpRect [1], tmpRect [2] + 20, tmpRect [3])) {
 								if (human.addParameterType_ == 3) {
 									//結婚マーク
-									apdat_.InsertGameObject (0, 0 + 9, i, mtx1 + 60 + 1, 0, human.addParameterType_, drawX + chipOffsetX, drawY + chipOffsetY - STATE_CATCH_ENLARGE, 0);
+									apdat_.InsertGameObject (0, 0 + 9, i, mtx1 + 60 + 1, 0, human.addParameterType_, drawX + chipOffsetX, drawY + chipOffsetY - 10, 0);
 								} else if (human.addParameterType_ == 4) {
 									//出産
 									apdat_.InsertGameObject (0, 0 + 4, i, mtx1 + 60 + 1, 102, 0, drawX + chipOffsetX + 20 - 50, drawY + chipOffsetY - 51 + apdat_.drawCounter_ / 4 % 2, 0);
-									apdat_.InsertGameObject (0, STATE_CATCH_EXPLORATION_EXPLAIN, i, mtx1 + 60 + 3, 0, human.addParameterType_, drawX + chipOffsetX, drawY + chipOffsetY - STATE_CATCH_ENLARGE, 0);
+									apdat_.InsertGameObject (0, 11, i, mtx1 + 60 + 3, 0, human.addParameterType_, drawX + chipOffsetX, drawY + chipOffsetY - 10, 0);
 								} else if (human.addParameterType_ == 6) {
 									//お酒
-									apdat_.InsertGameObject (0, VIEW_Y, i, mtx1 + 60 + 1, 0, human.addParameterType_, drawX + chipOffsetX, drawY + chipOffsetY - STATE_CATCH_ENLARGE, 0);
-									apdat_.InsertGameObject (0, 0 + 4, i, mtx1 + 60 + 2, 73, human.addParameterFrame_, drawX + chipOffsetX, drawY + chipOffsetY - STATE_CATCH_ENLARGE - 28, 0);
+									apdat_.InsertGameObject (0, VIEW_Y, i, mtx1 + 60 + 1, 0, human.addParameterType_, drawX + chipOffsetX, drawY + chipOffsetY - 10, 0);
+									apdat_.InsertGameObject (0, 0 + 4, i, mtx1 + 60 + 2, 73, human.addParameterFrame_, drawX + chipOffsetX, drawY + chipOffsetY - 10 - 28, 0);
 								} else {
-									apdat_.InsertGameObject (0, 0 + 6, i, mtx1 + 60 + 1, 0, human.addParameterType_, drawX + chipOffsetX, drawY + chipOffsetY - STATE_CATCH_ENLARGE, 0);
+									apdat_.InsertGameObject (0, 0 + 6, i, mtx1 + 60 + 1, 0, human.addParameterType_, drawX + chipOffsetX, drawY + chipOffsetY - 10, 0);
 								}
 							}
 						}
@@ -899,27 +899,27 @@ namespace form
 							
 							if (buildEffectType == 0) {
 								//用途
-								int dy = yi - STATE_DESTRUCT_MOUNTAIN - Graph.Easing (0, STATE_CATCH_ENLARGE, VIEW_Y, index, 80);
-								apdat_.InsertGameObject (0, STATE_CONTEST_SELECT, blockIndex, abs + 60, type, 0, xi + 30, dy, 0);
+								int dy = yi - 14 - Graph.Easing (0, 10, VIEW_Y, index, 80);
+								apdat_.InsertGameObject (0, 12, blockIndex, abs + 60, type, 0, xi + 30, dy, 0);
 							} else if (buildEffectType == 1) {
 								//効果
-								int dy = yi - STATE_DESTRUCT_MOUNTAIN - Graph.Easing (0, STATE_CATCH_ENLARGE, VIEW_Y, index, 80);
-								apdat_.InsertGameObject (0, STATE_CONTEST_SELECT, blockIndex, abs + 60, type, 1, xi + 30, dy, 0);
+								int dy = yi - 14 - Graph.Easing (0, 10, VIEW_Y, index, 80);
+								apdat_.InsertGameObject (0, 12, blockIndex, abs + 60, type, 1, xi + 30, dy, 0);
 							} else if (buildEffectType == 2) {
 								//品時期
-								int dy = yi - STATE_DESTRUCT_MOUNTAIN - Graph.Easing (0, STATE_CATCH_ENLARGE, VIEW_Y, index, 80);
-								apdat_.InsertGameObject (0, STATE_CONTEST_SELECT, blockIndex, abs + 60, type, 2, xi + 30, dy, 0);
+								int dy = yi - 14 - Graph.Easing (0, 10, VIEW_Y, index, 80);
+								apdat_.InsertGameObject (0, 12, blockIndex, abs + 60, type, 2, xi + 30, dy, 0);
 							} else if (buildEffectType == 3) {
 								//品ランク
-								int dy = yi - STATE_DESTRUCT_MOUNTAIN - Graph.Easing (0, STATE_CATCH_ENLARGE, VIEW_Y, index, 80);
-								apdat_.InsertGameObject (0, STATE_CONTEST_SELECT, blockIndex, abs + 60, type, 3, xi + 30, dy, 0);
+								int dy = yi - 14 - Graph.Easing (0, 10, VIEW_Y, index, 80);
+								apdat_.InsertGameObject (0, 12, blockIndex, abs + 60, type, 3, xi + 30, dy, 0);
 							} else if (buildEffectType == 4) {
 								//収穫
-								apdat_.InsertGameObject (0, STATE_CATCH_EXPLORATION_OK, blockIndex, abs + 60, type, 0, xi + 30, yi - 32, 0);
+								apdat_.InsertGameObject (0, 13, blockIndex, abs + 60, type, 0, xi + 30, yi - 32, 0);
 							} else if (buildEffectType == 5) {
 								//育成時間
-								int dy = yi - STATE_DESTRUCT_MOUNTAIN - Graph.Easing (0, STATE_CATCH_ENLARGE, VIEW_Y, index, 80);
-								apdat_.InsertGameObject (0, STATE_DESTRUCT_MOUNTAIN, blockIndex, abs + 60, type, 0, xi + 30, dy, 0);
+								int dy = yi - 14 - Graph.Easing (0, 10, VIEW_Y, index, 80);
+								apdat_.InsertGameObject (0, 14, blockIndex, abs + 60, type, 0, xi + 30, dy, 0);
 							} else if (buildEffectType == 7) {
 								apdat_.InsertGameObject (0, 0 + 24, blockIndex, abs + 60, type, index, xi + 30, yi - 32, 0);
 							} else if (buildEffectType == 8) {
@@ -971,7 +971,7 @@ namespace form
 						int cfc = apdat_.haveChipModels_ [buildNo_];
 						if (cmfc.Check (0x040)) {
 							//cfcを表示
-							apdat_.DrawNumImage (g, 4, ":" + cfc, rx + 60 + STATE_CATCH_EXPLORATION_EXPLAIN, ry - STATE_DESTRUCT_MOUNTAIN, 0, 4);
+							apdat_.DrawNumImage (g, 4, ":" + cfc, rx + 60 + 11, ry - 14, 0, 4);
 						}
 					}
 					
@@ -1069,7 +1069,7 @@ namespace form
 							int drawX = mc2.drawX_ + chipOffsetX;
 							int drawY = mc2.drawY_ + chipOffsetY - mc2.GetHeight ();
 							int[] tmpRect = apdat_.GetBRectSeb (apdat_.resChip_.seb [cm.seb_], drawX, drawY, 0);
-							if (BririlinMath.CheckHitRect (0 - 30, STATE_CATCH_ENLARGE, VIEW_W + 30, VIEW_H + 15, tmpRect [0], tmpRect [1], tmpRect [2], tmpRect [3])) {
+							if (BririlinMath.CheckHitRect (0 - 30, 10, VIEW_W + 30, VIEW_H + 15, tmpRect [0], tmpRect [1], tmpRect [2], tmpRect [3])) {
 								int range = 0;
 								int frame = 3;
 								if (cm.type_ == 19) {
@@ -1130,7 +1130,7 @@ namespace form
 							}
 							//廊下描画
 							if (state_ == STATE_DESTRUCT_MOUNTAIN) {
-								apdat_.resCom_.seb [STATE_CATCH_EXPLORATION_EXPLAIN].DrawFrame (g, mc.drawX_ + chipOffsetX, mc.drawY_ + chipOffsetY - mc.GetHeight (), apdat_.resCom_.img, frame_ / 4 % 2, -1);
+								apdat_.resCom_.seb [11].DrawFrame (g, mc.drawX_ + chipOffsetX, mc.drawY_ + chipOffsetY - mc.GetHeight (), apdat_.resCom_.img, frame_ / 4 % 2, -1);
 							}
 						}
 					} else if (buildMode && state_ == STATE_CONTEST_SELECT) {
@@ -1167,7 +1167,7 @@ namespace form
 						errLine_ = 980;
 						if (mc != null) {
 							//ビルド中はカーソル座標が光る
-							if (constructBlinkWait_ >= STATE_CATCH_ENLARGE) {
+							if (constructBlinkWait_ >= 10) {
 								int ix = pos [0];
 								int iy = pos [1];
 								MapChip mapchip = apdat_.map_.mapchips_ [iy] [ix];
@@ -1234,7 +1234,7 @@ namespace form
 										//色が水色の場合は建築可能範囲
 										//色が赤い場合は建築不可能範囲
 										if (buildPermissions_ [cy] [cx]) {
-											apdat_.DrawSelectChipSeb (g, tmp.drawX_ + chipOffsetX, tmp.drawY_ + chipOffsetY - tmp.GetHeight (), apdat_.resCom_, STATE_CATCH_EXPLORATION_EXPLAIN, frame_ / 4 % 2, cm.GetWidthNum (), cm.GetHeightNum ());
+											apdat_.DrawSelectChipSeb (g, tmp.drawX_ + chipOffsetX, tmp.drawY_ + chipOffsetY - tmp.GetHeight (), apdat_.resCom_, 11, frame_ / 4 % 2, cm.GetWidthNum (), cm.GetHeightNum ());
 										}
 									} else if (tmp.hidden_ == -1) {
 										errLine_ = 998;
@@ -1244,9 +1244,9 @@ namespace form
 								}
 								//bmainフレーム
 								if (state_ == 2) {
-									apdat_.resCom_.seb [STATE_CATCH_EXPLORATION_EXPLAIN].DrawFrame (g, mc.drawX_ + chipOffsetX, mc.drawY_ + chipOffsetY - mc.GetHeight (), apdat_.resCom_.img, frame_ / 4 % 2, -1);
+									apdat_.resCom_.seb [11].DrawFrame (g, mc.drawX_ + chipOffsetX, mc.drawY_ + chipOffsetY - mc.GetHeight (), apdat_.resCom_.img, frame_ / 4 % 2, -1);
 								} else if (state_ == 5) {
-									apdat_.resGame_.seb [STATE_CATCH_EXPLORATION_OK].DrawFrame (g, tmp.drawX_ + chipOffsetX, tmp.drawY_ + chipOffsetY - tmp.GetHeight (), apdat_.resGame_.img, 0, -1);
+									apdat_.resGame_.seb [13].DrawFrame (g, tmp.drawX_ + chipOffsetX, tmp.drawY_ + chipOffsetY - tmp.GetHeight (), apdat_.resGame_.img, 0, -1);
 
 								}
 							}
@@ -1299,7 +1299,7 @@ namespace form
 									f3.SetSize (8, true);
 									g.SetFont (f3);
 									g.SetColor (0xFF, 0xFB, 0x9A);
-									g.DrawStringBold ("剩余", apdat_.save_.ints [4] + chipOffsetX + STATE_CONTEST_SELECT, apdat_.save_.ints [5] + chipOffsetY - 50 + 1, Graphics.GetColorOfRGB (0x5B, 0x44, 0x34));
+									g.DrawStringBold ("剩余", apdat_.save_.ints [4] + chipOffsetX + 12, apdat_.save_.ints [5] + chipOffsetY - 50 + 1, Graphics.GetColorOfRGB (0x5B, 0x44, 0x34));
 									f3.SetSize (ffs, true);
 									g.SetFont (f3);
 									f3.Dispose ();
@@ -1309,12 +1309,12 @@ namespace form
 									f3.SetSize (8, true);
 									g.SetFont (f3);
 									g.SetColor (0xFF, 0xFB, 0x9A);
-									g.DrawStringBold ("剩餘", apdat_.save_.ints [4] + chipOffsetX + STATE_CONTEST_SELECT, apdat_.save_.ints [5] + chipOffsetY - 50 + 1, Graphics.GetColorOfRGB (0x5B, 0x44, 0x34));
+									g.DrawStringBold ("剩餘", apdat_.save_.ints [4] + chipOffsetX + 12, apdat_.save_.ints [5] + chipOffsetY - 50 + 1, Graphics.GetColorOfRGB (0x5B, 0x44, 0x34));
 									f3.SetSize (ffs, true);
 									g.SetFont (f3);
 									f3.Dispose ();
 								} else {
-									apdat_.resCom_.seb [54].DrawFrame (g, apdat_.save_.ints [4] + chipOffsetX + STATE_CONTEST_SELECT + (language ? 0 : 18), apdat_.save_.ints [5] + chipOffsetY - 50, apdat_.resCom_.img, 0, -1);
+									apdat_.resCom_.seb [54].DrawFrame (g, apdat_.save_.ints [4] + chipOffsetX + 12 + (language ? 0 : 18), apdat_.save_.ints [5] + chipOffsetY - 50, apdat_.resCom_.img, 0, -1);
 								}
 
 								int extra = 0;

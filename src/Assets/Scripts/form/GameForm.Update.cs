@@ -90,7 +90,7 @@ namespace form {
 				// 移動先座標を求める
 				if (catchHuman_ != null) {
 					x = (int) catchHuman_.x_;
-					y = (int) catchHuman_.y_ - STATE_CATCH_ENLARGE - catchHuman_.h_;
+					y = (int) catchHuman_.y_ - 10 - catchHuman_.h_;
 				} else {
 					x = catchMapChip_.drawX_ + 30;
 					y = catchMapChip_.drawY_ + 15;
@@ -154,7 +154,7 @@ namespace form {
 					if (apdat_.save_.ints[2] == 3) {
 						// デコポン後
 						// 次コンテストの季節が変わるなら1ヶ月にする
-						int nextContest = (apdat_.save_.ints[1] + 1 + STATE_CONTEST_SELECT) % STATE_CONTEST_SELECT;
+						int nextContest = (apdat_.save_.ints[1] + 1 + 12) % 12;
 						if (apdat_.GetSeason() != apdat_.GetSeason(nextContest)) {
 							if (hour >= 18) {
 								apdat_.save_.ints[50]++;
@@ -177,7 +177,7 @@ namespace form {
 				// 移動先座標を求める
 				if (catchHuman_ != null) {
 					x = (int) catchHuman_.x_;
-					y = (int) catchHuman_.y_ - STATE_CATCH_ENLARGE - catchHuman_.h_;
+					y = (int) catchHuman_.y_ - 10 - catchHuman_.h_;
 				} else {
 					x = catchMapChip_.drawX_ + 30;
 					y = catchMapChip_.drawY_ + 15;
@@ -279,7 +279,7 @@ namespace form {
 				//無料版の年数制限
 				if (Config.TRIAL_VERSION) {
 					int beforePeriod = apdat_.save_.ints[2];
-					if (((apdat_.save_.ints[0] >= 1 && apdat_.save_.ints[1] >= STATE_CATCH_EXPLORATION_EXPLAIN && beforePeriod >= 3 && hour >= 23)
+					if (((apdat_.save_.ints[0] >= 1 && apdat_.save_.ints[1] >= 11 && beforePeriod >= 3 && hour >= 23)
 						|| (apdat_.save_.ints[0] >= 2))) {
 						Push(SubForm.MakeTalkForm(0, LT("おつかれさまでした。\nここでLite版は終了となります"), null));
 						Push(SubForm.MakeTalkForm(0, LT("なお製品版では年数制限なく心ゆくまでゲームが遊べ、素敵な農園を経営できます。"), null));
@@ -291,18 +291,18 @@ namespace form {
 				}
 								
 				// 観光地探し画面イベント
-				if (apdat_.save_.ints[17] < STATE_CATCH_ENLARGE && !apdat_.CheckAlreadyEvent(65)) {
+				if (apdat_.save_.ints[17] < 10 && !apdat_.CheckAlreadyEvent(65)) {
 					apdat_.ExecEvent(65, null, null);
 				}
 		
-				if (apdat_.save_.ints[STATE_CATCH_EXPLORATION_OK] == 0) {
+				if (apdat_.save_.ints[13] == 0) {
 					if (apdat_.save_.ints[0] == 15 && apdat_.save_.ints[1] >= 3 
 						|| apdat_.save_.ints[0] >= 16) {
-						apdat_.save_.ints[STATE_CATCH_EXPLORATION_OK] = 1;
-						apdat_.sysSave_.ints[STATE_CATCH_EXPLORATION_EXPLAIN] = 1;
+						apdat_.save_.ints[13] = 1;
+						apdat_.sysSave_.ints[11] = 1;
 						apdat_.SaveSystem();
 						apdat_.ExecEvent(401, apdat_.save_.strs[0] + "\t" + 16, null);
-						return Push(new SubForm(STATE_CATCH_EXPLORATION_EXPLAIN));
+						return Push(new SubForm(11));
 					}
 				}
 		
@@ -481,13 +481,13 @@ namespace form {
 				if (apdat_.improvement_ != null) {
 					apdat_.improvement_.Update();
 					Human human = apdat_.improvement_.human_;
-					if (apdat_.improvement_.state_ == STATE_CATCH_EXPLORATION_EXPLAIN) {
+					if (apdat_.improvement_.state_ == 11) {
 						//入力
 						if (human.state_ == 7) {
 							//選択状態になっている
 							apdat_.improvement_.ChangeState(9);
 						}
-					} else if (apdat_.improvement_.state_ == STATE_CONTEST_SELECT) {
+					} else if (apdat_.improvement_.state_ == 12) {
 						//改良終了
 						if (human.visit_ != null) {
 							human.visit_.humans_.RemoveElement(human);
@@ -1129,9 +1129,9 @@ namespace form {
 										}
 									}
 								
-									if (cropData.Check(32) && !apdat_.CheckAlreadyEvent(STATE_CATCH_EXPLORATION_OK)) {
+									if (cropData.Check(32) && !apdat_.CheckAlreadyEvent(13)) {
 										//植え付けイベント
-										apdat_.ExecEvent(STATE_CATCH_EXPLORATION_OK, null, null);
+										apdat_.ExecEvent(13, null, null);
 									}
 								}
 							}
@@ -1203,7 +1203,7 @@ namespace form {
 									MapChip toMapChip = changeChip_;
 									//何もないか、中央綿菓子工場なら強制的に移動させる
 									if (toModel == null || toModel.Check(2) || fromModel.id_ == 16 || toModel.id_ == 7) {
-										int price = fromModel.price_ / STATE_CATCH_ENLARGE;
+										int price = fromModel.price_ / 10;
 										if (apdat_.save_.lngs[0] < price) {
 											return Push(LT("お金が足りません"));
 										}
@@ -1411,10 +1411,10 @@ namespace form {
 				}
 			} else if (state_ == 9) {
 				errLine_ = 1000;
-				if (frame_ < STATE_CATCH_ENLARGE) {
+				if (frame_ < 10) {
 					//nop
 				} else {
-					if (frame_ == STATE_CATCH_ENLARGE) {
+					if (frame_ == 10) {
 						apdat_.map_.DestructHiddenArea2(enlargeId_);
 						apdat_.PlaySe(28);
 						ResetOffscreen();
