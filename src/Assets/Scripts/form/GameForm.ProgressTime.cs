@@ -612,7 +612,7 @@ namespace form
 					}
 					apdat_.cachePopular_ = apdat_.GetPopular();
 					apdat_.cacheAppeal_ = apdat_.GetAppeal();
-					Push( new SubForm( 30 ) );
+					Push( new SubForm( SubForm.TYPE_RANKING ) );
 				}
 				
 				errLine_ = 340;
@@ -1148,7 +1148,7 @@ namespace form
 					
 					if( character.employMonthCount_ >= 24 )
 					{
-						SubForm form = new SubForm( 75 );
+						SubForm form = new SubForm( SubForm.TYPE_DESTOY_ROBOT );
 						form.human_ = human;
 						Push( form );
 					}

@@ -175,7 +175,7 @@ namespace form
 			}
 			if (this.apdat_.IsPushSoftLabel(7))
 			{
-				return this.Push(new SubForm(8));
+				return this.Push(new SubForm(SubForm.TYPE_SAVE));
 			}
 			for (int k = 0; k < num; k++)
 			{

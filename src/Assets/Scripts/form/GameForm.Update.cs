@@ -43,7 +43,7 @@ namespace form {
 				if (frameCount > 0) {
 					return true;
 				}
-				if (dialog_.type_ == VIEW_Y 
+				if (dialog_.type_ == SubForm.TYPE_BLOCK_INFO 
 					&& 	dialog_.result_ == 1) {
 					// マップがタッチされた
 					int[] loc = GetCurCellLocation();
@@ -191,7 +191,7 @@ namespace form {
 				if ((++catchFrame_) >= 6) {
 					if (state_ == 7) {
 						ChangeState(0);
-						SubForm form = new SubForm(27);
+						SubForm form = new SubForm(SubForm.TYPE_BUILD_INFO);
 						form.mapchip_ = catchMapChip_;
 						Push(form);
 						return true;
@@ -302,7 +302,7 @@ namespace form {
 						apdat_.sysSave_.ints[11] = 1;
 						apdat_.SaveSystem();
 						apdat_.ExecEvent(401, apdat_.save_.strs[0] + "\t" + 16, null);
-						return Push(new SubForm(11));
+						return Push(new SubForm(SubForm.TYPE_CLEARPOINT));
 					}
 				}
 		
@@ -419,7 +419,7 @@ namespace form {
 								apdat_.ExecEvent(80, null, null);
 							}
 							
-							SubForm form = new SubForm(33);
+							SubForm form = new SubForm(SubForm.TYPE_TOUR_RESULT);
 							Push(form);
 						}
 						if (apdat_.tourOperation_.frame_ >= 30) {
@@ -456,11 +456,11 @@ namespace form {
 						}
 						apdat_.ExecEvent(79, null, new int[]{human.id_});
 						apdat_.contestOperation_.ChangeState(2);
-						SubForm form = new SubForm(74);
+						SubForm form = new SubForm(SubForm.TYPE_CONTEST_PREPARE);
 						form.mapchip_ = apdat_.contestOperation_.block_.mapchip_;
 						form.contest_ = apdat_.contestOperation_.contest_;
 						Push(form);
-						form = new SubForm(72);
+						form = new SubForm(SubForm.TYPE_TO_CONTEST);
 						form.human_ = apdat_.contestOperation_.resident_;
 						form.contest_ = apdat_.contestOperation_.contest_;
 						Push(form);
@@ -506,7 +506,7 @@ namespace form {
 								}
 								apdat_.improvement_.crop_.imprCharaX_ = 0;
 								apdat_.improvement_.crop_.imprBgState_ = 0;
-								SubForm form = new SubForm(59);
+								SubForm form = new SubForm(SubForm.TYPE_CROP_POWER_UP);
 								form.crop_ = apdat_.improvement_.crop_;
 								Push(form);
 							}
@@ -658,7 +658,7 @@ namespace form {
 								// トラッキング中
 								if (focus_.type_ == 1) {
 									// お客さんですよ
-									SubForm form = new SubForm(41);
+									SubForm form = new SubForm(SubForm.TYPE_CUSTOMER_INFO);
 									form.chara_ = focus_.GetCharacter();
 									form.human_ = focus_;
 									form.ary1_ = new Vector();
@@ -669,7 +669,7 @@ namespace form {
 									if (focus_.type_ == 3 && BitUtil.Check(focus_.flag_, 512)) {
 										//nop
 									} else {
-										SubForm form = new SubForm(26);
+										SubForm form = new SubForm(SubForm.TYPE_RESIDENT_INFO);
 										form.human_ = focus_;
 										if (!apdat_.CheckAlreadyEvent(93)) {
 											apdat_.ExecEvent(93, null, null);
@@ -704,14 +704,14 @@ namespace form {
 										//未発見
 										apdat_.ExecEvent(124, null, null);
 									} else {
-										SubForm form = new SubForm(45);
+										SubForm form = new SubForm(SubForm.TYPE_HIDDEN_PLACE_INFO);
 										form.place_ = apdat_.placeData_[chip.hidden_];
 										return Push(form);
 									}
 								}
 							} else {
 								if (cm != null && chip.block_ != null) {
-									SubForm form = new SubForm(VIEW_Y);
+									SubForm form = new SubForm(SubForm.TYPE_BLOCK_INFO);
 									form.mapchip_ = chip;
 									return Push(form);
 								}
@@ -729,10 +729,10 @@ namespace form {
 										SubForm form;
 										if (building != null && building.resident_ != null && building.resident_.type_ == 0) {
 											//黒服
-											form = new SubForm(26);
+											form = new SubForm(SubForm.TYPE_RESIDENT_INFO);
 											form.human_ = building.resident_;
 										} else {
-											form = new SubForm(27);
+											form = new SubForm(SubForm.TYPE_BUILD_INFO);
 											form.mapchip_ = chip;
 										}
 										return Push(form);
@@ -769,7 +769,7 @@ namespace form {
 						}
 						if (block != null) {
 							//使用可能ブロックなら処理を渡す
-							dialog_ = new SubForm(VIEW_Y);
+							dialog_ = new SubForm(SubForm.TYPE_BLOCK_INFO);
 							dialog_.ary2_ = ary_;
 							dialog_.mapchip_ = tmpChip;
 							dialog_.value1_ = 1;
@@ -782,7 +782,7 @@ namespace form {
 						ChangeState(0);
 					} else if (apdat_.IsPushSoftLabel(24)) {
 						//コンテスト詳細ダイアログ
-						dialog_ = new SubForm(46);
+						dialog_ = new SubForm(SubForm.TYPE_BLOCK_GROUP_LIST);
 						if (apdat_.contestData_[contestId_].type_ == 1) {
 							dialog_.value2_ = 1;
 						} else if (apdat_.contestData_[contestId_].type_ == 2) {
@@ -1480,10 +1480,10 @@ namespace form {
 				if (apdat_.IsPushSoftLabel(8)) {
 					return Push(menu_);
 				} else if (apdat_.IsPushSoftLabel(7)) {
-					return Push(new SubForm(8));
+					return Push(new SubForm(SubForm.TYPE_SAVE));
 				} else if (apdat_.IsPushSoftLabel(VIEW_Y)) {
 					Vector v = apdat_.GetItemListGameForm();
-					SubForm form = new SubForm(18);
+					SubForm form = new SubForm(SubForm.TYPE_ITEM_LIST1);
 					form.list1_ = apdat_.IntegerVectorToIntAry(v);
 					form.value1_ = 1;
 					Push(form);

@@ -276,7 +276,7 @@ namespace form {
                 }
                 surface.GameView.AddTouch(2, TouchOption.Create(2));
             }
-            else if (type_ == 60) {
+            else if (type_ == TYPE_BIBLE) {
                 int bid = apdat_.save_.ints[28] + 1; //番号は１からとしている
                 BibleData bd = apdat_.bibleData_[bid];
                 int flag = 0;

@@ -18,7 +18,7 @@ namespace form
 			int x, y;
 			int left, top, bottom;
 
-			if (type_ == 17)
+			if (type_ == TYPE_REPORT)
 			{
 				if (page_ == 0 || page_ == 1)
 				{
@@ -160,7 +160,7 @@ namespace form
 					g.DrawString(YEN(value2_), box[WNDRET_BOX_RIGHT] - 10, y, 4);
 				}
 			}
-			else if (type_ == 16)
+			else if (type_ == TYPE_ZENTAI_INFO)
 			{
 				string name = apdat_.save_.strs[0];	// 農園の農場名
 				
@@ -654,7 +654,7 @@ namespace form
 					g.DrawString(tp, 120, y, 2);
 				}
 			}
-			else if (type_ == 18)
+			else if (type_ == TYPE_ITEM_LIST1)
 			{
 				// 使用する
 				
@@ -961,7 +961,7 @@ namespace form
 				             120,
 				             box[WNDRET_BOTTOM]+6, 2, AppData.COLOR_BLACK);
 			}
-			else if (type_ == 19)
+			else if (type_ == TYPE_FACILITY_GROUP_LIST)
 			{
 				string ss = LT("施設一覧");
 				
@@ -1052,7 +1052,7 @@ namespace form
 				g.DrawString(LF("10,,+1"), LT("タッチで詳細情報"),
 				             120, y, 2);
 			}
-			else if (type_ == 20)
+			else if (type_ == TYPE_FACILITY_LIST)
 			{
 				// 建築物の施設　名前| スタッフ
 				
@@ -1177,7 +1177,7 @@ namespace form
 				g.DrawString(LT("タッチで移動する"),
 				             120, y, 2);
 			}
-			else if (type_ == 21)
+			else if (type_ == TYPE_USE_ITEM_RESIDENT)
 			{
 				int flag = WNDFLAG_BOX;
 				
@@ -1426,7 +1426,7 @@ namespace form
 				
 				GameView.AddTouch(2, TouchOption.Create(2));
 			}
-			else if (type_ == 22)
+			else if (type_ == TYPE_NEW_BUILDING)
 			{
 				string ss = LT("新しい施設");
 				
@@ -1519,7 +1519,7 @@ namespace form
 				
 				GameView.AddTouch(2, TouchOption.Create(2));
 			}
-			else if (type_ == 23)
+			else if (type_ == TYPE_NEW_CUSTOMER)
 			{
 				string ss = LT("新しいお客さん");
 				

@@ -21,7 +21,7 @@ namespace form
 			int left;
 			int y;
 			int i;
-			if (type_ == 24)
+			if (type_ == TYPE_PUBLISH)
 			{
 						// 「回覧板が来た！！」
 						string title = LT("報告");
@@ -465,7 +465,7 @@ namespace form
 							}
 							g.DrawString(str2, 120, y, 2);
 						}
-						else if (type_ == 25)
+						else if (type_ == TYPE_BLOCK_INFO)
 						{
 							// 作物情報
 							game.Block block = mapchip_.block_;

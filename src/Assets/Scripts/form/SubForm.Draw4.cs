@@ -12,7 +12,7 @@ namespace form
 		private void _draw4(Graphics g)
 		{
 			int x, y;
-			if (type_ == 26)
+			if (type_ == TYPE_RESIDENT_INFO)
 			{
 				string title;
 				if (ary1_.Size() > 1)

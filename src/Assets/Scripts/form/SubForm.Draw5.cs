@@ -14,7 +14,7 @@ namespace form
 		{
 			bool isContest = (apdat_.save_.ints[10] != 0);
 			
-			if(type_ == 30)
+			if(type_ == TYPE_RANKING)
 			{
 				{
 					int cy = 0;

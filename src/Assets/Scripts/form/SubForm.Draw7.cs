@@ -254,7 +254,7 @@ namespace form
                 int[] array2 = base.DrawCommand(g, str2, 120, num2, 2, true, 10, true);
                 GameView.AddTouch(g, 2, array2[0], array2[1], array2[2], array2[3], 0, TouchOption.Create(2).Margin(40, 40, 40, 40));
             }
-            else if (this.type_ == 40)
+            else if (this.type_ == TYPE_CUSTOMER_LIST)
             {
                 string text2 = MyFormBase.LT("お客一覧");
                 int num23 = MyFormBase.WNDFLAG_BOX;
@@ -306,7 +306,7 @@ namespace form
                 num2 = base.GetBoxFooterY(array3[MyFormBase.WNDRET_BOX_BOTTOM]);
                 g.DrawString(MyFormBase.LT("タッチで詳細を見ます"), 120f, (float)num2, 2);
             }
-            else if (this.type_ == 41)
+            else if (this.type_ == TYPE_CUSTOMER_INFO)
             {
                 string text2;
                 if (this.ary1_.Size() > 1)
@@ -501,7 +501,7 @@ namespace form
                 g.SetColor(Graphics.GetColorOfRGB(32, 139, 128));
                 g.FillRect((float)num37, (float)(top + 170), 89f, 1f);
             }
-            else if (this.type_ == 42)
+            else if (this.type_ == TYPE_IMPROVEMENT_CATEGORY)
             {
                 int num47 = RACE_W;
                 int num48 = 116;

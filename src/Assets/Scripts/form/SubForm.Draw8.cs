@@ -11,7 +11,7 @@ namespace form
 			bool simpleView = (apdat_.save_.ints[10] != 0);
 			int x;
 			int y;
-			if (type_ == 44)
+			if (type_ == TYPE_USE_ITEM_CROP)
 			{
 				// 作物効果発動
 				string strName = crop_.GetName();

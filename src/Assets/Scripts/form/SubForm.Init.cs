@@ -31,7 +31,7 @@ namespace form
             int num = SubForm.configData_[type_][0];
             int num2 = SubForm.configData_[type_][1];
             base.SetSoftLabel(AppData.softLabels_[num], AppData.softLabels_[num2]);
-            if (type_ == 2)
+            if (type_ == TYPE_MAIN_MENU)
             {
                 menus_ = null;
                 AddMenu(10, 1);
@@ -57,7 +57,7 @@ namespace form
                     AddMenu(26, 1);
                 }
             }
-            else if (type_ == 4)
+            else if (type_ == TYPE_SYSTEM_MENU)
             {
                 AddMenu(1, 1);
                 AddMenu(2, 1);
@@ -68,7 +68,7 @@ namespace form
             }
             else
             {
-                if (type_ == 14)
+                if (type_ == TYPE_ACTION_MENU)
                 {
                     if (BitUtil.Check(this.apdat_.save_.ints[6], 2048))
                     {
@@ -80,7 +80,7 @@ namespace form
                         this.AddMenu(18, 1);
                     }
                 }
-                else if (type_ == 3)
+                else if (type_ == TYPE_INFO_MENU)
                 {
                     AddMenu(13, 1);
                     AddMenu(23, 1);
@@ -93,7 +93,7 @@ namespace form
                 }
                 else
                 {
-                    if (type_ == 7)
+                    if (type_ == TYPE_MANUAL)
                     {
                         textLay_ = new bririlin.unity.ui.TextLayout();
                         if (!MyFormBase.Jp())
@@ -149,11 +149,11 @@ namespace form
                         eventIds_ = new int[] { 14 };
                         SetEvent(0);
                     }
-                    else if (type_ == 8)
+                    else if (type_ == TYPE_SAVE)
                     {
                         InitDialog(MyFormBase.LT("ゲームセーブ中"), string.Empty);
                     }
-                    else if (type_ == 11)
+                    else if (type_ == TYPE_CLEARPOINT)
                     {
                         ary1_ = new java.util.Vector();
                         int num3;
@@ -173,12 +173,12 @@ namespace form
                         ary1_.AddElement(new long[] { 1L, apdat_.save_.lngs[4], apdat_.save_.lngs[4] / 100L });
                         ary1_.AddElement(new long[] { 3L, apdat_.save_.lngs[0], apdat_.save_.lngs[0] / 1000L });
                     }
-                    else if (type_ == 5)
+                    else if (type_ == TYPE_EVENT)
                     {
                         resEvents_ = new bririlin.unity.ui.ResourceManager[16];
                         SetEvent(0);
                     }
-                    else if (type_ == 13)
+                    else if (type_ == TYPE_SAVE_MENU)
                     {
                         AddMenu(6, 1);
                         AddMenu(7, 1);
@@ -188,7 +188,7 @@ namespace form
             }
             Vector[] array;
             Vector[] array2;
-            if (type_ == 15)
+            if (type_ == TYPE_BUILD)
             {
                 array = new java.util.Vector[3];
                 array2 = new java.util.Vector[3];
@@ -285,7 +285,7 @@ namespace form
                 buildList_[0][2] = new int[] { -2 };
                 buildCategory_ = 0;
             }
-            else if (type_ == 17)
+            else if (type_ == TYPE_REPORT)
             {
                 int[] array3 = new int[apdat_.chipModels_.Length];
                 for (int m = 0; m < apdat_.chipModels_.Length; m++)
@@ -338,7 +338,7 @@ namespace form
                     }
                 }
             }
-            else if (type_ == 19)
+            else if (type_ == TYPE_FACILITY_GROUP_LIST)
             {
                 if (value1_ != 0)
                 {
@@ -349,7 +349,7 @@ namespace form
                     ary1_ = apdat_.GetAllBuildingList();
                 }
             }
-            else if (type_ == 20)
+            else if (type_ == TYPE_FACILITY_LIST)
             {
                 ary1_ = new java.util.Vector();
                 int j;
@@ -373,7 +373,7 @@ namespace form
                     }
                 }
             }
-            else if (type_ == 18)
+            else if (type_ == TYPE_ITEM_LIST1)
             {
                 if (human_ != null)
                 {
@@ -458,7 +458,7 @@ namespace form
                     }
                 }
             }
-            else if (type_ == 21)
+            else if (type_ == TYPE_USE_ITEM_RESIDENT)
             {
                 list2_ = new int[list1_.Length];
                 int num9 = 36;
@@ -487,7 +487,7 @@ namespace form
                     this.apdat_.save_.ints[46] = 0;
                 }
             }
-            else if (type_ == 22)
+            else if (type_ == TYPE_NEW_BUILDING)
             {
                 resEvents_ = new bririlin.unity.ui.ResourceManager[16];
                 eventIds_ = new int[] { 10 };

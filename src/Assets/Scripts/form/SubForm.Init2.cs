@@ -15,7 +15,7 @@ using form;
 namespace form {
         public partial class SubForm : MyFormBase {
  		public bool Init2() {
-			if (type_ == 23) {
+			if (type_ == TYPE_NEW_CUSTOMER) {
 				resEvents_ = new ResourceManager[16];
 				eventIds_ = new int[] { 10 };
 				SetEvent(0);
@@ -25,7 +25,7 @@ namespace form {
 				eventIds_ = new int[] { 15 };
 				SetEvent(0);
 				jingle_ = 9;
-			} else if (type_ == 44) {
+			} else if (type_ == TYPE_USE_ITEM_CROP) {
 				qlist1_ = JTool.MakeArray<int[][]>(2, 2);
 				qlist1_[0][0] = list1_[0];
 				qlist1_[0][1] = list1_[1];
@@ -71,8 +71,8 @@ namespace form {
 				value3_ = yy + 10;
 
 				value4_ = apdat_.GetCropRank(crop_, crop_.GetTaste());
-			} else if (type_ == 24) {
-			} else if (type_ == 16) {
+			} else if (type_ == TYPE_PUBLISH) {
+			} else if (type_ == TYPE_ZENTAI_INFO) {
 				int[] ids = new int[apdat_.chipModels_.Length];
 				for (int i = 0; i < apdat_.chipModels_.Length; i++) {
 					if (apdat_.chipModels_[i] == null || apdat_.map_.modelTable_[i] == 0 || apdat_.chipModels_[i].upkeep_ == 0)
@@ -94,9 +94,9 @@ namespace form {
 					ary1_.AddElement(apdat_.rankingCropData_[i]);
 				}
 				page_ = 0;
-			} else if (type_ == 25) {
+			} else if (type_ == TYPE_BLOCK_INFO) {
 				mapchip_.block_.flag_ = BitUtil.Off(mapchip_.block_.flag_,(int)BLOCK.RECRUITMENT);
-			} else if (type_ == 26) {
+			} else if (type_ == TYPE_RESIDENT_INFO) {
 				ary1_ = new Vector();
 				for (int i = 0;i < apdat_.humans_.Size();i++) {
 					Human h = (Human)(apdat_.humans_.ElementAt(i));
@@ -266,7 +266,7 @@ namespace form {
 						}
 					}
 				}
-			} else if (type_ == 30) {
+			} else if (type_ == TYPE_RANKING) {
 				ary1_ = new Vector();
 				list1_ = new int[4];
 				list2_ = new int[4];
@@ -545,9 +545,9 @@ namespace form {
 					page_ = 2;
 				}
 			} else if (type_ == TYPE_CROP_INFO) {
-			} else if (type_ == 40) {
+			} else if (type_ == TYPE_CUSTOMER_LIST) {
 				ary1_ = apdat_.GetFindCustomerList();
-			} else if (type_ == 41) {
+			} else if (type_ == TYPE_CUSTOMER_INFO) {
 			} else if (type_ == TYPE_SALES_REPORT) {
 				ary1_ = new Vector();
 				for (int i = 0; i < apdat_.cropData_.Length; i++) {
@@ -568,7 +568,7 @@ namespace form {
 					if (!f)
 						ary1_.AddElement(c);
 				}
-			} else if (type_ == 42) {
+			} else if (type_ == TYPE_IMPROVEMENT_CATEGORY) {
 			} else if (type_ == TYPE_IMPROVEMENT_CONFIG) {
 				ary1_ = apdat_.GetResidentList(false);
 				apdat_.save_.ints[(int)SAVEI._17] = AppData.Clamp(apdat_.save_.ints[(int)SAVEI._17] - value2_,0,int.MaxValue);

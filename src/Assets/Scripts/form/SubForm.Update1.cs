@@ -23,7 +23,7 @@ namespace form {
 			jingle_ = -1;
 			apdat_.resCom_.seb[0].Frame();
 			apdat_.resCom_.seb[1].Frame();
-			if (type_ == 1 || type_ == 12) {
+			if (type_ == TYPE_DIALOG || type_ == TYPE_NO_MYMENU) {
 				if (dialog_ != null) {
 					int result = dialog_.result_;
 					dialog_ = null;
@@ -35,13 +35,13 @@ namespace form {
 				} else if (canvas_.CheckKeyPulse(1048576) || (Config.DEBUG_CMD && canvas_.CheckKeyState(64))) {
 					result_ = select_;
 					formMan.Pop();
-					if (type_ == 12 && result_ == 0) {
+					if (type_ == TYPE_NO_MYMENU && result_ == 0) {
 						Canvas.OpenBrowser(GameDefines.URL_SITE);
 					}
 				} else if (apdat_.IsPushSoftLabel(3)) {
 					formMan.Pop();
 				}
-			} else if (type_ == 2) {
+			} else if (type_ == TYPE_MAIN_MENU) {
 				if (dialog_ != null) {
 					int dialogResult = dialog_.result_;
 					dialog_ = null;
@@ -58,7 +58,7 @@ namespace form {
 						if (!apdat_.CheckAlreadyEvent(40)) {
 							apdat_.ExecEvent(40, null, null);
 						}
-						Push(new SubForm(15));
+						Push(new SubForm(TYPE_BUILD));
 					} else {
 						SubForm subForm;
 						if (menuId == 24) {
@@ -74,20 +74,20 @@ namespace form {
 							subForm.ary1_ = investList;
 							Push(subForm);
 						} else if (menuId == 11) {
-							return Push(new SubForm(14, x_ + dx, y_ + 22 * select_ + 1));
+							return Push(new SubForm(TYPE_ACTION_MENU, x_ + dx, y_ + 22 * select_ + 1));
 						} else {
 							if (menuId == 12) {
-								return Push(new SubForm(3, x_ + dx, y_ + 22 * select_ + 1));
+								return Push(new SubForm(TYPE_INFO_MENU, x_ + dx, y_ + 22 * select_ + 1));
 							}
 							if (menuId == 0) {
-								return Push(new SubForm(4, x_ + dx, y_ + 22 * select_ + 1));
+								return Push(new SubForm(TYPE_SYSTEM_MENU, x_ + dx, y_ + 22 * select_ + 1));
 							}
 						}
 					}
 					return apdat_.RemoveAllMenuForms();
 				}
 				if (apdat_.IsPushSoftLabel(7)) {
-					return Push(new SubForm(8));
+					return Push(new SubForm(TYPE_SAVE));
 				}
 			}else if (type_ == TYPE_ITEM_MENU) {
 				if (dialog_ != null) {
@@ -107,7 +107,7 @@ namespace form {
 							apdat_.ExecEvent(29, null, null);
 							return true;
 						}
-						SubForm itemForm = new SubForm(18);
+						SubForm itemForm = new SubForm(TYPE_ITEM_LIST1);
 						itemForm.list1_ = apdat_.IntegerVectorToIntAry(itemListMenu);
 						Push(itemForm);
 					} else if (menuId == 20) {
@@ -119,7 +119,7 @@ namespace form {
 					}
 					return apdat_.RemoveAllMenuForms();
 				}
-			}else if (type_ == 14) {
+			}else if (type_ == TYPE_ACTION_MENU) {
 				if (dialog_ != null) {
 					if (dialog_.result_ == 0) {
 						Pop();
@@ -155,7 +155,7 @@ namespace form {
 					}
 					return apdat_.RemoveAllMenuForms();
 				}
-			}else if (type_ == 3) {
+			}else if (type_ == TYPE_INFO_MENU) {
 				if (dialog_ != null) {
 					if (dialog_.result_ == 0) {
 						Pop();
@@ -168,9 +168,9 @@ namespace form {
 					int menuId = menu[0];
 					int menuIndex = menu[1];
 					if (menuId == 13) {
-						Push(new SubForm(16));
+						Push(new SubForm(TYPE_ZENTAI_INFO));
 					} else if (menuId == 23) {
-						Push(new SubForm(19));
+						Push(new SubForm(TYPE_FACILITY_GROUP_LIST));
 					} else if (menuId == 14) {
 						Push(new SubForm(TYPE_RESIDENT_LIST));
 					} else if (menuId == 21) {
@@ -178,7 +178,7 @@ namespace form {
 						if (apdat_.save_.ints[28] >= apdat_.bibleData_.Length - bibleOffset) {
 							return Push(MakeDialog(LT("バイブルがありません")));
 						}
-						Push(new SubForm(60));
+						Push(new SubForm(TYPE_BIBLE));
 					} else if (menuId == 17) {
 						SubForm combinationForm = new SubForm(TYPE_COMBINATION_DETAIL);
 						combinationForm.value1_ = -1;
@@ -186,7 +186,7 @@ namespace form {
 					}
 					return apdat_.RemoveAllMenuForms();
 				}
-			}else if (type_ == 4) {
+			}else if (type_ == TYPE_SYSTEM_MENU) {
 				if (dialog_ != null) {
 					if (dialog_.result_ == 0) {
 						if (dialog_.dialogId_ == 99) {
@@ -207,11 +207,11 @@ namespace form {
 					int menuId = menu[0];
 					int menuIndex = menu[1];
 					if (menuId == 1) {
-						Push(new SubForm(8));
+						Push(new SubForm(TYPE_SAVE));
 					} else if (menuId == 2) {
-						Push(new SubForm(6));
+						Push(new SubForm(TYPE_CONFIG));
 					} else if (menuId == 3) {
-						Push(new SubForm(7));
+						Push(new SubForm(TYPE_MANUAL));
 					} else if (menuId == 4) {
 						if (Config.TRIAL_VERSION) {
 							return Push(MakeTalkForm(0, "ハイスコアは<br>正式版でご利用頂けます!!", null));
@@ -238,7 +238,7 @@ namespace form {
 					Canvas.OpenBrowser(GameDefines.URL_SITE);
 					return true;
 				}
-			}else if (type_ == 13) {
+			}else if (type_ == TYPE_SAVE_MENU) {
 				if (apdat_.resSound_.sound[0].GetState() == 3) {
 					apdat_.PlayBgm(1);
 				}
@@ -267,7 +267,7 @@ namespace form {
 						return Push(dialog_);
 					}
 				}
-			}else if (type_ == 0) {
+			}else if (type_ == TYPE_TALK) {
 				textLay_.Frame();
 				apdat_.resCom_.seb[8].Frame();
 				if (canvas_.CheckKeyPulse(1048576) || (Config.DEBUG_CMD && canvas_.CheckKeyState(64))) {
@@ -302,7 +302,7 @@ namespace form {
 						textLay_.Flush();
 					}
 				}
-			}else if (type_ == 5) {
+			}else if (type_ == TYPE_EVENT) {
 				if (Config.DEBUG_CMD && canvas_.CheckKeyState(64)) {
 					frame_ = 17;
 				}
@@ -324,7 +324,7 @@ namespace form {
 						}
 					}
 				}
-			}else if (type_ == 6) {
+			}else if (type_ == TYPE_CONFIG) {
 				frame_ = (frame_ + 1) % 20;
 				if (canvas_.CheckKeyRepeat(131072)) {
 					select_ = (select_ - 1 + CONFIG_NAMES.Length) % CONFIG_NAMES.Length;
@@ -375,7 +375,7 @@ namespace form {
 					}
 					return Pop();
 				}
-			}else if (type_ == 7) {
+			}else if (type_ == TYPE_MANUAL) {
 				frame_ = (frame_ + 1) % 20;
 				frame2_ = (frame2_ + 1) % int.MaxValue;
 				int oldPage = page_;
@@ -416,7 +416,7 @@ namespace form {
 					}
 				}
 				humanC.frame_ = (humanC.frame_ = (humanC.frame_ + 1) % int.MaxValue);
-			}else if (type_ == 8) {
+			}else if (type_ == TYPE_SAVE) {
 				if (saveState_ == 0) {
 					saveState_ = 1;
 				} else if (saveState_ == 1) {
@@ -433,7 +433,7 @@ namespace form {
 				} else if (saveState_ == 2 && apdat_.IsPushSoftLabel(3, 1048576)) {
 					return Pop();
 				}
-			}else if (type_ == 9) {
+			}else if (type_ == TYPE_NEWS) {
 				frame_ = (frame_ + 1) % 20;
 				if (canvas_.CheckKeyRepeat(65536)) {
 					page_ = (page_ - 1 + pagesNum_) % pagesNum_;
@@ -450,12 +450,12 @@ namespace form {
 				if (apdat_.IsPushSoftLabel(3)) {
 					return Pop();
 				}
-			}else if (type_ == 10) {
+			}else if (type_ == TYPE_WAIT) {
 				value1_--;
 				if (value1_ <= 0) {
 					return Pop();
 				}
-			}else if (type_ == 11) {
+			}else if (type_ == TYPE_CLEARPOINT) {
 				long totalScore = 0L;
 				for (int j = 0; j < ary1_.Size(); j++) {
 					long[] row = (long[])ary1_.ElementAt(j);
@@ -614,7 +614,7 @@ namespace form {
 						}
 					}
 				}
-			}else if (type_ == 15) {
+			}else if (type_ == TYPE_BUILD) {
 				formMan_.DrawAllForms();
 				int waitFrames = 3;
 				if (frame_ >= waitFrames) {

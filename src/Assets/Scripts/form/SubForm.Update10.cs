@@ -464,7 +464,7 @@ namespace form
                     }
                 }
             }
-            else if (type_ == 60)
+            else if (type_ == TYPE_BIBLE)
             {
                 if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3, Canvas.KEY_FIRE))
                 {

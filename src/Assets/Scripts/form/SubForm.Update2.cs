@@ -12,7 +12,7 @@ namespace form
 	{
 		private bool Update2()
 		{
-			if (this.type_ == 17)
+			if (this.type_ == TYPE_REPORT)
 			{
 				this.frame_ = (this.frame_ + 1) % 20;
 				if (this.canvas_.CheckKeyRepeat(65536))
@@ -40,7 +40,7 @@ namespace form
 				}
 				return true;
 			}
-			else if (this.type_ == 16)
+			else if (this.type_ == TYPE_ZENTAI_INFO)
 			{
 				if (this.dialog_ != null)
 				{
@@ -48,11 +48,11 @@ namespace form
 					{
 						return this.Pop();
 					}
-					if (this.dialog_.type_ == 34 && this.dialog_.result_ != -1)
+					if (this.dialog_.type_ == TYPE_CROP_LIST && this.dialog_.result_ != -1)
 					{
 						return this.Pop();
 					}
-					if (this.dialog_.type_ == 39)
+					if (this.dialog_.type_ == TYPE_CROP_INFO)
 					{
 						this.select_ = this.dialog_.select_;
 						this.ScrollUpdate(this.ary1_.Size(), 7);
@@ -88,17 +88,17 @@ namespace form
 						{
 							if (this.select_ == 0)
 							{
-								this.dialog_ = new SubForm(17);
+								this.dialog_ = new SubForm(TYPE_REPORT);
 								return this.Push(this.dialog_);
 							}
 							if (this.select_ == 1)
 							{
-								this.dialog_ = new SubForm(71);
+								this.dialog_ = new SubForm(TYPE_SALES_REPORT);
 								return this.Push(this.dialog_);
 							}
 							if (this.select_ == 2)
 							{
-								this.dialog_ = new SubForm(34);
+								this.dialog_ = new SubForm(TYPE_CROP_LIST);
 								return this.Push(this.dialog_);
 							}
 							if (this.select_ == 3)
@@ -108,7 +108,7 @@ namespace form
 									this.apdat_.ExecEvent(118);
 									return true;
 								}
-								this.dialog_ = new SubForm(40);
+								this.dialog_ = new SubForm(TYPE_CUSTOMER_LIST);
 								return this.Push(this.dialog_);
 							}
 							if (this.select_ == 4)
@@ -119,7 +119,7 @@ namespace form
 									this.dialog_ = MakeDialog(LT("農園の歩みがありません"));
 									return this.Push(this.dialog_);
 								}
-								this.dialog_ = new SubForm(51);
+								this.dialog_ = new SubForm(TYPE_EVENT_LOG);
 								return this.Push(this.dialog_);
 							}
 						}
@@ -139,7 +139,7 @@ namespace form
 						{
 							int index = this.select_;
 							data.RankingCropData rankingCropData = (data.RankingCropData)this.ary1_.ElementAt(index);
-							this.dialog_ = new SubForm(39);
+							this.dialog_ = new SubForm(TYPE_CROP_INFO);
 							this.dialog_.crop_ = this.apdat_.cropData_[rankingCropData.crop_];
 							java.util.Vector cropList = new java.util.Vector();
 							for (int i = 0; i < this.ary1_.Size(); i++)
@@ -167,7 +167,7 @@ namespace form
 				}
 				return true;
 			}
-			else if (this.type_ == 18)
+			else if (this.type_ == TYPE_ITEM_LIST1)
 			{
 				SubForm subForm;
 				if (this.dialog_ != null)
@@ -254,7 +254,7 @@ namespace form
 						{
 							return this.Push(MakeDialog(LT("ｱｲﾃﾑを使用できる人がいません")));
 						}
-						subForm = new SubForm(37);
+						subForm = new SubForm(TYPE_USE_ITEM_RESIDENT_LIST);
 						subForm.ary1_ = residents;
 						subForm.item_ = itemData;
 						return this.Push(subForm);
@@ -265,7 +265,7 @@ namespace form
 						itemData.useNum_++;
 						if (this.human_ != null)
 						{
-							subForm = new SubForm(21);
+							subForm = new SubForm(TYPE_USE_ITEM_RESIDENT);
 							subForm.item_ = itemData;
 							subForm.human_ = this.human_;
 							subForm.list1_ = this.qlist1_[this.select_];
@@ -274,7 +274,7 @@ namespace form
 						}
 						if (this.crop_ != null)
 						{
-							subForm = new SubForm(44);
+							subForm = new SubForm(TYPE_USE_ITEM_CROP);
 							subForm.item_ = itemData;
 							subForm.crop_ = this.crop_;
 							subForm.list1_ = this.qlist1_[this.select_];
@@ -316,7 +316,7 @@ namespace form
 				}
 				return true;
 			}
-			else if (this.type_ == 19)
+			else if (this.type_ == TYPE_FACILITY_GROUP_LIST)
 			{
 				if (this.dialog_ != null)
 				{
@@ -336,12 +336,12 @@ namespace form
 						data.ChipModel chipModel = (data.ChipModel)this.ary1_.ElementAt(this.select_);
 						if (chipModel.crop_ == -1)
 						{
-							this.dialog_ = new SubForm(20);
+							this.dialog_ = new SubForm(TYPE_FACILITY_LIST);
 							this.dialog_.chipModel_ = chipModel;
 						}
 						else
 						{
-							this.dialog_ = new SubForm(47);
+							this.dialog_ = new SubForm(TYPE_BLOCK_LIST);
 							this.dialog_.chipModel_ = chipModel;
 						}
 						return this.Push(this.dialog_);
@@ -353,7 +353,7 @@ namespace form
 				}
 				return true;
 			}
-			else if (this.type_ == 20)
+			else if (this.type_ == TYPE_FACILITY_LIST)
 			{
 				this.frame_ = (this.frame_ + 1) % 20;
 				this.ScrollControl(this.ary1_.Size(), 6);
@@ -379,7 +379,7 @@ namespace form
 				}
 				return true;
 			}
-			else if (this.type_ == 21)
+			else if (this.type_ == TYPE_USE_ITEM_RESIDENT)
 			{
 				this.frame_ = (this.frame_ + 1) % 2147483647;
 				if (this.frame_ == 1)
@@ -405,7 +405,7 @@ namespace form
 						}
 						if (this.value2_ > 0)
 						{
-							SubForm subForm = new SubForm(50);
+							SubForm subForm = new SubForm(TYPE_PULL_POWER_UP);
 							subForm.human_ = this.human_;
 							subForm.value2_ = this.value2_;
 							subForm.value3_ = this.value3_;

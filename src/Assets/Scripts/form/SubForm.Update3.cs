@@ -15,7 +15,7 @@ namespace form
     {
         private bool Update3()
         {
-            if (type_ == 22)
+            if (type_ == TYPE_NEW_BUILDING)
             {
                 frame_ = (frame_ + 1) % int.MaxValue;
                 //１秒経つか、ボタンを押した場合(…)
@@ -32,7 +32,7 @@ namespace form
                     frame_ = 60;
                 }
             }
-            else if (type_ == 23)
+            else if (type_ == TYPE_NEW_CUSTOMER)
             {
                 frame_ = (frame_ + 1) % int.MaxValue;
                 //１秒経つか、ボタンを押した場合(…)
@@ -65,7 +65,7 @@ namespace form
                     frame_ = 44;
                 }
             }
-            else if (type_ == 24)
+            else if (type_ == TYPE_PUBLISH)
             {
                 if (frame_ == 0)
                 {
@@ -110,7 +110,7 @@ namespace form
                     {
                         apdat_.stock_[itemData.id_] = AppData.ClampMin(apdat_.stock_[itemData.id_] - 1, 0);
                         itemData.useNum_++;
-                        SubForm subForm = new SubForm(21);
+                        SubForm subForm = new SubForm(TYPE_USE_ITEM_RESIDENT);
                         subForm.item_ = itemData;
                         subForm.human_ = human;
                         subForm.list1_ = qlist1_[select_];
@@ -191,7 +191,7 @@ namespace form
                 }
             }
             else
-            if (type_ == 25)
+            if (type_ == TYPE_BLOCK_INFO)
             {
                 if (dialog_ != null)
                 {
@@ -270,7 +270,7 @@ namespace form
                     }
                     else
                     {
-                        dialog_ = new SubForm(42);
+                        dialog_ = new SubForm(TYPE_IMPROVEMENT_CATEGORY);
                         dialog_.mapchip_ = mapchip_;
                         dialog_.crop_ = block.crop_;
                         return Push(dialog_);
@@ -324,7 +324,7 @@ namespace form
                             Human human = (Human)(ary1_.ElementAt(select_));
                             if (human.state_ == 3)
                             {
-                                dialog_ = new SubForm(26);
+                                dialog_ = new SubForm(TYPE_RESIDENT_INFO);
                                 dialog_.human_ = (Human)(ary1_.ElementAt(select_));
                                 if (apdat_.CheckAlreadyEvent(93) == false)
                                 {
@@ -337,7 +337,7 @@ namespace form
                             return Pop();
                         }
                         Human humannew = (Human)(ary1_.ElementAt(select_));
-                        SubForm ins = new SubForm(26);
+                        SubForm ins = new SubForm(TYPE_RESIDENT_INFO);
                         ins.human_ = humannew;
                         if (page_ <= 1)
                         {
@@ -357,7 +357,7 @@ namespace form
                 }
             }
             else
-            if (type_ == 26)
+            if (type_ == TYPE_RESIDENT_INFO)
             {
                 if (dialog_ != null)
                 {
@@ -410,7 +410,7 @@ namespace form
                                 return true;
                             }
                             int[] array = apdat_.IntegerVectorToIntAry(vector);
-                            SubForm ins = new SubForm(18);
+                            SubForm ins = new SubForm(TYPE_ITEM_LIST1);
                             ins.list1_ = array;
                             ins.human_ = human_;
                             ins.chara_ = chara_;
@@ -493,7 +493,7 @@ namespace form
                         {
                             return Push(MakeDialog(LT("他の品種改良を\n実行中です")));
                         }
-                        dialog_ = new SubForm(42);
+                        dialog_ = new SubForm(TYPE_IMPROVEMENT_CATEGORY);
                         dialog_.mapchip_ = block.mapchip_;
                         dialog_.crop_ = block.crop_;
                         return Push(dialog_);
@@ -670,7 +670,7 @@ namespace form
                     return Pop();
                 }
             }
-            else if (type_ == 30)
+            else if (type_ == TYPE_RANKING)
             {
                 frame_ = (frame_ + 1) % int.MaxValue;
                 if (page_ == 0)

@@ -343,7 +343,7 @@ namespace main
 			}
 			case 3:		// [ﾆｭｰｽを流す]
 			{
-				Push(new SubForm(24));
+				Push(new SubForm(SubForm.TYPE_PUBLISH));
 				form = SubForm.MakeNews(scr[1], args);
 				Push(form);
 				break;
@@ -403,7 +403,7 @@ namespace main
 				}
 				if(chipModels_[index].state_ == 0 && chipModels_[index].type_ != 16)
 				{
-					form = new SubForm(22);
+					form = new SubForm(SubForm.TYPE_NEW_BUILDING);
 					form.chipModel_ = chipModels_[index];
 					Push(form);
 					if(popup)
@@ -415,7 +415,7 @@ namespace main
 				}
 				else if(chipModels_[index].Check(64) && chipModels_[index].type_ != 16)
 				{
-					form = new SubForm(22);
+					form = new SubForm(SubForm.TYPE_NEW_BUILDING);
 					form.chipModel_ = chipModels_[index];
 					form.value1_ = 1;
 					Push(form);
@@ -445,7 +445,7 @@ namespace main
 				characters_[scr[1]].ChangeState(1);
 				if(characters_[scr[1]].Check(8))
 				{
-					form = new SubForm(23);
+					form = new SubForm(SubForm.TYPE_NEW_CUSTOMER);
 					form.chara_ = characters_[scr[1]];
 					form.value1_ = -1;
 					if(opn == 13) form.value1_ = scr[2];
@@ -454,7 +454,7 @@ namespace main
 				}
 				else if(characters_[scr[1]].Check(4))
 				{
-					form = new SubForm(70);
+					form = new SubForm(SubForm.TYPE_NEW_RESIDENT);
 					form.chara_ = characters_[scr[1]];
 					form.value1_ = -1;
 					Push(form);
@@ -497,7 +497,7 @@ namespace main
 			}
 			case 24:
 			{
-				form = new SubForm(64);
+				form = new SubForm(SubForm.TYPE_WEATHER);
 				Push(form);
 				break;
 			}
@@ -511,7 +511,7 @@ namespace main
 					chipModels_[i].ChangeState(1);
 					break;
 				}
-				form = new SubForm(48);
+				form = new SubForm(SubForm.TYPE_NEW_CROP);
 				form.crop_ = cropData_[scr[1]];
 				Push(form);
 				break;
@@ -585,14 +585,14 @@ namespace main
 			}
 			case 33:
 			{
-				form = new SubForm(50);
+				form = new SubForm(SubForm.TYPE_PULL_POWER_UP);
 				form.human_ = GetHuman(argi[0]);
 				Push(form);
 				break;
 			}
 			case 34:
 			{
-				form = new SubForm(49);
+				form = new SubForm(SubForm.TYPE_NEW_LUNCH);
 				form.lunch_ = lunchData_[argi[0]];
 				Push(form);
 				lunchData_[argi[0]].ChangeState(1);
@@ -600,7 +600,7 @@ namespace main
 			}
 			case 35:
 			{
-				form = new SubForm(48);
+				form = new SubForm(SubForm.TYPE_NEW_CROP);
 				form.crop_ = cropData_[argi[0]];
 				Push(form);
 				cropData_[argi[0]].ChangeState(1);
@@ -657,7 +657,7 @@ namespace main
 			case 41:
 			{
 				human = GetHuman(argi[0]);
-				form = new SubForm(61);
+				form = new SubForm(SubForm.TYPE_USE_TEMPORARY_ITEM_RESIDENT);
 				form.item_ = itemData_[argi[1]];
 				form.human_ = human;
 				Push(form);
@@ -665,7 +665,7 @@ namespace main
 			}
 			case 42:
 			{
-				form = new SubForm(60);
+				form = new SubForm(SubForm.TYPE_BIBLE);
 				Push(form);
 				save_.ints[6] = BitUtil.On(save_.ints[6], FLAG_BIBLE);
 				break;
@@ -678,7 +678,7 @@ namespace main
 			case 44:
 			{
 				human = GetHuman(argi[0]);
-				form = new SubForm(61);
+				form = new SubForm(SubForm.TYPE_USE_TEMPORARY_ITEM_RESIDENT);
 				form.item_ = itemData_[argi[1]];
 				form.human_ = human;
 				Push(form);
@@ -688,7 +688,7 @@ namespace main
 			case 47:
 			case 55:
 			{
-				form = new SubForm(62);
+				form = new SubForm(SubForm.TYPE_PRESENT);
 				form.chara_ = characters_[scr[1]];
 				form.value1_ = scr[2];
 				form.value2_ = scr[3];
@@ -833,7 +833,7 @@ namespace main
 			case 56:		// [組み合わせ発見]
 			{
 				combinations_[scr[1]].ChangeState(1);
-				form = new SubForm(29);
+				form = new SubForm(SubForm.TYPE_COMBINATION_DETAIL);
 				form.value1_ = scr[1];
 				Push(form);
 				break;
