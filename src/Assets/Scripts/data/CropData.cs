@@ -270,7 +270,7 @@ namespace data
 			{
 				if (contestWin_[i] != 0)
 				{
-					bonus += (int)apdat_.contestData_[i].priceBonus_;
+					bonus += apdat_.contestData_[i].priceBonus_;
 				}
 			}
 			return price_ + price_ * bonus / 100;
@@ -293,7 +293,7 @@ namespace data
 			{
 				if (contestWin_[i] != 0)
 				{
-					v += (int)apdat_.contestData_[i].popularBonus_;
+					v += apdat_.contestData_[i].popularBonus_;
 				}
 			}
 			return v;

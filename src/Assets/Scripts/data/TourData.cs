@@ -111,7 +111,7 @@ namespace data
 		public void  Serialize (OutputStream os) 
 		{
 			bririlin.unity.util.StreamUtil.WriteShort(os, (short) state_);
-			bririlin.unity.util.StreamUtil.WriteInt(os, (int) execNum_);
+			bririlin.unity.util.StreamUtil.WriteInt(os, execNum_);
 		}
 		
 		public void  Deserialize (InputStream stream) 

@@ -155,8 +155,8 @@ namespace form
 							//追加フラグ
 							int addFlag2 = 0;
 							int alpha = 255;
-							int xi = (int)mapchip.xi_;
-							int yi = (int)mapchip.yi_;
+							int xi = mapchip.xi_;
+							int yi = mapchip.yi_;
 							int drawX = mapchip.drawX_ + chipOffsetX;
 							int drawY = mapchip.drawY_ + chipOffsetY - mapchip.GetHeight ();
 							ChipModel chipModel = mapchip.GetModel ();

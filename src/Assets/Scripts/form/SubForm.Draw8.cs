@@ -185,7 +185,7 @@ namespace form
 				else
 				{
 					int bw = 198;
-					int barw = (int) (bw / 2);
+					int barw = bw / 2;
 					int by = 16;
 					x = rect[MyFormBase.WNDRET_BOX_LEFT] + 4;
 					for (int gy = 0; gy < 2; gy++)
@@ -307,7 +307,7 @@ namespace form
 						, 12, 1);
 					y = rect[MyFormBase.WNDRET_BOX_BOTTOM] - 21;
 					g.SetColor(main.AppData.COLOR_BLUE);
-					if ((long)apdat_.save_.lngs[0] < place_.cost_)
+					if (apdat_.save_.lngs[0] < place_.cost_)
 					{
 						g.SetColor(main.AppData.COLOR_RED);
 					}
@@ -333,7 +333,7 @@ namespace form
 					point = DrawCommand(g, LT("閉じる"), 120, y, 2, true, 10, true);
 					surface.GameView.AddTouch(2, bririlin.unity.surface.TouchOption.Create(2));
 				}
-				else if ((long)apdat_.save_.lngs[0] < place_.cost_)
+				else if (apdat_.save_.lngs[0] < place_.cost_)
 				{
 					g.SetColor(main.AppData.COLOR_RED);
 					g.DrawString(LF("11,,"), LT("費用がたりません"), 120, y, 2);

@@ -985,7 +985,7 @@ namespace form
                                 });
                             }
                         }
-                        Building building = (Building)(mapchip_.GetBuilding());
+                        Building building = mapchip_.GetBuilding();
                         human.home_ = building;
                         building.SetResident(human);
                         if (character.type_ == 5)
