@@ -1,7 +1,7 @@
-// 名前付きの値（Form_Window.cs が (int)X.Y で参照する）
+// 名前付きの値（SubForm.Init2.cs が (int)X.Y で参照する）
 namespace form
 {
-	enum SAVEI { _6 = 6, _17 = 17 }
+	enum SAVEI { FLAGS = 6, RESEARCH_POINT = 17 }
 	enum HUMAN { KEEPER = game.Human.TYPE_RESIDENT }
 	enum BLOCK { RECRUITMENT = game.Block.FLAG_IMPROVEMENT_SHINKA }
 	enum COMBINATION { POP = 16 }

@@ -146,7 +146,7 @@ namespace form {
 					ScrollUpdate(v.Size(), 5);
 					license_ = null;
 				}
-				if (!BitUtil.Check(apdat_.save_.ints[(int)SAVEI._6], 0x00080000)) {
+				if (!BitUtil.Check(apdat_.save_.ints[(int)SAVEI.FLAGS], 0x00080000)) {
 					guideBookExplain_ = true;
 				}
 			} else if (type_ == TYPE_EQUIPMENT_LIST) {
@@ -204,7 +204,7 @@ namespace form {
 				for (int i = 0; i < v2.Size(); i++)
 					ary2_.AddElement(v2.ElementAt(i));
 				page_ = value1_;
-				if (!BitUtil.Check(apdat_.save_.ints[(int)SAVEI._6], 0x00080000)) {
+				if (!BitUtil.Check(apdat_.save_.ints[(int)SAVEI.FLAGS], 0x00080000)) {
 					guideBookExplain_ = true;
 				}
 			} else if (type_ == TYPE_COMBINATION_DETAIL) {
@@ -571,7 +571,7 @@ namespace form {
 			} else if (type_ == TYPE_IMPROVEMENT_CATEGORY) {
 			} else if (type_ == TYPE_IMPROVEMENT_CONFIG) {
 				ary1_ = apdat_.GetResidentList(false);
-				apdat_.save_.ints[(int)SAVEI._17] = AppData.Clamp(apdat_.save_.ints[(int)SAVEI._17] - value2_,0,int.MaxValue);
+				apdat_.save_.ints[(int)SAVEI.RESEARCH_POINT] = AppData.Clamp(apdat_.save_.ints[(int)SAVEI.RESEARCH_POINT] - value2_,0,int.MaxValue);
 				formMan_.DrawAllForms();
 			} else if (type_ == TYPE_HIDDEN_PLACE_INFO) {
 				apdat_.cachePopular_ = apdat_.GetPopular();
