@@ -17,6 +17,7 @@ namespace form {
     using   java.lang;
     using   java.util;
     using Object = System.Object;
+using Canvas = bririlin.unity.ui.Canvas;
 
 	public partial class GameForm : MyFormBase {
 
@@ -641,7 +642,7 @@ namespace form {
 						}
 					}
 
-					if (canvas_.CheckKeyPulse(1048576)) {
+					if (canvas_.CheckKeyPulse(Canvas.KEY_FIRE)) {
 					
 						//フォーカスが当たっているかどうか
 						if (apdat_.save_.ints[50] != -1 && apdat_.save_.ints[50] < 90) {
@@ -759,7 +760,7 @@ namespace form {
 				}
 				if (frameCount == 0) {
 					MoveCursor();
-					if (canvas_.CheckKeyPulse(1048576)) {
+					if (canvas_.CheckKeyPulse(Canvas.KEY_FIRE)) {
 						int[] loc = GetCurCellLocation();
 						MapChip tmpChip = null;
 						Block block = null;
@@ -775,7 +776,7 @@ namespace form {
 							dialog_.value1_ = 1;
 							return Push(dialog_);
 						}
-					} else if (apdat_.IsPushSoftLabel(3)) {
+					} else if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3)) {
 						//取り消し
 						apdat_.RemovePopupMessages(DLGID_TESTLIMIT);
 						contestId_ = -1;
@@ -814,7 +815,7 @@ namespace form {
 							buildEffectWait_ = 0;
 						}
 					}
-					if (canvas_.CheckKeyPulse(1048576)) {
+					if (canvas_.CheckKeyPulse(Canvas.KEY_FIRE)) {
 						ChipModel cm = apdat_.chipModels_[buildNo_];
 						bool isRange = loc[1] < 0 || buildPermissions_.Length <= loc[1] || loc[0] < 0 || buildPermissions_[0].Length <= loc[0];
 						if (!isRange) {
@@ -903,7 +904,7 @@ namespace form {
 								return Push(SubForm.MakeDialog(LT("そこには建てられません")));
 							}
 						}
-					} else if (apdat_.IsPushSoftLabel(3)) {
+					} else if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3)) {
 						apdat_.RemovePopupMessages(DLGID_TESTLIMIT);
 						ChangeState(0);
 					} else if (apdat_.IsPushSoftLabel(16)) {
@@ -917,7 +918,7 @@ namespace form {
 				errLine_ = 600;
 				if (frameCount == 0) {
 					MoveCursor();
-					if (canvas_.CheckKeyPulse(1048576)) {
+					if (canvas_.CheckKeyPulse(Canvas.KEY_FIRE)) {
 						Map map = apdat_.map_;
 						int[] loc = GetCurCellLocation();
 						bool isRange = loc[1] < 0 || buildPermissions_.Length <= loc[1] || loc[0] < 0 || buildPermissions_[0].Length <= loc[0];
@@ -1060,7 +1061,7 @@ namespace form {
 								}
 							}
 						}
-					} else if (apdat_.IsPushSoftLabel(3)) {
+					} else if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3)) {
 						apdat_.RemovePopupMessages(DLGID_TESTLIMIT);
 						ChangeState(0);
 					}
@@ -1070,7 +1071,7 @@ namespace form {
 				if (frameCount == 0) {
 					MoveCursor();
 					int[] loc = GetCurCellLocation();
-					if (canvas_.CheckKeyPulse(1048576)) {
+					if (canvas_.CheckKeyPulse(Canvas.KEY_FIRE)) {
 						bool isRange = loc[1] < 0 || buildPermissions_.Length <= loc[1] || loc[0] < 0 || buildPermissions_[0].Length <= loc[0];
 						if (!isRange) {
 							ChipModel cm = apdat_.chipModels_[buildNo_];
@@ -1136,7 +1137,7 @@ namespace form {
 								}
 							}
 						}
-					} else if (apdat_.IsPushSoftLabel(3)) {
+					} else if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3)) {
 						apdat_.RemovePopupMessages(DLGID_TESTLIMIT);
 						ChangeState(0);
 						if (buildNo_ == 106 && !apdat_.CheckAlreadyEvent(75)) {
@@ -1149,7 +1150,7 @@ namespace form {
 				errLine_ = 800;
 				if (frameCount == 0) {
 					MoveCursor();
-					if (canvas_.CheckKeyPulse(1048576)) {
+					if (canvas_.CheckKeyPulse(Canvas.KEY_FIRE)) {
 						int[] loc = GetCurCellLocation();
 						bool isRange = loc[1] < 0 || buildPermissions_.Length <= loc[1] || loc[0] < 0 || buildPermissions_[0].Length <= loc[0];
 						if (!isRange) {
@@ -1357,7 +1358,7 @@ namespace form {
 								apdat_.buildPopupFrame_ = -1;
 							}
 						}
-					} else if (apdat_.IsPushSoftLabel(3)) {
+					} else if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3)) {
 						apdat_.RemovePopupMessages(DLGID_TESTLIMIT);
 						ChangeState(0);
 					} else if (apdat_.IsPushSoftLabel(16)) {
@@ -1368,7 +1369,7 @@ namespace form {
 				errLine_ = 900;
 				MoveCursor();
 				MapChip onChip = GetCursorChip();
-				if (canvas_.CheckKeyPulse(1048576)) {
+				if (canvas_.CheckKeyPulse(Canvas.KEY_FIRE)) {
 					if (buildRoadStartX_ == -1) {
 						if (onChip != null) {
 							buildRoadStartX_ = onChip.xi_;
@@ -1397,7 +1398,7 @@ namespace form {
 						apdat_.map_.PrintUnderStack();
 
 					}
-				} else if (apdat_.IsPushSoftLabel(3)) {
+				} else if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3)) {
 					ResetOffscreen();
 					apdat_.RemovePopupMessages(DLGID_TESTLIMIT);
 					ChangeState(0);
@@ -1430,7 +1431,7 @@ namespace form {
 				errLine_ = 1050;
 				if (frameCount == 0) {
 					MoveCursor();
-					if (canvas_.CheckKeyPulse(1048576)) {
+					if (canvas_.CheckKeyPulse(Canvas.KEY_FIRE)) {
 						//マップに所属しているブロックを参照
 						Map map = apdat_.map_;
 						int[] loc = GetCurCellLocation();
@@ -1468,7 +1469,7 @@ namespace form {
 								}
 							}
 						}
-					} else if (apdat_.IsPushSoftLabel(3)) {
+					} else if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3)) {
 						apdat_.RemovePopupMessages(DLGID_TESTLIMIT);
 						ChangeState(0);
 					}

@@ -21,7 +21,7 @@ namespace form
 		public override bool Update()
 		{
 			base.Update();
-			if (apdat_.IsPushSoftLabel(3) || canvas_.CheckKeyPulse(1048576))
+			if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3) || canvas_.CheckKeyPulse(Canvas.KEY_FIRE))
 			{
 				return Pop();
 			}

@@ -25,15 +25,15 @@ namespace form
 		public override bool Update()
 		{
 			base.Update();
-			if (canvas_.CheckKeyRepeat(131072))
+			if (canvas_.CheckKeyRepeat(Canvas.KEY_UP))
 			{
 				scroll_ = AppData.ClampMin(scroll_ - 1, 0);
 			}
-			if (canvas_.CheckKeyRepeat(524288))
+			if (canvas_.CheckKeyRepeat(Canvas.KEY_DOWN))
 			{
 				scroll_ = AppData.ClampMax(scroll_ + 1, lines_.Size() - 1);
 			}
-			if (canvas_.CheckKeyPulse(1048576))
+			if (canvas_.CheckKeyPulse(Canvas.KEY_FIRE))
 			{
 				return Pop();
 			}

@@ -59,10 +59,10 @@ namespace form
             }
 
             int key = 0;
-            if (canvas_.CheckKeyState(131072)) key++;
-            if (canvas_.CheckKeyState(524288)) key++;
-            if (canvas_.CheckKeyState(65536)) key++;
-            if (canvas_.CheckKeyState(262144)) key++;
+            if (canvas_.CheckKeyState(Canvas.KEY_UP)) key++;
+            if (canvas_.CheckKeyState(Canvas.KEY_DOWN)) key++;
+            if (canvas_.CheckKeyState(Canvas.KEY_LEFT)) key++;
+            if (canvas_.CheckKeyState(Canvas.KEY_RIGHT)) key++;
             if (key > 1) canvas_.ClearKeyBuffer();
 
             // 補足説明。

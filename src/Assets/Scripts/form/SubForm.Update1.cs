@@ -28,17 +28,17 @@ namespace form {
 					int result = dialog_.result_;
 					dialog_ = null;
 				}
-				if (canvas_.CheckKeyRepeat(262144)) {
+				if (canvas_.CheckKeyRepeat(Canvas.KEY_RIGHT)) {
 					select_ = (select_ + 1) % selectButtons_.Length;
-				} else if (canvas_.CheckKeyRepeat(65536)) {
+				} else if (canvas_.CheckKeyRepeat(Canvas.KEY_LEFT)) {
 					select_ = (select_ - 1 + selectButtons_.Length) % selectButtons_.Length;
-				} else if (canvas_.CheckKeyPulse(1048576) || (Config.DEBUG_CMD && canvas_.CheckKeyState(64))) {
+				} else if (canvas_.CheckKeyPulse(Canvas.KEY_FIRE) || (Config.DEBUG_CMD && canvas_.CheckKeyState(64))) {
 					result_ = select_;
 					formMan.Pop();
 					if (type_ == TYPE_NO_MYMENU && result_ == 0) {
 						Canvas.OpenBrowser(GameDefines.URL_SITE);
 					}
-				} else if (apdat_.IsPushSoftLabel(3)) {
+				} else if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3)) {
 					formMan.Pop();
 				}
 			} else if (type_ == TYPE_MAIN_MENU) {
@@ -270,7 +270,7 @@ namespace form {
 			}else if (type_ == TYPE_TALK) {
 				textLay_.Frame();
 				apdat_.resCom_.seb[8].Frame();
-				if (canvas_.CheckKeyPulse(1048576) || (Config.DEBUG_CMD && canvas_.CheckKeyState(64))) {
+				if (canvas_.CheckKeyPulse(Canvas.KEY_FIRE) || (Config.DEBUG_CMD && canvas_.CheckKeyState(64))) {
 					if (textLay_.IsEnd()) {
 						textIdx_++;
 						if (textIdx_ < textAry_.Length) {
@@ -308,7 +308,7 @@ namespace form {
 				}
 				if (frame_ >= 17) {
 					apdat_.resCom_.seb[8].Frame();
-					if (canvas_.CheckKeyPulse(1048576) || (Config.DEBUG_CMD && canvas_.CheckKeyState(64))) {
+					if (canvas_.CheckKeyPulse(Canvas.KEY_FIRE) || (Config.DEBUG_CMD && canvas_.CheckKeyState(64))) {
 						page_++;
 						if (page_ < eventIds_.Length) {
 							try {
@@ -326,10 +326,10 @@ namespace form {
 				}
 			}else if (type_ == TYPE_CONFIG) {
 				frame_ = (frame_ + 1) % 20;
-				if (canvas_.CheckKeyRepeat(131072)) {
+				if (canvas_.CheckKeyRepeat(Canvas.KEY_UP)) {
 					select_ = (select_ - 1 + CONFIG_NAMES.Length) % CONFIG_NAMES.Length;
 				}
-				if (canvas_.CheckKeyRepeat(524288)) {
+				if (canvas_.CheckKeyRepeat(Canvas.KEY_DOWN)) {
 					select_ = (select_ + 1) % CONFIG_NAMES.Length;
 				}
 				int touchValue = GetTouchValue(CONFIG_VALUES[select_], 0);
@@ -345,10 +345,10 @@ namespace form {
 				}
 				int oldValue = touchValue;
 				if (select_ != CONFIG_SPEED || apdat_.sysSave_.ints[11] != 0) {
-					if (canvas_.CheckKeyRepeat(65536)) {
+					if (canvas_.CheckKeyRepeat(Canvas.KEY_LEFT)) {
 						touchValue = (touchValue - 1 + CONFIG_VALUE_MAX[select_]) % CONFIG_VALUE_MAX[select_];
 					}
-					if (canvas_.CheckKeyRepeat(262144)) {
+					if (canvas_.CheckKeyRepeat(Canvas.KEY_RIGHT)) {
 						touchValue = (touchValue + 1) % CONFIG_VALUE_MAX[select_];
 					}
 				}
@@ -365,7 +365,7 @@ namespace form {
 					}
 					SetTouchValue(CONFIG_VALUES[select_], touchValue);
 				}
-				if (apdat_.IsPushSoftLabel(3)) {
+				if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3)) {
 					try {
 						apdat_.SaveSystem();
 					} catch (Exception ex) {
@@ -379,17 +379,17 @@ namespace form {
 				frame_ = (frame_ + 1) % 20;
 				frame2_ = (frame2_ + 1) % int.MaxValue;
 				int oldPage = page_;
-				if (canvas_.CheckKeyPulse(1048576) || canvas_.CheckKeyRepeat(262144)) {
+				if (canvas_.CheckKeyPulse(Canvas.KEY_FIRE) || canvas_.CheckKeyRepeat(Canvas.KEY_RIGHT)) {
 					page_ = (page_ + 1) % apdat_.manualTexts_.Length;
 				}
-				if (canvas_.CheckKeyRepeat(65536)) {
+				if (canvas_.CheckKeyRepeat(Canvas.KEY_LEFT)) {
 					page_ = (page_ - 1 + apdat_.manualTexts_.Length) % apdat_.manualTexts_.Length;
 				}
 				if (oldPage != page_) {
 					textLay_.SetText(apdat_.manualTexts_[page_]);
 					textLay_.Flush();
 				}
-				if (apdat_.IsPushSoftLabel(3, 1048576)) {
+				if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3, Canvas.KEY_FIRE)) {
 					return Pop();
 				}
 				Human humanA = (Human)ary1_.ElementAt(0);
@@ -430,24 +430,24 @@ namespace form {
 						text_ = LT("セーブに失敗しました") + "【" + apdat_.saveLine_ + "】" + ex;
 					}
 					saveState_ = 2;
-				} else if (saveState_ == 2 && apdat_.IsPushSoftLabel(3, 1048576)) {
+				} else if (saveState_ == 2 && apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3, Canvas.KEY_FIRE)) {
 					return Pop();
 				}
 			}else if (type_ == TYPE_NEWS) {
 				frame_ = (frame_ + 1) % 20;
-				if (canvas_.CheckKeyRepeat(65536)) {
+				if (canvas_.CheckKeyRepeat(Canvas.KEY_LEFT)) {
 					page_ = (page_ - 1 + pagesNum_) % pagesNum_;
 				}
-				if (canvas_.CheckKeyRepeat(262144)) {
+				if (canvas_.CheckKeyRepeat(Canvas.KEY_RIGHT)) {
 					page_ = (page_ + 1 + pagesNum_) % pagesNum_;
 				}
-				if (canvas_.CheckKeyPulse(1048576) || (Config.DEBUG_CMD && canvas_.CheckKeyState(64))) {
+				if (canvas_.CheckKeyPulse(Canvas.KEY_FIRE) || (Config.DEBUG_CMD && canvas_.CheckKeyState(64))) {
 					page_ += 1;
 					if (page_ >= pagesNum_) {
 						return Pop();
 					}
 				}
-				if (apdat_.IsPushSoftLabel(3)) {
+				if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3)) {
 					return Pop();
 				}
 			}else if (type_ == TYPE_WAIT) {
@@ -470,7 +470,7 @@ namespace form {
 							scrollValue_ = ary1_.Size() - 4;
 						}
 					} else {
-						if (canvas_.CheckKeyPulse(1048576)) {
+						if (canvas_.CheckKeyPulse(Canvas.KEY_FIRE)) {
 							value1_ = 403;
 							if (apdat_.GetHighScore() < totalScore) {
 								apdat_.SetHighScore(totalScore);
@@ -599,14 +599,14 @@ namespace form {
 							apdat_.SaveSystem();
 							apdat_.ExecEvent(value1_, apdat_.save_.strs[0] + "\t" + AppData.CommaSeparate(totalScore), null);
 							return Pop();
-						} else if (canvas_.CheckKeyRepeat(131072)) {
+						} else if (canvas_.CheckKeyRepeat(Canvas.KEY_UP)) {
 							if (ary1_.Size() > 0) {
 								scrollValue_--;
 								if (scrollValue_ < 0) {
 									scrollValue_ = 0;
 								}
 							}
-						} else if (canvas_.CheckKeyRepeat(524288) && ary1_.Size() > 0) {
+						} else if (canvas_.CheckKeyRepeat(Canvas.KEY_DOWN) && ary1_.Size() > 0) {
 							scrollValue_++;
 							if (scrollValue_ > ary1_.Size() - 4) {
 								scrollValue_ = ary1_.Size() - 4;
@@ -628,7 +628,7 @@ namespace form {
 					if (lastSelect % 2 == 0) {
 						lastSelect++;
 					}
-					if (canvas_.CheckKeyRepeat(131072)) {
+					if (canvas_.CheckKeyRepeat(Canvas.KEY_UP)) {
 						if (select_ - 2 >= 0) {
 							select_ -= 2;
 						} else {
@@ -638,7 +638,7 @@ namespace form {
 								select_ = AppData.ClampMin(select_ - 1, 0);
 							}
 						}
-					} else if (canvas_.CheckKeyRepeat(524288)) {
+					} else if (canvas_.CheckKeyRepeat(Canvas.KEY_DOWN)) {
 						if (select_ + 2 <= lastSelect) {
 							select_ += 2;
 						} else {
@@ -648,13 +648,13 @@ namespace form {
 								select_ = AppData.ClampMax(select_ + 1, lastSelect);
 							}
 						}
-					} else if (canvas_.CheckKeyRepeat(65536)) {
+					} else if (canvas_.CheckKeyRepeat(Canvas.KEY_LEFT)) {
 						if (select_ % 2 == 1) {
 							select_--;
 						} else {
 							categoryMove = -1;
 						}
-					} else if (canvas_.CheckKeyRepeat(262144)) {
+					} else if (canvas_.CheckKeyRepeat(Canvas.KEY_RIGHT)) {
 						if (select_ % 2 == 0) {
 							select_++;
 						} else {
@@ -684,7 +684,7 @@ namespace form {
 					if (selectRow < scrollValue_) {
 						scrollValue_ = selectRow;
 					}
-					if (canvas_.CheckKeyPulse(1048576)) {
+					if (canvas_.CheckKeyPulse(Canvas.KEY_FIRE)) {
 						if (select_ < buildList_[buildCategory_].Length) {
 							int[] entry = buildList_[buildCategory_][select_];
 							if (entry[0] == -1) {
@@ -754,7 +754,7 @@ namespace form {
 						}
 					}
 				}
-				if (apdat_.IsPushSoftLabel(3)) {
+				if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3)) {
 					for (int modelIndex = 0; modelIndex < apdat_.chipModels_.Length; modelIndex++) {
 						if (apdat_.chipModels_[modelIndex] != null) {
 							if (apdat_.chipModels_[modelIndex].state_ == 1 && !apdat_.chipModels_[modelIndex].Check(2)) {
@@ -781,13 +781,13 @@ namespace form {
 				}
 				if (mapchip_ != null && building != null && chipModel_.type_ == 16) {
 					if (building.GetHomeResident() != null) {
-						if (canvas_.CheckKeyRepeat(65536)) {
+						if (canvas_.CheckKeyRepeat(Canvas.KEY_LEFT)) {
 							select_ = (select_ - 1 + 2) % 2;
-						} else if (canvas_.CheckKeyRepeat(262144)) {
+						} else if (canvas_.CheckKeyRepeat(Canvas.KEY_RIGHT)) {
 							select_ = (select_ + 1 + 2) % 2;
 						}
 					}
-					if (canvas_.CheckKeyPulse(1048576)) {
+					if (canvas_.CheckKeyPulse(Canvas.KEY_FIRE)) {
 						if (building.GetHomeResident() != null) {
 							if (select_ == 0) {
 								apdat_.frmGame_.StartCatch(building.GetHomeResident());
@@ -817,7 +817,7 @@ namespace form {
 							return Push(MakeDialog(LT("雇用できる人がいません。")));
 						}
 					} else {
-						if (apdat_.IsPushSoftLabel(3)) {
+						if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3)) {
 							return Pop();
 						}
 					}
@@ -832,11 +832,11 @@ namespace form {
 					if (building != null && building.IsConstructing()) {
 						pageCount = 1;
 					}
-					if (canvas_.CheckKeyRepeat(131072)) {
+					if (canvas_.CheckKeyRepeat(Canvas.KEY_UP)) {
 						scrollValue_ = ((scrollValue_ - 1 + pageCount) % pageCount);
-					} else if (canvas_.CheckKeyRepeat(524288)) {
+					} else if (canvas_.CheckKeyRepeat(Canvas.KEY_DOWN)) {
 						scrollValue_ = ((scrollValue_ + 1 + pageCount) % pageCount);
-					} else if (canvas_.CheckKeyRepeat(65536)) {
+					} else if (canvas_.CheckKeyRepeat(Canvas.KEY_LEFT)) {
 						if (building != null && chipModel_.type_ == 19) {
 							if (BitUtil.Check(building.flag_, 4)) {
 								building.flag_ = BitUtil.Off(building.flag_, 4);
@@ -844,7 +844,7 @@ namespace form {
 								building.flag_ = BitUtil.On(building.flag_, 4);
 							}
 						}
-					} else if (canvas_.CheckKeyRepeat(262144)) {
+					} else if (canvas_.CheckKeyRepeat(Canvas.KEY_RIGHT)) {
 						if (building != null && chipModel_.type_ == 19) {
 							if (BitUtil.Check(building.flag_, 4)) {
 								building.flag_ = BitUtil.Off(building.flag_, 4);
@@ -853,7 +853,7 @@ namespace form {
 							}
 						}
 					}
-					if (canvas_.CheckKeyPulse(1048576)) {
+					if (canvas_.CheckKeyPulse(Canvas.KEY_FIRE)) {
 						if (building == null) {
 							return Pop();
 						}
@@ -901,7 +901,7 @@ namespace form {
 								return Pop();
 							}
 						}
-					} else if (apdat_.IsPushSoftLabel(3)) {
+					} else if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3)) {
 						return Pop();
 					}
 				}

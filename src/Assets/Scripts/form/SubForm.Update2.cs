@@ -15,26 +15,26 @@ namespace form
 			if (this.type_ == TYPE_REPORT)
 			{
 				this.frame_ = (this.frame_ + 1) % 20;
-				if (this.canvas_.CheckKeyRepeat(65536))
+				if (this.canvas_.CheckKeyRepeat(Canvas.KEY_LEFT))
 				{
 					this.page_ = (this.page_ - 1 + 3) % 3;
 				}
-				if (this.canvas_.CheckKeyRepeat(262144))
+				if (this.canvas_.CheckKeyRepeat(Canvas.KEY_RIGHT))
 				{
 					this.page_ = (this.page_ + 1) % 3;
 				}
 				if (this.page_ == 2)
 				{
-					if (this.canvas_.CheckKeyRepeat(131072))
+					if (this.canvas_.CheckKeyRepeat(Canvas.KEY_UP))
 					{
 						this.scrollValue_ = AppData.Clamp(this.scrollValue_ - 1, 0, this.ary1_.Size() - 6);
 					}
-					else if (this.canvas_.CheckKeyRepeat(524288))
+					else if (this.canvas_.CheckKeyRepeat(Canvas.KEY_DOWN))
 					{
 						this.scrollValue_ = AppData.Clamp(this.scrollValue_ + 1, 0, this.ary1_.Size() - 6);
 					}
 				}
-				if (this.apdat_.IsPushSoftLabel(3, 1048576))
+				if (this.apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3, Canvas.KEY_FIRE))
 				{
 					return this.Pop();
 				}
@@ -62,13 +62,13 @@ namespace form
 				else
 				{
 					int pageCount = 2;
-					if (this.canvas_.CheckKeyRepeat(65536))
+					if (this.canvas_.CheckKeyRepeat(Canvas.KEY_LEFT))
 					{
 						this.scrollValue_ = 0;
 						this.select_ = 0;
 						this.page_ = (this.page_ - 1 + pageCount) % pageCount;
 					}
-					else if (this.canvas_.CheckKeyRepeat(262144))
+					else if (this.canvas_.CheckKeyRepeat(Canvas.KEY_RIGHT))
 					{
 						this.scrollValue_ = 0;
 						this.select_ = 0;
@@ -76,15 +76,15 @@ namespace form
 					}
 					if (this.page_ == 0)
 					{
-						if (this.canvas_.CheckKeyRepeat(131072))
+						if (this.canvas_.CheckKeyRepeat(Canvas.KEY_UP))
 						{
 							this.select_ = (this.select_ - 1 + 5) % 5;
 						}
-						else if (this.canvas_.CheckKeyRepeat(524288))
+						else if (this.canvas_.CheckKeyRepeat(Canvas.KEY_DOWN))
 						{
 							this.select_ = (this.select_ + 1 + 5) % 5;
 						}
-						if (this.canvas_.CheckKeyPulse(1048576))
+						if (this.canvas_.CheckKeyPulse(Canvas.KEY_FIRE))
 						{
 							if (this.select_ == 0)
 							{
@@ -135,7 +135,7 @@ namespace form
 					else if (this.page_ == 1)
 					{
 						this.ScrollControl(this.ary1_.Size(), 7);
-						if (this.canvas_.CheckKeyPulse(1048576))
+						if (this.canvas_.CheckKeyPulse(Canvas.KEY_FIRE))
 						{
 							int index = this.select_;
 							data.RankingCropData rankingCropData = (data.RankingCropData)this.ary1_.ElementAt(index);
@@ -152,7 +152,7 @@ namespace form
 							return this.Push(this.dialog_);
 						}
 					}
-					if (this.apdat_.IsPushSoftLabel(3))
+					if (this.apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3))
 					{
 						return this.Pop();
 					}
@@ -183,16 +183,16 @@ namespace form
 				this.ScrollControl(this.list1_.Length, 6);
 				if (this.crop_ != null)
 				{
-					if (this.canvas_.CheckKeyRepeat(65536))
+					if (this.canvas_.CheckKeyRepeat(Canvas.KEY_LEFT))
 					{
 						this.page_ = (this.page_ - 1 + 2) % 2;
 					}
-					if (this.canvas_.CheckKeyRepeat(262144))
+					if (this.canvas_.CheckKeyRepeat(Canvas.KEY_RIGHT))
 					{
 						this.page_ = (this.page_ + 1 + 2) % 2;
 					}
 				}
-				if (this.canvas_.CheckKeyPulse(1048576))
+				if (this.canvas_.CheckKeyPulse(Canvas.KEY_FIRE))
 				{
 					data.ItemData itemData = this.apdat_.itemData_[this.list1_[this.select_]];
 					if (this.apdat_.stock_[itemData.id_] <= 0)
@@ -310,7 +310,7 @@ namespace form
 						return true;
 					}
 				}
-				else if (this.apdat_.IsPushSoftLabel(3))
+				else if (this.apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3))
 				{
 					return this.Pop();
 				}
@@ -329,7 +329,7 @@ namespace form
 				}
 				this.frame_ = (this.frame_ + 1) % 20;
 				this.ScrollControl(this.ary1_.Size(), 6);
-				if (this.canvas_.CheckKeyPulse(1048576))
+				if (this.canvas_.CheckKeyPulse(Canvas.KEY_FIRE))
 				{
 					if (this.ary1_.Size() > 0)
 					{
@@ -347,7 +347,7 @@ namespace form
 						return this.Push(this.dialog_);
 					}
 				}
-				else if (this.apdat_.IsPushSoftLabel(3))
+				else if (this.apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3))
 				{
 					return this.Pop();
 				}
@@ -358,22 +358,22 @@ namespace form
 				this.frame_ = (this.frame_ + 1) % 20;
 				this.ScrollControl(this.ary1_.Size(), 6);
 				int pageCount2 = 2;
-				if (this.canvas_.CheckKeyRepeat(65536))
+				if (this.canvas_.CheckKeyRepeat(Canvas.KEY_LEFT))
 				{
 					this.page_ = (this.page_ - 1 + pageCount2) % pageCount2;
 				}
-				if (this.canvas_.CheckKeyRepeat(262144))
+				if (this.canvas_.CheckKeyRepeat(Canvas.KEY_RIGHT))
 				{
 					this.page_ = (this.page_ + 1 + pageCount2) % pageCount2;
 				}
-				if (this.canvas_.CheckKeyPulse(1048576))
+				if (this.canvas_.CheckKeyPulse(Canvas.KEY_FIRE))
 				{
 					Building building = (Building)this.ary1_.ElementAt(this.select_);
 					this.apdat_.frmGame_.StartCatch(this.apdat_.map_.mapchips_[building.yi_][building.xi_]);
 					this.result_ = 1;
 					return this.Pop();
 				}
-				if (this.apdat_.IsPushSoftLabel(3))
+				if (this.apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3))
 				{
 					return this.Pop();
 				}
@@ -389,7 +389,7 @@ namespace form
 				if (this.frame_ >= this.value1_)
 				{
 					this.apdat_.resCom_.seb[8].Frame();
-					if (this.apdat_.IsPushSoftLabel(3, 1048576))
+					if (this.apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3, Canvas.KEY_FIRE))
 					{
 						if (this.list1_[0] != 0)
 						{
@@ -416,7 +416,7 @@ namespace form
 						return this.Pop();
 					}
 				}
-				else if (this.frame_ < this.value1_ - 5 && this.canvas_.CheckKeyPulse(1048576))
+				else if (this.frame_ < this.value1_ - 5 && this.canvas_.CheckKeyPulse(Canvas.KEY_FIRE))
 				{
 					this.frame_ = this.value1_ - 5;
 				}

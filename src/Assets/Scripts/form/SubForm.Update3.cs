@@ -8,6 +8,7 @@ using main;
 using bririlin.unity.util;
 using bririlin.common.cfg;
 using Event = UnityEngine.Event;
+using Canvas = bririlin.unity.ui.Canvas;
 
 namespace form
 {
@@ -22,12 +23,12 @@ namespace form
                 if (frame_ >= 60)
                 {
                     apdat_.resCom_.seb[8].Frame();
-                    if (apdat_.IsPushSoftLabel(3, 1048576))
+                    if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3, Canvas.KEY_FIRE))
                     {
                         return Pop();
                     }
                 }
-                else if (canvas_.CheckKeyPulse(1048576))
+                else if (canvas_.CheckKeyPulse(Canvas.KEY_FIRE))
                 {
                     frame_ = 60;
                 }
@@ -39,12 +40,12 @@ namespace form
                 if (frame_ >= 60)
                 {
                     apdat_.resCom_.seb[8].Frame();
-                    if (apdat_.IsPushSoftLabel(3, 1048576))
+                    if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3, Canvas.KEY_FIRE))
                     {
                         return Pop();
                     }
                 }
-                else if (canvas_.CheckKeyPulse(1048576))
+                else if (canvas_.CheckKeyPulse(Canvas.KEY_FIRE))
                 {
                     frame_ = 60;
                 }
@@ -55,12 +56,12 @@ namespace form
                 if (frame_ >= 44)
                 {
                     apdat_.resCom_.seb[8].Frame();
-                    if (apdat_.IsPushSoftLabel(3, 1048576))
+                    if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3, Canvas.KEY_FIRE))
                     {
                         return Pop();
                     }
                 }
-                else if (canvas_.CheckKeyPulse(1048576))
+                else if (canvas_.CheckKeyPulse(Canvas.KEY_FIRE))
                 {
                     frame_ = 44;
                 }
@@ -72,7 +73,7 @@ namespace form
                     apdat_.PlaySe(34);
                 }
                 frame_ = (frame_ + 1) % int.MaxValue;
-                if ((apdat_.IsPushSoftLabel(3, 1048576)) || (Config.DEBUG_CMD && canvas_.CheckKeyState(64)))
+                if ((apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3, Canvas.KEY_FIRE)) || (Config.DEBUG_CMD && canvas_.CheckKeyState(64)))
                 {
                     return Pop();
                 }
@@ -91,15 +92,15 @@ namespace form
                 frame_ = (frame_ + 1) % 20;
                 ScrollControl(ary1_.Size(), 6);
                 int num = 3;
-                if (canvas_.CheckKeyRepeat(65536))
+                if (canvas_.CheckKeyRepeat(Canvas.KEY_LEFT))
                 {
                     page_ = (page_ - 1 + num) % num;
                 }
-                if (canvas_.CheckKeyRepeat(262144))
+                if (canvas_.CheckKeyRepeat(Canvas.KEY_RIGHT))
                 {
                     page_ = (page_ + 1 + num) % num;
                 }
-                if (canvas_.CheckKeyPulse(1048576))
+                if (canvas_.CheckKeyPulse(Canvas.KEY_FIRE))
                 {
                     if (apdat_.stock_[itemData.id_] <= 0)
                     {
@@ -141,7 +142,7 @@ namespace form
                 }
                 else
                 {
-                    if (apdat_.IsPushSoftLabel(3))
+                    if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3))
                     {
                         return Pop();
                     }
@@ -164,15 +165,15 @@ namespace form
                 }
                 ScrollControl(ary1_.Size(), 6);
                 int num = 3;
-                if (canvas_.CheckKeyRepeat(65536))
+                if (canvas_.CheckKeyRepeat(Canvas.KEY_LEFT))
                 {
                     page_ = (page_ - 1 + num) % num;
                 }
-                if (canvas_.CheckKeyRepeat(262144))
+                if (canvas_.CheckKeyRepeat(Canvas.KEY_RIGHT))
                 {
                     page_ = (page_ + 1 + num) % num;
                 }
-                if (canvas_.CheckKeyPulse(1048576))
+                if (canvas_.CheckKeyPulse(Canvas.KEY_FIRE))
                 {
                     dialog_ = new SubForm(TYPE_CROP_INFO);
                     dialog_.ary1_ = ary1_;
@@ -185,7 +186,7 @@ namespace form
                 {
                     page_ = (page_ + 1 + num) % num;
                 }
-                else if (apdat_.IsPushSoftLabel(3))
+                else if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3))
                 {
                     return Pop();
                 }
@@ -203,16 +204,16 @@ namespace form
                     }
                 }
                 int num = 4;
-                if (canvas_.CheckKeyPulse(131072))
+                if (canvas_.CheckKeyPulse(Canvas.KEY_UP))
                 {
                     scrollValue_ = (scrollValue_ - 1 + num) % num;
                 }
                 else
-                    if (canvas_.CheckKeyPulse(524288))
+                    if (canvas_.CheckKeyPulse(Canvas.KEY_DOWN))
                 {
                     scrollValue_ = (scrollValue_ + 1 + num) % num;
                 }
-                if (canvas_.CheckKeyPulse(1048576))
+                if (canvas_.CheckKeyPulse(Canvas.KEY_FIRE))
                 {
                     Block block = mapchip_.block_;
                     if (block.state_ == 0 || block.state_ == 1 || block.GetBuilding().IsConstructing())
@@ -278,7 +279,7 @@ namespace form
                 }
                 else
                 {
-                    if (apdat_.IsPushSoftLabel(3))
+                    if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3))
                     {
                         return Pop();
                     }
@@ -306,18 +307,18 @@ namespace form
                 }
                 ScrollControl(ary1_.Size(), 6);
                 int num = 2;
-                if (canvas_.CheckKeyRepeat(65536))
+                if (canvas_.CheckKeyRepeat(Canvas.KEY_LEFT))
                 {
                     page_ = (page_ - 1 + num) % num;
                 }
                 else
-                        if (canvas_.CheckKeyRepeat(262144))
+                        if (canvas_.CheckKeyRepeat(Canvas.KEY_RIGHT))
                 {
                     page_ = (page_ + 1 + num) % num;
                 }
                 else
                 {
-                    if (canvas_.CheckKeyPulse(1048576))
+                    if (canvas_.CheckKeyPulse(Canvas.KEY_FIRE))
                     {
                         if (type_ == TYPE_RESIDENT_LIST)
                         {
@@ -350,7 +351,7 @@ namespace form
                         return Push(ins);
                     }
                     else
-                            if (apdat_.IsPushSoftLabel(3))
+                            if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3))
                     {
                         return Pop();
                     }
@@ -374,30 +375,30 @@ namespace form
                 int num = 5;
                 if (human_.type_ == 0)
                 {
-                    if (canvas_.CheckKeyRepeat(131072))
+                    if (canvas_.CheckKeyRepeat(Canvas.KEY_UP))
                     {
                         select2_ = (select2_ - 1 + num) % num;
                     }
                     else
-                                if (canvas_.CheckKeyRepeat(524288))
+                                if (canvas_.CheckKeyRepeat(Canvas.KEY_DOWN))
                     {
                         select2_ = (select2_ + 1 + num) % num;
                     }
                 }
-                if (canvas_.CheckKeyRepeat(65536))
+                if (canvas_.CheckKeyRepeat(Canvas.KEY_LEFT))
                 {
                     select_ = (select_ - 1 + ary1_.Size()) % ary1_.Size();
                     human_ = (Human)ary1_.ElementAt(select_);
                     chara_ = human_.GetCharacter();
                 }
                 else
-                    if (canvas_.CheckKeyRepeat(262144))
+                    if (canvas_.CheckKeyRepeat(Canvas.KEY_RIGHT))
                 {
                     select_ = (select_ + 1 + ary1_.Size()) % ary1_.Size();
                     human_ = (Human)ary1_.ElementAt(select_);
                     chara_ = human_.GetCharacter();
                 }
-                if (canvas_.CheckKeyPulse(1048576))
+                if (canvas_.CheckKeyPulse(Canvas.KEY_FIRE))
                 {
                     if (human_.type_ == 0)
                     {
@@ -508,7 +509,7 @@ namespace form
                 }
                 else
                 {
-                    if (apdat_.IsPushSoftLabel(3))
+                    if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3))
                     {
                         return Pop();
                     }
@@ -557,19 +558,19 @@ namespace form
                 frame_ = (frame_ + 1) % 20;
                 if (value1_ == -1)
                 {
-                    if (canvas_.CheckKeyRepeat(65536))
+                    if (canvas_.CheckKeyRepeat(Canvas.KEY_LEFT))
                     {
                         page_ = (page_ - 1 + 3) % 3;
                         scrollValue_ = 0;
                         select_ = 0;
                     }
-                    else if (canvas_.CheckKeyRepeat(262144))
+                    else if (canvas_.CheckKeyRepeat(Canvas.KEY_RIGHT))
                     {
                         page_ = (page_ + 1 + 3) % 3;
                         scrollValue_ = 0;
                         select_ = 0;
                     }
-                    else if (canvas_.CheckKeyPulse(1048576))
+                    else if (canvas_.CheckKeyPulse(Canvas.KEY_FIRE))
                     {
                         LicenseData licenseData = (LicenseData)(vector.ElementAt(select_));
                         if (licenseData.GetCost() > apdat_.save_.ints[17])
@@ -587,7 +588,7 @@ namespace form
                         formMan_.DrawAllForms();
                         apdat_.PlaySe(29);
                     }
-                    else if (apdat_.IsPushSoftLabel(3))
+                    else if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3))
                     {
                         return Pop();
                     }
@@ -598,13 +599,13 @@ namespace form
             {
                 frame2_ = (frame2_ + 1) % int.MaxValue;
                 int tmp = select_;
-                if (canvas_.CheckKeyRepeat(65536))
+                if (canvas_.CheckKeyRepeat(Canvas.KEY_LEFT))
                 {
                     select_ = (select_ - 1 + ary1_.Size()) % ary1_.Size();
                     frame2_ = 0;
                 }
                 else
-                        if (canvas_.CheckKeyRepeat(262144))
+                        if (canvas_.CheckKeyRepeat(Canvas.KEY_RIGHT))
                 {
                     select_ = (select_ + 1 + ary1_.Size()) % ary1_.Size();
                     frame2_ = 0;
@@ -658,7 +659,7 @@ namespace form
                     combinationData2.new_ = false;
                 }
                 frame_ = (frame_ + 1) % int.MaxValue;
-                if (apdat_.IsPushSoftLabel(3, 1048576))
+                if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3, Canvas.KEY_FIRE))
                 {
                     for (int i = 0; i < apdat_.combinations_.Length; i++)
                     {
@@ -697,7 +698,7 @@ namespace form
                     {
                         value1_ = 1;
                         apdat_.PlayBgm(apdat_.GetMainBGM());
-                        if (apdat_.IsPushSoftLabel(3, 1048576))
+                        if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3, Canvas.KEY_FIRE))
                         {
                             page_++;
                             if (apdat_.CheckAlreadyEvent(121) == false)
@@ -707,7 +708,7 @@ namespace form
                         }
                     }
                     else
-                        if (canvas_.CheckKeyPulse(1048576))
+                        if (canvas_.CheckKeyPulse(Canvas.KEY_FIRE))
                     {
                         int num = (frame_ - 20) / 30;
                         if (frame_ < 20)
@@ -727,17 +728,17 @@ namespace form
                     if (page_ == 1)
                 {
                     int num = 5;
-                    if (canvas_.CheckKeyPulse(131072))
+                    if (canvas_.CheckKeyPulse(Canvas.KEY_UP))
                     {
                         select_ = (select_ - 1 + num) % num;
                     }
                     else
-                            if (canvas_.CheckKeyPulse(524288))
+                            if (canvas_.CheckKeyPulse(Canvas.KEY_DOWN))
                     {
                         select_ = (select_ + 1 + num) % num;
                     }
                     else
-                        if (apdat_.IsPushSoftLabel(3, 1048576))
+                        if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3, Canvas.KEY_FIRE))
                     {
                         if (select_ < num - 1)
                         {
@@ -769,7 +770,7 @@ namespace form
                     frame2_ = (frame2_ + 1) % int.MaxValue;
                     if (frame2_ >= 30)
                     {
-                        if (apdat_.IsPushSoftLabel(3, 1048576))
+                        if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3, Canvas.KEY_FIRE))
                         {
                             bool flag = true;
                             bool flag2 = false;
@@ -818,7 +819,7 @@ namespace form
                             return Pop();
                         }
                     }
-                    else if (apdat_.IsPushSoftLabel(3, 1048576))
+                    else if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3, Canvas.KEY_FIRE))
                     {
                         frame2_ = 30;
                     }
@@ -839,7 +840,7 @@ namespace form
                     dialog_ = null;
                 }
                 ScrollControl(ary1_.Size(), 6);
-                if (canvas_.CheckKeyPulse(1048576))
+                if (canvas_.CheckKeyPulse(Canvas.KEY_FIRE))
                 {
                     ContestData contestData = (ContestData)(ary1_.ElementAt(select_));
                     Vector vector = apdat_.GetContestTargetCrop(contestData);
@@ -882,7 +883,7 @@ namespace form
                     return Pop();
                 }
                 else
-                        if (apdat_.IsPushSoftLabel(3))
+                        if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3))
                 {
                     for (int i = 0; i < ary1_.Size(); i++)
                     {
@@ -894,18 +895,18 @@ namespace form
             }
             else if (type_ == TYPE_EMPLOY)
             {
-                if (canvas_.CheckKeyRepeat(65536))
+                if (canvas_.CheckKeyRepeat(Canvas.KEY_LEFT))
                 {
                     select_ = (select_ - 1 + ary1_.Size()) % ary1_.Size();
                 }
                 else
-                        if (canvas_.CheckKeyRepeat(262144))
+                        if (canvas_.CheckKeyRepeat(Canvas.KEY_RIGHT))
                 {
                     select_ = (select_ + 1 + ary1_.Size()) % ary1_.Size();
                 }
                 else
                 {
-                    if (canvas_.CheckKeyPulse(1048576))
+                    if (canvas_.CheckKeyPulse(Canvas.KEY_FIRE))
                     {
                         Character character = (Character)(ary1_.ElementAt(select_));
                         if (apdat_.save_.lngs[0] < character.enterCost_)
@@ -996,7 +997,7 @@ namespace form
                         return Pop();
                     }
                     else
-                            if (apdat_.IsPushSoftLabel(3))
+                            if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3))
                     {
                         result_ = -1;
                         return Pop();
@@ -1101,7 +1102,7 @@ namespace form
                     frame_ = (frame_ + 1) % int.MaxValue;
                     if (frame_ < value1_)
                     {
-                        if (canvas_.CheckKeyPulse(1048576))
+                        if (canvas_.CheckKeyPulse(Canvas.KEY_FIRE))
                         {
                             frame_ = value1_;
                         }
@@ -1127,7 +1128,7 @@ namespace form
                     else
                     {
                         ScrollControl(ary1_.Size(), 4);
-                        if (apdat_.IsPushSoftLabel(3, 1048576))
+                        if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3, Canvas.KEY_FIRE))
                         {
                             dialog_ = new SubForm(TYPE_TOUR_RESULT_DETAIL);
                             dialog_.ary2_ = ary2_;
@@ -1163,23 +1164,23 @@ namespace form
                 else
                         if (frame_ > 20)
                 {
-                    if (canvas_.CheckKeyRepeat(65536))
+                    if (canvas_.CheckKeyRepeat(Canvas.KEY_LEFT))
                     {
                         select_ = (select_ - 1 + ary1_.Size()) % ary1_.Size();
                     }
                     else
-                            if (canvas_.CheckKeyRepeat(262144))
+                            if (canvas_.CheckKeyRepeat(Canvas.KEY_RIGHT))
                     {
                         select_ = (select_ + 1 + ary1_.Size()) % ary1_.Size();
                     }
                     else
-                        if (apdat_.IsPushSoftLabel(3, 1048576))
+                        if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3, Canvas.KEY_FIRE))
                     {
                         return Pop();
                     }
                 }
                 else
-                        if (apdat_.IsPushSoftLabel(3, 1048576))
+                        if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3, Canvas.KEY_FIRE))
                 {
                     frame_ = (frame_ + 1) % int.MaxValue;
                 }
@@ -1187,18 +1188,18 @@ namespace form
             else if (type_ == TYPE_LUNCH_LIST)
             {
                 ScrollControl(ary1_.Size(), 6);
-                if (canvas_.CheckKeyRepeat(65536))
+                if (canvas_.CheckKeyRepeat(Canvas.KEY_LEFT))
                 {
                     page_ = (page_ - 1 + 2) % 2;
                 }
                 else
-                        if (canvas_.CheckKeyRepeat(262144))
+                        if (canvas_.CheckKeyRepeat(Canvas.KEY_RIGHT))
                 {
                     page_ = (page_ + 1 + 2) % 2;
                 }
                 else
                 {
-                    if (canvas_.CheckKeyPulse(1048576))
+                    if (canvas_.CheckKeyPulse(Canvas.KEY_FIRE))
                     {
                         LunchData lunchData = (LunchData)(ary1_.ElementAt(select_));
                         result_ = lunchData.id_;
@@ -1209,7 +1210,7 @@ namespace form
                         return Pop();
                     }
                     else
-                            if (apdat_.IsPushSoftLabel(3))
+                            if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3))
                     {
                         result_ = -1;
                         return Pop();

@@ -57,7 +57,7 @@ namespace form
 					result_ = license.id_;
 					return Pop();
 				}
-				if (apdat_.IsPushSoftLabel(3))
+				if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3))
 				{
 					return Pop();
 				}
@@ -121,7 +121,7 @@ namespace form
 					}
 					return Push(MakeDialog(LT("この作物の畑が\nありません")));
 				}
-				if (apdat_.IsPushSoftLabel(3))
+				if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3))
 				{
 					return Pop();
 				}
@@ -144,7 +144,7 @@ namespace form
 					dialog_.chara_ = (data.Character)ary1_.ElementAt(select_);
 					return Push(dialog_);
 				}
-				if (apdat_.IsPushSoftLabel(3))
+				if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3))
 				{
 					return Pop();
 				}
@@ -164,7 +164,7 @@ namespace form
 						chara_ = (data.Character)ary1_.ElementAt(select_);
 					}
 				}
-				if (apdat_.IsPushSoftLabel(3, Canvas.KEY_FIRE))
+				if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3, Canvas.KEY_FIRE))
 				{
 					return Pop();
 				}
@@ -230,7 +230,7 @@ namespace form
 					dialog_.mapchip_ = mapchip_;
 					return Push(dialog_);
 				}
-				if (apdat_.IsPushSoftLabel(3))
+				if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3))
 				{
 					return Pop();
 				}
@@ -285,7 +285,7 @@ namespace form
 					result_ = value1_;
 					return Pop();
 				}
-				if (apdat_.IsPushSoftLabel(3))
+				if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3))
 				{
 					apdat_.AddResearchPoint(value2_);
 					result_ = -1;
@@ -304,7 +304,7 @@ namespace form
 					if (frame_ >= value1_)
 					{
 						apdat_.resCom_.seb[8].Frame();
-						if (apdat_.IsPushSoftLabel(3, Canvas.KEY_FIRE))
+						if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3, Canvas.KEY_FIRE))
 						{
 							if (qlist1_[0][0] != 0)
 							{
@@ -317,7 +317,7 @@ namespace form
 							page_ = 1;
 						}
 					}
-					else if (frame_ < value1_ - 5 && apdat_.IsPushSoftLabel(3, Canvas.KEY_FIRE))
+					else if (frame_ < value1_ - 5 && apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3, Canvas.KEY_FIRE))
 					{
 						frame_ = value1_;
 					}
@@ -328,7 +328,7 @@ namespace form
 					if (frame2_ >= value2_)
 					{
 						apdat_.resCom_.seb[8].Frame();
-						if (apdat_.IsPushSoftLabel(3, Canvas.KEY_FIRE))
+						if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3, Canvas.KEY_FIRE))
 						{
 							crop_.AddTaste0(qlist2_[0][0]);
 							crop_.AddTaste1(qlist2_[0][1]);
@@ -337,7 +337,7 @@ namespace form
 							page_ = 2;
 						}
 					}
-					else if (apdat_.IsPushSoftLabel(3, Canvas.KEY_FIRE))
+					else if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3, Canvas.KEY_FIRE))
 					{
 						frame2_ = value2_;
 					}
@@ -348,7 +348,7 @@ namespace form
 					if (frame3_ >= value3_)
 					{
 						apdat_.resCom_.seb[8].Frame();
-						if (apdat_.IsPushSoftLabel(3, Canvas.KEY_FIRE))
+						if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3, Canvas.KEY_FIRE))
 						{
 							for (int i = 0; i < qlist3_[0].Length; i++)
 							{
@@ -363,7 +363,7 @@ namespace form
 							return Pop();
 						}
 					}
-					else if (apdat_.IsPushSoftLabel(3, Canvas.KEY_FIRE))
+					else if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3, Canvas.KEY_FIRE))
 					{
 						frame3_ = value3_;
 					}
@@ -388,7 +388,7 @@ namespace form
 					}
 					return Pop();
 				}
-				if (apdat_.IsPushSoftLabel(3))
+				if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3))
 				{
 					return Pop();
 				}
@@ -423,7 +423,7 @@ namespace form
 					dialog_.contest_ = contest_;
 					return Push(dialog_);
 				}
-				if (apdat_.IsPushSoftLabel(3))
+				if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3))
 				{
 					return Pop();
 				}
@@ -454,7 +454,7 @@ namespace form
 					result_ = 1;
 					return Pop();
 				}
-				if (apdat_.IsPushSoftLabel(3))
+				if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3))
 				{
 					return Pop();
 				}
@@ -466,7 +466,7 @@ namespace form
 				if (frame_ >= end)
 				{
 					apdat_.resCom_.seb[8].Frame();
-					if (apdat_.IsPushSoftLabel(3, Canvas.KEY_FIRE))
+					if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3, Canvas.KEY_FIRE))
 					{
 						return Pop();
 					}
@@ -479,7 +479,7 @@ namespace form
 			else if (type_ == TYPE_EVENT_LOG)
 			{
 				ScrollControl(ary1_.Size(), SHOW_EVENT_LOG_H);
-				if (apdat_.IsPushSoftLabel(3))
+				if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3))
 				{
 					return Pop();
 				}
@@ -501,7 +501,7 @@ namespace form
 					dialog_.select_ = select_;
 					return Push(dialog_);
 				}
-				if (apdat_.IsPushSoftLabel(3))
+				if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3))
 				{
 					return Pop();
 				}
@@ -513,14 +513,14 @@ namespace form
 				{
 					page_ = (page_ + 1) % 2;
 				}
-				if (apdat_.IsPushSoftLabel(3, Canvas.KEY_FIRE))
+				if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3, Canvas.KEY_FIRE))
 				{
 					return Pop();
 				}
 			}
 			else if (type_ == TYPE_NOTES)
 			{
-				if (apdat_.IsPushSoftLabel(3, Canvas.KEY_FIRE) || canvas_.CheckKeyPulse(2048))
+				if (apdat_.IsPushSoftLabel(Canvas.KEY_SOFT3, Canvas.KEY_FIRE) || canvas_.CheckKeyPulse(2048))
 				{
 					return Pop();
 				}

@@ -88,7 +88,7 @@ namespace form
 			{
 				auto_ = !auto_;
 			}
-			if (canvas_.CheckKeyPulse(1048576))
+			if (canvas_.CheckKeyPulse(Canvas.KEY_FIRE))
 			{
 				menu_ = new SubForm(SubForm.TYPE_SAVE_MENU);
 				return Push(menu_);
