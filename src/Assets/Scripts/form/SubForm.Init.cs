@@ -29,8 +29,8 @@ namespace form
             frame_ = 0;
             Vector lv;
             int num = SubForm.configData_[type_][0];
-            int num2 = SubForm.configData_[type_][1];
-            base.SetSoftLabel(AppData.softLabels_[num], AppData.softLabels_[num2]);
+            int rightLabel = SubForm.configData_[type_][1];
+            base.SetSoftLabel(AppData.softLabels_[num], AppData.softLabels_[rightLabel]);
             if (type_ == TYPE_MAIN_MENU)
             {
                 menus_ = null;
@@ -130,21 +130,21 @@ namespace form
                             {
                                 if (apdat_.characters_[i].animalType_ == 1)
                                 {
-                                    Human human2 = new game.Human(2, i);
-                                    ary1_.AddElement(human2);
+                                    Human animal = new game.Human(2, i);
+                                    ary1_.AddElement(animal);
                                 }
                             }
                             i++;
                         }
-                        Human human3 = (game.Human)ary1_.ElementAt(0);
-                        Human human4 = (game.Human)ary1_.ElementAt(1);
-                        Human human5 = (game.Human)ary1_.ElementAt(2);
-                        human3.x_ = 180f;
-                        human3.y_ = 142f;
-                        human4.x_ = 260f;
-                        human4.y_ = 143f;
-                        human5.x_ = 220f;
-                        human5.y_ = 143f;
+                        Human firstHuman = (game.Human)ary1_.ElementAt(0);
+                        Human secondHuman = (game.Human)ary1_.ElementAt(1);
+                        Human thirdHuman = (game.Human)ary1_.ElementAt(2);
+                        firstHuman.x_ = 180f;
+                        firstHuman.y_ = 142f;
+                        secondHuman.x_ = 260f;
+                        secondHuman.y_ = 143f;
+                        thirdHuman.x_ = 220f;
+                        thirdHuman.y_ = 143f;
                         resEvents_ = new bririlin.unity.ui.ResourceManager[16];
                         eventIds_ = new int[] { 14 };
                         SetEvent(0);
@@ -156,12 +156,12 @@ namespace form
                     else if (type_ == TYPE_CLEARPOINT)
                     {
                         ary1_ = new java.util.Vector();
-                        int num3;
-                        for (num3 = 0; num3 < apdat_.eventLog_.Length; num3++)
+                        int logIndex;
+                        for (logIndex = 0; logIndex < apdat_.eventLog_.Length; logIndex++)
                         {
-                            if (apdat_.eventLog_[num3] != null)
+                            if (apdat_.eventLog_[logIndex] != null)
                             {
-                                EventLog eventLog = apdat_.eventLog_[num3];
+                                EventLog eventLog = apdat_.eventLog_[logIndex];
                                 if (apdat_.eventYM_[eventLog.event_] != 0)
                                 {
                                     long clearPoint_ = eventLog.clearPoint_;
@@ -187,16 +187,16 @@ namespace form
                 }
             }
             Vector[] array;
-            Vector[] array2;
+            Vector[] orderedLists;
             if (type_ == TYPE_BUILD)
             {
                 array = new java.util.Vector[3];
-                array2 = new java.util.Vector[3];
+                orderedLists = new java.util.Vector[3];
                 int j;
                 for (j = 0; j < array.Length; j++)
                 {
                     array[j] = new java.util.Vector();
-                    array2[j] = new java.util.Vector();
+                    orderedLists[j] = new java.util.Vector();
                 }
                 for (j = 0; j < apdat_.chipModels_.Length; j++)
                 {
@@ -211,8 +211,8 @@ namespace form
                                 {
                                     chipModel.new_ = false;
                                 }
-                                int num4 = AppData.ClampMin(chipModel.category_, 0);
-                                array[num4].AddElement(new JInteger(j));
+                                int category = AppData.ClampMin(chipModel.category_, 0);
+                                array[category].AddElement(new JInteger(j));
                             }
                         }
                     }
@@ -241,7 +241,7 @@ namespace form
                     {
                         if (apdat_.chipModels_[((JInteger)lv.ElementAt(m)).IntValue()].new_)
                         {
-                            array2[n].AddElement(lv.ElementAt(m));
+                            orderedLists[n].AddElement(lv.ElementAt(m));
                         }
                     }
                 }
@@ -252,31 +252,31 @@ namespace form
                     {
                         if (n == 0 && m == 0)
                         {
-                            array2[n].InsertElementAt(lv.ElementAt(m), 0);
+                            orderedLists[n].InsertElementAt(lv.ElementAt(m), 0);
                         }
                         else if (!apdat_.chipModels_[((JInteger)lv.ElementAt(m)).IntValue()].new_)
                         {
-                            array2[n].AddElement(lv.ElementAt(m));
+                            orderedLists[n].AddElement(lv.ElementAt(m));
                         }
                     }
                 }
-                array = array2;
+                array = orderedLists;
                 buildList_ = new int[3][][];
                 for (n = 0; n < array.Length; n++)
                 {
-                    int num5 = 0;
+                    int reservedSlots = 0;
                     if (n == 0)
                     {
-                        num5 = 2;
+                        reservedSlots = 2;
                     }
-                    buildList_[n] = new int[array[n].Size() + num5][];
+                    buildList_[n] = new int[array[n].Size() + reservedSlots][];
                     for (int m = 0; m < array[n].Size(); m++)
                     {
-                        int num6 = ((JInteger)array[n].ElementAt(m)).IntValue();
-                        buildList_[n][m + num5] = new int[]
+                        int modelId = ((JInteger)array[n].ElementAt(m)).IntValue();
+                        buildList_[n][m + reservedSlots] = new int[]
                         {
-                            apdat_.haveChipModels_[num6],
-                            num6
+                            apdat_.haveChipModels_[modelId],
+                            modelId
                         };
                     }
                 }
@@ -287,7 +287,7 @@ namespace form
             }
             else if (type_ == TYPE_REPORT)
             {
-                int[] array3 = new int[apdat_.chipModels_.Length];
+                int[] modelCounts = new int[apdat_.chipModels_.Length];
                 for (int m = 0; m < apdat_.chipModels_.Length; m++)
                 {
                     if (apdat_.chipModels_[m] != null)
@@ -298,11 +298,11 @@ namespace form
                             {
                                 if (apdat_.chipModels_[m].type_ == 19)
                                 {
-                                    array3[m] += apdat_.GetResearchBuildingList().Size();
+                                    modelCounts[m] += apdat_.GetResearchBuildingList().Size();
                                 }
                                 else
                                 {
-                                    array3[m] += apdat_.map_.modelTable_[m];
+                                    modelCounts[m] += apdat_.map_.modelTable_[m];
                                 }
                             }
                         }
@@ -310,17 +310,17 @@ namespace form
                 }
                 ary1_ = new java.util.Vector();
                 int j;
-                for (j = 0; j < array3.Length; j++)
+                for (j = 0; j < modelCounts.Length; j++)
                 {
-                    if (array3[j] != 0)
+                    if (modelCounts[j] != 0)
                     {
-                        value1_ += array3[j];
-                        value2_ += apdat_.chipModels_[j].upkeep_ * array3[j];
+                        value1_ += modelCounts[j];
+                        value2_ += apdat_.chipModels_[j].upkeep_ * modelCounts[j];
                         ary1_.AddElement(new int[]
                         {
                             j,
-                            array3[j],
-                            apdat_.chipModels_[j].upkeep_ * array3[j]
+                            modelCounts[j],
+                            apdat_.chipModels_[j].upkeep_ * modelCounts[j]
                         });
                     }
                 }
@@ -328,12 +328,12 @@ namespace form
                 {
                     for (int k = ary1_.Size() - 1; k > j; k--)
                     {
-                        int[] array4 = (int[])ary1_.ElementAt(k - 1);
-                        int[] array5 = (int[])ary1_.ElementAt(k);
-                        if (apdat_.chipModels_[array4[0]].sort_ > apdat_.chipModels_[array5[0]].sort_)
+                        int[] previousEntry = (int[])ary1_.ElementAt(k - 1);
+                        int[] currentEntry = (int[])ary1_.ElementAt(k);
+                        if (apdat_.chipModels_[previousEntry[0]].sort_ > apdat_.chipModels_[currentEntry[0]].sort_)
                         {
-                            ary1_.SetElementAt(array5, k - 1);
-                            ary1_.SetElementAt(array4, k);
+                            ary1_.SetElementAt(currentEntry, k - 1);
+                            ary1_.SetElementAt(previousEntry, k);
                         }
                     }
                 }
@@ -427,13 +427,13 @@ namespace form
                     {
                         list3_[j] = 25;
                     }
-                    for (int num7 = 0; num7 < list1_.Length; num7++)
+                    for (int listIndex = 0; listIndex < list1_.Length; listIndex++)
                     {
-                        int num8 = list1_[num7];
-                        ItemData itemData = apdat_.itemData_[num8];
-                        qlist1_[num7][0] = itemData.bonusStamina_;
-                        qlist1_[num7][1] = itemData.bonusPower_;
-                        qlist1_[num7][2] = itemData.bonusBrain_;
+                        int itemId = list1_[listIndex];
+                        ItemData itemData = apdat_.itemData_[itemId];
+                        qlist1_[listIndex][0] = itemData.bonusStamina_;
+                        qlist1_[listIndex][1] = itemData.bonusPower_;
+                        qlist1_[listIndex][2] = itemData.bonusBrain_;
                     }
                 }
                 else
@@ -448,36 +448,36 @@ namespace form
                     {
                         list3_[j] = 25;
                     }
-                    for (int num7 = 0; num7 < list1_.Length; num7++)
+                    for (int listIndex = 0; listIndex < list1_.Length; listIndex++)
                     {
-                        int num8 = list1_[num7];
-                        ItemData itemData2 = apdat_.itemData_[num8];
-                        qlist1_[num7][0] = itemData2.bonusStamina_;
-                        qlist1_[num7][1] = itemData2.bonusPower_;
-                        qlist1_[num7][2] = itemData2.bonusBrain_;
+                        int itemId = list1_[listIndex];
+                        ItemData item = apdat_.itemData_[itemId];
+                        qlist1_[listIndex][0] = item.bonusStamina_;
+                        qlist1_[listIndex][1] = item.bonusPower_;
+                        qlist1_[listIndex][2] = item.bonusBrain_;
                     }
                 }
             }
             else if (type_ == TYPE_USE_ITEM_RESIDENT)
             {
                 list2_ = new int[list1_.Length];
-                int num9 = 36;
+                int startFrame = 36;
                 for (int j = 0; j < list1_.Length; j++)
                 {
                     if (list1_[j] > 0)
                     {
-                        list2_[j] = num9;
-                        num9 += 10;
+                        list2_[j] = startFrame;
+                        startFrame += 10;
                     }
                 }
-                value1_ = num9 + 10;
-                int num10 = human_.GetCharacter().GetPullPower();
-                int num11 = data.Character.CalcPullPower(human_.GetCharacter().GetPower() + list1_[1]);
-                if (num11 - num10 > 0)
+                value1_ = startFrame + 10;
+                int currentPullPower = human_.GetCharacter().GetPullPower();
+                int newPullPower = data.Character.CalcPullPower(human_.GetCharacter().GetPower() + list1_[1]);
+                if (newPullPower - currentPullPower > 0)
                 {
-                    value2_ = num11 - num10;
-                    value3_ = num11;
-                    value4_ = num10;
+                    value2_ = newPullPower - currentPullPower;
+                    value3_ = newPullPower;
+                    value4_ = currentPullPower;
                 }
                 resEvents_ = new bririlin.unity.ui.ResourceManager[16];
                 eventIds_ = new int[] { 15 };
