@@ -45,8 +45,8 @@ namespace form {
                     }
                 }
                 if (page_ == 0) {
-                    ChipItemData ci2 = apdat_.chipItemData_[chipModel_.chipItems_[chipModel_.chipItemIndex_]];
-                    string s = StringUtil.Replace(MyFormBase.LT("<co=0,0,255><0></co>を\n開発しました!"), ci2.name_);
+                    ChipItemData developedItem = apdat_.chipItemData_[chipModel_.chipItems_[chipModel_.chipItemIndex_]];
+                    string s = StringUtil.Replace(MyFormBase.LT("<co=0,0,255><0></co>を\n開発しました!"), developedItem.name_);
                     g.SetColor(AppData.COLOR_BLACK);
                     int ty = wnd_ret[WNDRET_BOX_TOP] + 78;
                     if (frame_ > (value1_ * 3 + 9)) {
@@ -86,10 +86,10 @@ namespace form {
                     else {
                         apdat_.DrawNumImage(g, 6, n, vx, yy + 3, 0, 4);
                     }
-                    int h2 = ((frame2_ >= (list2_[0] + 4)) && (frame2_ < (list2_[0] + 10)) ? -1 : 0);
+                    int increaseOffsetY = ((frame2_ >= (list2_[0] + 4)) && (frame2_ < (list2_[0] + 10)) ? -1 : 0);
                     if (frame2_ >= list2_[0]) {
                         if (ch != 0)
-                            apdat_.DrawNumImage(g, 20, AppData.NUM_PLUS, list1_[0], string.Empty, rx, yy + 4 + h2, 0, 1);
+                            apdat_.DrawNumImage(g, 20, AppData.NUM_PLUS, list1_[0], string.Empty, rx, yy + 4 + increaseOffsetY, 0, 1);
                     }
                     yy += h - 1;
                     AppData.FillRect2(g, x1, yy, w, h, Graphics.GetColorOfRGB(163, 163, 163), Graphics.GetColorOfRGB(246, 246, 246));
@@ -104,10 +104,10 @@ namespace form {
                     else {
                         apdat_.DrawNumImage(g, 6, n, vx, yy + 3, 0, 4);
                     }
-                    h2 = ((frame2_ >= (list2_[1] + 4)) && (frame2_ < (list2_[1] + 10)) ? -1 : 0);
+                    increaseOffsetY = ((frame2_ >= (list2_[1] + 4)) && (frame2_ < (list2_[1] + 10)) ? -1 : 0);
                     if (frame2_ >= list2_[1]) {
                         if (ch != 0)
-                            apdat_.DrawNumImage(g, 20, AppData.NUM_PLUS, list1_[1], string.Empty, rx, yy + 4 + h2, 0, 1);
+                            apdat_.DrawNumImage(g, 20, AppData.NUM_PLUS, list1_[1], string.Empty, rx, yy + 4 + increaseOffsetY, 0, 1);
                     }
                     yy += h - 1;
                     AppData.FillRect2(g, x1, yy, w, h, Graphics.GetColorOfRGB(163, 163, 163), Graphics.GetColorOfRGB(246, 246, 246));
@@ -122,10 +122,10 @@ namespace form {
                     else {
                         apdat_.DrawNumImage(g, 21, string.Empty, n, AppData.NUM_YEN, vx + 8, yy + 4, 0, 4);
                     }
-                    h2 = ((frame2_ >= (list2_[2] + 4)) && (frame2_ < (list2_[2] + 10)) ? -1 : 0);
+                    increaseOffsetY = ((frame2_ >= (list2_[2] + 4)) && (frame2_ < (list2_[2] + 10)) ? -1 : 0);
                     if (frame2_ >= list2_[2]) {
                         if (ch != 0)
-                            apdat_.DrawNumImage(g, 20, AppData.NUM_PLUS, list1_[2], AppData.NUM_YEN, rx, yy + 4 + h2, 0, 1);
+                            apdat_.DrawNumImage(g, 20, AppData.NUM_PLUS, list1_[2], AppData.NUM_YEN, rx, yy + 4 + increaseOffsetY, 0, 1);
                     }
                     if (frame_ > value2_) {
                         apdat_.resCom_.seb[8].Draw(g, wnd_ret[WNDRET_RIGHT] - 4, wnd_ret[WNDRET_BOTTOM] - 5,
@@ -172,11 +172,11 @@ namespace form {
                         qn += qlist2_[k1][0];
                     }
                 }
-                short[] bb3 = resEvents_[eventId].seb[40].GetBoundingRect(0);
-                int px = 120 - bb3[2] / 2 + 1;
+                short[] eventRect = resEvents_[eventId].seb[40].GetBoundingRect(0);
+                int px = 120 - eventRect[2] / 2 + 1;
                 int py2 = wnd_ret[WNDRET_BOX_TOP] + 5 + 1;
-                int pw = bb3[2] - 2;
-                int ph = bb3[3] - 2;
+                int pw = eventRect[2] - 2;
+                int ph = eventRect[3] - 2;
                 g.ClipRect(px, py2, pw, ph, true);
                 int maxframe = resEvents_[eventId].seb[42].GetMaxFrame();
                 resEvents_[eventId].seb[42].DrawFrame(g, 120, wnd_ret[WNDRET_BOX_TOP] + 5, resEvents_[eventId].img,
@@ -196,7 +196,7 @@ namespace form {
                     xx = wnd_ret[WNDRET_BOX_LEFT] + 15;
                     s_y = wnd_ret[WNDRET_BOX_TOP] + 74;
                     int uu = wnd_ret[WNDRET_BOX_LEFT] + 118;
-                    int uu2 = wnd_ret[WNDRET_BOX_LEFT] + 130;
+                    int increaseX = wnd_ret[WNDRET_BOX_LEFT] + 130;
                     apdat_.DrawParamIconCrop(g, xx, s_y + 10, 5);
                     apdat_.resCom_.seb[93].DrawFrame(g, wnd_ret[WNDRET_BOX_LEFT] + (Jp() ? 35 : 38), s_y + 10, apdat_.resCom_.img, 2, -1);
                     v = crop_.GetQuantity();
@@ -211,7 +211,7 @@ namespace form {
                     v = ((frame_ >= (qlist1_[1][0] + 4)) && (frame_ < (qlist1_[1][0] + 10)) ? -1 : 0);
                     if (frame_ >= qlist1_[1][0]) {
                         if (ch != 0)
-                            apdat_.DrawNumImage(g, 20, AppData.NUM_PLUS, qlist1_[0][0], string.Empty, uu2, s_y + 10 + 4 + v, 0,
+                            apdat_.DrawNumImage(g, 20, AppData.NUM_PLUS, qlist1_[0][0], string.Empty, increaseX, s_y + 10 + 4 + v, 0,
                                                 1);
                     }
 
@@ -230,7 +230,7 @@ namespace form {
                     v = ((frame_ >= (qlist1_[1][1] + 4)) && (frame_ < (qlist1_[1][1] + 10)) ? -1 : 0);
                     if (frame_ >= qlist1_[1][1]) {
                         if (ch != 0)
-                            apdat_.DrawNumImage(g, 20, AppData.NUM_PLUS, qlist1_[0][1], AppData.NUM_YEN, uu2, s_y + 10 * 3 + 4 + v,
+                            apdat_.DrawNumImage(g, 20, AppData.NUM_PLUS, qlist1_[0][1], AppData.NUM_YEN, increaseX, s_y + 10 * 3 + 4 + v,
                                                 0, 1);
                     }
                 }
@@ -242,22 +242,22 @@ namespace form {
                     for (int j1 = 0; j1 < 2; j1++) {
                         xx = xx2;
                         for (int i2 = 0; i2 < 2; i2++) {
-                            int i1_1 = i2 + j1 * 2;
-                            int n = crop_.GetTaste(i1_1);
-                            apdat_.resCom_.seb[64].DrawFrame(g, xx, by, apdat_.resCom_.img, 8 + i1_1, -1);
-                            apdat_.resCom_.seb[86].DrawFrame(g, xx + 18, by + 3, apdat_.resCom_.img, i1_1, -1);
-                            v = qlist2_[0][i1_1];
-                            if (frame2_ >= qlist2_[1][i1_1]) {
+                            int tasteIndex = i2 + j1 * 2;
+                            int n = crop_.GetTaste(tasteIndex);
+                            apdat_.resCom_.seb[64].DrawFrame(g, xx, by, apdat_.resCom_.img, 8 + tasteIndex, -1);
+                            apdat_.resCom_.seb[86].DrawFrame(g, xx + 18, by + 3, apdat_.resCom_.img, tasteIndex, -1);
+                            v = qlist2_[0][tasteIndex];
+                            if (frame2_ >= qlist2_[1][tasteIndex]) {
                                 apdat_.DrawNumAnimation(g, 6, string.Empty, n, n + v, string.Empty, xx + 72, by + 3, 0, 4,
-                                                        frame2_ - qlist2_[1][i1_1], 10);
+                                                        frame2_ - qlist2_[1][tasteIndex], 10);
                             }
                             else {
                                 apdat_.DrawNumImage(g, 6, n, xx + 72, by + 3, 0, 4);
                             }
-                            ch = ((frame2_ >= (qlist2_[1][i1_1] + 4)) && (frame2_ < (qlist2_[1][i1_1] + 10)) ? -1 : 0);
-                            if (frame2_ >= qlist2_[1][i1_1]) {
+                            ch = ((frame2_ >= (qlist2_[1][tasteIndex] + 4)) && (frame2_ < (qlist2_[1][tasteIndex] + 10)) ? -1 : 0);
+                            if (frame2_ >= qlist2_[1][tasteIndex]) {
                                 if (v != 0)
-                                    apdat_.DrawNumImage(g, 20, AppData.NUM_PLUS, qlist2_[0][i1_1], string.Empty, xx + 74,
+                                    apdat_.DrawNumImage(g, 20, AppData.NUM_PLUS, qlist2_[0][tasteIndex], string.Empty, xx + 74,
                                                         by + 4 + ch, 0, 1);
                             }
                             xx += xam;
@@ -285,16 +285,16 @@ namespace form {
                 xx = wnd_ret[WNDRET_BOX_LEFT] + 140;
                 apdat_.resCom_.seb[125].DrawFrame(g, xx, yy - 4, apdat_.resCom_.img, 9, -1);
                 for (int i1 = 0; i1 < 5; i1++) {
-                    bool flag2 = false;
+                    bool visible = false;
                     if (i1 != (bd.rank_ - 1)) {
-                        flag2 = true;
+                        visible = true;
                     }
                     if (i1 == (bd.rank_ - 1)) {
                         if (((loopCounter_ / 10) % 2) == 0) {
-                            flag2 = true;
+                            visible = true;
                         }
                     }
-                    if (flag2) {
+                    if (visible) {
                         apdat_.resCom_.seb[125].DrawFrame(g, xx, yy - 4, apdat_.resCom_.img, bd.rank_ - 1, i1);
                     }
                 }
@@ -649,11 +649,11 @@ namespace form {
                 int[] wnd_ret = DrawWindow(g, 224, 195, title, 9, 21, 43, flag);
                 int py = 0;
                 int pageRen = 6;
-                int ccmax2 = ary1_.Size();
+                int itemCount = ary1_.Size();
                 int phei = wnd_ret[WNDRET_BOX_HEIGHT] - 3;
                 GameView.AddTouch(g, 12, wnd_ret[WNDRET_RIGHT] - 7, wnd_ret[WNDRET_BOX_TOP] + 1, 3,
                                   phei + py, 0x40000, TouchOption.Create(
-                                      ccmax2, pageRen, 0x20000));
+                                      itemCount, pageRen, 0x20000));
                 yy = GetBoxHeaderY(wnd_ret[WNDRET_BOX_TOP]);
                 int x = wnd_ret[WNDRET_BOX_LEFT] + 4;
                 xx = wnd_ret[WNDRET_BOX_LEFT] + 4 + 18;
@@ -742,12 +742,12 @@ namespace form {
                     yy += 16;
                     if (id.Check(16) && id.GetChipModelId() != -1) {
                         ChipModel model = apdat_.chipModels_[id.GetChipModelId()];
-                        int count1 = apdat_.haveChipModels_[model.id_];
-                        int count2 = apdat_.map_.modelTable_[model.id_];
+                        int ownedCount = apdat_.haveChipModels_[model.id_];
+                        int placedCount = apdat_.map_.modelTable_[model.id_];
                         g.DrawString(LF("10,,"), LT("所持数"), wnd_ret[WNDRET_BOX_LEFT] + 20 + (Jp() ? 0 : 7), yy + (Jp() ? 0 : 10));
-                        apdat_.DrawNumImage(g, 4, ":" + count1, wnd_ret[WNDRET_BOX_LEFT] + 63 - (Jp() ? 0 : 7), yy + 1 + (Jp() ? 0 : 9), 0, 1);
+                        apdat_.DrawNumImage(g, 4, ":" + ownedCount, wnd_ret[WNDRET_BOX_LEFT] + 63 - (Jp() ? 0 : 7), yy + 1 + (Jp() ? 0 : 9), 0, 1);
                         g.DrawString(LF("10,,"), LT("設置数"), wnd_ret[WNDRET_BOX_LEFT] + 105 + (Jp() ? 0 : 7), yy + (Jp() ? 0 : 10));
-                        apdat_.DrawNumImage(g, 20, string.Empty, count2, AppData.NUM_KO, wnd_ret[WNDRET_BOX_LEFT] + 147 - (Jp() ? 0 : 7), yy + 1 + (Jp() ? 0 : 9), 0, 1);
+                        apdat_.DrawNumImage(g, 20, string.Empty, placedCount, AppData.NUM_KO, wnd_ret[WNDRET_BOX_LEFT] + 147 - (Jp() ? 0 : 7), yy + 1 + (Jp() ? 0 : 9), 0, 1);
                     }
                     else if (id.Check(32) && id.GetItemId() != -1) {
                         g.DrawString(LF("10,,"), LT("所持数"), wnd_ret[WNDRET_BOX_LEFT] + 60 + (Jp() ? 0 : 7), yy + (Jp() ? 0 : 10), 1);

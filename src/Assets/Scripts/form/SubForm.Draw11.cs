@@ -67,9 +67,9 @@ namespace form {
 					g.DrawString( LF("10,-2,+1"), str, wx2 + 6, wy + 5, Graphics.LEFT );
 
 					//天気アイコンを表示
-					object[] ary2 = (object[])ary1_.ElementAt(i );
-					int weather_id_1 = ( (JInteger)ary2[0] ).IntValue();
-					int weather_id_2 = ( (JInteger)ary2[1] ).IntValue();
+					object[] forecast = (object[])ary1_.ElementAt(i );
+					int weather_id_1 = ( (JInteger)forecast[0] ).IntValue();
+					int weather_id_2 = ( (JInteger)forecast[1] ).IntValue();
 					//1つだけの場合
 					if( weather_id_2 == -1 ){
 						apdat_.resCom_.seb[37].DrawFrame(g, wx2+52, wy - 3, apdat_.resCom_.img, weather_id_1, 1);
@@ -81,7 +81,7 @@ namespace form {
 					}
 
 					//天気名称を表示
-					string weather_name = (string)ary2[2];
+					string weather_name = (string)forecast[2];
 					g.SetColor( AppData.COLOR_BLUE );
 					g.DrawString( LF("9,-3,+1"), weather_name, wx2+6+90, wy + 5 );
 
@@ -202,34 +202,34 @@ namespace form {
 							g.SetRenderMode( Graphics.RENDER_NORMAL, 255, 0 );
 						}
 						//ランク名を表示------------
-						int rank0 = apdat_.GetCropRank( crop_, crop_.GetTaste() );
-						int rank1 = rank0 - 1;
-						if( rank1 < 0 ){
-							rank1 = 0;
+						int currentRank = apdat_.GetCropRank( crop_, crop_.GetTaste() );
+						int previousRank = currentRank - 1;
+						if( previousRank < 0 ){
+							previousRank = 0;
 						}
 						int yyy = y3+wy3-14+1;
 						int yyy2 = y3+wy3+1;
 						yyy -= Graph.Easing( 0, 14, 20, frame_ - (ANIM_MAIN_OPEN+30), 80 );
 						yyy2 -= Graph.Easing( 0, 14, 20, frame_ - (ANIM_MAIN_OPEN+30), 80 );
 						g.ClipRect( x2+1, y3+wy3-14, wx3-2, 12, true );
-						apdat_.resCom_.seb[32].DrawFrame( g, 116, yyy, apdat_.resCom_.img, rank1, -1 );
-						apdat_.resCom_.seb[32].DrawFrame( g, 116, yyy2, apdat_.resCom_.img, rank0, -1 );
+						apdat_.resCom_.seb[32].DrawFrame( g, 116, yyy, apdat_.resCom_.img, previousRank, -1 );
+						apdat_.resCom_.seb[32].DrawFrame( g, 116, yyy2, apdat_.resCom_.img, currentRank, -1 );
 						g.PopClip();
 
 						//メンバー表示--------------
 						for( int i = 0 ; i < ary1_.Size() && i < 6 ; i++ ){
-							Human human2 = (Human)( ary1_.ElementAt(i) );
+							Human member = (Human)( ary1_.ElementAt(i) );
 							int cx2 = ( i % 2 == 0 ) ? 120 - 24 * ( i / 2 + 1 ) : 120 + 24 * ( i / 2 + 1 );
 							int sel_body = i % 2 == 0 ? 21 : 22;
 							int pattern = 0;
-							int alpha2 = -1;
+							int eyeFrame = -1;
 
 							if( frame_ >= ANIM_MAIN_OPEN + 30 ){
 								sel_body = i % 2 == 0 ? ANIM_FINAL : 65;
 								pattern = ( frame_ - (ANIM_MAIN_OPEN + 30) ) % apdat_.resBody_.seb[ sel_body ].GetMaxFrame();
-								alpha2 = 2;
+								eyeFrame = 2;
 							}
-							apdat_.DrawCharacter( g, cx2, 172, sel_body, pattern, human2.GetCharacter().height_, human2.body_, human2.face_, alpha2, -1 );
+							apdat_.DrawCharacter( g, cx2, 172, sel_body, pattern, member.GetCharacter().height_, member.body_, member.face_, eyeFrame, -1 );
 						}
 
 						//ｺﾝﾃｽﾄの文字を表示
@@ -246,18 +246,18 @@ namespace form {
 							g.DrawString( LT( "農園人気" ), ( Jp() ? 120 : 143 ), 176, Graphics.RIGHT );
 
 							//前回との人気ランク差
-							int ccc = CropData.RANK_POPULAR[rank0] - CropData.RANK_POPULAR[rank1];
+							int ccc = CropData.RANK_POPULAR[currentRank] - CropData.RANK_POPULAR[previousRank];
 							apdat_.DrawNumImage( g, 20, AppData.NUM_PLUS, ccc, string.Empty, Jp() ? 135: 160, 177, 0 ,Graphics.LEFT );
 
 							//数字が出たらスタンプ的に画像でつぶす
 							int progress = frame_ - ( ANIM_MAIN_OPEN + 30 );
 							int[] ary = { 0, 4, 6, 10, 16 };
-							int[][] ary2 = { new int[]{176, 93}, new int[]{72, 109}, new int[]{150, 158}, new int[]{119, 84}, new int[]{99, 160} };
+							int[][] stampPositions = { new int[]{176, 93}, new int[]{72, 109}, new int[]{150, 158}, new int[]{119, 84}, new int[]{99, 160} };
 							for( int i = 0 ; i < ary.Length ; i++ ){
 								int spoil = ary[i];
 								if( progress >= spoil && progress < spoil + 12 ){
 									int pat = progress - spoil;
-									apdat_.resCom_.seb[60].DrawFrame( g, ary2[i][0], ary2[i][1], apdat_.resCom_.img, pat, -1 );
+									apdat_.resCom_.seb[60].DrawFrame( g, stampPositions[i][0], stampPositions[i][1], apdat_.resCom_.img, pat, -1 );
 								}
 							}
 						}
@@ -312,15 +312,15 @@ namespace form {
 					apdat_.DrawFukidashi( g, x2 + 168, y2 + 51 - 30 + ( draw_ / 10 ) % 2, 78 );
 				}
 
-				int i0 = ret[WNDRET_BOX_TOP] + 63;
-				int i1 = frame_;
-				if( i1 > i0 + 240 ){
-					i1 = 240 - i0;
+				int textTop = ret[WNDRET_BOX_TOP] + 63;
+				int clipHeight = frame_;
+				if( clipHeight > textTop + 240 ){
+					clipHeight = 240 - textTop;
 				}
-				g.SetClip( 0, i0, 240, i1 );
+				g.SetClip( 0, textTop, 240, clipHeight );
 				string str = StringUtil.Replace( LT( "<0>さんが\n<co=0,0,255><1></co>会場へ\n出発しました" ), human_.GetName() + "\t" + contest_.name_ );
 				TextLayout.Draw( g, str,
-					30, i0, 180, 44, AppData.COLOR_BLACK, Graphics.RIGHT, 34 );
+					30, textTop, 180, 44, AppData.COLOR_BLACK, Graphics.RIGHT, 34 );
 				if( frame_ >= 80 ){
 					apdat_.resCom_.seb[8].Draw( g, ret[WNDRET_BOX_RIGHT]-6, ret[WNDRET_BOX_BOTTOM]-4, apdat_.resCom_.img, -1 );
 				}
@@ -519,26 +519,26 @@ namespace form {
 				g.DrawString( LF("10,,+1"), LT("前回"), x4+36, y, Graphics.HCENTER );
 				y = ret[WNDRET_BOX_TOP]+2+17;
 				for( int i = 0 ; i < 4 ; i++ ){
-					int i2 = i;
+					int tasteIndex = i;
 					//ここで適するメニュー画像を表示する
-					apdat_.DrawParamIconCrop( g, x, y, 8+i2 );
+					apdat_.DrawParamIconCrop( g, x, y, 8+tasteIndex );
 
-					apdat_.resCom_.seb[86].DrawFrame( g, x+16+2, y+2, apdat_.resCom_.img, i2, -1 );
+					apdat_.resCom_.seb[86].DrawFrame( g, x+16+2, y+2, apdat_.resCom_.img, tasteIndex, -1 );
 					apdat_.DrawNumImage( g, 21, string.Empty, block.GetTaste(i), string.Empty, x4, y+3, 0, Graphics.HCENTER );
 					//前回のランキングとの比較
 					int n = 0;
 					int last = 0;
 					if( contest_.lastCropId_ != -1 ){
-						if( i2 == 0 ){
+						if( tasteIndex == 0 ){
 							last = contest_.lastTaste0_;
 						}
-						else if( i2 == 1 ){
+						else if( tasteIndex == 1 ){
 							last = contest_.lastTaste1_;
 						}
-						else if( i2 == 2 ){
+						else if( tasteIndex == 2 ){
 							last = contest_.lastTaste2_;
 						}
-						else if( i2 == 3 ){
+						else if( tasteIndex == 3 ){
 							last = contest_.lastTaste3_;
 						}
 						n = block.GetTaste(i) - last;
@@ -616,15 +616,15 @@ namespace form {
 					}
 				}
 
-				int i0 = ret[WNDRET_BOX_TOP] + 63;
-				int i1 = frame_;
-				if( i1 > i0 + 240 ){
-					i1 = 240 - i0;
+				int textTop = ret[WNDRET_BOX_TOP] + 63;
+				int clipHeight = frame_;
+				if( clipHeight > textTop + 240 ){
+					clipHeight = 240 - textTop;
 				}
-				g.SetClip( 0, i0, 240, i1 );
+				g.SetClip( 0, textTop, 240, clipHeight );
 				string str = StringUtil.Replace( LT( "<0>が\n<co=0,0,255>爆発しました…</co>" ), human_.GetName() );
 				TextLayout.Draw( g, str,
-					30, i0, 180, 44, AppData.COLOR_BLACK, Graphics.RIGHT, 34 );
+					30, textTop, 180, 44, AppData.COLOR_BLACK, Graphics.RIGHT, 34 );
 				if( frame_ >= 50 ){
 					apdat_.resCom_.seb[8].Draw( g, ret[WNDRET_BOX_RIGHT]-6, ret[WNDRET_BOX_BOTTOM]-4, apdat_.resCom_.img, -1 );
 				}

@@ -48,18 +48,18 @@ namespace form
 					for(int i = 0; i < 6; ++i)
 					{
 						int	rowY = top + 9 + i*16;
-						string text2 = string.Empty;
+						string rowLabel = string.Empty;
 						long inc = 0;
 						long spe = 0;
 						if (i == 5)
 						{
-							text2 = LT("合計");
+							rowLabel = LT("合計");
 							inc = income;
 							spe = spend;
 						}
 						else
 						{
-							text2 = LT(AppData.REPORTTEXT[i]);
+							rowLabel = LT(AppData.REPORTTEXT[i]);
 							inc = rep[0][i];	// 収入
 							spe = rep[1][i];	// 支出
 							income += inc;	// 収入合計
@@ -67,7 +67,7 @@ namespace form
 						}
 						
 						g.SetColor(AppData.COLOR_AQUA);
-						g.DrawString(text2, left + 43, rowY, 4);
+						g.DrawString(rowLabel, left + 43, rowY, 4);
 						
 						if (BitUtil.Check(AppData.REPORTFLAGS[i], 1))
 						{
@@ -224,12 +224,12 @@ namespace form
 					
 					g.SetColor(AppData.COLOR_BLUE);
 
-					string s1 = LT("利益/年");
+					string profitLabel = LT("利益/年");
 					if (value3_ == 0)
 					{
-						s1 = LT("利益/月");
+						profitLabel = LT("利益/月");
 					}
-					g.DrawString(LF("10,,+1"), s1, box[WNDRET_BOX_LEFT]+34+(Jp() ? 0 : -15), y);
+					g.DrawString(LF("10,,+1"), profitLabel, box[WNDRET_BOX_LEFT]+34+(Jp() ? 0 : -15), y);
 					
 					// 利益/年
 					long ans = inc-spe;
@@ -254,53 +254,53 @@ namespace form
 					
 					y += 14;
 					
-					int c0 = Graphics.GetColorOfRGB(212, 212, 212);
-					int c1 = Graphics.GetColorOfRGB(233, 233, 233);
-					int c3 = Graphics.GetColorOfRGB(119, 152, 255);
-					int c4 = Graphics.GetColorOfRGB(142, 204, 206);
-					int c5 = Graphics.GetColorOfRGB(208, 234, 235);
-					int c6 = Graphics.GetColorOfRGB(255, 179, 197);
-					int c7 = Graphics.GetColorOfRGB(255, 212, 222);
-					int c8 = Graphics.GetColorOfRGB(255, 250, 198);
-					int c9 = Graphics.GetColorOfRGB(234, 232, 230);
+					int outerFrameColor = Graphics.GetColorOfRGB(212, 212, 212);
+					int lightFrameColor = Graphics.GetColorOfRGB(233, 233, 233);
+					int blueFrameColor = Graphics.GetColorOfRGB(119, 152, 255);
+					int separatorColor = Graphics.GetColorOfRGB(142, 204, 206);
+					int cellBorderColor = Graphics.GetColorOfRGB(208, 234, 235);
+					int highlightOuterColor = Graphics.GetColorOfRGB(255, 179, 197);
+					int highlightInnerColor = Graphics.GetColorOfRGB(255, 212, 222);
+					int graphBackgroundColor = Graphics.GetColorOfRGB(255, 250, 198);
+					int darkCellColor = Graphics.GetColorOfRGB(234, 232, 230);
 					
 					int ca = Graphics.GetColorOfRGB(247, 249, 251);
 					
-					int [] colors = new int[] {c9, ca};
+					int [] colors = new int[] {darkCellColor, ca};
 
-					int x4 = y;
-					int gx6 = box[WNDRET_BOX_LEFT]+12;
-					int gx7 = 182;	// 幅
-					int gx8 = 66;
+					int boxTop = y;
+					int boxLeft = box[WNDRET_BOX_LEFT]+12;
+					int boxWidth = 182;	// 幅
+					int boxHeight = 66;
 					
 					// グラフ
-					int gx1 = gx6+21;
+					int graphLeft = boxLeft+21;
 					
-					int gy1 = x4+54;
-					int gp2 = 13;
-					int gp3 = 9;
+					int graphBaseY = boxTop+54;
+					int cellWidth = 13;
+					int cellHeight = 9;
 					
-					g.SetColor(c0);
-					g.FillRect(gx6, x4, gx7, gx8);
+					g.SetColor(outerFrameColor);
+					g.FillRect(boxLeft, boxTop, boxWidth, boxHeight);
 					
-					g.SetColor(c1);
-					g.FillRect(gx6+1, x4+1, gx7-2, gx8-2);
+					g.SetColor(lightFrameColor);
+					g.FillRect(boxLeft+1, boxTop+1, boxWidth-2, boxHeight-2);
 					
-					g.SetColor(c3);
-					g.FillRect(gx6+2, x4+2, gx7-4, gx8-4);
+					g.SetColor(blueFrameColor);
+					g.FillRect(boxLeft+2, boxTop+2, boxWidth-4, boxHeight-4);
 					
-					g.SetColor(c8);
-					g.FillRect(gx6+3, x4+3, gx7-6, gx8-6);
+					g.SetColor(graphBackgroundColor);
+					g.FillRect(boxLeft+3, boxTop+3, boxWidth-6, boxHeight-6);
 					
-					g.SetColor(c4);
-					g.FillRect(gx6+2, gy1-1, gx7-4, 1);
+					g.SetColor(separatorColor);
+					g.FillRect(boxLeft+2, graphBaseY-1, boxWidth-4, 1);
 					
-					long gt1 = 10000;
+					long maxSales = 10000;
 
 					long [] monthlyIncome = new long[12];
 					
 					// 各農作物の売上金をまとめて計算
-					long [] quantity2 = new long[12];
+					long [] monthlyQuantity = new long[12];
 
 					long allQuantity = 0;
 					long yearQuantity = 0;
@@ -313,7 +313,7 @@ namespace form
 						}
 						for(int j = 0; j < apdat_.cropData_[i].monthlyQuantity_.Length; ++j)
 						{
-							quantity2[j] += apdat_.cropData_[i].monthlyQuantity_[j];
+							monthlyQuantity[j] += apdat_.cropData_[i].monthlyQuantity_[j];
 							monthlyIncome[j] += apdat_.cropData_[i].monthlySales_[j];
 						}
 
@@ -331,52 +331,52 @@ namespace form
 					// 最大の値参照/
 					for (int i = 0; i < sellData.Length; ++i)
 					{
-						long v2 = sellData[i];
-						if (v2 < 0)
+						long sales = sellData[i];
+						if (sales < 0)
 						{
-							v2 *= -1;
+							sales *= -1;
 						}
-						if (gt1 < v2)
+						if (maxSales < sales)
 						{
-							gt1 = v2;
+							maxSales = sales;
 						}
 					}
 					
-					x = gx1;
-					y = gy1;
+					x = graphLeft;
+					y = graphBaseY;
 					
 					int ggnow = (apdat_.save_.ints[1] - 12 + 12) % 12;
 					for(int i = 0; i < 12; ++i)
 					{
-						g.SetColor(c5);
-						g.FillRect(x, y, gp2, gp3);
+						g.SetColor(cellBorderColor);
+						g.FillRect(x, y, cellWidth, cellHeight);
 						g.SetColor(colors[(i+1)%2]);
-						g.FillRect(x+1, y, gp2-2, gp3);
+						g.FillRect(x+1, y, cellWidth-2, cellHeight);
 						
-						long gv1 = 0;
+						long monthSales = 0;
 						if (value3_ == 0)
 						{
 							ggnow = (ggnow+1)%12;
 							apdat_.resNum_.seb[11].DrawFrame(g, x, y+1, apdat_.resNum_.img, ggnow);
-							gv1 = monthlyIncome[ggnow];
+							monthSales = monthlyIncome[ggnow];
 						}
 						else
 						{
 							apdat_.resNum_.seb[11].DrawFrame(g, x, y+1, apdat_.resNum_.img, 11-i);
-							gv1 = apdat_.oldSalesMoeny_[i];
+							monthSales = apdat_.oldSalesMoeny_[i];
 						}
 						
-						int vv = (int)(gv1 * 1000 / gt1 * 48 / 1000);
-						if (vv == 0 && gv1 > 0)
+						int vv = (int)(monthSales * 1000 / maxSales * 48 / 1000);
+						if (vv == 0 && monthSales > 0)
 						{
 							vv = 1;
 						}
 						
-						int gbx2 = gx1+i*gp2;
+						int barX = graphLeft+i*cellWidth;
 						
-						apdat_.DrawSeb2(g, gbx2+2, gy1-1-vv, apdat_.resCom_.seb[117], apdat_.resCom_.img,
+						apdat_.DrawSeb2(g, barX+2, graphBaseY-1-vv, apdat_.resCom_.seb[117], apdat_.resCom_.img,
 						                0, POINT_DIV_MONEY,
-						                (int)(gv1 * 1000 / gt1));
+						                (int)(monthSales * 1000 / maxSales));
 						
 						int ggn, ggx;
 						
@@ -384,104 +384,104 @@ namespace form
 						{
 							ggn = ggnow;
 							ggx = apdat_.save_.ints[1];
-							gv1 = monthlyIncome[i];
+							monthSales = monthlyIncome[i];
 						}
 						else
 						{
 							ggn = i;
 							ggx = 11;
-							gv1 = monthlyIncome[i];
+							monthSales = monthlyIncome[i];
 						}
 						
 						if (ggn == ggx)
 						{
-							if (gv1 < 0)
+							if (monthSales < 0)
 							{
-								gv1 *= -1;
+								monthSales *= -1;
 							}
 
-							g.SetColor(c6);
-							g.DrawRect(x-1, y-28-24, gp2, 61);
+							g.SetColor(highlightOuterColor);
+							g.DrawRect(x-1, y-28-24, cellWidth, 61);
 							
-							g.SetColor(c7);
-							g.DrawRect(x, y-27-24, gp2-2, 59);
+							g.SetColor(highlightInnerColor);
+							g.DrawRect(x, y-27-24, cellWidth-2, 59);
 						}
 
-						x += gp2;
+						x += cellWidth;
 					}
 					
 					if (value3_ == 0)
 					{
-						x = gx1 - gp2;
+						x = graphLeft - cellWidth;
 						
-						g.SetColor(c5);
-						g.FillRect(x, y, gp2, gp3);
+						g.SetColor(cellBorderColor);
+						g.FillRect(x, y, cellWidth, cellHeight);
 						g.SetColor(colors[0]);
-						g.FillRect(x+1, y, gp2-2, gp3);
+						g.FillRect(x+1, y, cellWidth-2, cellHeight);
 						apdat_.resNum_.seb[11].DrawFrame(g, x, y+1, apdat_.resNum_.img, 12);
 					}
 					
 					y = box[WNDRET_BOX_TOP]+73;
 					g.SetColor(AppData.COLOR_BLACK);
 					
-					int fx0 = 48;
-					int fx1 = 91;
-					int fx2 = 56;
-					int fp1 = 13;
+					int labelWidth = 48;
+					int salesWidth = 91;
+					int quantityWidth = 56;
+					int rowHeight = 13;
 					
-					int fx3 = box[WNDRET_BOX_LEFT]+4;
-					int fx4 = fx3 + fx0+1;
-					int fx5 = fx4 + fx1+1;
-					int fy1 = box[WNDRET_BOX_TOP]+85;
+					int labelLeft = box[WNDRET_BOX_LEFT]+4;
+					int salesLeft = labelLeft + labelWidth+1;
+					int quantityLeft = salesLeft + salesWidth+1;
+					int shipmentRowY = box[WNDRET_BOX_TOP]+85;
 					
 					g.SetColor(Graphics.GetColorOfRGB(44, 215, 159));
-					g.FillRect(fx3, fy1, fx0, fp1);
+					g.FillRect(labelLeft, shipmentRowY, labelWidth, rowHeight);
 					
 					g.SetColor(Graphics.GetColorOfRGB(211, 242, 179));
 					if (select_ == 1)
 					{
 						g.SetColor(AppData.COLOR_SELECT);
 					}
-					g.FillRect(fx4, fy1, fx1, fp1);
+					g.FillRect(salesLeft, shipmentRowY, salesWidth, rowHeight);
 					
 					g.SetColor(Graphics.GetColorOfRGB(211, 242, 179));
 					if (select_ == 1)
 					{
 						g.SetColor(AppData.COLOR_SELECT);
 					}
-					g.FillRect(fx5, fy1, fx2, fp1);
+					g.FillRect(quantityLeft, shipmentRowY, quantityWidth, rowHeight);
 
 					g.SetColor(AppData.COLOR_BLUE);
 
 					if (value3_ == 0)
 					{
-						g.DrawString(LF("10,-1,+1"), LT("出荷/月"), x1, fy1+1, 1, AppData.COLOR_BLUE);
-						apdat_.DrawNumConnmaImage(g, 21, string.Empty, monthlyIncome[ggnow], AppData.NUM_YEN, fx4+fx1-1, fy1+1, 0, 4);
-						apdat_.DrawNumConnmaImage(g, 21, string.Empty, quantity2[ggnow], AppData.NUM_KO, fx5+fx2-1, fy1+1, 0, 4);
+						g.DrawString(LF("10,-1,+1"), LT("出荷/月"), x1, shipmentRowY+1, 1, AppData.COLOR_BLUE);
+						apdat_.DrawNumConnmaImage(g, 21, string.Empty, monthlyIncome[ggnow], AppData.NUM_YEN, salesLeft+salesWidth-1, shipmentRowY+1, 0, 4);
+						apdat_.DrawNumConnmaImage(g, 21, string.Empty, monthlyQuantity[ggnow], AppData.NUM_KO, quantityLeft+quantityWidth-1, shipmentRowY+1, 0, 4);
 					}
 					else
 					{
-						g.DrawString(LF("10,-1,+1"), LT("出荷/年"), x1, fy1+1, 1, AppData.COLOR_BLUE);
-						apdat_.DrawNumConnmaImage(g, 21, string.Empty, allQuantity, AppData.NUM_YEN, fx4+fx1-1, fy1+1, 0, 4);
-						apdat_.DrawNumConnmaImage(g, 21, string.Empty, yearQuantity, AppData.NUM_KO, fx5+fx2-1, fy1+1, 0, 4);
+						g.DrawString(LF("10,-1,+1"), LT("出荷/年"), x1, shipmentRowY+1, 1, AppData.COLOR_BLUE);
+						apdat_.DrawNumConnmaImage(g, 21, string.Empty, allQuantity, AppData.NUM_YEN, salesLeft+salesWidth-1, shipmentRowY+1, 0, 4);
+						apdat_.DrawNumConnmaImage(g, 21, string.Empty, yearQuantity, AppData.NUM_KO, quantityLeft+quantityWidth-1, shipmentRowY+1, 0, 4);
 					}
 
 					if (select_ == 1)
 					{
-						apdat_.resCom_.seb[0].Draw(g, w5, fy1+8, apdat_.resCom_.img);
+						apdat_.resCom_.seb[0].Draw(g, w5, shipmentRowY+8, apdat_.resCom_.img);
 					}
 					
 					GameView.AddTouch(g, 3,
-					                  fx4, fy1, fx1+fx2, fp1, 0x020001,
+					                  salesLeft, shipmentRowY, salesWidth+quantityWidth, rowHeight, 0x020001,
 					                  TouchOption.Create(0x100).Arg(
-						fx4, fy1, fx1+fx2 ,fp1).Margin(30, 20, 10, 5));
+						salesLeft, shipmentRowY, salesWidth+quantityWidth ,rowHeight).Margin(30, 20, 10, 5));
 					
-					y = fy1+16;
+					y = shipmentRowY+16;
 					
-					int fz1 = box[WNDRET_BOX_LEFT]+4;
-					int fz4 = 101;
+					int frameLeft = box[WNDRET_BOX_LEFT]+4;
+					int frameWidth = 101;
 					
-					AppData.DrawRect(g, fz1, y-2, fz4, 14, Graphics.GetColorOfRGB(0xda, 0xe5, 0xe9));
+					AppData.DrawRect(g, frameLeft, y-2, frameWidth, 14, Graphics.GetColorOfRGB(0xda, 0xe5, 0xe9));
 					AppData.DrawRect(g, w7, y-2, 95, 14, Graphics.GetColorOfRGB(0xda, 0xe5, 0xe9));
 					
 					if (select_ == 2)
@@ -504,7 +504,7 @@ namespace form
 					
 					y += 14;
 					
-					AppData.DrawRect(g, fz1, y-2, fz4, 14, Graphics.GetColorOfRGB(0xda, 0xe5, 0xe9));
+					AppData.DrawRect(g, frameLeft, y-2, frameWidth, 14, Graphics.GetColorOfRGB(0xda, 0xe5, 0xe9));
 					AppData.DrawRect(g, w7, y-2, 95, 14, Graphics.GetColorOfRGB(0xda, 0xe5, 0xe9));
 					
 					if (select_ == 3)
@@ -527,7 +527,7 @@ namespace form
 					
 					y += 14;
 					
-					AppData.DrawRect(g, fz1, y-2, fz4, 14, Graphics.GetColorOfRGB(0xda, 0xe5, 0xe9));
+					AppData.DrawRect(g, frameLeft, y-2, frameWidth, 14, Graphics.GetColorOfRGB(0xda, 0xe5, 0xe9));
 					AppData.DrawRect(g, w7, y-2, 95, 14, Graphics.GetColorOfRGB(0xda, 0xe5, 0xe9));
 					
 					if (select_ == 4)
@@ -548,32 +548,32 @@ namespace form
 					                  TouchOption.Create(0x100).Arg(
 						w2, y-1, wp,13).Margin(30, 20, 10, 5));
 					
-					string s11 = LT("タッチで詳細を見ます");
+					string footerMessage = LT("タッチで詳細を見ます");
 					if (select_ == 0)
 					{
-						s11 = LT("タッチで利益の内訳を見ます");
+						footerMessage = LT("タッチで利益の内訳を見ます");
 					}
 					else if (select_ == 1)
 					{
-						s11 = LT("タッチで出荷情報を見ます");
+						footerMessage = LT("タッチで出荷情報を見ます");
 					}
 					else if (select_ == 2)
 					{
-						s11 = LT("タッチで作物の一覧を見ます");					
+						footerMessage = LT("タッチで作物の一覧を見ます");					
 					}
 					else if (select_ == 3)
 					{
-						s11 = LT("タッチで観光客の一覧を見ます");					
+						footerMessage = LT("タッチで観光客の一覧を見ます");					
 					}
 					else if (select_ == 4)
 					{
-						s11 = LT("タッチで農園の歩みを見ます");					
+						footerMessage = LT("タッチで農園の歩みを見ます");					
 					}
 
 					bottom = GetBoxFooterY(box[WNDRET_BOX_BOTTOM]);
 
 					g.SetColor(AppData.COLOR_BLACK);
-					g.DrawString(LF("10,,+1"), s11, 120, bottom, 2);
+					g.DrawString(LF("10,,+1"), footerMessage, 120, bottom, 2);
 				}
 				else
 				{
@@ -589,7 +589,7 @@ namespace form
 					
 					y = GetBoxHeaderY(box[WNDRET_BOX_TOP]);
 					
-					string s1 = LT("作物ﾗﾝｷﾝｸﾞ");
+					string rankingTitle = LT("作物ﾗﾝｷﾝｸﾞ");
 					int w1 = 199;
 					int w2 = 20;
 
@@ -600,7 +600,7 @@ namespace form
 					int x5 = 132;
 					int x6 = box[WNDRET_BOX_RIGHT]-6;
 					g.SetColor(AppData.COLOR_BLUE);
-					g.DrawString(s1,
+					g.DrawString(rankingTitle,
 						box[WNDRET_BOX_LEFT], y);
 					
 					g.SetColor(AppData.COLOR_BLACK);
@@ -628,10 +628,10 @@ namespace form
 						// 作物アイコン
 						apdat_.DrawCropIcon2(g, x3, y-3, apdat_.cropData_[ar.id_]);
 						
-						string s2 = ar.GetName();
+						string cropName = ar.GetName();
 						
 						g.SetColor(AppData.COLOR_BLACK);
-						g.DrawString(LF("10,,+1"), s2, x4, y);
+						g.DrawString(LF("10,,+1"), cropName, x4, y);
 						g.DrawString(StringUtil.Replace(LT("<0>位"), JString.ValueOf(ar.GetRanking())), x5, y, 2);
 						g.DrawString(StringUtil.Replace(LT("<0>個"), JString.ValueOf(ar.GetValue())), x6, y, 4);
 
@@ -682,14 +682,14 @@ namespace form
 				x = box[WNDRET_LEFT]+16;
 				y = GetBoxHeaderY(box[WNDRET_BOX_TOP]);
 				
-				string s2 = LT("ｱｲﾃﾑ名");
+				string nameHeader = LT("ｱｲﾃﾑ名");
 				if (text2_ != null)
 				{
-					s2 = text2_;
+					nameHeader = text2_;
 				}
 
 				g.DrawString(LF("10,,+1"),
-				             s2,
+				             nameHeader,
 				             x, y, 1, AppData.COLOR_AQUA);
 				
 				int up = 0;
@@ -704,21 +704,21 @@ namespace form
 				                  TouchOption.Create(count, lineMax, 0x020000));
 				
 				x = box[WNDRET_BOX_LEFT]+6;
-				int gx3 = box[WNDRET_BOX_LEFT]+2;
+				int iconX = box[WNDRET_BOX_LEFT]+2;
 
 				int gx2 = box[WNDRET_BOX_LEFT]+18;
-				int gx4 = box[WNDRET_BOX_LEFT]+20;
+				int nameX = box[WNDRET_BOX_LEFT]+20;
 
 				int [] texts = null;
-				int gx5 = box[WNDRET_BOX_LEFT]+202;
+				int columnEdgeX = box[WNDRET_BOX_LEFT]+202;
 				
 				if (crop_ == null && human_ == null)
 				{
 					texts = new int[list3_.Length];
 					for(int i = texts.Length - 1; i >= 0; --i)
 					{
-						texts[i] = gx5 - list3_[i] + list3_[i] / 2 - 4;
-						gx5 -= list3_[i];
+						texts[i] = columnEdgeX - list3_[i] + list3_[i] / 2 - 4;
+						columnEdgeX -= list3_[i];
 					}
 				}
 				else if (crop_ == null)
@@ -726,8 +726,8 @@ namespace form
 					texts = new int[list3_.Length];
 					for(int i = texts.Length - 1; i >= 0; --i)
 					{
-						texts[i] = gx5 - list3_[i] + list3_[i] / 2 - 4;
-						gx5 -= list3_[i];
+						texts[i] = columnEdgeX - list3_[i] + list3_[i] / 2 - 4;
+						columnEdgeX -= list3_[i];
 					}
 				}
 				else if (crop_ != null)
@@ -737,8 +737,8 @@ namespace form
 						texts = new int[2];
 						for(int i = texts.Length - 1; i >= 0; --i)
 						{
-							texts[i] = gx5 - list3_[i] + list3_[i] / 2 - 4;
-							gx5 -= list3_[i];
+							texts[i] = columnEdgeX - list3_[i] + list3_[i] / 2 - 4;
+							columnEdgeX -= list3_[i];
 						}
 					}
 					else
@@ -746,13 +746,13 @@ namespace form
 						texts = new int[4];
 						for(int i = texts.Length - 1; i >= 0; --i)
 						{
-							texts[i] = gx5 - list3_[i+2] + list3_[i+2] / 2 - 4;
-							gx5 -= list3_[i+2];
+							texts[i] = columnEdgeX - list3_[i+2] + list3_[i+2] / 2 - 4;
+							columnEdgeX -= list3_[i+2];
 						}
 					}
 				}
 
-				int gw1 = gx5-12;
+				int stockX = columnEdgeX-12;
 				
 				y = box[WNDRET_BOX_TOP]+9;
 				
@@ -767,7 +767,7 @@ namespace form
 					ItemData item = apdat_.itemData_[ii];
 					
 					// 作物アイコン
-					apdat_.resCom_.seb[43].DrawFrame(g, gx3, y, apdat_.resCom_.img, item.icon_);
+					apdat_.resCom_.seb[43].DrawFrame(g, iconX, y, apdat_.resCom_.img, item.icon_);
 					
 					if (select_ == i)
 					{
@@ -778,10 +778,10 @@ namespace form
 					if (page_ == 0)
 					{
 						g.SetColor(AppData.COLOR_BLACK);
-						g.DrawString(LF("10,,+1"), item.name_, gx4, y+2, 1);
+						g.DrawString(LF("10,,+1"), item.name_, nameX, y+2, 1);
 					}
 
-					apdat_.DrawNumImage(g, 4, string.Empty, apdat_.stock_[item.id_], string.Empty, gw1, y+2, 0, 2);
+					apdat_.DrawNumImage(g, 4, string.Empty, apdat_.stock_[item.id_], string.Empty, stockX, y+2, 0, 2);
 					
 					if (human_ == null && crop_ == null)
 					{
@@ -882,20 +882,20 @@ namespace form
 				
 				y = GetBoxHeaderY(box[WNDRET_BOX_TOP]);
 				
-				gx5 = box[WNDRET_BOX_LEFT]+202;
+				columnEdgeX = box[WNDRET_BOX_LEFT]+202;
 				
 				g.SetColor(Graphics.GetColorOfRGB(223, 231, 239));
-				g.FillRect(gx5, box[WNDRET_BOX_TOP]+1, 1, box[WNDRET_BOX_HEIGHT]-3);
+				g.FillRect(columnEdgeX, box[WNDRET_BOX_TOP]+1, 1, box[WNDRET_BOX_HEIGHT]-3);
 				
 				if (page_ == 0)
 				{
 					for(int i = texts.Length - 1; i >= 0; --i)
 					{
-						gx5 -= list3_[i];
+						columnEdgeX -= list3_[i];
 						g.SetColor(Graphics.GetColorOfRGB(223, 231, 239));
 						if (human_ != null || crop_ != null || i == 0)
 						{
-							g.FillRect(gx5, box[WNDRET_BOX_TOP]+1, 1, box[WNDRET_BOX_HEIGHT]-3);
+							g.FillRect(columnEdgeX, box[WNDRET_BOX_TOP]+1, 1, box[WNDRET_BOX_HEIGHT]-3);
 						}
 						g.SetColor(AppData.COLOR_AQUA);
 						
@@ -904,7 +904,7 @@ namespace form
 						{
 							cc = 3;
 						}
-						g.DrawString(LF("10,,+1"), textAry_[i], gx5+cc, y, 1);
+						g.DrawString(LF("10,,+1"), textAry_[i], columnEdgeX+cc, y, 1);
 					}
 				}
 				else
@@ -913,19 +913,19 @@ namespace form
 					{
 						int j = (list3_.Length-1)-i;
 
-						gx5 -= list3_[j];
+						columnEdgeX -= list3_[j];
 						g.SetColor(Graphics.GetColorOfRGB(223, 231, 239));
-						g.FillRect(gx5, box[WNDRET_BOX_TOP]+1, 1, box[WNDRET_BOX_HEIGHT]-3);
+						g.FillRect(columnEdgeX, box[WNDRET_BOX_TOP]+1, 1, box[WNDRET_BOX_HEIGHT]-3);
 						g.SetColor(AppData.COLOR_AQUA);
 						
-						apdat_.DrawParamIconCrop(g, gx5+2, y-2, 8+i);
+						apdat_.DrawParamIconCrop(g, columnEdgeX+2, y-2, 8+i);
 					}
 				}
 				
-				gx5 -= 25;
+				columnEdgeX -= 25;
 				
 				g.SetColor(Graphics.GetColorOfRGB(223, 231, 239));
-				g.FillRect(gx5, box[WNDRET_BOX_TOP]+1, 1, box[WNDRET_BOX_HEIGHT]-3);
+				g.FillRect(columnEdgeX, box[WNDRET_BOX_TOP]+1, 1, box[WNDRET_BOX_HEIGHT]-3);
 
 				int iii = 0;
 				if (!Jp())
@@ -933,7 +933,7 @@ namespace form
 					iii = 7;
 				}
 				g.SetColor(AppData.COLOR_AQUA);
-				g.DrawString(LF("10,-3,+1"), LT("所持"), gx5+iii, y, 1);
+				g.DrawString(LF("10,-3,+1"), LT("所持"), columnEdgeX+iii, y, 1);
 
 				y = box[WNDRET_BOX_TOP]+9+16*(select_-scrollValue_);
 				
@@ -1017,10 +1017,10 @@ namespace form
 						g.DrawString(LF("11,,"), b.name_, x+16+2, y);
 					}
 
-					int i1 = apdat_.map_.modelTable_[b.id_];
+					int builtCount = apdat_.map_.modelTable_[b.id_];
 
 					g.SetColor(AppData.COLOR_BLACK);
-					g.DrawString(JString.ValueOf(i1), x+111, y, 4);
+					g.DrawString(JString.ValueOf(builtCount), x+111, y, 4);
 						
 					g.SetColor(AppData.COLOR_BLACK);
 
@@ -1153,14 +1153,14 @@ namespace form
 					{
 						g.SetColor(AppData.COLOR_BLACK);
 						
-						string out1 = LT("成分抽出ON");
+						string extractionLabel = LT("成分抽出ON");
 						if (BitUtil.Check(b.flag_, 4))
 						{
 							g.SetColor(AppData.COLOR_RED);
-							out1 = LT("成分抽出OFF");
+							extractionLabel = LT("成分抽出OFF");
 						}
 						
-						g.DrawString(out1,
+						g.DrawString(extractionLabel,
 						             box[WNDRET_BOX_LEFT]+130, y);
 					}
 					
@@ -1194,24 +1194,24 @@ namespace form
 				data.Character chara = human_.GetCharacter();
 				
 				// 上がる値
-				int plus1, now;
+				int increase, now;
 				
-				int ec1 = eventIds_[0];
+				int eventId = eventIds_[0];
 				for(int i = 0; i < 3; ++i)
 				{
 					totalPlus += list1_[i];
 				}
 				
-				resEvents_[ec1].seb[15].DrawFrame(g, 120, box[WNDRET_BOX_TOP]+4, resEvents_[ec1].img, 1);
-				short [] rect = resEvents_[ec1].seb[15].GetBoundingRect(1);
+				resEvents_[eventId].seb[15].DrawFrame(g, 120, box[WNDRET_BOX_TOP]+4, resEvents_[eventId].img, 1);
+				short [] rect = resEvents_[eventId].seb[15].GetBoundingRect(1);
 				
-				int gx1 = 120-rect[2]/2-1;
-				int gx2 = box[WNDRET_BOX_TOP]+4-1;
-				int gx3 = rect[2]+1;
-				int gx4 = rect[3]+1;
+				int frameLeft = 120-rect[2]/2-1;
+				int frameTop = box[WNDRET_BOX_TOP]+4-1;
+				int frameWidth = rect[2]+1;
+				int frameHeight = rect[3]+1;
 
 				g.SetColor(Graphics.GetColorOfRGB(61, 0xae, 0xf6));
-				g.DrawRect(gx1, gx2, gx3, gx4);
+				g.DrawRect(frameLeft, frameTop, frameWidth, frameHeight);
 				
 				apdat_.resCom_.seb[31].DrawFrame(g, 88, box[WNDRET_BOX_TOP]+5, apdat_.resCom_.img, 0);
 				
@@ -1219,105 +1219,105 @@ namespace form
 				{
 					// 能力の横幅
 					int tx1 = box[WNDRET_BOX_LEFT]+41;
-					int tx2 = box[WNDRET_BOX_TOP]+75;
-					int tx3 = 18;
+					int lineY = box[WNDRET_BOX_TOP]+75;
+					int rowHeight = 18;
 					
-					int tx4 = box[WNDRET_BOX_LEFT]+54;
-					int tx5 = box[WNDRET_BOX_LEFT]+133;
-					int tx6 = box[WNDRET_BOX_LEFT]+146;
+					int labelX = box[WNDRET_BOX_LEFT]+54;
+					int valueX = box[WNDRET_BOX_LEFT]+133;
+					int increaseX = box[WNDRET_BOX_LEFT]+146;
 					
 					// ｲﾝﾃﾞｯｸｽ
 					int tx = box[WNDRET_BOX_LEFT]+36;
 					
 					if (!Jp())
 					{
-						tx6 += 15;
-						tx5 += 15;
+						increaseX += 15;
+						valueX += 15;
 					}
 					
-					apdat_.DrawParamIconChara(g, tx, tx2-2, 0);
+					apdat_.DrawParamIconChara(g, tx, lineY-2, 0);
 					
 					g.SetColor(AppData.COLOR_BLACK);					
-					g.DrawString(LF("10,,+1"), LT("体力"), tx4, tx2);
+					g.DrawString(LF("10,,+1"), LT("体力"), labelX, lineY);
 					
 					now = chara.GetStamina();
-					plus1 = list1_[0];
+					increase = list1_[0];
 					
 					if (frame_ >= list2_[0])
 					{
-						apdat_.DrawNumAnimation(g, 6, string.Empty, now, now+plus1, string.Empty,
-						                        tx5+(Jp() ? 0 : 10), tx2,
+						apdat_.DrawNumAnimation(g, 6, string.Empty, now, now+increase, string.Empty,
+						                        valueX+(Jp() ? 0 : 10), lineY,
 						                        0, 4, frame_-list2_[0], 10);
 					}
 					else
 					{
-						apdat_.DrawNumImage(g, 6, now, tx5+(Jp() ? 0 : 10), tx2, 0, 4);
+						apdat_.DrawNumImage(g, 6, now, valueX+(Jp() ? 0 : 10), lineY, 0, 4);
 					}
 					
 					// 数字の消える座標
-					int ofs1 = frame_ >= list2_[0]+4 && frame_ < list2_[0]+10 ? -1 : 0;
+					int increaseOffsetY = frame_ >= list2_[0]+4 && frame_ < list2_[0]+10 ? -1 : 0;
 					
-					if (frame_ >= list2_[0] && plus1 != 0)
+					if (frame_ >= list2_[0] && increase != 0)
 					{
-						apdat_.DrawNumImage(g, 20, AppData.NUM_PLUS, list1_[0], string.Empty, tx6+(Jp() ? 0 : 10), tx2+1+ofs1, 0, 1);
+						apdat_.DrawNumImage(g, 20, AppData.NUM_PLUS, list1_[0], string.Empty, increaseX+(Jp() ? 0 : 10), lineY+1+increaseOffsetY, 0, 1);
 					}
 
-					tx2 += tx3;
+					lineY += rowHeight;
 					
-					apdat_.DrawParamIconChara(g, tx, tx2-2, 1);
+					apdat_.DrawParamIconChara(g, tx, lineY-2, 1);
 					
 					g.SetColor(AppData.COLOR_BLACK);					
-					g.DrawString(LF("10,,+1"), LT("労働"), tx4, tx2);
+					g.DrawString(LF("10,,+1"), LT("労働"), labelX, lineY);
 					
 					now = chara.GetPower();
-					plus1 = list1_[1];
+					increase = list1_[1];
 					
 					if (frame_ >= list2_[1])
 					{
-						apdat_.DrawNumAnimation(g, 6, string.Empty, now, now+plus1, string.Empty,
-						                        tx5+(Jp() ? 0 : 10), tx2,
+						apdat_.DrawNumAnimation(g, 6, string.Empty, now, now+increase, string.Empty,
+						                        valueX+(Jp() ? 0 : 10), lineY,
 						                        0, 4, frame_-list2_[1], 10);
 					}
 					else
 					{
-						apdat_.DrawNumImage(g, 6, now, tx5+(Jp() ? 0 : 10), tx2, 0, 4);
+						apdat_.DrawNumImage(g, 6, now, valueX+(Jp() ? 0 : 10), lineY, 0, 4);
 					}
 					
 					// 数字の消える座標
-					ofs1 = frame_ >= list2_[1]+4 && frame_ < list2_[1]+10 ? -1 : 0;
+					increaseOffsetY = frame_ >= list2_[1]+4 && frame_ < list2_[1]+10 ? -1 : 0;
 					
-					if (frame_ >= list2_[1] && plus1 != 0)
+					if (frame_ >= list2_[1] && increase != 0)
 					{
-						apdat_.DrawNumImage(g, 20, AppData.NUM_PLUS, list1_[1], string.Empty, tx6+(Jp() ? 0 : 10), tx2+1+ofs1, 0, 1);
+						apdat_.DrawNumImage(g, 20, AppData.NUM_PLUS, list1_[1], string.Empty, increaseX+(Jp() ? 0 : 10), lineY+1+increaseOffsetY, 0, 1);
 					}
 
-					tx2 += tx3;
+					lineY += rowHeight;
 					
-					apdat_.DrawParamIconChara(g, tx, tx2-2, 2);
+					apdat_.DrawParamIconChara(g, tx, lineY-2, 2);
 					
 					g.SetColor(AppData.COLOR_BLACK);
-					g.DrawString(LF("10,,+1"), LT("知識"), tx4, tx2);
+					g.DrawString(LF("10,,+1"), LT("知識"), labelX, lineY);
 					
 					now = chara.GetBrain();
-					plus1 = list1_[2];
+					increase = list1_[2];
 					
 					if (frame_ >= list2_[2])
 					{
-						apdat_.DrawNumAnimation(g, 6, string.Empty, now, now+plus1, string.Empty,
-						                        tx5+(Jp() ? 0 : 10), tx2,
+						apdat_.DrawNumAnimation(g, 6, string.Empty, now, now+increase, string.Empty,
+						                        valueX+(Jp() ? 0 : 10), lineY,
 						                        0, 4, frame_-list2_[2], 10);
 					}
 					else
 					{
-						apdat_.DrawNumImage(g, 6, now, tx5+(Jp() ? 0 : 10), tx2, 0, 4);
+						apdat_.DrawNumImage(g, 6, now, valueX+(Jp() ? 0 : 10), lineY, 0, 4);
 					}
 					
 					// 数字の消える座標
-					ofs1 = frame_ >= list2_[2]+4 && frame_ < list2_[2]+10 ? -1 : 0;
+					increaseOffsetY = frame_ >= list2_[2]+4 && frame_ < list2_[2]+10 ? -1 : 0;
 					
-					if (frame_ >= list2_[2] && plus1 != 0)
+					if (frame_ >= list2_[2] && increase != 0)
 					{
-						apdat_.DrawNumImage(g, 20, AppData.NUM_PLUS, list1_[2], string.Empty, tx6+(Jp() ? 0 : 10), tx2+1+ofs1, 0, 1);
+						apdat_.DrawNumImage(g, 20, AppData.NUM_PLUS, list1_[2], string.Empty, increaseX+(Jp() ? 0 : 10), lineY+1+increaseOffsetY, 0, 1);
 					}
 				}
 				
@@ -1436,9 +1436,9 @@ namespace form
 					4, 1, 6,
 					flag);
 				
-				int ec1 = eventIds_[0];
+				int eventId = eventIds_[0];
 				
-				resEvents_[ec1].seb[10].DrawFrame(g, 120, box[WNDRET_BOX_TOP]+3, resEvents_[ec1].img, 1);
+				resEvents_[eventId].seb[10].DrawFrame(g, 120, box[WNDRET_BOX_TOP]+3, resEvents_[eventId].img, 1);
 				g.SetColor(AppData.COLOR_EVENT_RECT);
 				g.DrawRect(box[WNDRET_BOX_LEFT]+17, box[WNDRET_BOX_TOP]+2, 181, 81);
 				
@@ -1529,9 +1529,9 @@ namespace form
 					4, 1, 6,
 					flag);
 				
-				int ec1 = eventIds_[0];
+				int eventId = eventIds_[0];
 				
-				resEvents_[ec1].seb[10].DrawFrame(g, 120, box[WNDRET_BOX_TOP]+3, resEvents_[ec1].img, 1);
+				resEvents_[eventId].seb[10].DrawFrame(g, 120, box[WNDRET_BOX_TOP]+3, resEvents_[eventId].img, 1);
 				g.SetColor(AppData.COLOR_EVENT_RECT);
 				g.DrawRect(box[WNDRET_BOX_LEFT]+17, box[WNDRET_BOX_TOP]+2, 181, 81);
 				
@@ -1552,24 +1552,24 @@ namespace form
 				
 				int ddx = 1;
 				
-				int sx1 = box[WNDRET_BOX_LEFT]+20;
-				int sx2 = 120;
-				int sx3 = sx1+3*frame_;
+				int startX = box[WNDRET_BOX_LEFT]+20;
+				int stopX = 120;
+				int characterX = startX+3*frame_;
 				
-				if (sx3 >= sx2)
+				if (characterX >= stopX)
 				{
-					sx3 = 120;
+					characterX = 120;
 					ddx = 21;
 				}
 				
 				int sm = apdat_.resBody_.seb[ddx].GetMaxFrame();
 				
 				y = box[WNDRET_BOX_TOP]+79;
-				chara_.Draw(g, sx3, y, ddx, frame_ % sm);
+				chara_.Draw(g, characterX, y, ddx, frame_ % sm);
 				
-				if (sx3 >= sx2)
+				if (characterX >= stopX)
 				{
-					apdat_.DrawFukidashi(g, sx3, y-30-frame_/8%2, 0);
+					apdat_.DrawFukidashi(g, characterX, y-30-frame_/8%2, 0);
 				}
 
 				y = box[WNDRET_BOX_TOP]+93;
@@ -1587,14 +1587,14 @@ namespace form
 				
 				if (value1_ == -1)
 				{
-					string text2 = LT("新しく\n<co=003CFF><0></co>が\n訪れるようになりました!!");
-					text = StringUtil.Replace(text2,
+					string messageTemplate = LT("新しく\n<co=003CFF><0></co>が\n訪れるようになりました!!");
+					text = StringUtil.Replace(messageTemplate,
 					                          chara_.name_);
 				}
 				else
 				{
-					string text2 = LT("<0>の結果\n<co=003CFF><1></co>が\n訪れるようになりました!!");
-					text = StringUtil.Replace(text2,
+					string messageTemplate = LT("<0>の結果\n<co=003CFF><1></co>が\n訪れるようになりました!!");
+					text = StringUtil.Replace(messageTemplate,
 					                          apdat_.investData_[value1_].name_ + "\t" + chara_.name_);
 				}
 				
@@ -1623,9 +1623,9 @@ namespace form
 					4, 1, 6,
 					flag);
 				
-				int ec1 = eventIds_[0];
+				int eventId = eventIds_[0];
 				
-				resEvents_[ec1].seb[15].DrawFrame(g, 120, box[WNDRET_BOX_TOP]+16, resEvents_[ec1].img, 1);
+				resEvents_[eventId].seb[15].DrawFrame(g, 120, box[WNDRET_BOX_TOP]+16, resEvents_[eventId].img, 1);
 				g.SetColor(AppData.COLOR_EVENT_RECT);
 				g.DrawRect(box[WNDRET_BOX_LEFT]+17, box[WNDRET_BOX_TOP]+15, 181, 67);
 				
@@ -1646,15 +1646,15 @@ namespace form
 				
 				int ddx = 1;
 				
-				int sx2 = 120;
-				int sx3 = sx2;
+				int centerX = 120;
+				int characterX = centerX;
 				
 				y = box[WNDRET_BOX_TOP]+79;
-				chara_.Draw(g, sx3, y, ddx, 0);
+				chara_.Draw(g, characterX, y, ddx, 0);
 				
 				if (frame_ >= 44)
 				{
-					apdat_.DrawFukidashi(g, sx3, y-30-frame_/8%2, 0);
+					apdat_.DrawFukidashi(g, characterX, y-30-frame_/8%2, 0);
 				}
 				
 				y = box[WNDRET_BOX_TOP]+83;
@@ -1670,9 +1670,9 @@ namespace form
 				
 				string text;
 				
-				string text2 = LT("\n<co=003CFF><0>さん</co>を\n雇用できるようになりました!!");
+				string messageTemplate = LT("\n<co=003CFF><0>さん</co>を\n雇用できるようになりました!!");
 
-				text = StringUtil.Replace(text2,
+				text = StringUtil.Replace(messageTemplate,
 				                          chara_.name_);
 				
 				bririlin.unity.ui.TextLayout.Draw(g, text,

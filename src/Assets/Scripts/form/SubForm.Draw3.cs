@@ -228,29 +228,29 @@ namespace form
 							}
 							else
 							{
-								int r0 = -1;
-								int d0 = -1;
+								int harvestItem = -1;
+								int speedItem = -1;
 								for (int j = 0; j < h.item_.Size(); ++j)
 								{
 									int[] h_item = (int[])h.item_.ElementAt(j);
 									if (h_item[0] == 1)
 									{
-										r0 = h_item[3];
+										harvestItem = h_item[3];
 									}
 									else if (h_item[0] == 0)
 									{
-										d0 = h_item[3];
+										speedItem = h_item[3];
 									}
 								}
 
-								if (r0 != -1)
+								if (harvestItem != -1)
 								{
-									apdat_.DrawItemIcon(g, ret[WNDRET_BOX_LEFT] + 124, y, r0);
+									apdat_.DrawItemIcon(g, ret[WNDRET_BOX_LEFT] + 124, y, harvestItem);
 									apdat_.resCom_.seb[123].DrawFrame(g, ret[WNDRET_BOX_LEFT] + 140, y + 1, apdat_.resCom_.img, 0, -1);
 								}
-								if (d0 != -1)
+								if (speedItem != -1)
 								{
-									apdat_.DrawItemIcon(g, ret[WNDRET_BOX_LEFT] + 164, y, d0);
+									apdat_.DrawItemIcon(g, ret[WNDRET_BOX_LEFT] + 164, y, speedItem);
 									apdat_.resCom_.seb[123].DrawFrame(g, ret[WNDRET_BOX_LEFT] + 180, y + 1, apdat_.resCom_.img, 0, -1);
 								}
 							}
@@ -422,15 +422,15 @@ namespace form
 									int leftx2 = left4 + 37;
 									int leftx3 = left5 + 37;
 
-									int v0 = crop.GetTaste0();
-									int v1 = crop.GetTaste1();
-									int v2 = crop.GetTaste2();
-									int v3 = crop.GetTaste3();
+									int taste0 = crop.GetTaste0();
+									int taste1 = crop.GetTaste1();
+									int taste2 = crop.GetTaste2();
+									int taste3 = crop.GetTaste3();
 							
-									apdat_.DrawNumImage(g, 20, string.Empty, v0, string.Empty, leftx0, y + 1, 0, 4);
-									apdat_.DrawNumImage(g, 20, string.Empty, v1, string.Empty, leftx1, y + 1, 0, 4);
-									apdat_.DrawNumImage(g, 20, string.Empty, v2, string.Empty, leftx2, y + 1, 0, 4);
-									apdat_.DrawNumImage(g, 20, string.Empty, v3, string.Empty, leftx3, y + 1, 0, 4);
+									apdat_.DrawNumImage(g, 20, string.Empty, taste0, string.Empty, leftx0, y + 1, 0, 4);
+									apdat_.DrawNumImage(g, 20, string.Empty, taste1, string.Empty, leftx1, y + 1, 0, 4);
+									apdat_.DrawNumImage(g, 20, string.Empty, taste2, string.Empty, leftx2, y + 1, 0, 4);
+									apdat_.DrawNumImage(g, 20, string.Empty, taste3, string.Empty, leftx3, y + 1, 0, 4);
 								}
 
 								// ポインタ
@@ -454,16 +454,16 @@ namespace form
 							y = GetBoxFooterY(ret[WNDRET_BOX_BOTTOM]);
 							g.SetColor(AppData.COLOR_BLUE);
 
-							string str2;
+							string footerMessage;
 							if (type_ == TYPE_CROP_LIST)
 							{
-								str2 = LT("タッチで詳細を見ます");
+								footerMessage = LT("タッチで詳細を見ます");
 							}
 							else
 							{
-								str2 = LT("タッチで作物を選択します");
+								footerMessage = LT("タッチで作物を選択します");
 							}
-							g.DrawString(str2, 120, y, 2);
+							g.DrawString(footerMessage, 120, y, 2);
 						}
 						else if (type_ == TYPE_BLOCK_INFO)
 						{
@@ -473,9 +473,9 @@ namespace form
 
 
 							// 帯
-							string title2 = mapchip_.GetBuilding().GetName();
+							string buildingName = mapchip_.GetBuilding().GetName();
 							int wndflag = WNDFLAG_BOX;
-							int[] ret = DrawWindow(g, 224, 174, title2, 9, 21, 21, wndflag);
+							int[] ret = DrawWindow(g, 224, 174, buildingName, 9, 21, 21, wndflag);
 							int pre_h = 4, h = 1;
 							i = 0;
 							surface.GameView.AddTouch(
@@ -572,18 +572,18 @@ namespace form
 								g.ClipRect(ret[WNDRET_BOX_LEFT] + 4, ret[WNDRET_BOX_TOP] + 5, 62, 56, true);
 								int x0 = ret[WNDRET_BOX_LEFT] + 4 + 34 - 30;
 								int x1 = ret[WNDRET_BOX_TOP] + 5 + 26 - 15;
-								int f0 = mapchip_.blockFrame_;
+								int blockFrame = mapchip_.blockFrame_;
 								ChipModel chipmd = mapchip_.GetModel();
 								if (!block.OnSeason(apdat_.GetSeason()) && block.state_ == 2)
 								{
 									chipmd = apdat_.chipModels_[162];
-									f0 = 0;
-									apdat_.DrawChipModel(g, chipmd, x0, x1, false, f0);
+									blockFrame = 0;
+									apdat_.DrawChipModel(g, chipmd, x0, x1, false, blockFrame);
 								}
 								else
 								{
 									int frame = chipmd.frame_;
-									frame = f0;
+									frame = blockFrame;
 									int x = x0;
 									int y_ = x1;
 									ResourceManager re = apdat_.GetChipResource(chipmd);
@@ -593,17 +593,17 @@ namespace form
 										seb = AppData.DRY_BLOCK_SEB[seb];
 									}
 									re.DrawSeb(g, x, y_, seb, frame);
-									if (crop.cropFrame_ != -1 && f0 == 3)
+									if (crop.cropFrame_ != -1 && blockFrame == 3)
 									{
 										apdat_.resChip_.seb[17].DrawFrame(g, x, y_, apdat_.resChip_.img, crop.cropFrame_, -1);
 									}
 
-									if (crop.treeFrame_ != -1 && f0 == 3)
+									if (crop.treeFrame_ != -1 && blockFrame == 3)
 									{
 										apdat_.resChip_.seb[9].DrawFrame(g, x, y_, apdat_.resChip_.img, crop.treeFrame_, -1);
 									}
 
-									if (crop.tokonatsuFrame_ != -1 && f0 == 3)
+									if (crop.tokonatsuFrame_ != -1 && blockFrame == 3)
 									{
 										// とこなつ
 										apdat_.resChip_.seb[19].DrawFrame(g, x, y_, apdat_.resChip_.img, crop.tokonatsuFrame_, -1);
@@ -725,17 +725,17 @@ namespace form
 								apdat_.resCom_.seb[93].DrawFrame(g, left2 + (Jp() ? 26 : 34), top1 - 3, apdat_.resCom_.img, 4, -1);
 								apdat_.resCom_.seb[93].DrawFrame(g, left3 + (Jp() ? 15 : 20), top1 - 3, apdat_.resCom_.img, 5, -1);
 								
-								int num0 = 0;
-								int num1 = 0;
+								int currentValue = 0;
+								int referenceValue = 0;
 								int delta = 0;
 
 								// 収穫量
-								num0 = block.GetQuantity();
-								num1 = block.crop_.GetQuantity();
-								delta = num0 - num1;
+								currentValue = block.GetQuantity();
+								referenceValue = block.crop_.GetQuantity();
+								delta = currentValue - referenceValue;
 								apdat_.DrawParamIconCrop(g, left1 + 2, top2 + 1, 5);
 								apdat_.resCom_.seb[93].DrawFrame(g, left1 + (Jp() ? 22 : 25), top2 + 2, apdat_.resCom_.img, 2, -1);
-								apdat_.DrawNumImage(g, 21, string.Empty, num1, AppData.NUM_KO, left2 + w1 - 2, top2 + 5, 0, 4);
+								apdat_.DrawNumImage(g, 21, string.Empty, referenceValue, AppData.NUM_KO, left2 + w1 - 2, top2 + 5, 0, 4);
 						
 								int delta_seb = 20;
 								if (delta < 0)
@@ -749,21 +749,21 @@ namespace form
 
 
 								// 価値
-								num0 = block.GetPrice(true, block.state_ == 2 ? false : true);
-								num1 = block.GetPriceBonus();
-								delta = num0 - num1;
+								currentValue = block.GetPrice(true, block.state_ == 2 ? false : true);
+								referenceValue = block.GetPriceBonus();
+								delta = currentValue - referenceValue;
 								apdat_.DrawParamIconCrop(g, left1 + 2, top3 + 1, 0);
 								apdat_.resCom_.seb[93].DrawFrame(g, left1 + 25, top3 + 2, apdat_.resCom_.img, 3, -1);
-								apdat_.DrawNumImage(g, 21, string.Empty, num0, AppData.NUM_YEN, left2 + w1 - 2, top3 + 5, 0, 4);
+								apdat_.DrawNumImage(g, 21, string.Empty, currentValue, AppData.NUM_YEN, left2 + w1 - 2, top3 + 5, 0, 4);
 
 								delta_seb = 20;
-								if (num1 < 0)
+								if (referenceValue < 0)
 								{
 									delta_seb = 22;
 								}	
-								if (num1 != 0)
+								if (referenceValue != 0)
 								{
-									apdat_.DrawNumImagePlusMinus(g, delta_seb, num1, AppData.NUM_YEN, left3 + w2 - 2, top3 + 5, 0, 4);
+									apdat_.DrawNumImagePlusMinus(g, delta_seb, referenceValue, AppData.NUM_YEN, left3 + w2 - 2, top3 + 5, 0, 4);
 								}
 							
 							
@@ -835,9 +835,9 @@ namespace form
 
 								// 成績
 								int def_seb = Graphics.GetColorOfRGB(212, 212, 212);
-								int foreground0 = Graphics.GetColorOfRGB(233, 233, 233);
-								int background0 = Graphics.GetColorOfRGB(119, 152, 255);
-								int background1 = Graphics.GetColorOfRGB(142, 204, 206);
+								int lightFrameColor = Graphics.GetColorOfRGB(233, 233, 233);
+								int blueFrameColor = Graphics.GetColorOfRGB(119, 152, 255);
+								int separatorColor = Graphics.GetColorOfRGB(142, 204, 206);
 								int background1t = Graphics.GetColorOfRGB(208, 234, 235);
 								int background_blue = Graphics.GetColorOfRGB(255, 179, 197);
 								int background_bluet = Graphics.GetColorOfRGB(255, 212, 222);
@@ -858,13 +858,13 @@ namespace form
 
 								g.SetColor(def_seb);
 								g.FillRect(left, y, w, box_h);
-								g.SetColor(foreground0);
+								g.SetColor(lightFrameColor);
 								g.FillRect(left + 1, y + 1, w - 2, box_h - 2);
-								g.SetColor(background0);
+								g.SetColor(blueFrameColor);
 								g.FillRect(left + 2, y + 2, w - 4, box_h - 4);
 								g.SetColor(col_select);
 								g.FillRect(left + 3, y + 3, w - 6, box_h - 6);
-								g.SetColor(background1);
+								g.SetColor(separatorColor);
 								g.FillRect(left + 2, top1 - 1, w - 4, 1);
 							
 								// 最高質
@@ -902,11 +902,11 @@ namespace form
 									{
 										m = 1;
 									}
-									int m2 = graph_left + j2 * graph_w;
+									int barX = graph_left + j2 * graph_w;
 							
 							
 							
-									apdat_.DrawSeb2(g, m2 + 2, top1 - 1 - m, apdat_.resCom_.seb[117], apdat_.resCom_.img, 0, POINT_DIV_MONEY, (int)((c * 1000) / t ));
+									apdat_.DrawSeb2(g, barX + 2, top1 - 1 - m, apdat_.resCom_.seb[117], apdat_.resCom_.img, 0, POINT_DIV_MONEY, (int)((c * 1000) / t ));
 									if (month == apdat_.save_.ints[1])
 									{
 										c = crop.monthlySales_[j2];
@@ -1040,14 +1040,14 @@ namespace form
 							g.SetColor(AppData.COLOR_BLACK);
 
 
-							string str3 = LT("品種改良");
+							string commandLabel = LT("品種改良");
 							if (value1_ == 1)
 							{
-								str3 = LT("コンテストに参加");
+								commandLabel = LT("コンテストに参加");
 							}
 
-							int[] ret2 = DrawCommand(g, str3, 120, y, 2, select_ == 0, 10, select_ == 0);
-							surface.GameView.AddTouch(g, 2, ret2[0], ret2[1], ret2[2], ret2[3], 0,
+							int[] commandRect = DrawCommand(g, commandLabel, 120, y, 2, select_ == 0, 10, select_ == 0);
+							surface.GameView.AddTouch(g, 2, commandRect[0], commandRect[1], commandRect[2], commandRect[3], 0,
 								TouchOption.Create(2).Margin(40, 40, 40, 40)
 							);
 				}
@@ -1139,8 +1139,8 @@ namespace form
 							{
 								break;
 							}
-							Human h2 = (Human)ary1_.ElementAt(i);
-							Character c = h2.GetCharacter();
+							Human staffMember = (Human)ary1_.ElementAt(i);
+							Character c = staffMember.GetCharacter();
 					
 
 							// 選択時は描画... 
@@ -1160,7 +1160,7 @@ namespace form
 								g.DrawString(LF("11,,"), c.GetName(), left_3, y);
 
 								// パラメータ
-								if (h2.type_ == 5)
+								if (staffMember.type_ == 5)
 								{
 									// 死体は - のみ
 									apdat_.resNum_.seb[20].DrawFrame(g, left_num0 - 8, y + 1, apdat_.resNum_.img, 13, -1);
@@ -1169,9 +1169,9 @@ namespace form
 								}
 								else
 								{
-									apdat_.DrawNumImage(g, 20, string.Empty, h2.GetStaminaLimit(), string.Empty, left_num0, y + 1, 0, 4);
-									apdat_.DrawNumImage(g, 20, string.Empty, h2.GetPower(), string.Empty, left_num1, y + 1, 0, 4);
-									apdat_.DrawNumImage(g, 20, string.Empty, h2.GetBrain(), string.Empty, left_num2, y + 1, 0, 4);
+									apdat_.DrawNumImage(g, 20, string.Empty, staffMember.GetStaminaLimit(), string.Empty, left_num0, y + 1, 0, 4);
+									apdat_.DrawNumImage(g, 20, string.Empty, staffMember.GetPower(), string.Empty, left_num1, y + 1, 0, 4);
+									apdat_.DrawNumImage(g, 20, string.Empty, staffMember.GetBrain(), string.Empty, left_num2, y + 1, 0, 4);
 								}
 							}
 							else if (page_ == 1)
@@ -1180,7 +1180,7 @@ namespace form
 								g.SetColor(AppData.COLOR_BLACK);
 								string str;
 								str = LT("なし");
-								if (h2.type_ == 5)
+								if (staffMember.type_ == 5)
 								{
 									// 死体は - のみ
 									g.SetColor(AppData.COLOR_GRAY);
@@ -1189,21 +1189,21 @@ namespace form
 								else
 								{
 
-									if (h2.equipment_[0] != -1)
+									if (staffMember.equipment_[0] != -1)
 									{
-										str = apdat_.licenseData_[h2.equipment_[0]].name_;
+										str = apdat_.licenseData_[staffMember.equipment_[0]].name_;
 									}
 
-									if (h2.equipment_[0] != -1)
+									if (staffMember.equipment_[0] != -1)
 									{
-										apdat_.resCom_.seb[100].DrawFrame(g, left_move, y - 2, apdat_.resCom_.img, apdat_.licenseData_[h2.equipment_[0]].icon_, -1);
+										apdat_.resCom_.seb[100].DrawFrame(g, left_move, y - 2, apdat_.resCom_.img, apdat_.licenseData_[staffMember.equipment_[0]].icon_, -1);
 									}
 								}
 
 								g.DrawString(LF("10,,+1"), str, left_move + 18, y);
 
 								str = LT("なし");
-								if (h2.type_ == 5)
+								if (staffMember.type_ == 5)
 								{
 									// 死体は - のみ
 									g.SetColor(AppData.COLOR_GRAY);
@@ -1211,15 +1211,15 @@ namespace form
 								}
 								else
 								{
-									if (h2.equipment_[1] != -1)
+									if (staffMember.equipment_[1] != -1)
 									{
-										str = apdat_.licenseData_[h2.equipment_[1]].name_;
+										str = apdat_.licenseData_[staffMember.equipment_[1]].name_;
 									}
 
 
-									if (h2.equipment_[1] != -1)
+									if (staffMember.equipment_[1] != -1)
 									{
-										apdat_.resCom_.seb[100].DrawFrame(g, left_work + (Jp() ? 0 : 4), y - 2, apdat_.resCom_.img, apdat_.licenseData_[h2.equipment_[1]].icon_, -1);
+										apdat_.resCom_.seb[100].DrawFrame(g, left_work + (Jp() ? 0 : 4), y - 2, apdat_.resCom_.img, apdat_.licenseData_[staffMember.equipment_[1]].icon_, -1);
 									}
 								}
 
@@ -1250,8 +1250,8 @@ namespace form
 						y = GetBoxFooterY(ret[WNDRET_BOX_BOTTOM]);
 
 						// メッセージ
-						string str2 = LT("タッチでスタッフを追跡");
-						TextLayout.Draw(g, str2, 120, y, AppData.COLOR_BLACK, 2);
+						string footerMessage = LT("タッチでスタッフを追跡");
+						TextLayout.Draw(g, footerMessage, 120, y, AppData.COLOR_BLACK, 2);
 					}
 					else
 					{

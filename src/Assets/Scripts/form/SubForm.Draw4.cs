@@ -122,8 +122,8 @@ namespace form
 						GameView.AddTouch(g, 3, btnDim[0], btnDim[1], btnDim[2], btnDim[3], 786435, TouchOption.Create(256).Arg(new int[] { btnDim[0], btnDim[1], btnDim[2], btnDim[3] - 1 }).Margin(50, 20, 10, 10));
 						if (human_.equipment_[1] != -1)
 						{
-							LicenseData licenseData2 = apdat_.licenseData_[human_.equipment_[1]];
-							apdat_.resCom_.seb[49].DrawFrame(g, iconX - (Jp() ? 0 : 13), y - 1, apdat_.resCom_.img, licenseData2.icon_);
+							LicenseData workTool = apdat_.licenseData_[human_.equipment_[1]];
+							apdat_.resCom_.seb[49].DrawFrame(g, iconX - (Jp() ? 0 : 13), y - 1, apdat_.resCom_.img, workTool.icon_);
 						}
 						y += 14;
 						// 宿舎の移動
@@ -314,24 +314,24 @@ namespace form
 								apdat_.DrawNumImage(g, 21, "", cnt, "", x + 30 + 26, y2 - 20 + draw_ / 10 % 2, 0, 4);
 							}
 							string text;
-							string title2;
+							string buttonLabel;
 							int txtColor;
 							if (build.IsConstructing())
 							{
 								text = LT("現在建築中です。");
-								title2 = LT("閉じる");
+								buttonLabel = LT("閉じる");
 								txtColor = AppData.COLOR_BLACK;
 							}
 							else if (cnt > 0)
 							{
 								text = LT("ｽﾀｯﾌ希望者がいます。\nｽﾀｯﾌを雇用しましょう。");
-								title2 = LT("ｽﾀｯﾌを雇用する");
+								buttonLabel = LT("ｽﾀｯﾌを雇用する");
 								txtColor = AppData.COLOR_BLUE;
 							}
 							else
 							{
 								text = LT("ｽﾀｯﾌ希望者がいません。");
-								title2 = LT("閉じる");
+								buttonLabel = LT("閉じる");
 								txtColor = AppData.COLOR_RED;
 							}
 							g.SetColor(AppData.COLOR_GRAY);
@@ -341,7 +341,7 @@ namespace form
 							TextLayout.Draw(g, text, x, y, 194, 52, txtColor, 4, 34);
 							y = GetBoxFooterY(dim[WNDRET_BOX_BOTTOM]);
 							g.SetColor(AppData.COLOR_BLACK);
-							grpDim = DrawCommand(g, title2, 120, y, 2, true, 10, true);
+							grpDim = DrawCommand(g, buttonLabel, 120, y, 2, true, 10, true);
 							GameView.AddTouch(g, 2, grpDim[0], grpDim[1], grpDim[2], grpDim[3], 0, TouchOption.Create(2).Margin(40, 40, 40, 40));
 						}
 						else
@@ -369,9 +369,9 @@ namespace form
 				}
 				else
 				{
-					string title2 = chipModel_.name_;
+					string windowTitle = chipModel_.name_;
 					if (build != null)
-						title2 = build.GetName();
+						windowTitle = build.GetName();
 					int focusMax = 2;
 					if (chipModel_.Check(32768) && chipModel_.chipItems_.Length > 0)
 						focusMax = 3;
@@ -380,15 +380,15 @@ namespace form
 					if (mapchip_ == null || !chipModel_.Check(32768))
 						focusMax = 1;
 					int row = 3;
-					int[] win = DrawWindow(g, 224, 174, title2, 9, row, 21, WNDFLAG_BOX);
+					int[] win = DrawWindow(g, 224, 174, windowTitle, 9, row, 21, WNDFLAG_BOX);
 					if (focusMax > 1)
 					{
 						// 特産品用の上下矢印
 						int focusX = 0;
 						int focusY = 1;
-						int focusMax2 = focusMax;
+						int pageCount = focusMax;
 						int arrowHei = win[WNDRET_BOX_HEIGHT] - 2;
-						GameView.AddTouch(g, 12, win[WNDRET_BOX_RIGHT] + 2, win[WNDRET_BOX_TOP] + 1, 3, arrowHei + focusX, 262144, TouchOption.Create(new int[] { focusMax2, focusY }));
+						GameView.AddTouch(g, 12, win[WNDRET_BOX_RIGHT] + 2, win[WNDRET_BOX_TOP] + 1, 3, arrowHei + focusX, 262144, TouchOption.Create(new int[] { pageCount, focusY }));
 					}
 					if (focusMax == 3 && scrollValue_ != 2 || (focusMax == 2 && scrollValue_ != 1) || scrollValue_ == 0)
 					{
@@ -442,19 +442,19 @@ namespace form
 								apdat_.resNum_.seb[21].DrawFrame(g, valueX - 18, y, apdat_.resNum_.img, 12);
 							g.SetColor(AppData.COLOR_BLACK);
 							apdat_.resCom_.seb[94].DrawFrame(g, valueX2, y, apdat_.resCom_.img, 0);
-							int num2 = chipModel_.GetEarnings();
+							int earnings = chipModel_.GetEarnings();
 							if (build != null)
-								num2 = build.GetTotalEarnings();
+								earnings = build.GetTotalEarnings();
 							g.SetColor(AppData.COLOR_BLUE);
-							apdat_.DrawNumConnmaImage(g, 20, "", num2, AppData.NUM_YEN, valueX3, y, 0, 4);
+							apdat_.DrawNumConnmaImage(g, 20, "", earnings, AppData.NUM_YEN, valueX3, y, 0, 4);
 							y += 20;
 							g.SetColor(AppData.COLOR_BLACK);
 							apdat_.resCom_.seb[94].DrawFrame(g, titleX, y, apdat_.resCom_.img, 1);
-							int num3 = chipModel_.GetAppeal();
+							int appeal = chipModel_.GetAppeal();
 							if (build != null)
-								num3 = build.GetAppeal();
-							apdat_.DrawNumImage(g, 6, "", num3, "", valueX, y, 0, 2);
-							if (num3 > 0)
+								appeal = build.GetAppeal();
+							apdat_.DrawNumImage(g, 6, "", appeal, "", valueX, y, 0, 2);
+							if (appeal > 0)
 								apdat_.resNum_.seb[21].DrawFrame(g, valueX - 18, y, apdat_.resNum_.img, 12);
 							g.SetColor(AppData.COLOR_BLACK);
 							g.DrawString(LF("10,,"), LT("維持/月"), valueX2, y);
@@ -601,11 +601,11 @@ namespace form
 							TextLayout.Draw(g, title, win[WNDRET_BOX_LEFT], y, win[WNDRET_BOX_WIDTH], 100, AppData.COLOR_GRAY, 0, 34);
 					}
 					y = GetBoxFooterY(win[WNDRET_BOX_BOTTOM]);
-					string title3 = LT("閉じる");
+					string buttonLabel = LT("閉じる");
 					if (build != null && build.IsConstructing())
 					{
 						g.SetColor(AppData.COLOR_BLACK);
-						int[] btnDim = DrawCommand(g, title3, 120, y, 2, true, 10, true);
+						int[] btnDim = DrawCommand(g, buttonLabel, 120, y, 2, true, 10, true);
 						GameView.AddTouch(g, 2, btnDim[0], btnDim[1], btnDim[2], btnDim[3], 0, TouchOption.Create(2).Margin(40, 40, 40, 40));
 					}
 					else if (build != null && chipModel_.type_ == 19)
@@ -613,13 +613,13 @@ namespace form
 						g.SetColor(AppData.COLOR_SELECT);
 						g.FillRect(77 - (Jp() ? 0 : 35), y - 1, 86 + (Jp() ? 0 : 70), 14);
 						g.SetColor(AppData.COLOR_BLACK);
-						string text2 = LT("成分抽出ON");
+						string extractionLabel = LT("成分抽出ON");
 						if (BitUtil.Check(build.flag_, 4))
 						{
-							text2 = LT("成分抽出OFF");
+							extractionLabel = LT("成分抽出OFF");
 							g.SetColor(AppData.COLOR_RED);
 						}
-						g.DrawString(text2, 120, y, 2);
+						g.DrawString(extractionLabel, 120, y, 2);
 						GameView.AddTouch(g, 1, (Jp() ? 120 : 80) - 38 - 15 - frame_ % 20 / 5, 6 + y, apdat_.resCom_.seb[9], 3, 16);
 						GameView.AddTouch(g, 1, (Jp() ? 120 : 156) + 38 + 15 + frame_ % 20 / 5, 6 + y, apdat_.resCom_.seb[9], 1, 18);
 					}
@@ -637,15 +637,15 @@ namespace form
 					else if (focusMax > 2 && chipModel_.chipItemIndex_ >= chipModel_.chipItems_.Length)
 					{
 						g.SetColor(AppData.COLOR_BLACK);
-						int[] btnDim = DrawCommand(g, title3, 120, y, 2, true, 10, true);
+						int[] btnDim = DrawCommand(g, buttonLabel, 120, y, 2, true, 10, true);
 						GameView.AddTouch(g, 2, btnDim[0], btnDim[1], btnDim[2], btnDim[3], 131073, TouchOption.Create(2).Margin(40, 40, 40, 40));
 					}
 					else
 					{
 						if (focusMax > 2 && BitUtil.Check(apdat_.save_.ints[6], 16))
-							title3 = LT("特産品を開発する");
+							buttonLabel = LT("特産品を開発する");
 						g.SetColor(AppData.COLOR_BLACK);
-						int[] btnDim = DrawCommand(g, title3, 120, y, 2, true, 10, true);
+						int[] btnDim = DrawCommand(g, buttonLabel, 120, y, 2, true, 10, true);
 						GameView.AddTouch(g, 2, btnDim[0], btnDim[1], btnDim[2], btnDim[3], 131073, TouchOption.Create(2).Margin(40, 40, 40, 40));
 					}
 					if (focusMax > 1 && BitUtil.Check(apdat_.save_.ints[6], 16))
@@ -722,13 +722,13 @@ namespace form
 					GameView.AddTouch(g, 11, win[WNDRET_BOX_LEFT], y - 3, win[WNDRET_BOX_WIDTH] + 1, itemH, 131072 | index, TouchOption.Create(16));
 					y += itemH;
 				}
-				LicenseData licenseData2 = (LicenseData)arrayList.ElementAt(select_);
+				LicenseData selectedLicense = (LicenseData)arrayList.ElementAt(select_);
 				g.SetColor(Graphics.GetColorOfRGB(160, 160, 164));
 				y = win[WNDRET_BOX_BOTTOM] - 36;
 				g.FillRect(win[WNDRET_BOX_LEFT], y, win[WNDRET_BOX_WIDTH] - 2, 1);
 				x = win[WNDRET_BOX_LEFT] + 6;
 				y = win[WNDRET_BOX_BOTTOM] - 32 + 8;
-				TextLayout.Draw(LF("10,,+1"), g, licenseData2.explain_, 130, y, AppData.COLOR_BLACK, 2);
+				TextLayout.Draw(LF("10,,+1"), g, selectedLicense.explain_, 130, y, AppData.COLOR_BLACK, 2);
 				apdat_.resCom_.seb[95].DrawFrame(g, win[WNDRET_BOX_LEFT] + 12, y + 20, apdat_.resCom_.img);
 				if (value1_ != -1)
 				{
@@ -741,12 +741,12 @@ namespace form
 			}
 			else if (type_ == TYPE_COMBINATION_DETAIL)
 			{
-				string title5 = LT("相性辞典 <0>/<1>");
-				title5 = StringUtil.Replace(title5, (select_ + 1) + "\t" + ary1_.Size());
+				string windowTitle = LT("相性辞典 <0>/<1>");
+				windowTitle = StringUtil.Replace(windowTitle, (select_ + 1) + "\t" + ary1_.Size());
 				int flag = WNDFLAG_BOX;
 				if (ary1_.Size() > 1)
 					flag |= WNDFLAG_LEFT_ARW | WNDFLAG_RIGHT_ARW;
-				int[] dim = DrawWindow(g, 224, 192, title5, 4, 21, 21, flag);
+				int[] dim = DrawWindow(g, 224, 192, windowTitle, 4, 21, 21, flag);
 
 				CombinationData cmb = (CombinationData)ary1_.ElementAt(select_);
 				if (cmb.new_)
@@ -789,16 +789,16 @@ namespace form
 					g.SetClip(grpDim[0] + 2, grpDim[1] + 2, grpDim[2] - 4, grpDim[3] - 4);
 					int w = grpDim[0] + (grpDim[2] - 60) / 2;
 					int y2 = grpDim[1] + grpDim[3] - 29 - 3;
-					int frame2 = AppData.ClampMin(chipModel.frame_, 0);
+					int modelFrame = AppData.ClampMin(chipModel.frame_, 0);
 					if (mapchip_ != null)
-						frame2 = mapchip_.GetFrame();
+						modelFrame = mapchip_.GetFrame();
 					if (fclArr[i].Size() == 1)
-						apdat_.DrawChipModel(g, chipModel, w, y2, false, frame2);
+						apdat_.DrawChipModel(g, chipModel, w, y2, false, modelFrame);
 					else if (i == 0)
 					{
 						g.SetColor(AppData.COLOR_RED);
 						if (frame_ % 50 < 30)
-							apdat_.DrawChipModel(g, chipModel, w, y2, false, frame2);
+							apdat_.DrawChipModel(g, chipModel, w, y2, false, modelFrame);
 						else
 							g.DrawString(LT("または"), fcX + wid / 2, y - 14, 2);
 					}
@@ -806,7 +806,7 @@ namespace form
 					{
 						g.SetColor(AppData.COLOR_RED);
 						if (frame_ % 50 < 30)
-							apdat_.DrawChipModel(g, chipModel, w, y2, false, frame2);
+							apdat_.DrawChipModel(g, chipModel, w, y2, false, modelFrame);
 						else
 							g.DrawString(LT("または"), fcX + wid / 2, y - 14, 2);
 					}
@@ -825,14 +825,14 @@ namespace form
 					g.DrawString(LF("10,,+1"), name, fcX + wid / 2, fcY + 2 - 14, 2);
 					x += 92;
 				}
-				string title6 = LT("建設可能");
+				string buildStatus = LT("建設可能");
 				g.SetColor(AppData.COLOR_BLUE);
 				if (!isOpen)
 				{
-					title6 = LT("建設不可");
+					buildStatus = LT("建設不可");
 					g.SetColor(AppData.COLOR_RED);
 				}
-				g.DrawString(LF("10,,+1"), title6, dim[WNDRET_BOX_RIGHT], dim[WNDRET_TOP] + 5, 4);
+				g.DrawString(LF("10,,+1"), buildStatus, dim[WNDRET_BOX_RIGHT], dim[WNDRET_TOP] + 5, 4);
 
 				int valueX = dim[WNDRET_BOX_LEFT] + 7;
 				int bonusY = dim[WNDRET_BOX_TOP] + 92;

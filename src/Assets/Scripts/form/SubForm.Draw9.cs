@@ -46,24 +46,24 @@ namespace form
                 apdat_.resCom_.seb[51].DrawFrame(g, w + 34, h + 35 - 3, apdat_.resCom_.img, lunch_.icon_, -1);
 
                 // anim
-                int time1 = 30;
+                int animationStartFrame = 30;
                 h = rect[WNDRET_BOX_TOP] + 75;
-                if(frame_ < time1)
+                if(frame_ < animationStartFrame)
                 {
                     apdat_.resCom_.seb[65].DrawFrame(g, 30, rect[WNDRET_BOX_TOP] + 3, apdat_.resCom_.img, 0);
                 }
                 else
                 {
                     int n = apdat_.resCom_.seb[65].GetMaxFrame();
-                    apdat_.resCom_.seb[65].DrawFrame(g, 30, rect[WNDRET_BOX_TOP] + 3, apdat_.resCom_.img, (frame_ - time1) % n);
+                    apdat_.resCom_.seb[65].DrawFrame(g, 30, rect[WNDRET_BOX_TOP] + 3, apdat_.resCom_.img, (frame_ - animationStartFrame) % n);
                 }
 
-                if(frame_ >= time1 && frame_ < time1 + 12)
+                if(frame_ >= animationStartFrame && frame_ < animationStartFrame + 12)
                 {
-                    int anim = frame_- time1;
+                    int anim = frame_- animationStartFrame;
                     apdat_.resCom_.seb[60].DrawFrame(g, rect[WNDRET_BOX_LEFT] + rect[WNDRET_BOX_WIDTH] / 2, rect[WNDRET_BOX_TOP] + 24, apdat_.resCom_.img, anim);
                 }
-                if(frame_ >= time1 + 8)
+                if(frame_ >= animationStartFrame + 8)
                 {
                     apdat_.resCom_.seb[17].DrawFrame(g, rect[WNDRET_BOX_LEFT] + 92, rect[WNDRET_BOX_TOP] + 19 + (frame_ / 4 % 2), apdat_.resCom_.img);
                 }
@@ -106,24 +106,24 @@ namespace form
                 int cy = (240 - g.GetOriginY()) / 2;
                 int n = 4;
 
-                int time2 = 16;
-                int time3 = 8;
+                int effectStartFrame = 16;
+                int easeDuration = 8;
 
-                int time5 = 66;
+                int maxHeight = 66;
 
                 int w = 60, h = 12;
                 w = frame_ * (RACE_W / n);
                 if(w > 240) w = 240;
-                h = frame_ * ((time5 - 12) / n);
-                if(h > time5) h = time5;
+                h = frame_ * ((maxHeight - 12) / n);
+                if(h > maxHeight) h = maxHeight;
 
                 int x = cx - w / 2, y = cy - h / 2;
 
-                if(frame_ >= time2)
+                if(frame_ >= effectStartFrame)
                 {
                     int x1 = 120;
                     int y1 = 120;
-                    int bx = Graph.Easing(0, 120, time3, frame_ - time2, 80);
+                    int bx = Graph.Easing(0, 120, easeDuration, frame_ - effectStartFrame, 80);
                     int by = 20;
                     int x2 = x1 - bx;
                     int y2 = y1 - by;
@@ -134,7 +134,7 @@ namespace form
                     g.SetRenderMode(Graphics.ADD, a, 255 - a);
                     g.FillRect(x2, y2, bw, bh);
                     g.SetRenderMode(Graphics.ALPHA, 255, 0);
-                    if(frame_ >= time2 + 10)
+                    if(frame_ >= effectStartFrame + 10)
                     {
                         // ウィンドウ
                         int x3 = x1 - 63;
@@ -159,53 +159,53 @@ namespace form
                         }
                         apdat_.resChip_.DrawSeb(g, 90, 129, chipModel.seb_, 3);
 
-                        int v1 = 148;
-                        g.ClipRect(0, 0, 240, v1 - 4, true);
+                        int characterY = 148;
+                        g.ClipRect(0, 0, 240, characterY - 4, true);
                         int anim = 22;
-                        if(frame_ >= time2 + 10)
+                        if(frame_ >= effectStartFrame + 10)
                         {
-                            if(frame_ < time2 + 20) anim = 8;
+                            if(frame_ < effectStartFrame + 20) anim = 8;
                             else anim = 42;
                         }
-                        apdat_.DrawCharacter(g, 120, v1, anim, 0, human_.GetCharacter().height_, human_.body_, human_.face_);
+                        apdat_.DrawCharacter(g, 120, characterY, anim, 0, human_.GetCharacter().height_, human_.body_, human_.face_);
                         g.PopClip();
                         // 文字
                         g.SetColor(AppData.COLOR_WHITE);
                         g.DrawStringBold(LF("10,,+1"), LT("収穫"), 114, y3 + h3 - 14, AppData.COLOR_BLACK, Graphics.RIGHT);
                         // 値
-                        int value3 = value3_;
-                        int value4 = value4_;
+                        int newPullPower = value3_;
+                        int oldPullPower = value4_;
 
-                        int vy1 = y3 + h3 - 14 + 1 - Graph.Easing(0, 14, 20, frame_ - (time2 + 30), 80);
-                        int vy2 = y3 + h3 + 1 - Graph.Easing(0, 14, 20, frame_ - (time2 + 30), 80);
+                        int vy1 = y3 + h3 - 14 + 1 - Graph.Easing(0, 14, 20, frame_ - (effectStartFrame + 30), 80);
+                        int vy2 = y3 + h3 + 1 - Graph.Easing(0, 14, 20, frame_ - (effectStartFrame + 30), 80);
                         g.ClipRect(x3 + 1, y3 + h3 - 14, w3 - 2, 12, true);
-                        apdat_.DrawNumImage(g, 21, string.Empty, value4, AppData.NUM_KO, 126, vy1, 0, 1);
-                        apdat_.DrawNumImage(g, 21, string.Empty, value3, AppData.NUM_KO, 126, vy2, 0, 1);
+                        apdat_.DrawNumImage(g, 21, string.Empty, oldPullPower, AppData.NUM_KO, 126, vy1, 0, 1);
+                        apdat_.DrawNumImage(g, 21, string.Empty, newPullPower, AppData.NUM_KO, 126, vy2, 0, 1);
                         g.PopClip();
 
-                        if(frame_ >= time2 + 20)
+                        if(frame_ >= effectStartFrame + 20)
                         {
-                            int frame = frame_ - (time2 + 20);
+                            int frame = frame_ - (effectStartFrame + 20);
                             if(frame < human_.GetCharacter().GetPullPower() * 3 + 6)
                             {
                                 for(int k = 0; k < human_.GetCharacter().GetPullPower(); k++)
                                 {
                                     if(k * 3 > frame) continue;
                                     if(k + 1 < human_.GetCharacter().GetPullPower() && frame - (k + 1) * 3 >= 6) continue;
-                                    int c6 = frame - k * 3;
-                                    if(c6 > 6)
-                                        c6 = 6;
+                                    int riseFrame = frame - k * 3;
+                                    if(riseFrame > 6)
+                                        riseFrame = 6;
 
-                                    apdat_.resCom_.seb[51].DrawFrame(g, 107, 115 - c6 * 3, apdat_.resCom_.img, apdat_.cropData_[chipModel.crop_].icon_, -1);
+                                    apdat_.resCom_.seb[51].DrawFrame(g, 107, 115 - riseFrame * 3, apdat_.resCom_.img, apdat_.cropData_[chipModel.crop_].icon_, -1);
                                 }
                             }
                         }
 
-                        if(frame_ >= time2 + 10)
+                        if(frame_ >= effectStartFrame + 10)
                         {
                             w = 172;
                             h = 24;
-                            x = Graph.Easing(-w, 18, time3, frame_ - time2, 80);
+                            x = Graph.Easing(-w, 18, easeDuration, frame_ - effectStartFrame, 80);
                             y = 170;
 
                             g.SetColor(Graphics.GetColorOfRGB(7, 56, 158));
@@ -213,28 +213,28 @@ namespace form
                             apdat_.resCom_.seb[76].DrawFrame(g, x1 - w / 2 + 1, 171, apdat_.resCom_.img, 1, -1);
                             g.SetColor(AppData.COLOR_BLACK);
                             g.DrawString(LF("10,,+1"), LT("一度に収穫できる量がアップ"), 120, 176, Graphics.HCENTER);
-                            int a2 = frame_ - (time2 + 30);
-                            int[] list4 = new int[]{
+                            int effectFrame = frame_ - (effectStartFrame + 30);
+                            int[] effectDelays = new int[]{
                                 0,
                                 4,
                                 6,
                                 10,
                                 16,
                             };
-                            int[][] list3 = new int[][]{
+                            int[][] effectPositions = new int[][]{
                                     new int[]{176, 93},
                                     new int[]{72, 109},
                                     new int[]{150, 158},
                                     new int[]{119, 84},
                                     new int[]{99, 160},
                             };
-                            for(int i = 0; i < list4.Length; i++)
+                            for(int i = 0; i < effectDelays.Length; i++)
                             {
-                                int a3 = list4[i];
-                                if(a2 >= a3 && a2 < 12 + a3)
+                                int delay = effectDelays[i];
+                                if(effectFrame >= delay && effectFrame < 12 + delay)
                                 {
-                                    int a4 = a2 - a3;
-                                    apdat_.resCom_.seb[60].DrawFrame(g, list3[i][0], list3[i][1], apdat_.resCom_.img, a4);
+                                    int effectAnimFrame = effectFrame - delay;
+                                    apdat_.resCom_.seb[60].DrawFrame(g, effectPositions[i][0], effectPositions[i][1], apdat_.resCom_.img, effectAnimFrame);
                                 }
                             }
                         }
@@ -257,12 +257,12 @@ namespace form
                 int y1 = rect[WNDRET_BOX_TOP];
                 int w1 = 3;
                 int h1 = rect[WNDRET_BOX_BOTTOM] - rect[WNDRET_BOX_TOP];
-                int margin1 = 0;
-                int id2 = 131072;
+                int scrollMargin = 0;
+                int touchIdBase = 131072;
 
                 int b = 6;
                 int c = ary1_.Size();
-                GameView.AddTouch(g, 12, x1, y1, w1, h1 + margin1, 0x40000, TouchOption.Create(c, b, id2));
+                GameView.AddTouch(g, 12, x1, y1, w1, h1 + scrollMargin, 0x40000, TouchOption.Create(c, b, touchIdBase));
 
 
 
@@ -368,8 +368,8 @@ namespace form
                     int index = i + scrollValue_;
                     if(index >= ary1_.Size()) break;
 
-                    RequestData data1 = (RequestData)ary1_.ElementAt(index);
-                    CompanyData data2 = apdat_.companyData_[data1.company_];
+                    RequestData request = (RequestData)ary1_.ElementAt(index);
+                    CompanyData company = apdat_.companyData_[request.company_];
 
                     // 選択状態
                     if(select_ == index)
@@ -378,17 +378,17 @@ namespace form
                     }
 
                     // 会社のキャラクター
-                    apdat_.characters_[data2.chara_].DrawBustup(g, x5 - (Jp() ? 0 : 2), y + 14);
+                    apdat_.characters_[company.chara_].DrawBustup(g, x5 - (Jp() ? 0 : 2), y + 14);
 
                     // 依頼の名前
                     g.SetColor(AppData.COLOR_BLACK);
-                    g.DrawString(LF("10,,+1"), data1.name_, x3 - (Jp() ? 0 : 6), y);
+                    g.DrawString(LF("10,,+1"), request.name_, x3 - (Jp() ? 0 : 6), y);
 
 
 
-                    if(data1.enter_ == true)
+                    if(request.enter_ == true)
                     {
-                        int restMonth = data1.GetRestMonthCount(apdat_.save_.ints[0], apdat_.save_.ints[1]);
+                        int restMonth = request.GetRestMonthCount(apdat_.save_.ints[0], apdat_.save_.ints[1]);
                         if(page_ == 0)
                         {
                             bool hoge = true;
@@ -400,23 +400,23 @@ namespace form
                             {
                                 apdat_.DrawRestMonthImage(g, restMonth, rect[WNDRET_LEFT] + (hoge ? 112 : 96), y);
                             }
-                            int c4 = data1.GetTotalProgress();
+                            int totalProgress = request.GetTotalProgress();
                             int x6 = rect[WNDRET_BOX_LEFT] + 160 + 8;
                             int x7 = x6 + 18;
-                            apdat_.DrawGauge01(g, x6, y + 2, c4, POINT_DIV_QUANTITY, 0);
-                            apdat_.DrawNumImage(g, 8, c4, x7, y + 3, 0, 1);
+                            apdat_.DrawGauge01(g, x6, y + 2, totalProgress, POINT_DIV_QUANTITY, 0);
+                            apdat_.DrawNumImage(g, 8, totalProgress, x7, y + 3, 0, 1);
                         }
                     }
                     else
                     {
-                        int[] needsCrop = data1.GetCrops();
+                        int[] needsCrop = request.GetCrops();
                         for(int j = 0; j < needsCrop.Length; j++)
                         {
                             apdat_.DrawCropIcon2(g, x4 + 18 * j, y - 2, needsCrop[j]);
                         }
                     }
 
-                    if(data1.new_ == true)
+                    if(request.new_ == true)
                     {
                         if(loopCounter_ / 10 % 2 == 0)
                         {
@@ -440,13 +440,13 @@ namespace form
 			}
             else if(type_ == TYPE_REQUEST_INFO)
             {
-                RequestData data1 = (RequestData)ary1_.ElementAt(select_);
-                CompanyData data2 = apdat_.companyData_[data1.company_];
+                RequestData request = (RequestData)ary1_.ElementAt(select_);
+                CompanyData company = apdat_.companyData_[request.company_];
 
-                string title = StringUtil.Replace(LT("<0>の依頼"), data1.name_);
+                string title = StringUtil.Replace(LT("<0>の依頼"), request.name_);
                 if(ary1_.Size() > 1)
                 {
-                    title = StringUtil.Replace(LT("<0>の依頼 <1>/<2>"), data1.name_ + "\t" + (select_ + 1) + "\t" + ary1_.Size());
+                    title = StringUtil.Replace(LT("<0>の依頼 <1>/<2>"), request.name_ + "\t" + (select_ + 1) + "\t" + ary1_.Size());
                 }
 
                 int flag = MyFormBase.WNDFLAG_BOX;
@@ -462,14 +462,14 @@ namespace form
 
                 // 吹き出し
 
-                int c1 = 22;
-                int c2 = 3;
-                int c3 = 193;
-                int c4 = 42;
+                int balloonLeft = 22;
+                int balloonTop = 3;
+                int balloonWidth = 193;
+                int balloonHeight = 42;
 
-                apdat_.DrawFukidashiEvent(g, rect[WNDRET_BOX_LEFT] + c1, rect[WNDRET_BOX_TOP] + c2, c3, c4);
-                apdat_.characters_[data2.chara_].Draw(g, rect[WNDRET_BOX_LEFT] + 12, rect[WNDRET_BOX_TOP] + 45, 21, 0);
-                TextLayout.Draw(g, data1.GetComment(), rect[WNDRET_BOX_LEFT] + c1, rect[WNDRET_BOX_TOP] + c2, c3, c4, AppData.COLOR_DARK_GRAY, 4, 34);
+                apdat_.DrawFukidashiEvent(g, rect[WNDRET_BOX_LEFT] + balloonLeft, rect[WNDRET_BOX_TOP] + balloonTop, balloonWidth, balloonHeight);
+                apdat_.characters_[company.chara_].Draw(g, rect[WNDRET_BOX_LEFT] + 12, rect[WNDRET_BOX_TOP] + 45, 21, 0);
+                TextLayout.Draw(g, request.GetComment(), rect[WNDRET_BOX_LEFT] + balloonLeft, rect[WNDRET_BOX_TOP] + balloonTop, balloonWidth, balloonHeight, AppData.COLOR_DARK_GRAY, 4, 34);
 
                 // クエストの説明
 
@@ -487,34 +487,34 @@ namespace form
                 y = rect[WNDRET_BOX_TOP] + 50;
 
                 g.SetColor(AppData.COLOR_BLACK);
-                g.DrawString(StringUtil.Replace(LT("依頼Lv.<0>"), JString.ValueOf(data1.lv_)), x7, y);
+                g.DrawString(StringUtil.Replace(LT("依頼Lv.<0>"), JString.ValueOf(request.lv_)), x7, y);
 
                 // 依頼Lv
 
-                int lv1 = -1;
+                int levelFrame = -1;
 
-                if(data1.lv_ >= 8)
+                if(request.lv_ >= 8)
                 {
-                    lv1 = 0;
+                    levelFrame = 0;
                 }
-                else if(data1.lv_ >= 5)
+                else if(request.lv_ >= 5)
                 {
-                    lv1 = 1;
+                    levelFrame = 1;
                 }
-                else if(data1.lv_ >= 3)
+                else if(request.lv_ >= 3)
                 {
-                    lv1 = 2;
-                }
-
-
-                if(lv1 != -1)
-                {
-                    apdat_.resCom_.seb[103].DrawFrame(g, x7 + 55 - (Jp() ? 0 : 15), y - 1 + (Jp() ? 0 : 2), apdat_.resCom_.img, lv1);
+                    levelFrame = 2;
                 }
 
-                if(data1.enter_ == true)
+
+                if(levelFrame != -1)
                 {
-                    int restMonth = data1.GetRestMonthCount(apdat_.save_.ints[0], apdat_.save_.ints[1]);
+                    apdat_.resCom_.seb[103].DrawFrame(g, x7 + 55 - (Jp() ? 0 : 15), y - 1 + (Jp() ? 0 : 2), apdat_.resCom_.img, levelFrame);
+                }
+
+                if(request.enter_ == true)
+                {
+                    int restMonth = request.GetRestMonthCount(apdat_.save_.ints[0], apdat_.save_.ints[1]);
                     bool hoge = true;
                     if(Language.GetLanguageCode() == "en-US")
                     {
@@ -525,7 +525,7 @@ namespace form
                 else
                 {
                     g.SetColor(AppData.COLOR_BLUE);
-                    string restMonthStr = data1.GetRestMonthMsg(apdat_.save_.ints[0], apdat_.save_.ints[1]);
+                    string restMonthStr = request.GetRestMonthMsg(apdat_.save_.ints[0], apdat_.save_.ints[1]);
                     g.DrawString(restMonthStr, x7 + w2 + w3, y, Graphics.RIGHT);
                 }
 
@@ -564,22 +564,22 @@ namespace form
 
                 y += 19;
 
-                Vector v1 = new Vector();
-                Vector v2 = new Vector();
+                Vector nearbyCrops = new Vector();
+                Vector nearbyBlocks = new Vector();
 
                 // 対象となるマップ上にある作物
                 for(int k = 0; k < apdat_.map_.blocks_.Size(); k++)
                 {
                     Block block = (Block)apdat_.map_.blocks_.ElementAt(k);
-                    for(int j = 0; j < data2.pos_.Size(); j++)
+                    for(int j = 0; j < company.pos_.Size(); j++)
                     {
-                        int[] pos = (int[])data2.pos_.ElementAt(j);
+                        int[] pos = (int[])company.pos_.ElementAt(j);
                         MapChip mapchip = block.mapchip_;
 
                         bool isFind = false;
-                        for(int l = 0; l < data1.crops_.Length; l++)
+                        for(int l = 0; l < request.crops_.Length; l++)
                         {
-                            if(data1.crops_[l] == block.crop_.id_)
+                            if(request.crops_[l] == block.crop_.id_)
                             {
                                 isFind = true;
                                 break;
@@ -591,30 +591,30 @@ namespace form
                         int dy = JMath.Abs(mapchip.yi_ - pos[1]);
                         if(dx <= 3 && dy <= 3)
                         {
-                            if(v1.IndexOf(block.crop_) == -1)
+                            if(nearbyCrops.IndexOf(block.crop_) == -1)
                             {
-                                v1.AddElement(block.crop_);
+                                nearbyCrops.AddElement(block.crop_);
                             }
-                            v2.AddElement(block);
+                            nearbyBlocks.AddElement(block);
                         }
                     }
                 }
 
-                int[] needsCrop = data1.GetCrops();
-                int[] needsCount = data1.GetNormas();
+                int[] needsCrop = request.GetCrops();
+                int[] needsCount = request.GetNormas();
 
                 for(int i = 0; i < 3; i++)
                 {
                     if(i < needsCrop.Length)
                     {
-                        CropData data3 = apdat_.cropData_[needsCrop[i]];
-                        apdat_.DrawCropIcon2(g, x, y - 3, data3);
+                        CropData crop = apdat_.cropData_[needsCrop[i]];
+                        apdat_.DrawCropIcon2(g, x, y - 3, crop);
                         g.SetColor(AppData.COLOR_BLACK);
                         bool isMatch = false;
-                        for(int k = 0; k < v1.Size(); k++)
+                        for(int k = 0; k < nearbyCrops.Size(); k++)
                         {
-                            CropData data4 = (CropData)v1.ElementAt(k);
-                            if(data4.id_ == needsCrop[i])
+                            CropData nearbyCrop = (CropData)nearbyCrops.ElementAt(k);
+                            if(nearbyCrop.id_ == needsCrop[i])
                             {
                                 isMatch = true;
                                 break;
@@ -625,11 +625,11 @@ namespace form
                         {
                             g.SetColor(AppData.COLOR_RED);
                         }
-                        g.DrawString(LF("10,,+1"), data3.GetName(), x2, y);
+                        g.DrawString(LF("10,,+1"), crop.GetName(), x2, y);
                         string str = StringUtil.Replace(LT("<0>個"), JString.ValueOf(needsCount[i]));
-                        if(data1.enter_ == true)
+                        if(request.enter_ == true)
                         {
-                            int q = data1.GetRestNorma(data3);
+                            int q = request.GetRestNorma(crop);
                             str = StringUtil.Replace(LT("<0>/<1>個"), (needsCount[i] - q) + "\t" + needsCount[i]);
                         }
                         g.DrawString(LF("10,,"), str, x6 + 10, y, Graphics.RIGHT);
@@ -649,7 +649,7 @@ namespace form
                 }
                 // フッター
                 y = GetBoxFooterY(rect[WNDRET_BOX_BOTTOM]);
-                if(data1.enter_ == true)
+                if(request.enter_ == true)
                 {
                     g.SetColor(AppData.COLOR_RED);
 					int[] ret = DrawCommand(g, LT("依頼を解除する"), 120, y, Graphics.HCENTER, true, 10, true);
@@ -700,18 +700,18 @@ namespace form
                 int charaHeight = charaRect[3] + 1;
                 int h = rect[WNDRET_BOX_TOP] + 79;
 
-                CompanyData data1 = apdat_.companyData_[request_.company_];
-                apdat_.resCom_.seb[57].DrawFrame(g, rect[WNDRET_BOX_LEFT] + 50, h, apdat_.resCom_.img, apdat_.characters_[data1.chara_].talk_);
+                CompanyData company = apdat_.companyData_[request_.company_];
+                apdat_.resCom_.seb[57].DrawFrame(g, rect[WNDRET_BOX_LEFT] + 50, h, apdat_.resCom_.img, apdat_.characters_[company.chara_].talk_);
                 apdat_.DrawFukidashi(g, rect[WNDRET_BOX_LEFT] + 50, h - 30 + loopCounter_ / 10 % 2, 0);
 
                 g.SetClip(charaLeft, charaTop, charaWidth, charaHeight);
                 for(int i = 0; i < ary1_.Size(); i++)
                 {
-                    Human h2 = (Human)ary1_.ElementAt(i);
+                    Human worker = (Human)ary1_.ElementAt(i);
 
-                    apdat_.DrawCharacter(g, rect[WNDRET_BOX_LEFT] + 112 + i * 20, h, 2, 0, h2.GetCharacter().height_, h2.body_, h2.face_);
+                    apdat_.DrawCharacter(g, rect[WNDRET_BOX_LEFT] + 112 + i * 20, h, 2, 0, worker.GetCharacter().height_, worker.body_, worker.face_);
                     if(frame_ >= 60 && i == 0)
-                        apdat_.DrawFukidashi(g, rect[WNDRET_BOX_LEFT] + 112 + i * 20, h - 30 + h2.GetCharacter().height_ + loopCounter_ / 10 % 2, 1);
+                        apdat_.DrawFukidashi(g, rect[WNDRET_BOX_LEFT] + 112 + i * 20, h - 30 + worker.GetCharacter().height_ + loopCounter_ / 10 % 2, 1);
                 }
                 g.ClearClip();
 
@@ -720,8 +720,8 @@ namespace form
                 if(clip > h + 240) clip = 240 - h;
                 g.SetClip(0, h, 240, clip);
                 string msg = LT("<co=003CFF>『<0>』</co>の\n依頼が始まります!!");
-                string msg2 = StringUtil.Replace(msg, data1.name_);
-                TextLayout.Draw(g, msg2, 30, h, 180, 44, AppData.COLOR_BLACK, 4, 34);
+                string startMessage = StringUtil.Replace(msg, company.name_);
+                TextLayout.Draw(g, startMessage, 30, h, 180, 44, AppData.COLOR_BLACK, 4, 34);
                 g.ClearClip();
 
                 // next
@@ -837,8 +837,8 @@ namespace form
                     int index = i + scrollValue_;
                     if(index >= ary1_.Size()) break;
 
-                    ItemData data1 = (ItemData)ary1_.ElementAt(index);
-                    int[][] needsElement = data1.GetNeedsElement();
+                    ItemData item = (ItemData)ary1_.ElementAt(index);
+                    int[][] needsElement = item.GetNeedsElement();
 
                     if(select_ == index)
                     {
@@ -869,16 +869,16 @@ namespace form
                         x5 -= w2;
                     }
 
-                    apdat_.resCom_.seb[43].DrawFrame(g, x1, y, apdat_.resCom_.img, data1.icon_, -1);
+                    apdat_.resCom_.seb[43].DrawFrame(g, x1, y, apdat_.resCom_.img, item.icon_, -1);
 
                     g.SetColor(AppData.COLOR_BLACK);
                     if(isEnableCreate == false)
                     {
                         g.SetColor(AppData.COLOR_GRAY);
                     }
-                    g.DrawString(LF("10,,+1"), data1.name_, x2, y + 2, Graphics.LEFT);
+                    g.DrawString(LF("10,,+1"), item.name_, x2, y + 2, Graphics.LEFT);
 
-                    int stockValue = apdat_.stock_[data1.id_];
+                    int stockValue = apdat_.stock_[item.id_];
                     if(value1_ != -1 && index == select_) stockValue = value1_;
                     g.DrawString(stockValue, x3, y + 2, Graphics.HCENTER);
 
@@ -905,7 +905,7 @@ namespace form
                 g.DrawString(LF("10,+15,+1"), LT("必要な成分"), rect[WNDRET_BOX_RIGHT] - 14, y, Graphics.RIGHT);
                 g.DrawString(LF("10,-2,+1"), LT("所持"), x3, y, Graphics.HCENTER);
 
-                ItemData data2 = (ItemData)ary1_.ElementAt(select_);
+                ItemData selectedItem = (ItemData)ary1_.ElementAt(select_);
 
                 y = rect[WNDRET_BOX_TOP] + 9 + 16 * (select_ - scrollValue_);
                 if(value1_ == -1)
@@ -931,9 +931,9 @@ namespace form
                     {
                         int index = i * 2 + j;
 
-                        for(int k = 0; k < data2.elements_.Length; k++)
+                        for(int k = 0; k < selectedItem.elements_.Length; k++)
                         {
-                            if(data2.elements_[k] > 0 && k == index)
+                            if(selectedItem.elements_[k] > 0 && k == index)
                             {
                                 g.SetColor(AppData.COLOR_SELECT);
                                 g.FillRect(x + 3, y - 2, 52, 18);
@@ -970,10 +970,10 @@ namespace form
                 int y = rect[WNDRET_BOX_TOP] + 3;
 
                 int b = 82;
-                int[] rect1 = DrawBuildBack(g, b, y, 76, 53, false);
-                g.ClipRect(rect1[0] + 2, rect1[1] + 2, rect1[2] - 4, rect1[3] - 4, true);
-                int x = rect1[0] + (rect1[2] - 60) / 2;
-                int y1 = rect1[1] + rect1[3] - 29 - 3;
+                int[] backRect = DrawBuildBack(g, b, y, 76, 53, false);
+                g.ClipRect(backRect[0] + 2, backRect[1] + 2, backRect[2] - 4, backRect[3] - 4, true);
+                int x = backRect[0] + (backRect[2] - 60) / 2;
+                int y1 = backRect[1] + backRect[3] - 29 - 3;
                 int frame = chipModel_.frame_;
                 if(frame < 0)
                     frame = 0;
@@ -992,34 +992,34 @@ namespace form
 
                     y = rect[WNDRET_BOX_TOP] + 68;
                     string msg = LT("<co=0,0,255><0></co>の開発をすると\n<co=0,0,255><1>がｱｯﾌﾟ!!</co>");
-                    string str1 = "";
+                    string bonusNames = "";
                     if(chipItemData.bonusPopular_ > 0)
                     {
-                        str1 = LT("人気");
+                        bonusNames = LT("人気");
                     }
                     if(chipItemData.bonusAppeal_ > 0)
                     {
-                        if(StringEx.Length(str1) > 0)
+                        if(StringEx.Length(bonusNames) > 0)
                         {
-                            str1 = StringUtil.Replace(LT("<0>と魅力"), str1);
+                            bonusNames = StringUtil.Replace(LT("<0>と魅力"), bonusNames);
                         }
                         else
                         {
-                            str1 = LT("魅力");
+                            bonusNames = LT("魅力");
                         }
                     }
                     if(chipItemData.bonusPrice_ > 0)
                     {
-                        if(StringEx.Length(str1) > 0)
+                        if(StringEx.Length(bonusNames) > 0)
                         {
-                            str1 = StringUtil.Replace(LT("<0>と価格"), str1);
+                            bonusNames = StringUtil.Replace(LT("<0>と価格"), bonusNames);
                         }
                         else
                         {
-                            str1 = LT("価格");
+                            bonusNames = LT("価格");
                         }
                     }
-                    msg = StringUtil.Replace(msg, chipItemData.name_ + "\t" + str1);
+                    msg = StringUtil.Replace(msg, chipItemData.name_ + "\t" + bonusNames);
                     TextLayout.Draw(g, msg, rect[WNDRET_BOX_LEFT] + 2, y, rect[WNDRET_BOX_WIDTH] - 4, 28, AppData.COLOR_BLACK, 4, 34);
                     y += 40;
 
